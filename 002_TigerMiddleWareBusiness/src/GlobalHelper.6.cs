@@ -1,0 +1,6 @@
+namespace Tiger.MiddleWare.Business
+{
+    public partial class GlobalHelper
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Windows.Forms;
+using Ixdenex.MiddleWare.Business.Alipay;
+using Ixdenex.MiddleWare.Models;
+using Ixdenex.MiddleWare.Business;
+using IxdenexData.Client.Model;
+
+namespace Ixdenex.MiddleWare.UI.Action.Alipay
+{
+    /// <summary>
+    /// 查询门店
+    /// </summary>
+    public partial class UQueryShop : UserControl
+    {
+        /// <summary>
+        /// Takes no arguments and returns nothing, so Control.Invoke can run it without parameters.
+        /// </summary>
+        private delegate void BindDataHandler();
+
+        private delegate void OnLoadDataHandler();
+    }
+}

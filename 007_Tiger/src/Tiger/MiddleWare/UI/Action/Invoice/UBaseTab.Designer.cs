@@ -1,0 +1,74 @@
+namespace Tiger.MiddleWare.UI.Action.Invoice
+{
+    partial class UBaseTab
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.btn_base = new System.Windows.Forms.Button();
+            this.btn_desc = new System.Windows.Forms.Button();
+            this.btn_item_tax_no = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // btn_base
+            // 
+            this.btn_base.ForeColor = System.Drawing.SystemColors.WindowText;
+            this.btn_base.Location = new System.Drawing.Point(0, 0);
+            this.btn_base.Name = "btn_base";
+            this.btn_base.Size = new System.Drawing.Size(174, 34);
+            this.btn_base.TabIndex = 27;
+            this.btn_base.Text = "Basic Settings";
+            this.btn_base.UseVisualStyleBackColor = true;
+            this.btn_base.Click += new System.EventHandler(this.btn_base_Click);
+            // 
+            // btn_desc
+            // 
+            this.btn_desc.ForeColor = System.Drawing.SystemColors.WindowText;
+            this.btn_desc.Location = new System.Drawing.Point(173, 0);
+            this.btn_desc.Name = "btn_desc";
+            this.btn_desc.Size = new System.Drawing.Size(174, 34);
+            this.btn_desc.TabIndex = 26;
+            this.btn_desc.Text = "Description";
+            this.btn_desc.UseVisualStyleBackColor = true;
+            this.btn_desc.Click += new System.EventHandler(this.btn_desc_Click);
+            // 
+            // btn_item_tax_no
+            // 
+            this.btn_item_tax_no.ForeColor = System.Drawing.SystemColors.WindowText;
+            this.btn_item_tax_no.Location = new System.Drawing.Point(346, 0);
+            this.btn_item_tax_no.Name = "btn_item_tax_no";
+            this.btn_item_tax_no.Size = new System.Drawing.Size(174, 34);
+            this.btn_item_tax_no.TabIndex = 26;
+            this.btn_item_tax_no.Text = "Item Tax Codes";
+            this.btn_item_tax_no.UseVisualStyleBackColor = true;
+            this.btn_item_tax_no.Click += new System.EventHandler(this.btn_item_tax_no_Click);
+            // 
+            // UBaseTab
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.BackColor = System.Drawing.Color.White;
+            this.Controls.Add(this.btn_base);
+            this.Controls.Add(this.btn_item_tax_no);
+            this.Controls.Add(this.btn_desc);
+            this.Name = "UBaseTab";
+            this.Size = new System.Drawing.Size(598, 34);
+            this.Load += new System.EventHandler(this.UUMpayTab_Load);
+            this.ResumeLayout(false);
+        }
+
+        private System.Windows.Forms.Button btn_desc;
+        internal System.Windows.Forms.Button btn_base;
+        private System.Windows.Forms.Button btn_item_tax_no;
+    }
+}

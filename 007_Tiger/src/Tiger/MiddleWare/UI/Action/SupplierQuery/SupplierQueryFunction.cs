@@ -1,0 +1,32 @@
+using System;
+using System.Windows.Forms;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Business.Global;
+using Tiger.MiddleWare.Business.Global2;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.UI.Action.ChangeConfig;
+using Tiger.MiddleWare.UI.Properties;
+using Tiger.Utility;
+using Tiger.Utility.Product;
+
+namespace Tiger.MiddleWare.UI.Action.SupplierQuery
+{
+    public class SupplierQueryFunction : FunctionBase
+    {
+        /// <summary>
+        /// The feature counts as on whenever a non-empty 'SupplierQueryUrl' option exists, whatever
+        /// the edition.
+        /// </summary>
+        public override bool CheckFunctionState()
+        {
+            return !string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("SupplierQueryUrl", ""));
+        }
+
+        public override bool CloseFunction(ref string msg)
+        {
+            // The delete runs only after the user answers Yes; No returns false and leaves msg
+            // unchanged.
+            return MessageBox.Show("将关闭商家系统,是否继续?", "关闭供应商商家", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes && SupplierQueryHelper._SupplierQueryHelper.CloseSupplierQuery(ref msg);
+        }
+    }
+}

@@ -1,0 +1,222 @@
+using System;
+using System.Data;
+using System.Runtime.CompilerServices;
+using System.Text;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.Models.OpenToolInfo;
+using Tiger.Utility.DbAccess;
+using Tiger.Utility.Product;
+
+namespace Tiger.MiddleWare.UI.Action.SupplierQuery
+{
+    /// <summary>
+    /// Process-wide holder for the supplier-query settings; one instance is created by the static
+    /// constructor and replaced only by Reload.
+    /// </summary>
+    internal class SupplierQueryHelper
+    {
+        private static object _supplierQueryHelper;
+
+        public object _SupplierQuery;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static SupplierQueryHelper()
+        {
+            SupplierQueryHelper._supplierQueryHelper = new SupplierQueryHelper();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void Reload()
+        {
+            SupplierQueryHelper._supplierQueryHelper = new SupplierQueryHelper();
+        }
+
+        /// <summary>
+        /// Cast is needed because the backing field is typed object; it always holds a
+        /// SupplierQueryHelper.
+        /// </summary>
+        public static SupplierQueryHelper _SupplierQueryHelper
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return (SupplierQueryHelper)SupplierQueryHelper._supplierQueryHelper;
+            }
+        }
+
+        /// <summary>
+        /// For the Tiger edition nothing is deleted and true is returned. Only the
+        /// 'SupplierQueryUrl' row is removed, even though non-Pos editions save under
+        /// 'FXSupplierQueryUrl'.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool CloseSupplierQuery(ref string message)
+        {
+            bool result;
+            try
+            {
+                StringBuilder stringBuilder = new StringBuilder();
+                ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                if (productType == ProductType.Pos)
+                {
+                    stringBuilder.Append("DELETE FROM Sys_Options WHERE Option_Name ='SupplierQueryUrl'\r\n");
+                }
+                else if (productType == ProductType.Tiger)
+                {
+                    return true;
+                }
+                else
+                {
+                    stringBuilder.Append("DELETE FROM Sys_Options WHERE Option_Name ='SupplierQueryUrl'\r\n");
+                }
+                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(stringBuilder.ToString(), null);
+                message = "删除成功";
+                result = true;
+            }
+            catch (Exception ex)
+            {
+                message = ex.ToString();
+                result = false;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Returns true even when no row matches; supplier then keeps its default values. On
+        /// failure the error is logged and the log result is placed in message.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool GetDatabaseSupplierQueryInfo(out TigerSupplierQueryInfo supplier, ref string message)
+        {
+            supplier = new TigerSupplierQueryInfo();
+            try
+            {
+                string text = "";
+                ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                if (productType == ProductType.Pos)
+                {
+                    text = "select * from Sys_Options where Option_Name ='SupplierQueryUrl'";
+                }
+                else
+                {
+                    text = "select * from Sys_Options where Option_Name ='FXSupplierQueryUrl'";
+                }
+                // Rows are filtered again by name, so for non-Pos editions the
+                // 'FXSupplierQueryUrl' row selected above never fills supplier.
+                foreach (object obj in GlobalHelper._Global.GetDBHelper().ExecuteDataSet(text, null).Tables[0].Rows)
+                {
+                    DataRow dataRow = (DataRow)obj;
+                    string text2 = dataRow["Option_Name"].ToString().Trim();
+                    if (text2 == "SupplierQueryUrl")
+                    {
+                        string text3 = dataRow["Option_Value"].ToString().Trim();
+                        supplier.SupplierQueryUrl = (text3.Contains("^") ? text3.Split(new char[]
+                        {
+                            '^'
+                        })[0] : text3);
+                        // bool.Parse throws on anything other than true/false after the '^', which
+                        // ends in the catch and a false return.
+                        supplier.webservice = (text3.Contains("^") && bool.Parse(text3.Split(new char[]
+                        {
+                            '^'
+                        })[1]));
+                    }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                message = GlobalHelper._Global.WriterErrorLogToDataBase("供应商商家", "GetDatabaseSupplierQueryInfo" + ex.ToString());
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Replaces both option names in one batch so that only one row per edition remains: Pos
+        /// writes 'SupplierQueryUrl', every other edition writes 'FXSupplierQueryUrl'.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool SaveAnalysisSetting(TigerSupplierQueryInfo supplier, ref string message)
+        {
+            IDbTransaction transaction = null;
+            try
+            {
+                StringBuilder stringBuilder = new StringBuilder();
+                ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                // Quotes are doubled because the value is placed inside an N'...' literal.
+                string value = (supplier.SupplierQueryUrl + "^" + (supplier.webservice ? "true" : "false")).Replace("'", "''");
+                if (productType == ProductType.Pos)
+                {
+                    stringBuilder.Append("DELETE FROM Sys_Options WHERE Option_Name ='SupplierQueryUrl'\r\n");
+                    stringBuilder.Append("DELETE FROM Sys_Options WHERE Option_Name ='FXSupplierQueryUrl'\r\n");
+                    stringBuilder.Append(string.Format("INSERT INTO Sys_Options (Option_Name, Option_Value)VALUES('SupplierQueryUrl', N'{0}')\r\n", value));
+                }
+                else if (productType == ProductType.Tiger)
+                {
+                    stringBuilder.Append("DELETE FROM Sys_Options WHERE Option_Name ='FXSupplierQueryUrl'\r\n");
+                    stringBuilder.Append("DELETE FROM Sys_Options WHERE Option_Name ='SupplierQueryUrl'\r\n");
+                    // The IF NOT EXISTS guard always passes here, since the same batch has just
+                    // deleted that name.
+                    stringBuilder.Append(string.Format("IF NOT EXISTS (SELECT 1 FROM Sys_Options WHERE Option_Name='FXSupplierQueryUrl') INSERT INTO Sys_Options (Option_Name, Option_Value)VALUES('FXSupplierQueryUrl', N'{0}')\r\n", value));
+                }
+                else
+                {
+                    stringBuilder.Append("DELETE FROM Sys_Options WHERE Option_Name ='FXSupplierQueryUrl'\r\n");
+                    stringBuilder.Append("DELETE FROM Sys_Options WHERE Option_Name ='SupplierQueryUrl'\r\n");
+                    stringBuilder.Append(string.Format("INSERT INTO Sys_Options (Option_Name, Option_Value)VALUES('FXSupplierQueryUrl', N'{0}')\r\n", value));
+                }
+                // Delete and insert run in one transaction, so a failed insert leaves the old rows
+                // in place.
+                transaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(transaction, stringBuilder.ToString(), null);
+                message = "未成功保存销售毛利分析设置!";
+                transaction.Commit();
+                // The cached settings are updated only after the commit succeeds.
+                this._SupplierQuery = supplier;
+                return true;
+            }
+            catch (Exception ex)
+            {
+                message = GlobalHelper._Global.WriterErrorLogToDataBase("供应商商家", "SaveAnalysisSetting" + ex.ToString());
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Both version options default to "-1" when missing; either one missing blocks the
+        /// feature. A non-numeric stored value makes int.Parse throw and returns false with the
+        /// exception text.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool CheckSqlUpgrade(ref string message)
+        {
+            bool result;
+            try
+            {
+                int num = int.Parse(GlobalHelper._Global.GetSysOptionValue("SQLSERVER_MAJORVERSION", "-1"));
+                int num2 = int.Parse(GlobalHelper._Global.GetSysOptionValue("SQLSERVER_MINORVERSION", "-1"));
+                if (num == -1)
+                {
+                    message = "您还未升级数据库到T3 8.41.105；请先升级数据库后，再使用此功能";
+                    result = false;
+                }
+                else if (num2 == -1)
+                {
+                    message = "您还未升级数据库到T3 8.41.105；请先升级数据库后，再使用此功能";
+                    result = false;
+                }
+                else
+                {
+                    result = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                message = ex.ToString();
+                result = false;
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Ixdenex.MiddleWare.Service.Models;
+using Ixdenex.MiddleWare.Models;
+using Ixdenex.MiddleWare.Business;
+using System.Threading;
+
+namespace Ixdenex.MiddleWare.Service
+{
+    public static class GlobalHelper
+    {
+        public static bool _GlobalState = false;
+        public static Message _GlobalMsg = null;
+        public static Ixdenex.MiddleWare.Business.GlobalHelper _Global;
+        public static OtherUtility.FileUpgradeService fileSvc;
+        public static AutoBusinessHelper _AutoBusiness;
+        public static bool MustUpGrade = false;
+        public static RightsInfo StopRights = null;
+        public static bool allow_noregedit_use = false;
+
+        internal static Dictionary<string, TrasferedRequest> transfer_http_result;
+        private static System.Threading.Timer cleanTimer;
+
+        static GlobalHelper()
+        {
+            _GlobalState = true;
+
+            _GlobalMsg = new Message();
+            StopRights = new RightsInfo();
+            allow_noregedit_use = false;
+
+            transfer_http_result = new Dictionary<string, TrasferedRequest>();
+
+            try
+            {
+                // Fires first ten minutes after load, then every ten minutes, so an expired
+                // request can linger up to about twenty minutes.
+                cleanTimer = new Timer(chk => {
+                    var now = DateTime.Now;
+                    // ToArray takes a copy, so removing entries inside the loop does not break
+                    // enumeration of the dictionary.
+                    var requestTimeOutList = GlobalHelper.transfer_http_result.Values.ToArray();
+                    for (int i = 0; i < requestTimeOutList.Length; i++)
+                    {
+                        var requestTimeOut = requestTimeOutList[i];
+                        var requestSpan = now.Subtract(requestTimeOut.RequestTime);
+
+                        // 600 seconds; entries are removed by Token, which must match their
+                        // dictionary key.
+                        if (requestSpan.TotalSeconds > 10 * 60)
+                        {
+                            //已经10分钟还没处理的请求全部取消
+                            GlobalHelper.transfer_http_result.Remove(requestTimeOut.Token);
+                        }
+                    }
+                }, null, 10 * 60 * 1000, 10 * 60 * 1000);
+            }
+            catch (Exception ex)
+            {
+                _Global.WriterErrorLogToDataBase("清理transfer_http_result数组", ex.Message);
+            }
+        }
+
+        public static void ReCreateGlobalHelper()
+        {
+            try
+            {
+                // The state and message are passed by ref, so this constructor can set or clear
+                // them.
+                _Global = new Ixdenex.MiddleWare.Business.GlobalHelper(MiddleWareController.AppName, ref _GlobalState, ref _GlobalMsg, true);
+
+                if (_GlobalState)
+                {
+                    _AutoBusiness = new AutoBusinessHelper();
+
+                    // The business-load result replaces the state.
+                    _GlobalState = _AutoBusiness.LoadServiceBusiness(ref _GlobalMsg);
+                }
+
+                // Built even when the state is false.
+                fileSvc = new Service.OtherUtility.FileUpgradeService(System.AppDomain.CurrentDomain.BaseDirectory + "Upgrades", 20, new FileUpgradeDataProvider(), new OtherUtility.BandWidthController(256));
+            }
+            catch (Exception ex)
+            {
+                _GlobalState = false;
+
+                _GlobalMsg.Append(_Global.WriterErrorLogToDataBase("ReCreateGlobalHelper", "配置中间件系统异常：" + ex.ToString()));
+            }
+        }
+    }
+}

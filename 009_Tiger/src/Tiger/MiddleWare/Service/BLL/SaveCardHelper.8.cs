@@ -1,0 +1,6 @@
+namespace Tiger.MiddleWare.Service.BLL
+{
+    public partial class SaveCardHelper
+    {
+    }
+}
