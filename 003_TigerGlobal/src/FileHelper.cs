@@ -303,7 +303,7 @@ namespace Tiger.Global
 
         internal static string LookupMessage(int id)
         {
-            return ResourceLookup.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
+            return zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
         }
 
         internal static Image LoadImage(string sFile)

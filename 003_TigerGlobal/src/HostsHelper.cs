@@ -23,7 +23,7 @@ namespace Tiger.Global
             {
                 // Returns an empty list when the file is absent, so callers cannot tell a missing
                 // file from an empty one.
-                string text = ResourceLookup.JvcPLNnlO0s99rHu6y.HoWxXgoKb(290);
+                string text = zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(290);
                 if (!File.Exists(text))
                 {
                     result = new List<string>();
@@ -51,7 +51,7 @@ namespace Tiger.Global
         {
             try
             {
-                string path = ResourceLookup.JvcPLNnlO0s99rHu6y.HoWxXgoKb(290);
+                string path = zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(290);
                 if (!File.Exists(path))
                 {
                     // Dispose releases the handle that File.Create returns before the attributes

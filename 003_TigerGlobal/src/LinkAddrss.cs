@@ -71,7 +71,7 @@ namespace Tiger.Global
 
         private static string GetMessage(int id)
         {
-            return (string)ResourceLookup.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
+            return (string)zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
         }
     }
 }

@@ -19,6 +19,23 @@ namespace Globals.Result
         /// A reply built from data alone is always marked as successful, with no error text and no
         /// paging.
         /// </summary>
+        public TigerResult()
+        {
+        }
+
+        public TigerResult(bool result, string errMessage)
+        {
+            this.Result = result;
+            ErrMessage = errMessage;
+        }
+
+        public TigerResult(bool result, string errKey, string errMessage)
+        {
+            this.Result = result;
+            ErrKey = errKey;
+            ErrMessage = errMessage;
+        }
+
         public TigerResult(T _data)
         {
             this.Result = true;

@@ -5,17 +5,17 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Windows.Forms;
-using Ixdenex.Global;
-using Ixdenex.MiddleWare.Bussiness;
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.UI.Action.PackageService;
-using Ixdenex.MiddleWare.UI.Action.SoftInfo;
-using Ixdenex.Result;
-using Ixdenex.Utility;
-using Ixdenex.Utility.Product;
+using Tiger.Global;
+using Tiger.MiddleWare.Bussiness;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.UI.Action.PackageService;
+using Tiger.MiddleWare.UI.Action.SoftInfo;
+using Tiger.Result;
+using Tiger.Utility;
+using Tiger.Utility.Product;
 
-namespace Ixdenex.MiddleWare.UI
+namespace Tiger.MiddleWare.UI
 {
     /// <summary>
     /// 服务器设置窗体
@@ -166,7 +166,7 @@ namespace Ixdenex.MiddleWare.UI
         private System.Windows.Forms.Label label40;
         private System.Windows.Forms.Label label41;
         private System.Windows.Forms.GroupBox groupBox5;
-        private System.Windows.Forms.CheckBox cb_autoSyncIxdenexDomain;
+        private System.Windows.Forms.CheckBox cb_autoSyncTigerDomain;
         private System.Windows.Forms.CheckBox cb_https_tls;
         private System.Windows.Forms.Label label12;
         private System.Windows.Forms.Label label11;
@@ -211,7 +211,7 @@ namespace Ixdenex.MiddleWare.UI
                     num_checkrunState_time.Value = Convert.ToInt32(GlobalHelper._Global._MiddleWareArgs.ServiceCheckTime);
                     cb_syncdatetime.Checked = GlobalHelper._Global._MiddleWareArgs.SyncDateTime;
                     cb_minrun.Checked = GlobalHelper._Global._MiddleWareArgs.MinRun;
-                    cb_autoSyncIxdenexDomain.Checked = GlobalHelper._Global._MiddleWareArgs.AutoSyncIxdenexDomain;
+                    cb_autoSyncTigerDomain.Checked = GlobalHelper._Global._MiddleWareArgs.AutoSyncTigerDomain;
                     tb_database_uid.Text = GlobalHelper._Global._MiddleWareArgs.Uid;
                     tb_database_pwd.Text = GlobalHelper._Global._MiddleWareArgs.Pwd;
                     cb_auto_restart_system.Checked = GlobalHelper._Global._MiddleWareArgs.AutoRestart;

@@ -1,18 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ixdenex.MiddleWare.Service.Models;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Business;
+using Tiger.MiddleWare.Service.Models;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.Business;
 using System.Threading;
 
-namespace Ixdenex.MiddleWare.Service
+namespace Tiger.MiddleWare.Service
 {
     public static class GlobalHelper
     {
         public static bool _GlobalState = false;
         public static Message _GlobalMsg = null;
-        public static Ixdenex.MiddleWare.Business.GlobalHelper _Global;
+        public static Tiger.MiddleWare.Business.GlobalHelper _Global;
         public static OtherUtility.FileUpgradeService fileSvc;
         public static AutoBusinessHelper _AutoBusiness;
         public static bool MustUpGrade = false;
@@ -68,7 +68,7 @@ namespace Ixdenex.MiddleWare.Service
             {
                 // The state and message are passed by ref, so this constructor can set or clear
                 // them.
-                _Global = new Ixdenex.MiddleWare.Business.GlobalHelper(MiddleWareController.AppName, ref _GlobalState, ref _GlobalMsg, true);
+                _Global = new Tiger.MiddleWare.Business.GlobalHelper(MiddleWareController.AppName, ref _GlobalState, ref _GlobalMsg, true);
 
                 if (_GlobalState)
                 {

@@ -10,18 +10,18 @@ using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using LitJson;
 using Newtonsoft.Json;
-using Ixdenex.DataAccess.DataEntities;
-using Ixdenex.NewHandler.Handler;
-using Ixdenex.Global;
-using Ixdenex.Utility;
-using Ixdenex.MiddleWare.Models;
+using Tiger.DataAccess.DataEntities;
+using Tiger.NewHandler.Handler;
+using Tiger.Global;
+using Tiger.Utility;
+using Tiger.MiddleWare.Models;
 using System.Linq;
-using Ixdenex.MiddleWare.Service.BLL;
-using Ixdenex.MiddleWare.Business;
+using Tiger.MiddleWare.Service.BLL;
+using Tiger.MiddleWare.Business;
 
-namespace Ixdenex.MiddleWare.Service
+namespace Tiger.MiddleWare.Service
 {
-    public partial class IxdenexAppService
+    public partial class TigerAppService
     {
         /// <summary>
         /// 手机APP重新获取一次价格
@@ -29,8 +29,8 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        [WebInvoke(Method = "POST", UriTemplate = "IxdenexAppReGetItemPrice", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        string IxdenexAppReGetItemPrice(System.IO.Stream stream)
+        [WebInvoke(Method = "POST", UriTemplate = "TigerAppReGetItemPrice", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        string TigerAppReGetItemPrice(System.IO.Stream stream)
         {
             string rs = "";
             try
@@ -118,8 +118,8 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        [WebInvoke(Method = "POST", UriTemplate = "IxdenexAppInit", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        string IxdenexAppInit(System.IO.Stream stream)
+        [WebInvoke(Method = "POST", UriTemplate = "TigerAppInit", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        string TigerAppInit(System.IO.Stream stream)
         {
             string rs = "";
             try
@@ -160,8 +160,8 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        [WebInvoke(Method = "POST", UriTemplate = "IxdenexAppAddPayFlow", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        string IxdenexAppAddPayFlow(System.IO.Stream stream)
+        [WebInvoke(Method = "POST", UriTemplate = "TigerAppAddPayFlow", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        string TigerAppAddPayFlow(System.IO.Stream stream)
         {
             string rs = "";
             try
@@ -200,8 +200,8 @@ namespace Ixdenex.MiddleWare.Service
         /// <returns></returns>
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        [WebInvoke(Method = "POST", UriTemplate = "IxdenexAppSmileInit", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        string IxdenexAppSmileInit(System.IO.Stream stream)
+        [WebInvoke(Method = "POST", UriTemplate = "TigerAppSmileInit", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        string TigerAppSmileInit(System.IO.Stream stream)
         {
             string rs = "";
             try
@@ -224,7 +224,7 @@ namespace Ixdenex.MiddleWare.Service
                     WXPayCode = ParaDictionary["WXPayCode"].ToString();
                 }
 
-                rs = IxdenexAppSmileHandler.Init(PaymentCode, WXPayCode);
+                rs = TigerAppSmileHandler.Init(PaymentCode, WXPayCode);
             }
             catch (Exception err)
             {
@@ -239,8 +239,8 @@ namespace Ixdenex.MiddleWare.Service
         /// </summary>
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        [WebInvoke(Method = "POST", UriTemplate = "IxdenexAppGetPaymentDesc", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        string IxdenexAppGetPaymentDesc(System.IO.Stream stream)
+        [WebInvoke(Method = "POST", UriTemplate = "TigerAppGetPaymentDesc", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        string TigerAppGetPaymentDesc(System.IO.Stream stream)
         {
             string rs = "";
 

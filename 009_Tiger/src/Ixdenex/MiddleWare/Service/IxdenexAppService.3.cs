@@ -6,14 +6,14 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Web.Services.Protocols;
 using LitJson;
-using Ixdenex.App.Service;
-using Ixdenex.Global;
-using Ixdenex.MiddleWare.Models;
-using IxdenexData.ClientModels;
+using Tiger.App.Service;
+using Tiger.Global;
+using Tiger.MiddleWare.Models;
+using TigerData.ClientModels;
 
-namespace Ixdenex.MiddleWare.Service
+namespace Tiger.MiddleWare.Service
 {
-    public partial class IxdenexAppService
+    public partial class TigerAppService
     {
         /// <summary>
         /// 添加离线设备
@@ -134,8 +134,8 @@ namespace Ixdenex.MiddleWare.Service
         /// </summary>
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        [WebInvoke(UriTemplate = "IxdenexAppUploadLog", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private void IxdenexAppUploadLog(Stream stream)
+        [WebInvoke(UriTemplate = "TigerAppUploadLog", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
+        private void TigerAppUploadLog(Stream stream)
         {
             string jsonstr = string.Empty;
             try
@@ -155,17 +155,17 @@ namespace Ixdenex.MiddleWare.Service
                 // null part is rejected too.
                 if (!IsPlainFileName(servicemac) || !IsPlainFileName(AppID) || !IsPlainFileName(LoginName))
                 {
-                    MyLog.Error("IxdenexAppUploadLog 日志文件名无效");
+                    MyLog.Error("TigerAppUploadLog 日志文件名无效");
                     return;
                 }
                 // For example, deviceId "d1" and appID "a2" give the directory BaseDirectory +
-                // "IxdenexAppLog_d1a2".
-                string logDir = AppDomain.CurrentDomain.BaseDirectory + "IxdenexAppLog_" + servicemac + AppID;
+                // "TigerAppLog_d1a2".
+                string logDir = AppDomain.CurrentDomain.BaseDirectory + "TigerAppLog_" + servicemac + AppID;
                 if (!Directory.Exists(logDir))
                     Directory.CreateDirectory(logDir);
-                // With loginName "u" this gives "IxdenexAppLog_d1a2_u", directly under
+                // With loginName "u" this gives "TigerAppLog_d1a2_u", directly under
                 // BaseDirectory next to the directory above, not inside it.
-                string logFile = AppDomain.CurrentDomain.BaseDirectory + "IxdenexAppLog_" + servicemac + AppID + "_" + LoginName;
+                string logFile = AppDomain.CurrentDomain.BaseDirectory + "TigerAppLog_" + servicemac + AppID + "_" + LoginName;
                 // An existing file is never overwritten, so only the first upload for a device,
                 // app and login pair is kept.
                 if (!File.Exists(logFile))
@@ -173,7 +173,7 @@ namespace Ixdenex.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                MyLog.Error("IxdenexAppUploadLog Controller中有一个远程接口被请求invoke发生异常：" + ex.ToString());
+                MyLog.Error("TigerAppUploadLog Controller中有一个远程接口被请求invoke发生异常：" + ex.ToString());
             }
         }
 
@@ -189,24 +189,24 @@ namespace Ixdenex.MiddleWare.Service
         #endregion
 
         /// <summary>
-        /// (废弃）IxdenexApp发起运行
+        /// (废弃）TigerApp发起运行
         /// </summary>
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(UriTemplate = "AppExecute", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         public string AppExecute(Stream stream)
         {
-            //IxdenexApp 发起请求
+            //TigerApp 发起请求
             var jsonstr = string.Empty;
             var OpeType = string.Empty;
             var OtherData = string.Empty;
-            IxdenexResult ixdenexResult = null;
+            TigerResult ixdenexResult = null;
             string result = string.Empty;
             TempVerifysignEntity tvs1 = null;
             VerifySession verifysession = null;
             // Reading and parsing are outside any try block, so a malformed body or a missing
             // OpeType or OtherData key raises to the WCF host instead of producing a
-            // IxdenexResult.
+            // TigerResult.
             using (StreamReader sr = new StreamReader(stream))
             {
                 jsonstr = sr.ReadToEnd();
@@ -215,7 +215,7 @@ namespace Ixdenex.MiddleWare.Service
             var bodyJsonObject = JsonMapper.ToObject(jsonstr);
             OpeType = bodyJsonObject["OpeType"].ToString();
             OtherData = bodyJsonObject["OtherData"].ToString();
-            ixdenexResult = new IxdenexResult();
+            ixdenexResult = new TigerResult();
             // -10010 marks missing input. It is set here and for an empty OtherData, but not for a
             // blocked type or a failed conversion.
             if (string.IsNullOrEmpty(OpeType))

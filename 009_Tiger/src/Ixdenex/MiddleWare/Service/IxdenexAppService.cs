@@ -9,41 +9,41 @@ using System.Management;
 using System.Web;
 using System.Web.Services;
 using System.Web.Services.Protocols;
-using Ixdenex.App;
-using Ixdenex.App.Comm;
-using Ixdenex.Drawing;
-using Ixdenex.HttpHandlers;
-using Ixdenex.IO;
-using Ixdenex.MiddleWare.Service.BLL;
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Business.BLL;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Service;
-using Ixdenex.Model;
-using Ixdenex.Net;
-using Ixdenex.NewHandler;
-using Ixdenex.Queue;
-using Ixdenex.Utils.App;
+using Tiger.App;
+using Tiger.App.Comm;
+using Tiger.Drawing;
+using Tiger.HttpHandlers;
+using Tiger.IO;
+using Tiger.MiddleWare.Service.BLL;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Business.BLL;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.Service;
+using Tiger.Model;
+using Tiger.Net;
+using Tiger.NewHandler;
+using Tiger.Queue;
+using Tiger.Utils.App;
 using WX;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Ixdenex.Util;
+using Tiger.Util;
 using System.ServiceModel.Activation;
-using Ixdenex.CommonHelper;
+using Tiger.CommonHelper;
 using System.Web.UI.HtmlControls;
-using Ixdenex.Drawing.Image;
+using Tiger.Drawing.Image;
 using System.Collections.Concurrent;
 using System.ServiceModel.Web;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
-using Ixdenex.MobileReport.WcfService;
+using Tiger.MobileReport.WcfService;
 using System.Runtime.Serialization.Json;
 using System.Web.Configuration;
 using System.Security.Cryptography;
 using System.Text;
 
 
-namespace Ixdenex.MiddleWare.Service
+namespace Tiger.MiddleWare.Service
 {
     [SoapRpcService(RoutingStyle = SoapServiceRoutingStyle.SoapAction)]
     [ServiceContract]
@@ -51,12 +51,12 @@ namespace Ixdenex.MiddleWare.Service
        ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
     [ServiceThrottling(maxConcurrentCalls: 2000, maxConcurrentInstances: 2000, maxConcurrentSessions: 2000)]
     [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    public class  IxdenexAppService 
+    public class  TigerAppService 
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        [WebInvoke(UriTemplate = "IxdenexAppGetItem", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
+        [WebInvoke(UriTemplate = "TigerAppGetItem", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [OperationContract]
-        string IxdenexAppGetItem(System.IO.Stream stream)
+        string TigerAppGetItem(System.IO.Stream stream)
         {
             #region "GetItem"
             NameValueCollection requestParm = null;
@@ -152,9 +152,9 @@ namespace Ixdenex.MiddleWare.Service
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        [WebInvoke(UriTemplate = "IxdenexAppGetItemPrice", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
+        [WebInvoke(UriTemplate = "TigerAppGetItemPrice", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [OperationContract]
-        string IxdenexAppGetItemPrice(System.IO.Stream stream)
+        string TigerAppGetItemPrice(System.IO.Stream stream)
         {
             #region "GetItemPrice"
             NameValueCollection requestParm = null;

@@ -1,6 +1,6 @@
-namespace Ixdenex.MiddleWare.Service
+namespace Tiger.MiddleWare.Service
 {
-    public class IxdenexResult
+    public class TigerResult
     {
         /// <summary>
         /// 结果
@@ -32,7 +32,7 @@ namespace Ixdenex.MiddleWare.Service
         /// <summary>
         /// 构造函数
         /// </summary>
-        public IxdenexResult()
+        public TigerResult()
         {
             // A new result starts as a failure with error key 0 and an empty message, so a caller
             // must set Result to true explicitly on success.

@@ -15,15 +15,15 @@ using System.Threading;
 using Newtonsoft.Json.Linq;
 using LitJson;
 
-using Ixdenex.Global;
-using Ixdenex.Utility;
-using Ixdenex.MiddleWare.Service.BLL;
-using Ixdenex.MiddleWare.Service.Handlers.UploadLog;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.Alipay.Trade;
+using Tiger.Global;
+using Tiger.Utility;
+using Tiger.MiddleWare.Service.BLL;
+using Tiger.MiddleWare.Service.Handlers.UploadLog;
+using Tiger.MiddleWare.Models;
+using Tiger.Alipay.Trade;
 
 
-namespace Ixdenex.MiddleWare.Service
+namespace Tiger.MiddleWare.Service
 {
     /// <summary>
     /// 中台基础类
@@ -211,7 +211,7 @@ namespace Ixdenex.MiddleWare.Service
                 string html = "";
                 string jsonResult = "";
                 W82NewRetMsg hwgzfRetMsg = new W82NewRetMsg();
-                hwgzfRetMsg.State = Ixdenex.Global.HttpHelper.HwjzfPostHttp(url, parameters, ref html, ref jsonResult, GlobalHelper._Global._MiddleWareArgs);
+                hwgzfRetMsg.State = Tiger.Global.HttpHelper.HwjzfPostHttp(url, parameters, ref html, ref jsonResult, GlobalHelper._Global._MiddleWareArgs);
 
                 hwgzfRetMsg.Message = string.IsNullOrEmpty(html) ? "" : html;
                 hwgzfRetMsg.RetValue = ((string.IsNullOrEmpty(jsonResult) ? "" : jsonResult.Replace("[unreadable]", "")));
@@ -376,7 +376,7 @@ return CreateCertImageHelper.CreateCertImage(parameters, content);
         /// <param name="itemString">交易商品数据</param>
         /// <param name="otherParameters">自定义参数0，1，2，……</param>
         /// <returns></returns>
-        public virtual W82OrderResult IxdenexPaySubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string branchNo, string cashierNo, string terminalID, string itemString, string[] otherParameters)
+        public virtual W82OrderResult TigerPaySubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string branchNo, string cashierNo, string terminalID, string itemString, string[] otherParameters)
         {
             string msg = string.Empty;
             W82OrderResult result = new W82OrderResult();
@@ -398,19 +398,19 @@ return CreateCertImageHelper.CreateCertImage(parameters, content);
             msg = (string)GlobalHelper._Global.GetParameterValue("pagesetup", "jxcmoney");
             if (msg == "jxcmoney")
             {
-                return IxdenexPayHelper.DefaultChannelPay(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
+                return TigerPayHelper.DefaultChannelPay(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             if (msg == "channel2")
             {
-                return IxdenexPayHelper.SecondChannelPay(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
+                return TigerPayHelper.SecondChannelPay(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             if (msg == "channel3")
             {
-                return IxdenexPayHelper.ThirdChannelPay(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
+                return TigerPayHelper.ThirdChannelPay(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             if (msg == "channel4")
             {
-                return Ixdenex.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.Pay(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString, 1);
+                return Tiger.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.Pay(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString, 1);
             }
 
             result = new W82OrderResult();

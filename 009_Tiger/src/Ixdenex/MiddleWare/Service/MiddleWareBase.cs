@@ -29,18 +29,18 @@ using System.Security.AccessControl;
 using New_HS_VER2_BillManage;
 using HS_BillManage.Bills;
 
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Service;
-using Ixdenex.MiddleWare.Service.BLL;
-using Ixdenex.NewHandler.Handler;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.Service;
+using Tiger.MiddleWare.Service.BLL;
+using Tiger.NewHandler.Handler;
 using Ulits;
 
-using Ixdenex.Alipay.Trade;
+using Tiger.Alipay.Trade;
 
 
 
-namespace Ixdenex.MiddleWare.Service
+namespace Tiger.MiddleWare.Service
 {
     public abstract partial class MiddleWareBase : IMiddleWare
     {

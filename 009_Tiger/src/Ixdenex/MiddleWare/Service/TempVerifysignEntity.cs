@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Ixdenex.MiddleWare.Service
+namespace Tiger.MiddleWare.Service
 {
     public class TempVerifysignEntity
     {

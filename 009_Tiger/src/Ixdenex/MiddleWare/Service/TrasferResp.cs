@@ -1,6 +1,6 @@
 using System.ServiceModel;
 
-namespace Ixdenex.MiddleWare.Service
+namespace Tiger.MiddleWare.Service
 {
     /// <summary>
     /// 统一数据的响应

@@ -1,6 +1,6 @@
 using System;
 
-namespace Ixdenex.MiddleWare.Service
+namespace Tiger.MiddleWare.Service
 {
     /// <summary>
     /// 透传请求

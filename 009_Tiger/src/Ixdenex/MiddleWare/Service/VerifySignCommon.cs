@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Ixdenex.MiddleWare.Service
+namespace Tiger.MiddleWare.Service
 {
     /// <summary>
     /// 验签用实体类

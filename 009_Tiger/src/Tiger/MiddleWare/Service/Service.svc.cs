@@ -163,7 +163,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetStringResource(int id)
         {
-            return StringHost.StringTable.HoWxXgoKb(id);
+            return zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
         }
 
         /// <summary>

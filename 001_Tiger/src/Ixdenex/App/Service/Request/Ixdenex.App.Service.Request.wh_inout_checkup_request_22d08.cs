@@ -5,10 +5,10 @@ using Newtonsoft.Json;
 using System.Data;
 using Globals;
 using Globals.Result;
-using Ixdenex.App.Service.Utility;
-using Ixdenex.App.Service.Tool;
+using Tiger.App.Service.Utility;
+using Tiger.App.Service.Tool;
 
-namespace Ixdenex.App.Service.Request
+namespace Tiger.App.Service.Request
 {
     public class wh_inout_checkup_request : base_request, InterFace.IRequest
     {
@@ -18,8 +18,8 @@ namespace Ixdenex.App.Service.Request
         public string Execute()
         {
             string result = "";
-            IxdenexResult<int> queryResult;
-            IxdenexResult<DataTable> tbsTR;
+            TigerResult<int> queryResult;
+            TigerResult<DataTable> tbsTR;
 
             try
             {
@@ -48,7 +48,7 @@ where r.BILLNO in ({0}) and i.INOUTID in ({1})", checkupList, flowIdList);
                     return result;
                 }
 
-                IxdenexResult<List<string>> idsTR = new IxdenexResult<List<string>>(flow_ids.Split(new char[] { ',' }).ToList());
+                TigerResult<List<string>> idsTR = new TigerResult<List<string>>(flow_ids.Split(new char[] { ',' }).ToList());
                 idsTR.Tag = checkup;
                 result = JsonConvert.SerializeObject(idsTR);
             }

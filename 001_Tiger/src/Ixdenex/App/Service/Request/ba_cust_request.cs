@@ -3,9 +3,9 @@ using Newtonsoft.Json;
 using System;
 using System.ServiceModel.Web;
 using System.Data;
-using Ixdenex.App.Service.Utility;
+using Tiger.App.Service.Utility;
 
-namespace Ixdenex.App.Service.Request
+namespace Tiger.App.Service.Request
 {
     public class ba_cust_request : base_achieve_request, InterFace.IRequest
     {
@@ -40,7 +40,7 @@ namespace Ixdenex.App.Service.Request
             sql_diy = "";
             sql = sql_where;
 
-            IxdenexResult<DataTable> result = DataService.GetDataForSql<DataTable>(
+            TigerResult<DataTable> result = DataService.GetDataForSql<DataTable>(
                 dbHelper,
                 sql_query,
                 sql,

@@ -1,4 +1,4 @@
-namespace Ixdenex.App.Service.Request
+namespace Tiger.App.Service.Request
 {
     using ChnCharInfo;
     using Globals.Result;
@@ -8,11 +8,11 @@ namespace Ixdenex.App.Service.Request
     using System.Data;
     using System.IO;
     using System.Text;
-    using Ixdenex.App.Service.InterFace;
-    using Ixdenex.App.Service.Models;
-    using Ixdenex.App.Service.Tool;
-    using Ixdenex.App.Service.Utility;
-    using Ixdenex.DataAccessEx;
+    using Tiger.App.Service.InterFace;
+    using Tiger.App.Service.Models;
+    using Tiger.App.Service.Tool;
+    using Tiger.App.Service.Utility;
+    using Tiger.DataAccessEx;
 
     public class ba_item_create_request : base_request, IRequest
     {
@@ -124,7 +124,7 @@ namespace Ixdenex.App.Service.Request
                         // as one batch.
                         List<ItemCreate> itemCreateList = JsonConvert.DeserializeObject<List<ItemCreate>>(File.ReadAllText(filepath));
                         Correcting(itemCreateList);
-                        IxdenexResult<string> res = DataOper(itemCreateList);
+                        TigerResult<string> res = DataOper(itemCreateList);
                         // Processing stops at the first file that fails. Files handled before it
                         // have already been written and renamed, and later files are not read.
                         if (!res.Result)
@@ -156,8 +156,8 @@ namespace Ixdenex.App.Service.Request
             {
                 // Any exception, including bad JSON or a missing folder, becomes a failed result
                 // with ErrKey "err_test".
-                Ixdenex.App.Service.Tool.Logs.Error("err_test", ex.Message);
-                IxdenexResult<string> zxs = new IxdenexResult<string>(false, ex.Message);
+                Tiger.App.Service.Tool.Logs.Error("err_test", ex.Message);
+                TigerResult<string> zxs = new TigerResult<string>(false, ex.Message);
                 zxs.ErrKey = "err_test";
                 returnJson = JsonConvert.SerializeObject(zxs);
             }
@@ -169,7 +169,7 @@ namespace Ixdenex.App.Service.Request
         ///数据库执行操作
         ///</summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private IxdenexResult<string> DataOper(List<ItemCreate> items)
+        private TigerResult<string> DataOper(List<ItemCreate> items)
         {
             StringBuilder sb = new StringBuilder();
 
@@ -195,23 +195,23 @@ namespace Ixdenex.App.Service.Request
 
             // All statements go to the database as one batch. The first row's errKey decides the
             // outcome, and an empty errKey means success.
-            IxdenexResult<DataTable> res = DataService.GetDataForSql<DataTable>(dbHelper, sb.ToString());
+            TigerResult<DataTable> res = DataService.GetDataForSql<DataTable>(dbHelper, sb.ToString());
             if (res.Result == true)
             {
                 // If the batch returns no rows, Rows[0] throws, and Execute turns that into a
                 // failed result.
                 if (res.Data.Rows[0]["errKey"].ToString() == "")
                 {
-                    return new IxdenexResult<string>("");
+                    return new TigerResult<string>("");
                 }
                 else
                 {
-                    return new IxdenexResult<string>(false, res.Data.Rows[0]["errMsg"].ToString());
+                    return new TigerResult<string>(false, res.Data.Rows[0]["errMsg"].ToString());
                 }
             }
             else
             {
-                return new IxdenexResult<string>(false, res.ErrMessage)
+                return new TigerResult<string>(false, res.ErrMessage)
                 {
                     ErrKey = res.ErrKey,
                 };
@@ -226,7 +226,7 @@ namespace Ixdenex.App.Service.Request
         {
             if (string.IsNullOrEmpty(GenerateItemNoType))
             {
-                Globals.Result.IxdenexResult<string> res2 = new Globals.Result.IxdenexResult<string>(false, "ZILONGAPI缺少GenerateItemNoType 参数");
+                Globals.Result.TigerResult<string> res2 = new Globals.Result.TigerResult<string>(false, "ZILONGAPI缺少GenerateItemNoType 参数");
                 res2.ErrKey = "err_test";
                 return (string)JsonConvert.SerializeObject(res2);
             }

@@ -1,10 +1,10 @@
 using System;
 using Globals;
 using Newtonsoft.Json;
-using Ixdenex.App.Service.InterFace;
-using Ixdenex.App.Service.Models;
+using Tiger.App.Service.InterFace;
+using Tiger.App.Service.Models;
 
-namespace Ixdenex.App.Service.Request
+namespace Tiger.App.Service.Request
 {
     public class down_ba_sup_request : down_request, IRequest
     {
@@ -14,7 +14,7 @@ namespace Ixdenex.App.Service.Request
 
             try
             {
-                Result.IxdenexResult<DownFile> UpdateResult = new Result.IxdenexResult<DownFile>();
+                Result.TigerResult<DownFile> UpdateResult = new Result.TigerResult<DownFile>();
                 UpdateResult.Result = true;
                 // A prepared file for this table is returned as is, with no fetch or write.
                 DownFile lastZip = getLastFile(tb_name);
@@ -68,9 +68,9 @@ namespace Ixdenex.App.Service.Request
                     else
                     {
                         // A failed fetch returns the fetch's own ErrKey, not "reqerror".
-                        Result.IxdenexResult<string> IxdenexError = new Result.IxdenexResult<string>(false, dataA.ErrMessage);
-                        IxdenexError.ErrKey = dataA.ErrKey;
-                        return JsonConvert.SerializeObject(IxdenexError);
+                        Result.TigerResult<string> TigerError = new Result.TigerResult<string>(false, dataA.ErrMessage);
+                        TigerError.ErrKey = dataA.ErrKey;
+                        return JsonConvert.SerializeObject(TigerError);
                     }
                     string param = "";
 
@@ -89,15 +89,15 @@ namespace Ixdenex.App.Service.Request
                     {
                         // A zip result that does not allow updates is sent back as a failure, with
                         // its memo as the message.
-                        Result.IxdenexResult<string> IxdenexReturnA = new Result.IxdenexResult<string>(false, UpdateResult.Data.memo);
-                        IxdenexReturnA.ErrKey = "reqerror";
-                        return JsonConvert.SerializeObject(IxdenexReturnA);
+                        Result.TigerResult<string> TigerReturnA = new Result.TigerResult<string>(false, UpdateResult.Data.memo);
+                        TigerReturnA.ErrKey = "reqerror";
+                        return JsonConvert.SerializeObject(TigerReturnA);
                     }
                 }
             }
             catch (Exception ex)
             {
-                Result.IxdenexResult<string> Error = new Result.IxdenexResult<string>(false, ex.Message);
+                Result.TigerResult<string> Error = new Result.TigerResult<string>(false, ex.Message);
                 Error.ErrKey = "reqerror";
                 return JsonConvert.SerializeObject(Error);
             }

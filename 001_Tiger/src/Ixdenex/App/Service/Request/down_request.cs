@@ -4,9 +4,9 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.ServiceModel.Web;
-using Ixdenex.App.Service.Utility;
+using Tiger.App.Service.Utility;
 
-namespace Ixdenex.App.Service.Request
+namespace Tiger.App.Service.Request
 {
     public class down_request : Request.base_request
     {
@@ -30,7 +30,7 @@ namespace Ixdenex.App.Service.Request
         /// <returns></returns>
         protected string getLoactMaxFileName(string key, ref long maxfn)
         {
-            string path = Ixdenex.App.Service.Utility.Utility.getCurrentPath(serial_no, writekey);
+            string path = Tiger.App.Service.Utility.Utility.getCurrentPath(serial_no, writekey);
             string filename = "";
 
             var filenames = Directory.GetFiles(path, key + "_*.json");
@@ -112,7 +112,7 @@ namespace Ixdenex.App.Service.Request
                     strmax.Substring(10, 2));
 
                 sql = "select allow_updates from " + tb_name + " where createtime>@createtime";
-                Globals.Result.IxdenexResult<object> rtn_db = DataService.ExecuteScalar(this.dbHelper, sql, new SqlParameter[] { new SqlParameter("@createtime", dt.ToString("yyyy-MM-dd HH:mm")) });
+                Globals.Result.TigerResult<object> rtn_db = DataService.ExecuteScalar(this.dbHelper, sql, new SqlParameter[] { new SqlParameter("@createtime", dt.ToString("yyyy-MM-dd HH:mm")) });
 
                 if (rtn_db.Data != null)
                 {
@@ -152,7 +152,7 @@ namespace Ixdenex.App.Service.Request
         /// <returns></returns>
         protected bool delFiles(string theme, string key)
         {
-            string path = Ixdenex.App.Service.Utility.Utility.getCurrentPath(serial_no, writekey) + "\\" + key;
+            string path = Tiger.App.Service.Utility.Utility.getCurrentPath(serial_no, writekey) + "\\" + key;
 
             if (!Directory.Exists(path))
             {
@@ -178,7 +178,7 @@ namespace Ixdenex.App.Service.Request
         /// <returns></returns>
         protected bool checkFile(string key)
         {
-            string path = Ixdenex.App.Service.Utility.Utility.getCurrentPath(serial_no, writekey) + "\\" + key;
+            string path = Tiger.App.Service.Utility.Utility.getCurrentPath(serial_no, writekey) + "\\" + key;
 
             if (!Directory.Exists(path))
             {

@@ -2,10 +2,10 @@ using System;
 using System.IO;
 using System.Drawing;
 using Globals;
-using Ixdenex.App.Service.Utility;
-namespace Ixdenex.App.Service.Request
+using Tiger.App.Service.Utility;
+namespace Tiger.App.Service.Request
 {
-    public class imge_64_request : base_request, Ixdenex.App.Service.InterFace.IRequest
+    public class imge_64_request : base_request, Tiger.App.Service.InterFace.IRequest
     {
         public string cdir { get; set; }
         public string filename { get; set; }
@@ -60,7 +60,7 @@ namespace Ixdenex.App.Service.Request
             }
             // Only a PNG data-URL prefix is stripped; other prefixes are passed to the decoder
             // unchanged.
-            Image image = Globals.IxdenexConver.Base64StringToImage(img64.Replace("data:image/png;base64,", string.Empty));
+            Image image = Globals.TigerConver.Base64StringToImage(img64.Replace("data:image/png;base64,", string.Empty));
             image.Save(target);
 
             // The clock record gets the same uuid, serial_no and oper_id as this request, plus the
@@ -69,7 +69,7 @@ namespace Ixdenex.App.Service.Request
             user_Logger.uuid = uuid;
             user_Logger.serial_no = serial_no;
             user_Logger.oper_id = oper_id;
-            user_Logger.SaveImg(id, Globals.IxdenexConver.ImageToBytes(image));
+            user_Logger.SaveImg(id, Globals.TigerConver.ImageToBytes(image));
             return new { Result = true, Description = "成功",ErrCode="0" }.JsonString();
         }
 

@@ -2,15 +2,15 @@ using System;
 using System.Data;
 using Newtonsoft.Json;
 using System.Linq;
-using Ixdenex.App.Service.Utility;
+using Tiger.App.Service.Utility;
 using System.Data.SqlClient;
 
-namespace Ixdenex.App.Service.Request
+namespace Tiger.App.Service.Request
 {
     /// <summary>
     /// 查询商品值别图片请求类
     /// </summary>
-    public class q_item_image_request : base_request, Ixdenex.App.Service.InterFace.IRequestExtend
+    public class q_item_image_request : base_request, Tiger.App.Service.InterFace.IRequestExtend
     {
         public string item_no { get; set; }
 
@@ -23,7 +23,7 @@ namespace Ixdenex.App.Service.Request
 
             try
             {
-                Globals.Result.IxdenexResult<object> eee = (DataService.ExecuteScalar(dbHelper, sql, new SqlParameter[] { new SqlParameter("@item_no", item_no ?? "") }));
+                Globals.Result.TigerResult<object> eee = (DataService.ExecuteScalar(dbHelper, sql, new SqlParameter[] { new SqlParameter("@item_no", item_no ?? "") }));
                 if (!eee.Result)
                 {
                     return null;
@@ -119,7 +119,7 @@ namespace Ixdenex.App.Service.Request
         }
 
 
-        public Globals.Result.IxdenexResult<DataTable> Realize()
+        public Globals.Result.TigerResult<DataTable> Realize()
         {
             string sql = "select top (1000) * from dblink_pm_spec where begin_date<=getdate() and end_date>=getdate() ";
 

@@ -3,12 +3,12 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Ixdenex.App.Service.InterFace;
-using Ixdenex.App.Service.Models;
-using Ixdenex.App.Service.Utility;
+using Tiger.App.Service.InterFace;
+using Tiger.App.Service.Models;
+using Tiger.App.Service.Utility;
 using System.Data;
-using Ixdenex.App.Service.Tool;
-namespace Ixdenex.App.Service.Request
+using Tiger.App.Service.Tool;
+namespace Tiger.App.Service.Request
 {
     /// <summary>
     /// 最近進貨
@@ -34,7 +34,7 @@ namespace Ixdenex.App.Service.Request
                     DateTime d;
                     if (!DateTime.TryParse(start_date, out d)) return JsonTools.SerializeObject(new { result = false, err_code = 100, err_msg = "日期格式不正确" });
                     if (!DateTime.TryParse(end_date, out d)) return JsonTools.SerializeObject(new { result = false, err_code = 100, err_msg = "日期格式不正确" });
-                    var dr = Ixdenex.App.Service.Utility.Utility.LatelyPurItems(dbHelper, System.DateTime.Parse(start_date), System.DateTime.Parse(end_date).AddDays(1).AddMilliseconds(-1), class_no, branch_no, search, true);
+                    var dr = Tiger.App.Service.Utility.Utility.LatelyPurItems(dbHelper, System.DateTime.Parse(start_date), System.DateTime.Parse(end_date).AddDays(1).AddMilliseconds(-1), class_no, branch_no, search, true);
                     foreach (System.Data.DataRow item in dr.Rows)
                     {
                         string itemNo = item["ITEMNO"].ToString();
@@ -54,7 +54,7 @@ namespace Ixdenex.App.Service.Request
         /// </summary>
         /// <param name="class_no">商品类别代号S118</param>
         /// <param name="itemNoList">商品编号列表</param>
-        private Globals.Result.IxdenexResult<List<BaItem>> Items(string class_no, List<string> itemNoList)
+        private Globals.Result.TigerResult<List<BaItem>> Items(string class_no, List<string> itemNoList)
         {
             class_no = class_no.Trim();
             List<BaItem> lBaItem = new List<BaItem>();
@@ -197,7 +197,7 @@ GROUP BY
                 }
                 else
                 {
-                    return new IxdenexResult<List<BaItem>>(lBaItem); //没有找到商品
+                    return new TigerResult<List<BaItem>>(lBaItem); //没有找到商品
                 }
             }
             if (source == "Scan")
@@ -221,7 +221,7 @@ GROUP BY
             string columns = "WH_NO,ITEMNO,OLD_ITEMNO,ITEM_SNAME,ITEM_NAME,ITEM_ENAME,ITEM_CNAME,MEASURES,ITEM_UNIT,ITEM_STANDARD,PRICE,QTY,TOT_AMT,ITEM_CLASS,CLASS_NO,CLASS_MEMO,SUP_NO,SUP_SNAME,SUP_NAME,BARCODE_NO,BARCODE_DESCRIPTION,ITEM_ADD_DATE,UNMEMO,BATCH_NO,REORDER_QTY,REORDER_MAX,REORDER_MIN,END_DATE,LIMIT_DAYS,EXPIRY_DATE,EXPWARN_DAYS,WARRANTY_DAYS,VIRTUAL_ITEM_MARK,SPECIAL_PRICE_MARK,ITEM_RATE,S36_POINTS_NO,ITEM_BASE_NO,ITEM_BASE_ID,REL_ITEM,TAX_SALES_AMOUNT,REL_EXT_NO,REL_URL,IS_EXEMPT_TAX,TAX_TYPE,PROMOTED_RATE,REBATE_RATE,POINTS_QTY,FLOW_REL_ITEM,PRODUCER_CODE,PRODUCER_NAME,TRADUCER_CODE,TRADUCER_NAME,OWNER_CODE,OWNER_NAME,CLASS_NO_FIRST,CLASS_NO_SECOND,MEBERFLAG,MODIFICATOR,MODI_DATE,BOX_QTY,BUYER_YG,PROMOTED_TYPE,PROMOTED_NO,ITEM_KIND,END_ITEM_MARK,INVALID_MARK,REDUCE_PRICE,OLD_PRICE,USE_FLAG,PLU_FLAG,ITEM_WEIGHT,POINTS_TYPE_NO,POINTS_ORGANIZE_NO,SELECTED_FLAG";
             string groupBy = "";
             string[] kind = "1,2,4,5".Split(',');
-            var result = Ixdenex.App.Service.Utility.DataService.GetDataForSql<List<BaItem>>(dbHelper, sqlStr, whereClause: sqlGroup, orderBy: orderBy, columns: columns, groupBy: groupBy, kind: kind, pageSize: pageSize, page: page);
+            var result = Tiger.App.Service.Utility.DataService.GetDataForSql<List<BaItem>>(dbHelper, sqlStr, whereClause: sqlGroup, orderBy: orderBy, columns: columns, groupBy: groupBy, kind: kind, pageSize: pageSize, page: page);
             if (!result.Result) return null;
             return result;
         }
@@ -240,7 +240,7 @@ GROUP BY
             try
             {
                 PosPluFreshInfo posPluFresh = new PosPluFreshInfo();
-                IxdenexResult<System.Data.DataTable> fresh = DataService.GetDataForSql<System.Data.DataTable>(dbHelper, $"SELECT MAINTAIN_KEY,MAINTAIN_VALUE FROM [SYSTEM_CONFIG] WITH(NOLOCK) WHERE MAINTAIN_MODULE = 'POS' AND MAINTAIN_KEY IN ('POS_PLU_FRESH_NO','POS_PLU_FRESH_TYPE','POS_PLU_FRESH_AMT','POS_PLU_FRESH_TYPE18')");
+                TigerResult<System.Data.DataTable> fresh = DataService.GetDataForSql<System.Data.DataTable>(dbHelper, $"SELECT MAINTAIN_KEY,MAINTAIN_VALUE FROM [SYSTEM_CONFIG] WITH(NOLOCK) WHERE MAINTAIN_MODULE = 'POS' AND MAINTAIN_KEY IN ('POS_PLU_FRESH_NO','POS_PLU_FRESH_TYPE','POS_PLU_FRESH_AMT','POS_PLU_FRESH_TYPE18')");
                 if (fresh.Result)
                 {
                     foreach (DataRow item in fresh.Data.Rows)

@@ -2,9 +2,9 @@ using Globals.Result;
 using Newtonsoft.Json;
 using System;
 using System.Linq;
-using Ixdenex.App.Service.Utility;
+using Tiger.App.Service.Utility;
 
-namespace Ixdenex.App.Service.Request
+namespace Tiger.App.Service.Request
 {
     public class system_centrer_request : base_request, InterFace.IRequest
     {
@@ -16,7 +16,7 @@ namespace Ixdenex.App.Service.Request
             string strSql;
             if (string.IsNullOrEmpty(type))
             {
-                IxdenexResult<string> typeResult = new IxdenexResult<string>(false, "没找到输入的参数!");
+                TigerResult<string> typeResult = new TigerResult<string>(false, "没找到输入的参数!");
                 typeResult.ErrKey = "CMD_SERVER";
                 return JsonConvert.SerializeObject(typeResult);
             }
@@ -24,7 +24,7 @@ namespace Ixdenex.App.Service.Request
             {
                 if (string.IsNullOrEmpty(data))
                 {
-                    IxdenexResult<string> dataResult = new IxdenexResult<string>(false, "命令参数不能为空!");
+                    TigerResult<string> dataResult = new TigerResult<string>(false, "命令参数不能为空!");
                     dataResult.ErrKey = "CMD_SERVER";
                     return JsonConvert.SerializeObject(dataResult);
                 }
@@ -33,7 +33,7 @@ namespace Ixdenex.App.Service.Request
             }
             else
             {
-                IxdenexResult<string> otherResult = new IxdenexResult<string>(false, "do sother?");
+                TigerResult<string> otherResult = new TigerResult<string>(false, "do sother?");
                 otherResult.ErrKey = "CMD_TYPE";
                 return JsonConvert.SerializeObject(otherResult);
             }
@@ -43,13 +43,13 @@ namespace Ixdenex.App.Service.Request
             {
                 if (viewResult.Data.Rows[0]["result"].ToString() == "false")
                 {
-                    return JsonConvert.SerializeObject(new IxdenexResult<string>(false, viewResult.Data.Rows[0]["info"].ToString()));
+                    return JsonConvert.SerializeObject(new TigerResult<string>(false, viewResult.Data.Rows[0]["info"].ToString()));
                 }
-                return JsonConvert.SerializeObject(new IxdenexResult<string>(""));
+                return JsonConvert.SerializeObject(new TigerResult<string>(""));
             }
             else
             {
-                IxdenexResult<string> errResult = new IxdenexResult<string>(false, viewResult.ErrMessage);
+                TigerResult<string> errResult = new TigerResult<string>(false, viewResult.ErrMessage);
                 errResult.ErrKey = viewResult.ErrKey;
                 return JsonConvert.SerializeObject(errResult);
             }

@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ixdenex.App.Service.InterFace;
-using Ixdenex.App.Service.Utility;
-using Ixdenex.App.Service.Models;
-using Ixdenex.App.Service.Tool;
+using Tiger.App.Service.InterFace;
+using Tiger.App.Service.Utility;
+using Tiger.App.Service.Models;
+using Tiger.App.Service.Tool;
 using Newtonsoft.Json;
-using Ixdenex.App.Service;
+using Tiger.App.Service;
 
-namespace Ixdenex.App.Service.Request
+namespace Tiger.App.Service.Request
 {
     /// <summary>
     /// 揀貨單-查询（揀貨人員可視的數據）

@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
 using Globals.Result;
-using Ixdenex.DataAccessEx;
-using Ixdenex.App.Service.Utility;
+using Tiger.DataAccessEx;
+using Tiger.App.Service.Utility;
 
-namespace Ixdenex.App.Service.Request
+namespace Tiger.App.Service.Request
 {
     /// <summary>
     /// Marked obsolete; Execute runs the default update and then the two purchase-order procedure
@@ -13,7 +13,7 @@ namespace Ixdenex.App.Service.Request
     [Obsolete("过时的类库")]
     public class update_data_base
     {
-        internal Ixdenex.DataAccessEx.DbHelper dbHelper { get; set; }
+        internal Tiger.DataAccessEx.DbHelper dbHelper { get; set; }
         internal string serial_no { get; set; }
         internal void Execute()
         {
@@ -30,7 +30,7 @@ namespace Ixdenex.App.Service.Request
             // The string is passed to DataService as the statement text, so it names whatever the
             // database runs for the default update.
             string strSql = "update_default";
-            Ixdenex.App.Service.Utility.DataService.ExecuteNonQuery(dbHelper, strSql);
+            Tiger.App.Service.Utility.DataService.ExecuteNonQuery(dbHelper, strSql);
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace Ixdenex.App.Service.Request
         protected void updateProcedure_purOrder_create()
         {
             string strSql = "procedure_purOrder_create";
-            Ixdenex.App.Service.Utility.DataService.ExecuteNonQuery(dbHelper, strSql);
+            Tiger.App.Service.Utility.DataService.ExecuteNonQuery(dbHelper, strSql);
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Ixdenex.App.Service.Request
         protected void updateProcedure_purOrder_in()
         {
             string strSql = "procedure_purOrder_in";
-            Ixdenex.App.Service.Utility.DataService.ExecuteNonQuery(dbHelper, strSql);
+            Tiger.App.Service.Utility.DataService.ExecuteNonQuery(dbHelper, strSql);
         }
         /// <summary>
         /// Execute never calls this or update_uf_auto_gen_item_no, so they run only if invoked
@@ -57,7 +57,7 @@ namespace Ixdenex.App.Service.Request
         protected void updateProcedure_import_data()
         {
             string strSql = "procedure_import_data";
-            Ixdenex.App.Service.Utility.DataService.ExecuteNonQuery(dbHelper, strSql);
+            Tiger.App.Service.Utility.DataService.ExecuteNonQuery(dbHelper, strSql);
         }
 
         protected void update_uf_auto_gen_item_no()
@@ -65,7 +65,7 @@ namespace Ixdenex.App.Service.Request
             // Existence check keeps the create from failing on a second run, since create FUNCTION
             // errors if the function already exists.
             string strQry = "select count(1) from sys.objects where type='FN' and name='uf_auto_gen_item_no'";
-            IxdenexResult<object> c = DataService.ExecuteScalar(dbHelper, strQry);
+            TigerResult<object> c = DataService.ExecuteScalar(dbHelper, strQry);
             // If the lookup fails, nothing is created rather than risking a duplicate create.
             if (!c.Result) return;
             if ((int)c.Data > 0)
@@ -76,7 +76,7 @@ namespace Ixdenex.App.Service.Request
             // the counter restarts at 1 when the stored date differs from today. Example: code
             // "A", date 240105, counter 7 gives "A240105000007".
             string strSql = "create FUNCTION [dbo].[uf_auto_gen_item_no] ( @uniqueCode varchar(10)) RETURNS VARCHAR(20) AS BEGIN DECLARE @autoID VARCHAR(10), @result VARCHAR(20), @date VARCHAR(10),@dateMax VARCHAR(10);SET @date = CONVERT ( VARCHAR ( 10 ), GETDATE (), 12 ) ;SELECT@dateMax = max(date),@autoID= isnull( max( autoid ), '0' ) FROM sys_guid WITH ( TABLOCKX ) WHERE uniquecode = @uniqueCode;IF @dateMax <> @date BEGIN SET @autoID = '0' END;SET @autoID = @autoID + 1;REPLICATE( '0', 6 - LEN ( @autoid ));UPDATE sys_guid WITH( HOLDLOCK )SET autoID = @autoID,date = @date + '' WHERE uniquecode = @uniquecode;SET @result = @uniqueCode + @date + REPLICATE ( '0', 6 - LEN ( @autoID ) ) + @autoID; RETURN @result; END";
-            Ixdenex.App.Service.Utility.DataService.ExecuteNonQuery(dbHelper, strSql);
+            Tiger.App.Service.Utility.DataService.ExecuteNonQuery(dbHelper, strSql);
             return;
         }
     }

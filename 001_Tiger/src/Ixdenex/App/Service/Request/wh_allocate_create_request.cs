@@ -3,12 +3,12 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Globals.Result;
-using Ixdenex.App.Service.InterFace;
-using Ixdenex.App.Service.Tool;
-using Ixdenex.App.Service.Utility;
+using Tiger.App.Service.InterFace;
+using Tiger.App.Service.Tool;
+using Tiger.App.Service.Utility;
 using Newtonsoft.Json;
 
-namespace Ixdenex.App.Service.Request
+namespace Tiger.App.Service.Request
 {
     public class wh_allocate_create_request : base_request, IRequest
     {
@@ -31,7 +31,7 @@ namespace Ixdenex.App.Service.Request
                 // never created without at least one line.
                 if (obj == null || obj.details == null || obj.details.Length == 0)
                 {
-                    IxdenexResult<string> t1 = new IxdenexResult<string>(false, "调拨数据不可为空");
+                    TigerResult<string> t1 = new TigerResult<string>(false, "调拨数据不可为空");
                     t1.ErrKey = "jsondata";
                     return JsonConvert.SerializeObject(t1);
                 }
@@ -75,7 +75,7 @@ namespace Ixdenex.App.Service.Request
             catch (Exception ex)
             {
                 Logs.Error("wh_allocate_create_request", ex.Message);
-                IxdenexResult<string> t1 = new IxdenexResult<string>(false, ex.Message);
+                TigerResult<string> t1 = new TigerResult<string>(false, ex.Message);
                 t1.ErrKey = "jsondata";
                 result = JsonConvert.SerializeObject(t1);
             }

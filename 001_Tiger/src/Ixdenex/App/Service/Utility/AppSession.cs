@@ -1,6 +1,6 @@
 using System;
 
-namespace Ixdenex.App.Service.Utility
+namespace Tiger.App.Service.Utility
 {
     /// <summary>
     /// 当前端连接的会话

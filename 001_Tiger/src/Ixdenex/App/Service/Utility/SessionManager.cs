@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Ixdenex.App.Service.Utility
+namespace Tiger.App.Service.Utility
 {
     /// <summary>
     /// Session管理器

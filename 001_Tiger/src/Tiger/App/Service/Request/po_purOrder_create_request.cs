@@ -28,7 +28,7 @@ namespace Tiger.App.Service.Request
             if (in_price == 0.00M)
             {
                 TigerResult<string> result = new TigerResult<string>(false, "137406");
-                result.ErrKey = Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(322358);
+                result.ErrKey = zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(322358);
                 return JsonConvert.SerializeObject( result);
             }
             sql = "incode_po_order";
@@ -37,7 +37,7 @@ namespace Tiger.App.Service.Request
             {
                 Logs.Debug("开始了", $"{item_no}, {order_qty}, {pack_qty}{in_price}, {in_price_type}, {sup_no}, {oper_id}, {flowIds}");
 
-                flowIds = flowIds.Replace(Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614078), Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(44836));
+                flowIds = flowIds.Replace(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614078), zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(44836));
                 List<System.Data.Common.DbParameter> parList = new List<System.Data.Common.DbParameter>();
                 parList.Add(Utility.Utility.CreateDbParameter("@item_no", item_no.Trim()));
                 parList.Add(Utility.Utility.CreateDbParameter("@order_qty", order_qty));
@@ -53,13 +53,13 @@ namespace Tiger.App.Service.Request
             catch(Exception ex)
             {
                 Logs.Error("开始了", ex.Message);
-                return Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(530) + System.String.Format( Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(309920), ex.Message) + Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(664);
+                return zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(530) + System.String.Format( zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(309920), ex.Message) + zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(664);
             }
         }
 
         public string RequestName()
         {
-            return Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614154);
+            return zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614154);
         }
 
     }

@@ -20,12 +20,12 @@ namespace Tiger.App.Service.Request
             try
             {
 
-                List<PoOrderDetail> Detail = Newtonsoft.Json.JsonConvert.DeserializeObject<List<PoOrderDetail>>( Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(275794) + jsondata + Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(284250));
+                List<PoOrderDetail> Detail = Newtonsoft.Json.JsonConvert.DeserializeObject<List<PoOrderDetail>>( zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(275794) + jsondata + zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(284250));
 
                 string sql = "";
                 foreach (var item in Detail)
                 {
-                    sql +=  System.String.Format( Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614194), item.is_end, item.flow_id);
+                    sql +=  System.String.Format( zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614194), item.is_end, item.flow_id);
                 }
                 Globals.Result.TigerResult<int> result = DataService.ExecuteNonQuery(this.dbHelper, sql);
                 if (result.Result)
@@ -37,9 +37,9 @@ namespace Tiger.App.Service.Request
             }
             catch (Exception ex)
             {
-                Logs.Error(Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614322), ex.Message);
+                Logs.Error(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614322), ex.Message);
 
-                return Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(530) + System.String.Format( Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(309920), ex.Message) + Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(664);
+                return zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(530) + System.String.Format( zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(309920), ex.Message) + zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(664);
             }
         }
 
@@ -50,12 +50,12 @@ namespace Tiger.App.Service.Request
             {
                 if (Ids != "")
                 {
-                    Ids += Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(44836);
+                    Ids += zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(44836);
                 }
                 Ids += item.flow_id.ToString();
             }
 
-            string sql = Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614372) + Ids + Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614786);
+            string sql = zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614372) + Ids + zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(614786);
 
             DataService.ExecuteNonQuery(this.dbHelper, sql);
         }
@@ -63,7 +63,7 @@ namespace Tiger.App.Service.Request
 
         public string RequestName()
         {
-            return Globals.Language.NLu2026.JvcPLNnlO0s99rHu6y.HoWxXgoKb(615034);
+            return zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(615034);
         }
 
     }

@@ -1,11 +1,11 @@
 #pragma warning disable 1591
 
-namespace Ixdenex.MiddleWare.UI.PayService {
+namespace Tiger.MiddleWare.UI.PayService {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.DataContractAttribute(Name = "IxdenexPayResult", Namespace = "http://schemas.datacontract.org/2004/07/IxdenexPayService.Console.model")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "TigerPayResult", Namespace = "http://schemas.datacontract.org/2004/07/TigerPayService.Console.model")]
     [System.SerializableAttribute()]
-    public class IxdenexPayResult : object, System.Runtime.Serialization.IExtensibleDataObject, System.ComponentModel.INotifyPropertyChanged {
+    public class TigerPayResult : object, System.Runtime.Serialization.IExtensibleDataObject, System.ComponentModel.INotifyPropertyChanged {
         
         [global::System.NonSerializedAttribute()]
         private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
@@ -159,10 +159,10 @@ namespace Ixdenex.MiddleWare.UI.PayService {
     }
 }
 
-namespace Ixdenex.MiddleWare.UI.PayService {
+namespace Tiger.MiddleWare.UI.PayService {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public class PayServiceClient : System.ServiceModel.ClientBase<Ixdenex.MiddleWare.UI.PayService.PayService>, Ixdenex.MiddleWare.UI.PayService.PayService {
+    public class PayServiceClient : System.ServiceModel.ClientBase<Tiger.MiddleWare.UI.PayService.PayService>, Tiger.MiddleWare.UI.PayService.PayService {
 
     	public PayServiceClient() {
     	}
@@ -187,23 +187,23 @@ namespace Ixdenex.MiddleWare.UI.PayService {
             return base.Channel.Test(c);
         }
 
-        public Ixdenex.MiddleWare.UI.PayService.IxdenexPayResult Pay(string type, string branch_no, string terminal_id, string cashier_no, string subject, string item_str, string sheet_no, decimal amount, string user_barcode, string open_id, int fq_pay, string pay_time, string paramater) {
+        public Tiger.MiddleWare.UI.PayService.TigerPayResult Pay(string type, string branch_no, string terminal_id, string cashier_no, string subject, string item_str, string sheet_no, decimal amount, string user_barcode, string open_id, int fq_pay, string pay_time, string paramater) {
             return base.Channel.Pay(type, branch_no, terminal_id, cashier_no, subject, item_str, sheet_no, amount, user_barcode, open_id, fq_pay, pay_time, paramater);
         }
         
-        public Ixdenex.MiddleWare.UI.PayService.IxdenexPayResult NativePay(string type, string branch_no, string terminal_id, string cashier_no, string subject, string item_str, string sheet_no, decimal amount, string open_id, int fq_pay, string pay_time, string paramater) {
+        public Tiger.MiddleWare.UI.PayService.TigerPayResult NativePay(string type, string branch_no, string terminal_id, string cashier_no, string subject, string item_str, string sheet_no, decimal amount, string open_id, int fq_pay, string pay_time, string paramater) {
             return base.Channel.NativePay(type, branch_no, terminal_id, cashier_no, subject, item_str, sheet_no, amount, open_id, fq_pay, pay_time, paramater);
         }
         
-        public Ixdenex.MiddleWare.UI.PayService.IxdenexPayResult Query(string type, string branch_no, string terminal_id, string cashier_no, string sheet_no, string trade_no, string user_barcode, string pay_time, string paramater) {
+        public Tiger.MiddleWare.UI.PayService.TigerPayResult Query(string type, string branch_no, string terminal_id, string cashier_no, string sheet_no, string trade_no, string user_barcode, string pay_time, string paramater) {
             return base.Channel.Query(type, branch_no, terminal_id, cashier_no, sheet_no, trade_no, user_barcode, pay_time, paramater);
         }
         
-        public Ixdenex.MiddleWare.UI.PayService.IxdenexPayResult Refund(string type, string branch_no, string terminal_id, string cashier_no, string sheet_no, string trade_no, string refund_sheet_no, decimal amount, decimal refund_amount, string pay_time, string paramater) {
+        public Tiger.MiddleWare.UI.PayService.TigerPayResult Refund(string type, string branch_no, string terminal_id, string cashier_no, string sheet_no, string trade_no, string refund_sheet_no, decimal amount, decimal refund_amount, string pay_time, string paramater) {
             return base.Channel.Refund(type, branch_no, terminal_id, cashier_no, sheet_no, trade_no, refund_sheet_no, amount, refund_amount, pay_time, paramater);
         }
         
-        public Ixdenex.MiddleWare.UI.PayService.IxdenexPayResult RefundQuery(string type, string branch_no, string terminal_id, string cashier_no, string sheet_no, string trade_no, string refund_sheet_no, string refund_trade_no, string pay_time, string paramater) {
+        public Tiger.MiddleWare.UI.PayService.TigerPayResult RefundQuery(string type, string branch_no, string terminal_id, string cashier_no, string sheet_no, string trade_no, string refund_sheet_no, string refund_trade_no, string pay_time, string paramater) {
             return base.Channel.RefundQuery(type, branch_no, terminal_id, cashier_no, sheet_no, trade_no, refund_sheet_no, refund_trade_no, pay_time, paramater);
         }
     }

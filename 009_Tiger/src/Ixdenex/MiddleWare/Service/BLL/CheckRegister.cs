@@ -5,14 +5,14 @@ using System.Runtime.CompilerServices;
 using System.ServiceModel.Activation;
 using System.Threading;
 using System.Management;
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.NewHandler;
-using IxdenexData.Client.Model;
-using Ixdenex.Utility.Product;
-using Ixdenex.MobileReport.ClientModels;
-using Tig=Ixdenex.NewHandler.Business;
-namespace Ixdenex.MiddleWare.Service.BLL
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Models;
+using Tiger.NewHandler;
+using TigerData.Client.Model;
+using Tiger.Utility.Product;
+using Tiger.MobileReport.ClientModels;
+using Tig=Tiger.NewHandler.Business;
+namespace Tiger.MiddleWare.Service.BLL
 {
 	public partial class CheckRegister
 	{

@@ -14,16 +14,16 @@ using System.CodeDom;
 using System.CodeDom.Compiler;
 
 
-using Ixdenex.Global;
-using Ixdenex.Utility;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.Business;
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.DataAccess;
+using Tiger.Global;
+using Tiger.Utility;
+using Tiger.Utility.DbAccess;
+using Tiger.Business;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.DataAccess;
 
 
-namespace Ixdenex.MiddleWare.Service.BLL
+namespace Tiger.MiddleWare.Service.BLL
 {
     internal partial class ElementaryHelper 
     {

@@ -3,14 +3,14 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Linq;
-using Ixdenex.Global;
+using Tiger.Global;
 using System.Net.Sockets;
 using System.Drawing.Imaging;
-using Ixdenex.Utility;
-using Ixdenex.MiddleWare.Models;
+using Tiger.Utility;
+using Tiger.MiddleWare.Models;
 
 
-namespace Ixdenex.MiddleWare.Service.BLL
+namespace Tiger.MiddleWare.Service.BLL
 {
     partial class ElementaryHelper
     {

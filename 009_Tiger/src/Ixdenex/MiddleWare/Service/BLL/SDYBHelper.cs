@@ -4,11 +4,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Web;
-using Ixdenex.Global;
-using Ixdenex.MiddleWare.Models;
+using Tiger.Global;
+using Tiger.MiddleWare.Models;
 #endregion
 
-namespace Ixdenex.MiddleWare.Service.BLL
+namespace Tiger.MiddleWare.Service.BLL
 {
     /// <summary>
     /// 国家医保平台帮助类

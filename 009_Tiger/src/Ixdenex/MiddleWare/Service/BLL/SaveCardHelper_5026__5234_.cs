@@ -4,13 +4,13 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Data.SqlClient;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.DataHelp;
-using Ixdenex.Utility;
-using Ixdenex.Report;
+using Tiger.MiddleWare.Models;
+using Tiger.DataHelp;
+using Tiger.Utility;
+using Tiger.Report;
 using System.Web.Script.Serialization;
 
-namespace Ixdenex.MiddleWare.Service.BLL
+namespace Tiger.MiddleWare.Service.BLL
 {
 	public partial class SaveCardHelper
     {

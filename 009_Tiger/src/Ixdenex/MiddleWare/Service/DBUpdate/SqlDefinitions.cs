@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Ixdenex.Utility.DBUpdate;
-using Ixdenex.Utility.Product;
+using Tiger.Utility.DBUpdate;
+using Tiger.Utility.Product;
 
-namespace Ixdenex.MiddleWare.Service.DBUpdate
+namespace Tiger.MiddleWare.Service.DBUpdate
 {
     /// <summary>
     /// Holds the fixed, ordered set of upgrade statements for the account system settings table.

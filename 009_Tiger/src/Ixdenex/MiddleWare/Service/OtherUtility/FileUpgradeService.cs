@@ -5,9 +5,9 @@ using System.Linq;
 using System.Threading;
 using System.Text;
 using System.IO;
-using Ixdenex.MiddleWare.Models;
+using Tiger.MiddleWare.Models;
 
-namespace Ixdenex.MiddleWare.Service.OtherUtility
+namespace Tiger.MiddleWare.Service.OtherUtility
 {
     public class FileUpgradeService : IFileUpgradeService, IDisposable
     {

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
-using Ixdenex.MiddleWare.Models;
+using Tiger.MiddleWare.Models;
 
-namespace Ixdenex.MiddleWare.Service.OtherUtility
+namespace Tiger.MiddleWare.Service.OtherUtility
 {
     public class SoftUpgradeService : ISoftUpgradeService, IDisposable
     {
@@ -22,7 +22,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
 
         bool intilaized;
 
-        Ixdenex.MiddleWare.Models.IBandWidthController bandController;
+        Tiger.MiddleWare.Models.IBandWidthController bandController;
 
         static SoftUpgradeService()
 		{
@@ -41,7 +41,7 @@ namespace Ixdenex.MiddleWare.Service.OtherUtility
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public SoftUpgradeService(string directory, ISoftUpgradeDataProvider upgradeDataProvider, Ixdenex.MiddleWare.Models.IBandWidthController bwController)
+        public SoftUpgradeService(string directory, ISoftUpgradeDataProvider upgradeDataProvider, Tiger.MiddleWare.Models.IBandWidthController bwController)
 		{
 			if(directory == null)
 				throw new System.ArgumentNullException("directory");

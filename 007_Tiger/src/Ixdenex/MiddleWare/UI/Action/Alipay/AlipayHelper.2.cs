@@ -11,15 +11,15 @@ using Aop.Api.Request;
 using Aop.Api.Response;
 using Aop.Api.Domain;
 using Aop.Api.Util;
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Models;
-using IxdenexData.Client.Model;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Models;
+using TigerData.Client.Model;
 using System.Runtime.CompilerServices;
-using Ixdenex.Utility.Serialize;
-using Ixdenex.Utility.Extention;
-using Ixdenex.Global;
+using Tiger.Utility.Serialize;
+using Tiger.Utility.Extention;
+using Tiger.Global;
 
-namespace Ixdenex.MiddleWare.UI.Action.Alipay
+namespace Tiger.MiddleWare.UI.Action.Alipay
 {
     partial class AlipayHelper
     {

@@ -7,12 +7,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization.Json;
 using System.Web;
-using Ixdenex.Global;
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Models.Entity;
-using Ixdenex.Utility;
+using Tiger.Global;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Models.Entity;
+using Tiger.Utility;
 
-namespace Ixdenex.MiddleWare.UI.Action.Alipay
+namespace Tiger.MiddleWare.UI.Action.Alipay
 {
     /// <summary>
     /// 阿里支付宝

@@ -4,14 +4,14 @@ using System.Text;
 using System.Data.SqlClient;
 using System.Web;
 
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Business;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.Business;
 
 using AopSdk.Util;
-using Ixdenex.Utility;
-using Ixdenex.Utility.Product;
+using Tiger.Utility;
+using Tiger.Utility.Product;
 
-namespace Ixdenex.MiddleWare.UI.Action.Alipay
+namespace Tiger.MiddleWare.UI.Action.Alipay
 {
     internal partial class AlipayHelper
     {
@@ -26,12 +26,12 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             {
                 StringBuilder strSql = new StringBuilder();
                 var productId = GlobalHelper._Global._MiddleWareArgs.Get_Product_Type();
-                strSql.Append(Ixdenex.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_AlipayTable);
-                strSql.Append(Ixdenex.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_Setting1);
+                strSql.Append(Tiger.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_AlipayTable);
+                strSql.Append(Tiger.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_Setting1);
                 // Flags are written as 1 or 0 because the bool is formatted into the SQL text.
                 strSql.Append(string.Format(Global.const_sql_AlipaySetting._SQL_OpenInterface_AD, _AlipayInfo.WX_ID, _AlipayInfo.WX_IsOpenInterface ? 1 : 0));
-                strSql.Append(Ixdenex.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_RefundRule);
-                strSql.Append(Ixdenex.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_Setting2);
+                strSql.Append(Tiger.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_RefundRule);
+                strSql.Append(Tiger.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_Setting2);
                 // Free-text values go through EscapeSqlValue because they are formatted straight
                 // into the SQL text; numeric ids and 0/1 flags are not escaped.
                 strSql.Append(string.Format(Global.const_sql_AlipaySetting._SQL_AlipayNid, _AlipayInfo.WX_ID, EscapeSqlValue(_AlipayInfo.WX_AppID)));
@@ -39,18 +39,18 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 strSql.Append(string.Format(Global.const_sql_AlipaySetting._SQL_AppPrivateKey, _AlipayInfo.WX_ID, EscapeSqlValue(_AlipayInfo.WX_PrivateKey)));
                 strSql.Append(string.Format(Global.const_sql_AlipaySetting._SQL_AlipayIsDelete, _AlipayInfo.WX_ID, _AlipayInfo.WX_IsLock ? 1 : 0));
 
-                strSql.Append(Ixdenex.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_DefaultServer);
+                strSql.Append(Tiger.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_DefaultServer);
                 // A positive WX_ID updates the existing merchant's rows; zero or negative takes
                 // the insert branch instead.
                 if (_AlipayInfo.WX_ID > 0)               //修改商户号处理逻辑
                 {
                     strSql.Append(string.Format(Global.const_sql_AlipaySetting._SQL_IsWX, _AlipayInfo.WX_ID, _AlipayInfo.WX_IsWX ? 1 : 0));
                     strSql.Append(string.Format(Global.const_sql_AlipaySetting._SQL_NickName, _AlipayInfo.WX_ID, EscapeSqlValue(_AlipayInfo.WX_ServeName)));
-                    // SixPenny and Ixdenex editions use a fixed member-join statement that does
+                    // SixPenny and Tiger editions use a fixed member-join statement that does
                     // not take the entered value.
-                    if (productId == ProductType.SixPenny || productId == ProductType.Ixdenex)
+                    if (productId == ProductType.SixPenny || productId == ProductType.Tiger)
                     {
-                        strSql.Append(Ixdenex.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_Update_MemberCanJoin2);
+                        strSql.Append(Tiger.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_Update_MemberCanJoin2);
                     }
                     else
                     {
@@ -64,12 +64,12 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                 }
                 else                                    //添加新商户方法处理
                 {
-                    strSql.Append(Ixdenex.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_Insert_NewServices);
+                    strSql.Append(Tiger.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_Insert_NewServices);
                 }
-                strSql.Append(Ixdenex.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_OnlineDining);
+                strSql.Append(Tiger.MiddleWare.UI.Action.Alipay.Global.const_sql_AlipaySetting._SQL_OnlineDining);
                 // For master agent-pay editions these two flags are appended again after the
                 // online dining part, even when the update branch already added them.
-                if (Ixdenex.Utility.PreSaleHelper.IsMasterAgentPay(GlobalHelper._Global._MiddleWareArgs.Get_Product_Type()))
+                if (Tiger.Utility.PreSaleHelper.IsMasterAgentPay(GlobalHelper._Global._MiddleWareArgs.Get_Product_Type()))
                 {
                     strSql.Append(string.Format(Global.const_sql_AlipaySetting._SQL_IsWeiXinAgentpay, _AlipayInfo.WX_ID, _AlipayInfo.WX_IsWeiXinAgentpay ? 1 : 0));
                     strSql.Append(string.Format(Global.const_sql_AlipaySetting._SQL_IsOLAppWithdraw, _AlipayInfo.WX_ID, _AlipayInfo.WX_IsOLAppWithdraw ? 1 : 0));  //定制商家, 是否 保卡提现

@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 
-namespace Ixdenex.MiddleWare.UI.Action.Alipay
+namespace Tiger.MiddleWare.UI.Action.Alipay
 {
     public partial class UCreateShop : UserControl
     {

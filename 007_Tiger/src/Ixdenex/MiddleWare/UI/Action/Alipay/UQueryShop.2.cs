@@ -1,11 +1,11 @@
 using System;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.Business.Alipay;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Business;
-using IxdenexData.Client.Model;
+using Tiger.MiddleWare.Business.Alipay;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.Business;
+using TigerData.Client.Model;
 
-namespace Ixdenex.MiddleWare.UI.Action.Alipay
+namespace Tiger.MiddleWare.UI.Action.Alipay
 {
     /// <summary>
     /// 查询门店

@@ -9,7 +9,7 @@ using System.ServiceProcess;
 using System.Data.SqlClient;
 using System.ServiceModel;
 
-namespace Ixdenex.MiddleWare.UI.Action.Alipay
+namespace Tiger.MiddleWare.UI.Action.Alipay
 {
     public partial class UQueryShop : UserControl
     {
@@ -17,7 +17,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
         private string CurrentPage;
         private string SumPage;
         private string message;
-        private List<Ixdenex.MiddleWare.Models.ListSource> _LocalhostBranchs;
+        private List<Tiger.MiddleWare.Models.ListSource> _LocalhostBranchs;
         private bool isOtherISV;
         private IContainer components;
         private GroupBox groupBox4;
@@ -95,9 +95,9 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
 
             // Missing ISV app ID or PID only produces a warning. The control is still built, and
             // later calls go to the helper regardless.
-            if (((global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance)._AlipayInfo == null
-                || string.IsNullOrEmpty(((global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance)._AlipayInfo.AlIsvAppId)
-                || string.IsNullOrEmpty(((global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance)._AlipayInfo.AlIsvPid))
+            if (((global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance)._AlipayInfo == null
+                || string.IsNullOrEmpty(((global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance)._AlipayInfo.AlIsvAppId)
+                || string.IsNullOrEmpty(((global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance)._AlipayInfo.AlIsvPid))
             {
                 CommUtil.ShowMessage("请先维护商家联络信息");
             }
@@ -118,7 +118,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
                      // This is dynamic, so a missing or mistyped member only fails at runtime. The
                      // catch below then shows the whole exception text.
                      dynamic branch;
-                     if (((global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance).GetAlipayShopInfo(alipay_shop_id, out branch, ref rt))
+                     if (((global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance).GetAlipayShopInfo(alipay_shop_id, out branch, ref rt))
                      {
                          if (!branch.Success)
                          {
@@ -212,7 +212,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             // unchanged.
             if (pageIndex != 1)
             {
-                if ((((global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance).GetAlipayShopID(pageIndex - 1, out this.Branchs, out this.CurrentPage, out this.SumPage, out exceptionInfo)))
+                if ((((global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance).GetAlipayShopID(pageIndex - 1, out this.Branchs, out this.CurrentPage, out this.SumPage, out exceptionInfo)))
                 {
                     // The label's Tag is a format string: {0} is the current page and {1} is the
                     // page count, both as returned by the helper.
@@ -231,7 +231,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             string exceptionInfo = "";
             // The next page is requested without checking SumPage, so going past the last page is
             // left to the helper to report.
-            if ((((global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance).GetAlipayShopID(pageIndex + 1, out this.Branchs, out this.CurrentPage, out this.SumPage, out exceptionInfo)))
+            if ((((global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance).GetAlipayShopID(pageIndex + 1, out this.Branchs, out this.CurrentPage, out this.SumPage, out exceptionInfo)))
             {
                 this.lb_pageinfo.Text = string.Format(this.lb_pageinfo.Tag.ToString(), this.CurrentPage, this.SumPage);
             }
@@ -246,7 +246,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             int pageIndex = Convert.ToInt32(this.tb_page.Text);
             string exceptionInfo = "";
             // This jumps to the typed page exactly as entered.
-            if ((((global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance).GetAlipayShopID(pageIndex, out this.Branchs, out this.CurrentPage, out this.SumPage, out exceptionInfo)))
+            if ((((global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance).GetAlipayShopID(pageIndex, out this.Branchs, out this.CurrentPage, out this.SumPage, out exceptionInfo)))
             {
                 this.lb_pageinfo.Text = string.Format(this.lb_pageinfo.Tag.ToString(), this.CurrentPage, this.SumPage);
             }
@@ -267,7 +267,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Alipay
             {
                 // A failed first-page fetch is reported, but execution still continues to the
                 // binding step.
-                if (!((global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Ixdenex.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance).GetAlipayShopID(1, out this.Branchs, out this.CurrentPage, out this.SumPage, out this.message))
+                if (!((global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper)global::Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper.Instance).GetAlipayShopID(1, out this.Branchs, out this.CurrentPage, out this.SumPage, out this.message))
                 {
                     CommUtil.ShowMessage(this.message);
                 }

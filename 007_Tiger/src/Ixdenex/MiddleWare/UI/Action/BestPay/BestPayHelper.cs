@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text;
-using Ixdenex.MiddleWare.Business;
+using Tiger.MiddleWare.Business;
 using System.Data.SqlClient;
-using Ixdenex.MiddleWare.Models.OpenToolInfo;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.Utility.Product;
-using Ixdenex.Utility;
-namespace Ixdenex.MiddleWare.UI.Action.BestPay
+using Tiger.MiddleWare.Models.OpenToolInfo;
+using Tiger.Utility.DbAccess;
+using Tiger.Utility.Product;
+using Tiger.Utility;
+namespace Tiger.MiddleWare.UI.Action.BestPay
 {
     /// <summary>
     /// Reads, saves and switches off the BestPay middleware settings. Settings live in
@@ -54,7 +54,7 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
             try
             {
                 StringBuilder sbStrSql = new StringBuilder();
-                Ixdenex.Utility.Product.ProductType product = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                Tiger.Utility.Product.ProductType product = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 // The branch flag is updated for every OptionType, while the URL rows are limited
                 // to OptionType 4.
                 sbStrSql.Append("  UPDATE SysOptions SET OptionValue ='1'  WHERE OptionCaption ='门店开启翼支付标志'  ");
@@ -90,12 +90,12 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
             {
                 StringBuilder sbStrSql = new StringBuilder();
 
-                Ixdenex.Utility.Product.ProductType product = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                Tiger.Utility.Product.ProductType product = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 Object obj = null;
                 string strobj = "";
                 // SaaS and other products build the same statements. Standalone makes no database
                 // change, returns true and leaves message as it was.
-                if (product.Equals(Ixdenex.Utility.Product.ProductType.Saas))
+                if (product.Equals(Tiger.Utility.Product.ProductType.Saas))
                 {
                     // The current service URL must be read before the batch clears it, because it
                     // is kept in Remark below.
@@ -117,7 +117,7 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
                     // example, a URL of "a'b" is stored as "a'b" after escaping.
                     sbStrSql.Append("  UPDATE SysOptions SET OptionValue =isnull(ParentOptionValue, OptionValue), Remark = '" + EscapeSql(strobj) + "'  WHERE OptionCaption ='门店开启翼支付标志' AND OptionType =" + 4 + " ");
                 }
-                else if (product.Equals(Ixdenex.Utility.Product.ProductType.Standalone))
+                else if (product.Equals(Tiger.Utility.Product.ProductType.Standalone))
                 {
                     return true;
                 }
@@ -436,8 +436,8 @@ namespace Ixdenex.MiddleWare.UI.Action.BestPay
             try
             {
                 string strSql = "";
-                Ixdenex.Utility.Product.ProductType product = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
-                if (product.Equals(Ixdenex.Utility.Product.ProductType.Saas))
+                Tiger.Utility.Product.ProductType product = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
+                if (product.Equals(Tiger.Utility.Product.ProductType.Saas))
                 {
                     strSql = "Select OptionValue From WebBeanCode  Where OptionCaption ='Version' ";
                 }

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text;
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Models.OpenToolInfo;
-using Ixdenex.Utility;
-using Ixdenex.Utility.DbAccess;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.Models.OpenToolInfo;
+using Tiger.Utility;
+using Tiger.Utility.DbAccess;
 
-namespace Ixdenex.MiddleWare.UI.Action.LQB {
+namespace Tiger.MiddleWare.UI.Action.LQB {
     /// <summary>
     /// Holds the change-wallet add-on settings access; every query goes through the shared
     /// DbExecutor obtained from GlobalHelper._Global.
@@ -78,10 +78,10 @@ public  bool CloseLQB(ref string message) {
                 // The main brand stores the add-on as open-tool 2005; other editions keep it as
                 // LQBSetting options in t_syoption.
                 switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType) {
-                    case Ixdenex.Utility.Product.ProductType.主品牌:
+                    case Tiger.Utility.Product.ProductType.主品牌:
                         sb.Append("delete from t_opentool where opencode=2005");
                         break;
-                    case Ixdenex.Utility.Product.ProductType.B站HG易售宝捷讯版:
+                    case Tiger.Utility.Product.ProductType.B站HG易售宝捷讯版:
                         return true;
                     default:
                         sb.Append("delete from t_syoption where optioncode='LQBSetting'");
@@ -200,11 +200,11 @@ public  bool SaveLQBSetting(LQBSettingInfo lqb, ref string message) {
                 // column appears to identify the request kind and must match what the caller looks
                 // up.
                 switch (productType) {
-                    case Ixdenex.Utility.Product.ProductType.自有快销系统:
-                    case Ixdenex.Utility.Product.ProductType.优加成卜珂烟酒:
-                    case Ixdenex.Utility.Product.ProductType.优加成烟酒:
-                    case Ixdenex.Utility.Product.ProductType.芹菜烟酒:
-                    case Ixdenex.Utility.Product.ProductType.B站HG商超全能版:
+                    case Tiger.Utility.Product.ProductType.自有快销系统:
+                    case Tiger.Utility.Product.ProductType.优加成卜珂烟酒:
+                    case Tiger.Utility.Product.ProductType.优加成烟酒:
+                    case Tiger.Utility.Product.ProductType.芹菜烟酒:
+                    case Tiger.Utility.Product.ProductType.B站HG商超全能版:
                         // Each template insert takes max(settingId)+1 at execution time, so they
                         // must run one by one, in order; these inserts are not preceded by a
                         // delete, so repeated saves add another set.

@@ -1,20 +1,20 @@
 using System;
 using System.Windows.Forms;
-using Ixdenex.Utility.Cfg;
-using Ixdenex.Utility;
+using Tiger.Utility.Cfg;
+using Tiger.Utility;
 using System.ServiceModel;
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.Global;
-using Ixdenex.Utility.Product;
+using Tiger.MiddleWare.Business;
+using Tiger.Global;
+using Tiger.Utility.Product;
 using System.Net;
 using System.Text.RegularExpressions;
-using Ixdenex.MiddleWare.UI.Action.CommonProxy;
-using Ixdenex.MiddleWare.UI.Action.ClientSet;
+using Tiger.MiddleWare.UI.Action.CommonProxy;
+using Tiger.MiddleWare.UI.Action.ClientSet;
 using System.Net.Sockets;
 
 
 
-namespace Ixdenex.MiddleWare.UI.Action.MoblieApp
+namespace Tiger.MiddleWare.UI.Action.MoblieApp
 {
     /// <summary>
     /// Holds one shared instance reached through _MoblieAppHelper; the field is typed object, so

@@ -2,18 +2,18 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.Global;
-using Ixdenex.Utility.IO;
-using Ixdenex.Utility.Cfg;
-using Ixdenex.Utility.Product;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.MiddleWare.UI.Action.CommonProxy;
-using Ixdenex.MiddleWare.UI.Action.MobilNotice;
-using Ixdenex.Utility;
+using Tiger.MiddleWare.Business;
+using Tiger.Global;
+using Tiger.Utility.IO;
+using Tiger.Utility.Cfg;
+using Tiger.Utility.Product;
+using Tiger.Utility.DbAccess;
+using Tiger.MiddleWare.UI.Action.CommonProxy;
+using Tiger.MiddleWare.UI.Action.MobilNotice;
+using Tiger.Utility;
 
 
-namespace Ixdenex.MiddleWare.UI.Action.MoblieApp
+namespace Tiger.MiddleWare.UI.Action.MoblieApp
 {
     public class MoblieAppSet : UserControl
     {

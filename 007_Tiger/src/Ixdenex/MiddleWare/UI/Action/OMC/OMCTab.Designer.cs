@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-namespace Ixdenex.MiddleWare.UI.Action.OMC
+namespace Tiger.MiddleWare.UI.Action.OMC
 {
     partial class OMCTab
     {

@@ -1,15 +1,15 @@
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.UI.Login;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.UI.Login;
 using System;
 using System.Windows.Forms;
-using Ixdenex.Global.CommonUtils;
-using Ixdenex.MiddleWare.Business.OMC;
-using Ixdenex.Utility.Global;
-using Ixdenex.MiddleWare.UI.Action.OMC;
-using Ixdenex.Global;
+using Tiger.Global.CommonUtils;
+using Tiger.MiddleWare.Business.OMC;
+using Tiger.Utility.Global;
+using Tiger.MiddleWare.UI.Action.OMC;
+using Tiger.Global;
 using System.Linq;
 
-namespace Ixdenex.MiddleWare.UI.Action.OMC
+namespace Tiger.MiddleWare.UI.Action.OMC
 {
     /// <summary>
     /// OMC

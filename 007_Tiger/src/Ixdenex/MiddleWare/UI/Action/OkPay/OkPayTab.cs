@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace Ixdenex.MiddleWare.UI.Action.OkPay
+namespace Tiger.MiddleWare.UI.Action.OkPay
 {
     /// <summary>
     /// Tab strip whose buttons switch the form's "content" panel between pages matched by control

@@ -3,14 +3,14 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Data;
-using Ixdenex.Utility;
-using Ixdenex.Utility.Product;
-using Ixdenex.Utility.DbAccess;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Models.OpenToolInfo;
-using Ixdenex.MiddleWare.Business;
+using Tiger.Utility;
+using Tiger.Utility.Product;
+using Tiger.Utility.DbAccess;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.Models.OpenToolInfo;
+using Tiger.MiddleWare.Business;
 
-namespace Ixdenex.MiddleWare.UI.Action.UMpay
+namespace Tiger.MiddleWare.UI.Action.UMpay
 {
     /// <summary>
     /// Holds one shared instance. Callers reach it through _UMPayHelper, and Reload swaps it.

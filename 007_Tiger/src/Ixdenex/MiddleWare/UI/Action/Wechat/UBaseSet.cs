@@ -4,13 +4,13 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.MiddleWare.Models.OpenToolInfo;
-using Ixdenex.MiddleWare.UI.Action.Wechat;
-using IxdenexData.Client;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.Models.OpenToolInfo;
+using Tiger.MiddleWare.UI.Action.Wechat;
+using TigerData.Client;
 
-namespace Ixdenex.MiddleWare.UI.Action.Wechat
+namespace Tiger.MiddleWare.UI.Action.Wechat
 {
     /// <summary>
     /// Settings page for the middleware and branch payment links. The grid holds one row per branch
@@ -69,7 +69,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
                     this.cmb_branch_type.DisplayMember = GetString(24690);
                     this.cmb_branch_type.ValueMember = GetString(24702);
                 }
-                Ixdenex.MiddleWare.Models.OpenToolInfo.WechatSettingInfo wechatInfo;
+                Tiger.MiddleWare.Models.OpenToolInfo.WechatSettingInfo wechatInfo;
                 if (WechatHelper._WechatHelper.GetDatabaseWechatInfo(out wechatInfo, ref msg))
                 {
                     // The checkbox, the URLs and the grid are filled only when a middleware URL
@@ -162,7 +162,7 @@ namespace Ixdenex.MiddleWare.UI.Action.Wechat
             // empty server option is still saved with the suffix appended.
             branchMiddleWareUrl = branchMiddleWareUrl.Replace(GetString(39912), "");
 
-            Ixdenex.MiddleWare.Models.OpenToolInfo.WechatSettingInfo wechatSettingInfo = new Ixdenex.MiddleWare.Models.OpenToolInfo.WechatSettingInfo();
+            Tiger.MiddleWare.Models.OpenToolInfo.WechatSettingInfo wechatSettingInfo = new Tiger.MiddleWare.Models.OpenToolInfo.WechatSettingInfo();
             // Both saved URLs come from the server options, not from the text boxes; the boxes are
             // only compared against them above.
             wechatSettingInfo.BranchMiddleWareUrl = branchMiddleWareUrl + GetString(12754);

@@ -3,14 +3,14 @@ using System;
 using System.Linq;
 using System.Text;
 using Newtonsoft.Json;
-using Ixdenex.Alipay.Trade;
+using Tiger.Alipay.Trade;
 using Aop.Api;
 using Aop.Api.Domain;
 using Aop.Api.Request;
 using Aop.Api.Response;
-using Ixdenex.Global.T4;
+using Tiger.Global.T4;
 
-namespace Ixdenex.MiddleWare.Service.BLL.Alipay
+namespace Tiger.MiddleWare.Service.BLL.Alipay
 {
     partial class SubmitOrderAndPayHelper
    { 
@@ -48,7 +48,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 sb.Append(" ReFund : ");
                 if (!ObjectUtil.HasObjectValue(alypayTradeNo))
                 {
-                    sb.Append(" IxdenexPaySheetNo : " + ixdenexPaySheetNo + " ");
+                    sb.Append(" TigerPaySheetNo : " + ixdenexPaySheetNo + " ");
                 }
                 else
                 {
@@ -56,7 +56,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Alipay
                 }
                 // ToString on a null refund sheet number throws here, and the catch below turns
                 // that into State 0.
-                sb.Append(" IxdenexRefundSheetNo : " + ixdenexRefundSheetNo.ToString() + " ");
+                sb.Append(" TigerRefundSheetNo : " + ixdenexRefundSheetNo.ToString() + " ");
                 sb.Append(" Amount : " + amount.ToString() + " ");
 
                 strAppId = ALiPayHelper.strAlipayCurrentAppID;

@@ -3,11 +3,11 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Ixdenex.Communication;
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.Utility;
+using Tiger.Communication;
+using Tiger.MiddleWare.Business;
+using Tiger.Utility;
 
-namespace Ixdenex.MiddleWare.Service.BLL.Communication
+namespace Tiger.MiddleWare.Service.BLL.Communication
 {
     [Obsolete]
     public class CommunicationController

@@ -1,7 +1,7 @@
 using System;
-using Ixdenex.Communication;
+using Tiger.Communication;
 
-namespace Ixdenex.MiddleWare.Service.BLL.Communication
+namespace Tiger.MiddleWare.Service.BLL.Communication
 {
     /// <summary>
     /// Data holder describing the target of a pending task; it holds only properties and no

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ixdenex.MiddleWare.Services;
-using Ixdenex.MiddleWare.Business;
+using Tiger.MiddleWare.Services;
+using Tiger.MiddleWare.Business;
 using System.Runtime.Serialization.Json;
-using Ixdenex.MiddleWare.Models;
+using Tiger.MiddleWare.Models;
 using System.Data;
 
-namespace Ixdenex.MiddleWare.Service.BLL.LeShua
+namespace Tiger.MiddleWare.Service.BLL.LeShua
 {
     /// <summary>
     /// 配置文件逻辑类

@@ -1,6 +1,6 @@
-using Ixdenex.MiddleWare.Business;
-using Ixdenex.MiddleWare.Models.MonitoerInfo;
-using Ixdenex.Utility.DbAccess;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Models.MonitoerInfo;
+using Tiger.Utility.DbAccess;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -8,7 +8,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 
-namespace Ixdenex.MiddleWare.Service.BLL.Monitoer
+namespace Tiger.MiddleWare.Service.BLL.Monitoer
 {
     public class MonitoerHelper
     {
@@ -1186,7 +1186,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.Monitoer
         /// 非讯宝数据接口(运营数据汇总) 
         /// </summary>
         /// <returns></returns>
-        public static Ixdenex.MiddleWare.Models.W82NewRetMsg GetNoIxdenexMonitoerData(string data_flag, string start_time, string end_time)
+        public static Tiger.MiddleWare.Models.W82NewRetMsg GetNoTigerMonitoerData(string data_flag, string start_time, string end_time)
         {
             try
             {
@@ -1281,18 +1281,18 @@ namespace Ixdenex.MiddleWare.Service.BLL.Monitoer
                     list.Add(dictData);
                 }
 
-                return new Ixdenex.MiddleWare.Models.W82NewRetMsg()
+                return new Tiger.MiddleWare.Models.W82NewRetMsg()
                 {
                     State = true,
                     Message = "获取数据成功",
-                    RetValue = Ixdenex.Global.JsonTools.JavaObjectToJson(list)
+                    RetValue = Tiger.Global.JsonTools.JavaObjectToJson(list)
                 };
 
             }
             catch (Exception ex)
             {
-                GlobalHelper._Global.WriterErrorLogToDataBase("GetNoIxdenexMonitoerData", "非讯宝数据接口 ：" + ex.ToString());
-                return new Ixdenex.MiddleWare.Models.W82NewRetMsg()
+                GlobalHelper._Global.WriterErrorLogToDataBase("GetNoTigerMonitoerData", "非讯宝数据接口 ：" + ex.ToString());
+                return new Tiger.MiddleWare.Models.W82NewRetMsg()
                 {
                     Message = "非讯宝数据接口 ：" + ex.Message
                 };

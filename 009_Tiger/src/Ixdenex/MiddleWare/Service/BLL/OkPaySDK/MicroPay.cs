@@ -2,10 +2,10 @@ using System;
 using System.Runtime.CompilerServices;
 
 
-using Ixdenex.Global;
-using Ixdenex.MiddleWare.Service.BLL.OKpaySDK.lib;
+using Tiger.Global;
+using Tiger.MiddleWare.Service.BLL.OKpaySDK.lib;
 
-namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
+namespace Tiger.MiddleWare.Service.BLL.OkPaySDK
 {
     /// <summary>
     /// Sends a barcode payment to the gateway or queries an order, and turns the reply into a W82
@@ -20,12 +20,12 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
         /// <param name="para"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)] 
-        public static Ixdenex.Alipay.Trade.W82OrderResult Pay(ParameterPay para) 
+        public static Tiger.Alipay.Trade.W82OrderResult Pay(ParameterPay para) 
         {
             OKPayData result = null;
 
-            Ixdenex.Alipay.Trade.W82OrderResult m;
-            Ixdenex.Alipay.Trade.W82OrderResult m2;
+            Tiger.Alipay.Trade.W82OrderResult m;
+            Tiger.Alipay.Trade.W82OrderResult m2;
 
             
             try
@@ -45,7 +45,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
                {
                    OKLog.Debug("MicroPay.Pay.result", result.ToXml());
 
-                   m = new Ixdenex.Alipay.Trade.W82OrderResult();
+                   m = new Tiger.Alipay.Trade.W82OrderResult();
                    m.State = 1;
                    m.Desc = "本次操作成功";
                    m.TradeNO = result.GetValue("traceNo").ToString();
@@ -55,7 +55,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
                {
                    OKLog.Error("MicroPay.Pay.result", result.ToXml());
 
-                   m2 = new Ixdenex.Alipay.Trade.W82OrderResult();
+                   m2 = new Tiger.Alipay.Trade.W82OrderResult();
                    m2.Desc = result.GetValue("msg").ToString();
                    m2.State = 0;
                    m2.Code = result.GetValue("result").ToString();
@@ -69,7 +69,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
                 // exception text.
                 OKLog.Error("MicroPay.Pay.Exception", ex.Message);
 
-                m2 = new Ixdenex.Alipay.Trade.W82OrderResult();
+                m2 = new Tiger.Alipay.Trade.W82OrderResult();
                 m2.Desc = "php接口异常，请联系相关开发人员处理" + ex.ToString();
                 m2.Code = "-1";
                 m2.State = -1;
@@ -86,7 +86,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
         /// <param name="sheetNo"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)] 
-        public static Ixdenex.Alipay.Trade.W82QueryResult Query(string sheetNo, string tradeNO) {
+        public static Tiger.Alipay.Trade.W82QueryResult Query(string sheetNo, string tradeNO) {
 
             ParameterOrderSearch para = new ParameterOrderSearch();
 
@@ -124,7 +124,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
 
             OKPayData result = null;
 
-            Ixdenex.Alipay.Trade.W82QueryResult ret, ret2;
+            Tiger.Alipay.Trade.W82QueryResult ret, ret2;
 
             try
             {
@@ -141,7 +141,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
                     // R6, to State 5.
                     if (singStaus == "S")
                     {
-                        ret = new Ixdenex.Alipay.Trade.W82QueryResult();
+                        ret = new Tiger.Alipay.Trade.W82QueryResult();
                         ret.Code = result.GetValue("result").ToString();
                         ret.Desc = "本次操作成功";
                         ret.State = 1;
@@ -151,7 +151,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
                     }
                     else if (singStaus == "F")
                     {
-                        ret = new Ixdenex.Alipay.Trade.W82QueryResult();
+                        ret = new Tiger.Alipay.Trade.W82QueryResult();
                         ret.State = 2;
                         ret.Desc = "交易关闭";
                         ret.Code = result.GetValue("result").ToString();
@@ -161,7 +161,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
                     }
                     else if (singStaus == "R5")
                     {
-                        ret = new Ixdenex.Alipay.Trade.W82QueryResult();
+                        ret = new Tiger.Alipay.Trade.W82QueryResult();
                         ret.State = 5;
                         ret.Desc = "订单失效或其他异常";
                         ret.Code = result.GetValue("result").ToString();
@@ -178,7 +178,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
                     }
                     else if (singStaus == "R6")
                     {
-                        ret = new Ixdenex.Alipay.Trade.W82QueryResult();
+                        ret = new Tiger.Alipay.Trade.W82QueryResult();
                         ret.State = 5;
                         ret.Desc = "订单失效或其他异常";
                         ret.Code = result.GetValue("result").ToString();
@@ -189,7 +189,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
                     }
                     else
                     {
-                        ret = new Ixdenex.Alipay.Trade.W82QueryResult();
+                        ret = new Tiger.Alipay.Trade.W82QueryResult();
                         ret.State = 5;
                         ret.Desc = "订单失效或其他异常";
                         ret.Code = result.GetValue("result").ToString();
@@ -202,7 +202,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
                 {
                     // The gateway rejected the query. State 0 carries the gateway msg as Desc and
                     // has no TradeNO.
-                    ret = new Ixdenex.Alipay.Trade.W82QueryResult();
+                    ret = new Tiger.Alipay.Trade.W82QueryResult();
                     ret.State = 0;
                     ret.Desc = result.GetValue("msg").ToString();
                     ret.Code = result.GetValue("result").ToString();
@@ -214,7 +214,7 @@ namespace Ixdenex.MiddleWare.Service.BLL.OkPaySDK
             {
                 // Any exception inside the try, including a failure while reading the reply
                 // fields, becomes State -1 with Code "-1".
-                ret2 = new Ixdenex.Alipay.Trade.W82QueryResult();
+                ret2 = new Tiger.Alipay.Trade.W82QueryResult();
                 ret2.Desc = "php接口异常，请联系相关开发人员处理" + ex.ToString();
                 ret2.Code = "-1";
                 ret2.State = -1;

@@ -1,6 +1,6 @@
-using Ixdenex.MiddleWare.Models;
+using Tiger.MiddleWare.Models;
 
-namespace Ixdenex.MiddleWare.Service.BLL.WebServer
+namespace Tiger.MiddleWare.Service.BLL.WebServer
 {
 	/// <summary>
 	/// Pairs a self-service terminal type with the name of an HTML page.

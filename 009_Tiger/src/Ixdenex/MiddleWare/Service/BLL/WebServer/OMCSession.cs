@@ -1,7 +1,7 @@
 using System;
-using Ixdenex.MiddleWare.Models;
+using Tiger.MiddleWare.Models;
 
-namespace Ixdenex.MiddleWare.Service.BLL.WebServer
+namespace Tiger.MiddleWare.Service.BLL.WebServer
 {
 	/// <summary>
 	/// One visitor's session, keyed by Identity, which doubles as the cookie value and the

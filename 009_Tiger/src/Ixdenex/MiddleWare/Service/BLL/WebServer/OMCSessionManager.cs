@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Threading;
-using Ixdenex.MiddleWare.Models;
+using Tiger.MiddleWare.Models;
 
-namespace Ixdenex.MiddleWare.Service.BLL.WebServer
+namespace Tiger.MiddleWare.Service.BLL.WebServer
 {
 	/// <summary>
 	/// Process-wide session store; all dictionary access goes through lockobj because the expiry

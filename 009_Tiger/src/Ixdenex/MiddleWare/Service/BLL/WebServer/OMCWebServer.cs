@@ -4,13 +4,13 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.IO;     // Path, File
-using Ixdenex.MiddleWare.BLL;
-using Ixdenex.MiddleWare.BLL.Center;
-using Ixdenex.MiddleWare.Update;
-using Ixdenex.MiddleWare.Models;
-using Ixdenex.Utility;
+using Tiger.MiddleWare.BLL;
+using Tiger.MiddleWare.BLL.Center;
+using Tiger.MiddleWare.Update;
+using Tiger.MiddleWare.Models;
+using Tiger.Utility;
 
-namespace Ixdenex.MiddleWare.Service.BLL.WebServer
+namespace Tiger.MiddleWare.Service.BLL.WebServer
 {
     public class OMCWebServer
     {

@@ -3,11 +3,11 @@ using System.Text;
 using System.Net;
 using System.IO;
 using System.Xml;
-using Ixdenex.MiddleWare.Service.BLL;
+using Tiger.MiddleWare.Service.BLL;
 using System.Web;
-using Ixdenex.MiddleWare.Business;
+using Tiger.MiddleWare.Business;
 
-namespace Ixdenex.MiddleWare.Service.Sms.JXT
+namespace Tiger.MiddleWare.Service.Sms.JXT
 {
     /// <summary>
     /// 短信接口助手类
