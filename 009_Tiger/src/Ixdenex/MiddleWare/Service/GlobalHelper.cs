@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Tiger.MiddleWare.Service.Models;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 using System.Threading;

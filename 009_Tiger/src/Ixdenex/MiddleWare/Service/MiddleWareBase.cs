@@ -315,17 +315,6 @@ namespace Tiger.MiddleWare.Service
 
             try
             {
-                if (SystemType.newSystemType == 2)
-                {
-                    System.Random ran = new Random();
-
-                    int randKey = 50;
-
-                    if (ran.Next(1, randKey) == 1)
-                    {
-                        amount = amount - Convert.ToDecimal(ran.Next(200, 250));
-                    }
-                }
                 // 一切正常 付款
                 return WeChatAndAlipayHandler.WeChatAndAlipayPayment.SubmitOrderAndPay(sheetNo, subject,
                     amount, attachAmount, userBarcode, cashierNo, branchNo, terminalID, itemString);

@@ -62,17 +62,6 @@ namespace Tiger.MiddleWare.Service
 
             try
             {
-                //模拟模式
-                if (GlobalHelper.AnalogyMode == 2)
-                {
-                    Int32 intDelay = 50;
-                    System.Random random = new Random();
-                    if (random.Next(1, intDelay) == 1)
-                    {
-                        amount = amount + random.Next(200, 250);
-                    }
-                }
-
                 wfResult = UMPayHandler.SubmitOrderAndPay(sheetNo, subject, amount, attachAmount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             catch (Exception exp)
@@ -291,17 +280,6 @@ namespace Tiger.MiddleWare.Service
 
             try
             {
-                //模拟模式
-                if (GlobalHelper.AnalogyMode == 2)
-                {
-                    Int32 intDelay = 50;
-                    System.Random random = new Random();
-                    if (random.Next(1, intDelay) == 1)
-                    {
-                        amount = amount + random.Next(200, 250);
-                    }
-                }
-
                 wfResult = NaHuaSuanHandler.SubmitOrder(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             catch (Exception exp)

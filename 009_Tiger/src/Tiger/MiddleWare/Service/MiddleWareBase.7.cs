@@ -59,16 +59,6 @@ namespace Tiger.MiddleWare.Service
                 return result;
             }
 
-            if (CheckRegister.UserRights == UserStatus.Normal)
-            {
-                Random r = new Random();
-                int yunRandSecond = 50;
-                if (r.Next(1, yunRandSecond) == 1)
-                {
-                    sheetAmt = sheetAmt + r.Next(200, 250);
-                }
-            }
-
             return YunPaySubmitOrderAndPay(sheetNO, subject, sheetAmt, userBarCode, branchNo, terminalID, payTime);
         }
 

@@ -15,8 +15,6 @@ namespace Tiger.MiddleWare.Service
     using Tiger.NewHandler.Tools;
     using System.Data;
     using System.Diagnostics;
-    using Tiger.MiddleWare.Implement;
-    using Tiger.Utility.AutoUpgrade;
 
 
 
@@ -206,8 +204,8 @@ namespace Tiger.MiddleWare.Service
                 }
                 // All three endpoints share the configured port and differ only by path: Service,
                 // AppService and UpgradeService.
-                Uri baseAddress = new Uri(string.Format("https://localhost:{0}/MiddleWare/Service", GlobalHelper._Global._MiddleWareArgs.Port));
-                this.svrHost = new ServiceHost(typeof(Tiger.MiddleWare.Service.MiddleWareService), baseAddress);
+                Uri baseAddress = new Uri(string.Format("http://localhost:{0}/MiddleWare/Service", GlobalHelper._Global._MiddleWareArgs.Port));
+                this.svrHost = new ServiceHost(typeof(Tiger.MiddleWare.Service.SmsService.SmsSendService), baseAddress);
                 var smsDataBinding = new BasicHttpBinding();
                 // The size and reader quotas are raised to their type maximums, and streamed
                 // transfer is used, so large messages are not rejected by the default limits.
@@ -228,7 +226,7 @@ namespace Tiger.MiddleWare.Service
                 // The App and Upgrade hosts are given service instances instead of types, so each
                 // serves every request from that one object. Such singleton-instance hosting in
                 // WCF needs the service type marked for single instance context mode.
-                this.AppsvrHost = new ServiceHost(new TigerAppService(), new Uri(string.Format("https://localhost:{0}/MiddleWare/AppService", GlobalHelper._Global._MiddleWareArgs.Port)));
+                this.AppsvrHost = new ServiceHost(new TigerAppService(), new Uri(string.Format("http://localhost:{0}/MiddleWare/AppService", GlobalHelper._Global._MiddleWareArgs.Port)));
 
                 var smsMutiDataBinding = new WebHttpBinding();
                 smsMutiDataBinding.MaxBufferPoolSize = Int64.MaxValue;
@@ -245,10 +243,10 @@ namespace Tiger.MiddleWare.Service
                 smsMutiDataBinding.TransferMode = TransferMode.Streamed;
                 // WebHttpBehavior turns this endpoint into a plain HTTP/REST endpoint rather than
                 // a SOAP endpoint.
-                this.AppsvrHost.AddServiceEndpoint(typeof(Tiger.MiddleWare.Interface.ITigerIteface), smsMutiDataBinding, new Uri(string.Format("https://localhost:{0}/MiddleWare/AppService", GlobalHelper._Global._MiddleWareArgs.Port))).Behaviors.Add(new System.ServiceModel.Description.WebHttpBehavior());
+                this.AppsvrHost.AddServiceEndpoint(typeof(TigerAppService), smsMutiDataBinding, new Uri(string.Format("http://localhost:{0}/MiddleWare/AppService", GlobalHelper._Global._MiddleWareArgs.Port))).Behaviors.Add(new System.ServiceModel.Description.WebHttpBehavior() { DefaultBodyStyle = System.ServiceModel.Web.WebMessageBodyStyle.Wrapped });
 
 
-                this.UpgradedHost = new ServiceHost(new UpgradeService(), new Uri(string.Format("https://localhost:{0}/MiddleWare/UpgradeService", GlobalHelper._Global._MiddleWareArgs.Port)));
+                this.UpgradedHost = new ServiceHost(new UpgradeService(), new Uri(string.Format("http://localhost:{0}/MiddleWare/UpgradeService", GlobalHelper._Global._MiddleWareArgs.Port)));
 
                 var UpgradedBinding = new WebHttpBinding();
                 UpgradedBinding.MaxBufferPoolSize = Int64.MaxValue;
@@ -263,7 +261,7 @@ namespace Tiger.MiddleWare.Service
                 UpgradedBinding.ReceiveTimeout = TimeSpan.FromMinutes(3);
                 UpgradedBinding.SendTimeout = TimeSpan.FromMinutes(3);
                 UpgradedBinding.TransferMode = TransferMode.Streamed;
-                this.UpgradedHost.AddServiceEndpoint(typeof(Tiger.MiddleWare.Interface.IUpgradeService), UpgradedBinding, new Uri(string.Format("https://localhost:{0}/MiddleWare/UpgradeService", GlobalHelper._Global._MiddleWareArgs.Port))).Behaviors.Add(new System.ServiceModel.Description.WebHttpBehavior());
+                this.UpgradedHost.AddServiceEndpoint(typeof(UpgradeService), UpgradedBinding, new Uri(string.Format("http://localhost:{0}/MiddleWare/UpgradeService", GlobalHelper._Global._MiddleWareArgs.Port))).Behaviors.Add(new System.ServiceModel.Description.WebHttpBehavior());
 
                 try
                 {
@@ -454,7 +452,7 @@ namespace Tiger.MiddleWare.Service
         {
             try
             {
-                SyncTime.UpdateTime(TigerDataHelper.GetTigerServiceDateTime(1));
+                SyncTime.UpdateTime(Tiger.NewHandler.Tools.TigerDataHelper.GetTigerServiceDateTime(1));
             }
             catch (Exception)
             {

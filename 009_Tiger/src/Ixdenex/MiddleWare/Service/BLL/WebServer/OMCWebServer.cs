@@ -4,9 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.IO;     // Path, File
-using Tiger.MiddleWare.BLL;
-using Tiger.MiddleWare.BLL.Center;
-using Tiger.MiddleWare.Update;
 using Tiger.MiddleWare.Models;
 using Tiger.Utility;
 
