@@ -48,29 +48,9 @@ namespace Tiger.MiddleWare.Service
         #region 储值卡另外一套接口
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public string GetSaveCardInfoByEdit(string startDate, string endDate)
-        {
-            return CalroBex.CRMSetting.CardSetMgr.getSaveCardInfoByEdit(startDate, endDate);            
-        }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public string GetCardSaleFlowOf20150410(string cardID, string startDate, string endDate)
-        {            
-            return CalroBex.CRMSetting.SaveCardMgr.getCardSaleFlowOf20150410(cardID,startDate,endDate);
-        }       
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public string GetSaveCardAddMoneyFlowOf20150410(string cardID, string startDate, string endDate)
-        {
-            return CalroBex.CRMSetting.SaveCardMgr.getSaveCardAddFlowOf20150410(cardID, startDate, endDate);            
-        }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public string GetSaveCardReplaceLog20150410(string startDate, string endDate)
-        {
-            return CalroBex.CRMSetting.SaveCardMgr.getSaveCardReplaceLogOf20150410(startDate, endDate); 
-        }        
            
 
         #endregion

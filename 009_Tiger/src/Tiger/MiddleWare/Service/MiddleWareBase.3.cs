@@ -37,11 +37,7 @@ namespace Tiger.MiddleWare.Service
     /// <summary>
     /// 商家支付宝当面付网关
     /// </summary>
-    [SoapRpcService(RoutingStyle = SoapServiceRoutingStyle.SoapAction)]
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
-    [ServiceThrottling(int.MaxValue, 999999, 999999)]
-    [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    public abstract class MiddleWareBase : IMiddleWare
+    public abstract partial class MiddleWareBase : IMiddleWare
     {
         #region 支付宝执行方法
 

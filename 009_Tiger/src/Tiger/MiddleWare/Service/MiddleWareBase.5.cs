@@ -9,17 +9,6 @@ using Tiger.MiddleWare.Service.BLL;
 
 namespace Tiger.MiddleWare.Service
 {
-    [System.Web.Services.Protocols.SoapRpcService(RoutingStyle = System.Web.Services.Protocols.SoapServiceRoutingStyle.SoapAction)]
-    [System.ServiceModel.ServiceBehavior(
-        InstanceContextMode = System.ServiceModel.InstanceContextMode.PerCall,
-        ConcurrencyMode = System.ServiceModel.ConcurrencyMode.Multiple,
-        UseSynchronizationContext = false
-    )]
-    [ServiceThrottling(int.MaxValue, 999999, 999999)]
-    [System.ServiceModel.CallbackBehavior(
-        UseSynchronizationContext = false,
-        ConcurrencyMode = System.ServiceModel.ConcurrencyMode.Multiple
-    )]
     public abstract partial class MiddleWareBase : IMiddleWare
     {
         #region Implement IMiddleWare Members U秒接口

@@ -296,66 +296,13 @@ namespace Tiger.MiddleWare.Service
             // given.
             return ItemInOutHelper.GetSupItemInOutFlows(supCode,startDate,endDate);
         }
-        /// <summary>
-        /// 得到商品资料信息
-        /// </summary>
-        /// <returns></returns>
-        public string GetItemInfo(int itemIndex)
-        {
-            // itemIndex is an int here but a string in GetItemImage, so a caller holding one form
-            // must convert it for the other lookup.
-            return ItemInOutHelper.GetItemInfo(itemIndex);
-        }
-        /// <summary>
-        /// 得到商品图片
-        /// </summary>
-        /// <param name="itemIndex"></param>
-        /// <returns></returns>
-        public W82RetItemImageMsg GetItemImage(string itemIndex)
-        {
-            return ItemInOutHelper.GetItemImage(itemIndex);
-        }
 
-        /// <summary>
-        /// 添加钜格单据
-        /// </summary>
-        /// <param name="sheet"></param>
-        /// <returns></returns>
-        public W82RetMsg InsertCoBigBuySheet(W82CoBigBuySheet sheet)
-        {
-            return ItemInOutHelper.InsertCoBigBuySheet(sheet);
-        }
-        /// <summary>
-        /// 得到单据参数
-        /// </summary>
-        /// <returns>返回含有参数的JSON字符串</returns>
-        public string GetParameterInfo(int type)
-        {
-            return ItemInOutHelper.GetParameterInfo(type);
-        }
-        /// <summary>
-        /// 得到会员上传记录
-        /// </summary>
-        /// <param name="filePath"></param>
-        /// <returns></returns>
-        public string GetVIPInfoOfFile(string filePath)
-        {
-            return ItemInOutHelper.GetVIPInfoOfFile(filePath);
-        }
 
 
         #endregion
 
         #region 基础资料
 
-        /// <summary>
-        /// 删除类别资料
-        /// </summary>
-        /// <param name="classInfo">类别资料</param>
-        public W82RetMsg TYDeleteClassInfo(string classInfo)
-        {
-            return ElementaryHelper.TYDeleteClassInfo(classInfo);
-        }
 
         /// <summary>
         /// 修改类别资料
@@ -369,14 +316,6 @@ namespace Tiger.MiddleWare.Service
         }
 
         /// <summary>
-        /// 删除单位资料
-        /// </summary>
-        /// <param name="unitInfo">单位资料</param>
-        public W82RetMsg TYDeleteUnitInfo(string unitInfo)
-        {
-            return ElementaryHelper.TYDeleteUnitInfo(unitInfo);
-        }
-        /// <summary>
         /// 修改单位资料
         /// </summary>
         /// <param name="newUnitInfo">单位资料</param>
@@ -385,14 +324,6 @@ namespace Tiger.MiddleWare.Service
             return ElementaryHelper.TYUpdateUnitInfo(ChangeData, OriginalData, newUnitInfo);
         }
 
-        /// <summary>
-        /// 删除品牌资料
-        /// </summary>
-        /// <param name="brandInfo">品牌资料</param>
-        public W82RetMsg TYDeleteBrandInfo(string brandInfo)
-        {
-            return ElementaryHelper.TYDeleteBrandInfo(brandInfo);
-        }
         /// <summary>
         /// 修改品牌资料
         /// </summary>
@@ -403,14 +334,6 @@ namespace Tiger.MiddleWare.Service
         }
 
         /// <summary>
-        /// 删除供应商资料
-        /// </summary>
-        /// <param name="supInfo">供应商资料</param>
-        public W82RetMsg TYDeleteSupInfo(string supInfo)
-        {
-            return ElementaryHelper.TYDeleteSupInfo(supInfo);
-        }
-        /// <summary>
         /// 修改供应商资料
         /// </summary>
         /// <param name="newSupInfo">供应商资料</param>
@@ -419,14 +342,6 @@ namespace Tiger.MiddleWare.Service
             return ElementaryHelper.TYUpdateSupInfo(ChangeData, OriginalData, newSupInfo);
         }
 
-        /// <summary>
-        /// 删除客户资料
-        /// </summary>
-        /// <param name="custInfo">客户资料</param>
-        public W82RetMsg TYDeleteCustInfo(string custInfo)
-        {
-            return ElementaryHelper.TYDeleteCustInfo(custInfo);
-        }
         /// <summary>
         /// 修改客户资料
         /// </summary>
@@ -437,14 +352,6 @@ namespace Tiger.MiddleWare.Service
             return ElementaryHelper.TYUpdateCustInfo(ChangeData, OriginalData, newSupInfo);
         }
 
-        /// <summary>
-        /// 删除商品资料
-        /// </summary>
-        /// <param name="itemInfo">商品资料</param>
-        public W82RetMsg TYDeleteItemInfo(string itemInfo)
-        {
-            return ElementaryHelper.TYDeleteItemInfo(itemInfo);
-        }
         /// <summary>
         /// 修改商品资料
         /// </summary>
@@ -468,18 +375,6 @@ namespace Tiger.MiddleWare.Service
         #endregion
 
         #region 企业通讯 —— Smsoperation2
-        /// <summary>
-        /// 企业通讯服务——注册接口
-        /// </summary>
-        /// <param name="companyCode"></param>
-        /// <param name="userCode"></param>
-        /// <returns></returns>
-        public W82RetMsg LJUserRegister( string companyCode, string userCode)
-        {
-            // Registration takes no licenseKey, unlike the other enterprise messaging calls in
-            // this region.
-            return SmsService.LJServiceHelper.UserRegister(companyCode, userCode);
-        }
 
         /// <summary>
         /// 企业通讯服务——获取用户信息
@@ -503,46 +398,8 @@ namespace Tiger.MiddleWare.Service
             return SmsService.LJServiceHelper.GetCheckID(companyCode, linkerMobile);
         }
 
-        /// <summary>
-        /// 企业通讯服务——检测验证码
-        /// </summary>
-        /// <param name="companyCode"></param>
-        /// <param name="licenseKey"></param>
-        /// <param name="linkerMobile"></param>
-        /// <param name="checkID"></param>
-        /// <returns></returns>
-        public W82RetMsg LJCheckID(string companyCode, string licenseKey, string linkerMobile, string checkID)
-        {
-            // The helper receives linkerMobile before licenseKey, the reverse of this method's own
-            // parameter order. Any change to either signature must keep the two values matched,
-            // because both are strings and a swap still compiles.
-            return SmsService.LJServiceHelper.CheckID(companyCode, linkerMobile, licenseKey, checkID);
-        }
 
-        /// <summary>
-        /// 企通讯服务——检测智汇客API KEY是否有效
-        /// </summary>
-        /// <param name="companyCode"></param>
-        /// <param name="licenseKey"></param>
-        /// <param name="appLicenseKey"></param>
-        /// <returns></returns>
-        public W82RetMsg LJCheckDKey(string companyCode, string licenseKey, string appLicenseKey)
-        {
-            return SmsService.LJServiceHelper.CheckDKey(companyCode, licenseKey, appLicenseKey);
-        }
 
-        /// <summary>
-        /// 企业通讯服务——提交订单
-        /// </summary>
-        /// <param name="companyCode"></param>
-        /// <param name="licenseKey"></param>
-        /// <param name="linkerMobile"></param>
-        /// <param name="orderInfoJson"></param>
-        /// <returns></returns>
-        public W82RetMsg LJSubmitOrder(string companyCode, string licenseKey, string linkerMobile, string orderInfoJson, string paymentTypes, string paymentModes)
-        {
-            return SmsService.LJServiceHelper.SubmitOrder(companyCode, licenseKey, linkerMobile, orderInfoJson,paymentTypes,paymentModes);
-        }
         #endregion
 
         #region 百货卡业务
@@ -558,38 +415,6 @@ namespace Tiger.MiddleWare.Service
         }
 
         /// <summary>
-        /// 购物卡扣值
-        /// </summary>
-        /// <param name="companyCode"></param>
-        /// <param name="licenseKey"></param>
-        /// <param name="storeNo"></param>
-        /// <param name="hardWareCode"></param>
-        /// <param name="operID"></param>
-        /// <param name="operNumber"></param>
-        /// <param name="saleFlowNo"></param>
-        /// <param name="changeNum"></param>
-        /// <param name="changePrice"></param>
-        /// <param name="paramJson"></param>
-        /// <returns></returns>
-        public W82RetMsg JCCardFlowInsert(string companyCode, string licenseKey, string storeNo, string hardWareCode,
-           string operID, int operNumber, string saleFlowNo, int changeNum, decimal changePrice, string paramJson)
-        {
-            // operNumber and changeNum are ints and changePrice is a decimal. Nothing here rejects
-            // zero or negative values.
-            return JCCardHelper.JCCardFlowInsert(companyCode, licenseKey, storeNo, hardWareCode,
-           operID,  operNumber,  saleFlowNo, changeNum,  changePrice,  paramJson);
-        }
-        /// <summary>
-        /// 得到指定销售流水
-        /// </summary>
-        /// <param name="supCode">供应商编码</param>
-        /// <param name="saleFlowCode">销售流水号</param>
-        /// <returns>返回原流水单据的明细集合</returns>
-        public string TYGetSaleflowsByOneFlow(string supCode, string saleFlowCode)
-        {
-            return ElementaryHelper.TYGetSaleflowsByOneFlow(supCode, saleFlowCode);
-        }
-        /// <summary>
         /// 得到商品的上下架商品条码集合
         /// </summary>
         /// <param name="itemCode"></param>
@@ -604,22 +429,7 @@ namespace Tiger.MiddleWare.Service
         #endregion
 
         #region 储值卡
-        /// <summary>
-        /// 根据字符串得到储值卡对象
-        /// </summary>
-        /// <param name="cardInfoOfJson"></param>
-        /// <returns></returns>
-        public object GetSaveCardInfoOfJson(string cardInfoOfJson)
-        {
-            return SaveCardHelper.GetSaveCardInfoOfJson(cardInfoOfJson);
-        }
 
-        public object SaveCardPayAndResult(string receiveCode, string receiveType, string storeCode, string sellerID, string userMemo, decimal payAmt, decimal residualAmount, string saleFlowCode, bool isResult)
-        {
-            // isResult is passed through unchanged. payAmt and residualAmount are forwarded
-            // without checking one against the other.
-            return SaveCardHelper.SaveCardPayAndResult(receiveCode, receiveType, storeCode, sellerID, userMemo, payAmt, residualAmount, saleFlowCode, isResult);
-        }
 
         /// <summary>
         /// 充值卡金额
@@ -639,10 +449,6 @@ namespace Tiger.MiddleWare.Service
             return SaveCardHelper.SaveCardCharge(receiveCode, receiveType, addAmount, realAmount, ResidualAmount, saleFlowCode, isResult);
         }
 
-        public object GetSaveCardInfoBySend(string receiveCode, string receiveType)
-        {
-            return SaveCardHelper.GetSaveCardInfoBySend(receiveCode, receiveType);
-        }
 
         public object GetSaveCardInfoByEdit(string userCode, string cardCode)
         {
@@ -726,65 +532,9 @@ namespace Tiger.MiddleWare.Service
         #endregion
 
         #region 联动支付相关方法对外接口
-        /// <summary>
-        /// 联动优势支付
-        /// </summary>
-        /// <param name="userMoneyCode"></param>
-        /// <param name="storeCode"></param>
-        /// <param name="amount"></param>
-        /// <param name="attachAmount"></param>
-        /// <param name="payChannel"></param>
-        /// <param name="saleflowCode"></param>
-        /// <param name="clientCode"></param>
-        /// <param name="AgentInfo"></param>
-        /// <param name="title"></param>
-        /// <returns></returns>
-        public W82OrderResult UMPaySubmitOrderAndPay(string userMoneyCode, string storeCode, decimal amount, decimal attachAmount, string payChannel, string saleflowCode, string clientCode, string AgentInfo, string title)
-        {
-            return UMPayHelper.SubmitOrderAndPay(userMoneyCode, storeCode, amount, attachAmount, payChannel, saleflowCode, clientCode, AgentInfo, title);
-        }
 
-        /// <summary>
-        /// 联动优势订单支付查询
-        /// </summary>
-        /// <param name="saleflowCode"></param>
-        /// <returns></returns>
-        public W82QueryResult UMPayQueryOrder(string saleflowCode)
-        {
-            return UMPayHelper.QueryOrder(saleflowCode);
-        }
-        /// <summary>
-        /// 退款
-        /// </summary>
-        /// <param name="saleflowCode"></param>
-        /// <param name="orderAmount"></param>
-        public W82RefundResult UMPayRefundOrder(string saleflowCode, decimal orderAmount)
-        {
-            // The refund amount is forwarded as given. Nothing here compares it with the amount
-            // originally paid.
-            return UMPayHelper.RefundOrder(saleflowCode, orderAmount);
-        }
 
-        /// <summary>
-        /// 撤销
-        /// </summary>
-        /// <param name="saleflowCode"></param>
-        /// <param name="orderAmount"></param>
-        public W82RefundResult UMPayReverseOrder(string saleflowCode, decimal orderAmount)
-        {
-            return UMPayHelper.ReverseOrder(saleflowCode, orderAmount);
-        }
 
-        /// <summary>
-        ///  获取支付状态
-        /// </summary>
-        /// <param name="saleflowCode"></param>
-        public W82RefundResult UMPayGetOrderDetail(string saleflowCode)
-        {
-            // This status lookup returns W82RefundResult, not the W82QueryResult returned by
-            // UMPayQueryOrder, so callers must read it as a refund-shaped result.
-            return UMPayHelper.UMPayGetOrderDetail(saleflowCode);
-        }
         #endregion
         #region 纳华软件
         /// <summary>
@@ -804,55 +554,7 @@ namespace Tiger.MiddleWare.Service
             return NaHuaSuanPayHelper.SubmitOrderAndPay(userMoneyCode, storeCode, amount, payChannel, saleflowCode, clientCode,  cashierCode, title);
         }
 
-        /// <summary>
-        /// 纳华健软订单支付查询
-        /// </summary>
-        /// <param name="saleflowCode"></param>
-        /// <returns></returns>
-        public W82QueryResult NaHuaSuanQueryOrder(string saleflowCode)
-        {
-            return NaHuaSuanPayHelper.QueryOrder(saleflowCode);
-        }
-        /// <summary>
-        /// 退款
-        /// </summary>
-        /// <param name="saleflowCode"></param>
-        /// <param name="orderAmount"></param>
-        public W82RefundResult NaHuaSuanRefundOrder(string saleflowCode, decimal orderAmount)
-        {
-            return NaHuaSuanPayHelper.RefundOrder(saleflowCode, orderAmount);
-        }
 
-        /// <summary>
-        /// 撤销
-        /// </summary>
-        /// <param name="saleflowCode"></param>
-        public W82CancelResult NaHuaSuanCancelOrder(string saleflowCode)
-        {
-            // Unlike the BastPay and UMPay reversals, this cancel takes no amount and returns
-            // W82CancelResult. Only the flow code is passed on.
-            return NaHuaSuanPayHelper.CancelOrder(saleflowCode);
-        }
-        /// <summary>
-        /// 纳华健软数据导入
-        /// </summary>
-        /// <param name="storeCode"></param>
-        /// <param name="clientCode"></param>
-        /// <param name="cashierCode"></param>
-        /// <param name="memberCode"></param>
-        /// <param name="otherAmount"></param>
-        /// <param name="nahuasuanAmount"></param>
-        /// <param name="totalAmount"></param>
-        /// <param name="payAmount"></param>
-        /// <param name="ohterInfo"></param>
-        /// <returns></returns>
-        public W82OrderResult NaHuaSuanSyncOrder(string storeCode, string clientCode, string cashierCode, string memberCode, decimal otherAmount, decimal nahuasuanAmount, decimal totalAmount, decimal payAmount, string ohterInfo)
-        {
-            // The four amounts are forwarded unchanged and are not checked against each other. For
-            // example, otherAmount 30 and nahuasuanAmount 70 reach the helper as given whether
-            // totalAmount is 100 or not.
-            return NaHuaSuanPayHelper.NaHuaSuanSyncOrder(storeCode, clientCode, cashierCode, memberCode, otherAmount, nahuasuanAmount, totalAmount, payAmount, ohterInfo);
-        }
 
         #endregion
 

@@ -291,11 +291,6 @@ namespace Tiger.MiddleWare.Service
             return BLL.SaveCardHelper.EditSaveCardInfo((string)first, (string)second, (string)third);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetChargePlan()
-        {
-            return BLL.SaveCardHelper.GetChargePlan();
-        }
 
         /// <summary>
         /// The three amounts are passed through in order: addAmount, realAmount, ResidualAmount.
@@ -312,11 +307,6 @@ namespace Tiger.MiddleWare.Service
             return BLL.PELVORAPortHelper.GetBranchStock((string)branchNo);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetBranchStocks()
-        {
-            return BLL.PELVORAPortHelper.GetBranchStocks();
-        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static W82RetMsg EditClassInfo(object first, object second)
@@ -387,11 +377,6 @@ namespace Tiger.MiddleWare.Service
             return BLL.PELVORAPortHelper.DeleteSupInfo((string)supNo);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static W82RetMsg InsertSupInfo(W82HLSupInfo supInfo)
-        {
-            return BLL.PELVORAPortHelper.InsertSupInfo(supInfo);
-        }
 
         /// <summary>
         /// Both arguments are cast, so keys must be a string array and itemInfo a W82ItemInfo.
@@ -423,39 +408,10 @@ namespace Tiger.MiddleWare.Service
             return BLL.PELVORAPortHelper.DeleteItemInfo((string)itemNo);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static W82RetMsg InsertInOrderInfo(W82ReturnOrderInfo inStockOrderInfo)
-        {
-            return BLL.PELVORAPortHelper.InsertInOrderInfo(inStockOrderInfo);
-        }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetBranchSaleFlows(decimal comNo)
-        {
-            return BLL.PELVORAPortHelper.GetBranchSaleFlows(comNo);
-        }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetBranchPayFlows(decimal comNo)
-        {
-            return BLL.PELVORAPortHelper.GetBranchPayFlows(comNo);
-        }
 
-        /// <summary>
-        /// The date range is passed through as given. Whether the bounds are inclusive depends on
-        /// the helper.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetInStockOrders(DateTime startDate, DateTime endDate)
-        {
-            return BLL.PELVORAPortHelper.GetInStockOrders(startDate, endDate);
-        }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetReturnOrders(DateTime startDate, DateTime endDate)
-        {
-            return BLL.PELVORAPortHelper.GetReturnOrders(startDate, endDate);
-        }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool HasIntegralPay(object rights)

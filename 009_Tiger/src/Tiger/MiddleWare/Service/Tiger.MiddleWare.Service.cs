@@ -140,7 +140,7 @@ namespace Tiger.MiddleWare.Service
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual W82SupItemInOutFlow[] GetItemInOutFlowOfSup(string supNo, DateTime startDate, DateTime endDate)
 		{
-			return SQLHelper.Data.get_SupItemInOutFlow(supNo, startDate, endDate);
+			return ItemInOutHelper.GetSupItemInOutFlows(supNo, startDate, endDate);
 		}
 
 		/// <summary>
@@ -151,7 +151,7 @@ namespace Tiger.MiddleWare.Service
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual W82ItemInfo[] GetItemInfo(int itemIndex)
 		{
-			return SQLHelper.Data.GetItemInfos(itemIndex);
+			return ItemInOutHelper.GetItemInfo(itemIndex);
 		}
 
 		/// <summary>
@@ -162,7 +162,7 @@ namespace Tiger.MiddleWare.Service
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual W82RetItemImageMsg GetItemImage(string itemNo)
 		{
-			return SQLHelper.Data.GetItemImage(itemNo);
+			return ItemInOutHelper.GetItemImage(itemNo);
 		}
 
 		#region 同行门店进销存日统计
@@ -174,7 +174,7 @@ namespace Tiger.MiddleWare.Service
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual W82RetMsg InsertCoBigBuySheet(W82CoBigBuySheet sheet)
 		{
-			return ConsultationHelper.InsertCoBigBuySheet(sheet);
+			return ItemInOutHelper.InsertCoBigBuySheet(sheet);
 		}
 
 		/// <summary>
@@ -203,7 +203,7 @@ namespace Tiger.MiddleWare.Service
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual W82ParameterInfo[] GetParameterInfo(int type)
 		{
-			return SQLHelper.Data.GetParameterInfos(type);
+			return ItemInOutHelper.GetParameterInfo(type);
 		}
 		#endregion
 
@@ -216,7 +216,7 @@ namespace Tiger.MiddleWare.Service
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual byte[] GetVIPInfoOfFile(string operDate)
 		{
-			return SQLHelper.Data.GetVIPInfo(operDate);
+			return ItemInOutHelper.GetVIPInfoOfFile(operDate);
 		}
 
         #endregion
@@ -743,7 +743,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual W82NewRetMsg JCGetVipCardID(string cardIDorMobileNo)
 		{
-			return JCClient.JCGetVipCardID(cardIDorMobileNo);
+			return JCCardHelper.JCGetVipCardID(cardIDorMobileNo);
 		}
 
 		/// <summary>
@@ -764,7 +764,7 @@ namespace Tiger.MiddleWare.Service
 		public virtual W82RetMsg JCCardFlowInsert(string branchNo, string flowNo, string jCCardNo, string itemNo, string actionType,
 		int operNumber, string itemNoChange, int changeNum, decimal changePrice, string operName)
         {
-			return JCClient.JCCardFlowInsert(branchNo, flowNo, jCCardNo, itemNo, actionType,
+			return JCCardHelper.JCCardFlowInsert(branchNo, flowNo, jCCardNo, itemNo, actionType,
 		 operNumber, itemNoChange, changeNum, changePrice, operName);
         }
         /// <summary>
@@ -776,7 +776,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         public  string  TYGetSaleflowsByOneFlow(string branchNO, string flowNO)
         {
-            return ElementaryHelper.GetSaleflowsByOneFlow(branchNO, flowNO);
+            return ElementaryHelper.TYGetSaleflowsByOneFlow(branchNO, flowNO);
         }
 
         /// <summary>
@@ -802,7 +802,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetSaveCardInfoOfJson(string cardID)
         {
-            return HttpServiceHelper.JCGetSaveCardInfo(cardID);
+            return SaveCardHelper.GetSaveCardInfoOfJson(cardID);
         }
 
         /// <summary>
@@ -821,7 +821,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string SaveCardPayAndResult(string accountId, string cardId, string payDate, string voucherNo, string branchNo, decimal payAmt,decimal residualAmount, string pwd,bool isResult)
         {
-            return HttpServiceHelper.SaveCardPayAndReuslt(accountId, cardId, payDate, voucherNo, branchNo, payAmt, residualAmount,pwd, isResult);
+            return SaveCardHelper.SaveCardPayAndResult(accountId, cardId, payDate, voucherNo, branchNo, payAmt, residualAmount,pwd, isResult);
         }
 
         /// <summary>
@@ -838,7 +838,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string SaveCardChargeAndResult(string operID, string cardID, decimal addAmount,decimal realAmount,decimal ResidualAmount, string branchNo,bool isResult)
         {
-            return HttpServiceHelper.SaveCardChargeAndResult(operID, cardID, addAmount,realAmount,ResidualAmount,branchNo, isResult);
+            return SaveCardHelper.SaveCardCharge(operID, cardID, addAmount,realAmount,ResidualAmount,branchNo, isResult);
         }
 
         /// <summary>
@@ -850,7 +850,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string GetSaveCardInfoBySend(string startDate, string endDate)
         {
-            return HttpServiceHelper.JCGetSaveCardInfoByDate(startDate, endDate);
+            return SaveCardHelper.GetSaveCardInfoBySend(startDate, endDate);
         }
         #endregion
     }
