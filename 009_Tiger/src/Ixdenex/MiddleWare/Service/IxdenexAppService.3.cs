@@ -273,7 +273,7 @@ namespace Tiger.MiddleWare.Service
             result = string.Empty;
             try
             {
-                result = appService.AppExecute(OpeType, OtherData);
+                result = appService.Get(OpeType, OtherData);
             }
             catch (Exception ex)
             {

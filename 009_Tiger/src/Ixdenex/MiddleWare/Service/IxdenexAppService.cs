@@ -45,13 +45,7 @@ using System.Text;
 
 namespace Tiger.MiddleWare.Service
 {
-    [SoapRpcService(RoutingStyle = SoapServiceRoutingStyle.SoapAction)]
-    [ServiceContract]
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single,
-       ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
-    [ServiceThrottling(maxConcurrentCalls: 2000, maxConcurrentInstances: 2000, maxConcurrentSessions: 2000)]
-    [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    public class  TigerAppService 
+    public partial class  TigerAppService 
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(UriTemplate = "TigerAppGetItem", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]

@@ -25,11 +25,6 @@ using Tiger.MiddleWare.Service.BLL.Aop;
 
 namespace Tiger.MiddleWare.Service
 {
-    [SoapRpcService(RoutingStyle = SoapServiceRoutingStyle.SoapAction)]
-    [ServiceContract]
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
-    [ServiceThrottling(2000, 2000, 2000)]
-    [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)]
     public partial class TigerAppService
     {
         #region 监控
@@ -52,11 +47,6 @@ namespace Tiger.MiddleWare.Service
             return MonitoerHelper.GetItems(pageIndex, pageSize, key);
         }
 
-        [OperationContract]
-        public Result GetItemFulls(int pageIndex, int pageSize, string key)
-        {
-            return MonitoerHelper.GetItemFulls(pageIndex, pageSize, key);
-        }
 
         [OperationContract]
         public Result GetItemClass()
@@ -401,11 +391,6 @@ namespace Tiger.MiddleWare.Service
         {
         }
 
-        [OperationContract]
-        public string SendovoparkData(string _http_url, string _request_param, string _header_str)
-        {
-            return ItemInOutHelper.SendovoparkData(_http_url, _request_param, _header_str);
-        }
 
         [OperationContract]
         public System.Guid GetGuid()

@@ -20,11 +20,6 @@ using Tiger.Utility;
 
 namespace Tiger.MiddleWare.Service
 {
-    [System.Web.Services.Protocols.SoapRpcService(RoutingStyle = System.Web.Services.Protocols.SoapServiceRoutingStyle.SoapAction)]
-    [ServiceContract]
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
-    [ServiceThrottling(maxConcurrentCalls: 2000, maxConcurrentSessions: 2000, maxConcurrentInstances: 2000)]   
-    [CallbackBehavior(UseSynchronizationContext = false, ConcurrencyMode = ConcurrencyMode.Multiple)] 
     public partial class TigerAppService
     {
         #region  投币机 一脸智能

@@ -61,6 +61,16 @@ namespace Tiger.MiddleWare.Service
         /// </summary>
         private static object obj_lock;
 
+        /// <summary>
+        /// 控制器以单例宿主本服务：App 请求交给 001 的 ClientService 处理
+        /// </summary>
+        public TigerAppService()
+        {
+            notPermitRequest = new List<string>();
+            obj_lock = new object();
+            appService = new Tiger.App.Service.ClientService();
+        }
+
         //------------------------------IBank缴费----------------------------------
         #region "IBank缴费"
 
