@@ -295,7 +295,7 @@ namespace Tiger.MiddleWare.Service.OtherUtility
                 for (int i = 0; i < files.Length; ++i)
                 {
                     FileDescription desc = files[i];
-                    firstdic.Add(desc.Name, new FileCache(dataProvider, desc, this));
+                    firstdic[desc.Name] = new FileCache(dataProvider, desc, this);
                 }
                 filesCache = firstdic;
                 // Missing files are downloaded on a background thread so the refresh returns at
@@ -336,7 +336,7 @@ namespace Tiger.MiddleWare.Service.OtherUtility
                 {
                     fCache = new FileCache(dataProvider, desc, this);
                 }
-                newdic.Add(desc.Name, fCache);
+                newdic[desc.Name] = fCache;
             }
 
             // Names absent from the new list lose their whole directory, including every version

@@ -9,7 +9,7 @@ using Tiger.NewHandler.Services.BLL;
 
 namespace Tiger.MiddleWare.Service.BLL
 {
-    public class ItemInOutHelper
+    public partial class ItemInOutHelper
     {
         /// <summary>
         /// 查询供应商出入库流水帐

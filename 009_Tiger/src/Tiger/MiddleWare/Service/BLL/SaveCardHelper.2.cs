@@ -10,7 +10,7 @@ using System.Runtime.CompilerServices;
 
 namespace Tiger.MiddleWare.Service.BLL
 {
-    public class SaveCardHelper
+    public partial class SaveCardHelper
     {
         /// <summary>
         /// 编辑储蓄卡信息
