@@ -15,7 +15,7 @@ namespace Tiger.MiddleWare.Service
         public static OtherUtility.FileUpgradeService fileSvc;
         public static AutoBusinessHelper _AutoBusiness;
         public static bool MustUpGrade = false;
-        public static RightsInfo StopRights = null;
+        public static bool StopRights = false;
         public static bool allow_noregedit_use = false;
 
         internal static Dictionary<string, TrasferedRequest> transfer_http_result;
@@ -26,7 +26,7 @@ namespace Tiger.MiddleWare.Service
             _GlobalState = true;
 
             _GlobalMsg = new Message();
-            StopRights = new RightsInfo();
+            StopRights = false;
             allow_noregedit_use = false;
 
             transfer_http_result = new Dictionary<string, TrasferedRequest>();

@@ -258,7 +258,7 @@ namespace Tiger.MiddleWare.Service
                 if (ParaDictionary.AllKeys.Contains("PaymentCode"))
                 {
                     PaymentCode = ParaDictionary["PaymentCode"].ToString();
-					if (CheckRegister.OpenRights && PaymentCode == "" && GlobalHelper._Global.GetVarString("SelfPosMiddleWareVipInfoPayment", "") == "")
+					if (CheckRegister.OpenRights.Alipay && PaymentCode == "" && GlobalHelper._Global.GetVarString("SelfPosMiddleWareVipInfoPayment", "") == "")
 					{
 						PaymentCode = "14";
 					}
@@ -266,7 +266,7 @@ namespace Tiger.MiddleWare.Service
                 if (ParaDictionary.AllKeys.Contains("WXPayCode"))
                 {
                     WXPayCode = ParaDictionary["WXPayCode"].ToString();
-					if (CheckRegister.OpenRights && WXPayCode == "" && GlobalHelper._Global.GetVarString("SelfPosMiddleWareVipInfoPaymentWXPayCode", "") == "")
+					if (CheckRegister.OpenRights.WechatPay && WXPayCode == "" && GlobalHelper._Global.GetVarString("SelfPosMiddleWareVipInfoPaymentWXPayCode", "") == "")
 					{
 						WXPayCode = "98";
 					}

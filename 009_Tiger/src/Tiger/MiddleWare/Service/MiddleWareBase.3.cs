@@ -432,9 +432,8 @@ namespace Tiger.MiddleWare.Service
                 W82OrderResult.Desc = TigerNumberMiddleWare.Current.OKSubmitOrderAndPay;
                 return W82OrderResult;
             }
-            // Any non-empty StopRights blocks payment; only an empty or null value lets the call
-            // continue.
-            if (!string.IsNullOrEmpty(GlobalHelper.StopRights))
+            // Stopped rights block payment.
+            if (GlobalHelper.StopRights)
             {
                 W82OrderResult.State = 99;
                 W82OrderResult.Desc = TigerNumberMiddleWare.Current.OKSubmitOrderAndPay;
