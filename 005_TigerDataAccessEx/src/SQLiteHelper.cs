@@ -19,6 +19,11 @@ namespace Tiger.DataAccessEx
         private object m_Trans;//SQLiteTransaction
         #endregion
 
+        public SQLiteHelper(string connStr)
+        {
+            this.m_Conn = new SQLiteConnection(connStr);
+        }
+
         #region ==方法==
         public override void Dispose()
         {
@@ -117,6 +122,7 @@ namespace Tiger.DataAccessEx
 
         public override DbDataReader ExecuteReader(string sqlText, params IDbDataParameter[] sqlParams)
         {
+            if (((SQLiteConnection)this.m_Conn).State != ConnectionState.Open) ((SQLiteConnection)this.m_Conn).Open();
             SQLiteCommand cmd;
             if (this.m_Trans != null)
             {

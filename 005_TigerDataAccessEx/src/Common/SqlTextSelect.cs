@@ -132,7 +132,7 @@ namespace Tiger.DataAccessEx.Common
             bool pagedType = this.m_DatabaseType == DatabaseType.SqlServer || this.m_DatabaseType == DatabaseType.Agent;
             if (pagedType && m_PageSize > 0)
             {
-                sqlString.Append("");
+                sqlString.Append("top ");
                 sqlString.Append(m_PageSize);
             }
             if (m_Columns == null || m_Columns.Length == 0)
@@ -141,7 +141,7 @@ namespace Tiger.DataAccessEx.Common
             }
             else
             {
-                sqlString.Append(" ");
+                sqlString.Append(m_Columns[0].StartsWith("into ") ? " * " : " ");
                 for (int i = 0; i < m_Columns.Length; i++)
                 {
                     string s = m_Columns[i];
@@ -197,7 +197,7 @@ namespace Tiger.DataAccessEx.Common
                     sqlString.Append(" where ");
                 }
                 sqlString.Append(this.m_UniKeyColumn);
-                sqlString.Append("");
+                sqlString.Append(" not in (select top ");
                 sqlString.Append(this.m_PageSize * (this.m_Page - 1));
                 sqlString.Append(" ");
                 sqlString.Append(this.m_UniKeyColumn);
@@ -233,7 +233,7 @@ namespace Tiger.DataAccessEx.Common
                     sqlString.Append(" ");
                     sqlString.Append(this.m_OrderConds.ToString());
                 }
-                sqlString.Append("");
+                sqlString.Append(")");
             }
             if (!string.IsNullOrEmpty(m_groupSql))
             {

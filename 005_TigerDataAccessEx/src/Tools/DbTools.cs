@@ -13,13 +13,12 @@ using Globals;
 using Globals.Attributes;
 
 using Newtonsoft.Json;
-using Globals.DataSecurity;
 namespace Tiger.DataAccessEx.Tools
 {
     /// <summary>
     /// Db常用工具
     /// </summary>
-    public class DbTools
+    public static class DbTools
     {
         /// <summary>
         /// One shared generator for the class; System.Random is not thread-safe, so concurrent
@@ -81,7 +80,7 @@ namespace Tiger.DataAccessEx.Tools
         /// </summary>
         /// <param name="reader">reader</param>
         /// <param name="TableName">TableName</param> 
-        internal static DataTable ReaderToTable(object reader, object TableName)
+        internal static DataTable ReaderToTable(this object reader, object TableName)
         {
             DataTable dt = new DataTable();
             try
@@ -129,7 +128,7 @@ namespace Tiger.DataAccessEx.Tools
         ///SqlParams To List<string>
         /// </summary>
         /// <param name="sqlParams">SqlParams</param>
-        internal static List<string> SqlParamsToListstr(object sqlParams)
+        internal static List<string> SqlParamsToListstr(this object sqlParams)
         {
             List<string> list = new List<string>();
             if (sqlParams != null)
