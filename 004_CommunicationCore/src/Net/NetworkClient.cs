@@ -5,6 +5,8 @@ using Communication.Core.Net.Enums;
 
 namespace Communication.Core.Net
 {
+    using Socket = System.Net.Sockets.Socket;
+
     /// <summary>
     /// Client for net
     /// </summary>

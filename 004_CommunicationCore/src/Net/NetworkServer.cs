@@ -11,6 +11,8 @@ using Communication.Core.Net.Events;
 
 namespace Communication.Core.Net
 {
+    using Socket = System.Net.Sockets.Socket;
+
     /// <summary>
     /// 服务端
     /// </summary>

@@ -3,6 +3,8 @@ using System.Net.Sockets;
 
 namespace Communication.Core.Net.Events
 {
+    using Socket = System.Net.Sockets.Socket;
+
     /// <summary>
     /// Carries the socket of a newly accepted client to ConnectionRequested handlers.
     /// </summary>

@@ -3,7 +3,6 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Timers;
 using Communication.Core.Socket.Enums;
-using Communication.Core.Socket.Exceptions;
 using Communication.Core.Socket.HandlerEvent;
 
 namespace Communication.Core.Socket.Client
@@ -124,6 +123,14 @@ namespace Communication.Core.Socket.Client
         }
 
         private static object obj = new object();
+
+        public CommunicationClient(System.Net.IPAddress address, int port) : base(address, port)
+        {
+            Interval = 5000;
+            ConnectionTimer = new System.Timers.Timer(Interval);
+            ConnectionTimer.Elapsed += ConnectionTimer_Elapsed;
+            ConnectionTimer.Start();
+        }
 
         /// <summary>
         /// 3分钟数据会话时长

@@ -29,6 +29,15 @@ namespace Communication.Core.Socket.Server
         private static object keepliveObj = new object();
         private System.Threading.Timer _keepliveTask;
 
+        public CommunicationServer(IPAddress address, int port, int maxClientCount = 100) : base(address, port)
+        {
+            this._maxClientCount = maxClientCount;
+            this._socketAbsorberDic = new Dictionary<string, SocketAbsorberManager>();
+            this._MIN_KEEPALIVE_BEATTIM = 3000;
+            this._KEEPALIVE_BEATTIM = 30000;
+            this._BEATTIM = 180;
+        }
+
         public Dictionary<string, SocketAbsorberManager> SocketAbsorberDic
         {
             get
