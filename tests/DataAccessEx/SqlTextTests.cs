@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.IO;
+using Tiger.DataAccessEx;
+using Tiger.DataAccessEx.Common;
+using Xunit;
+
+namespace Tests.DataAccessEx
+{
+    public class SqlTextTests
+    {
+        [Fact]
+        public void PagedSqlServerSelectIntoTempTable()
+        {
+            // The call of 001 pos_sale_query_request (table names as it builds them).
+            string into = "into #tmp638000000000000000";
+            List<DbParameter> pars;
+
+            string page1 = new SqlTextSelect(DatabaseType.MSSQL, "#tmp27", "", "", "", "flow_no", new[] { into }, 20, 1).ToString(out pars);
+            string page3 = new SqlTextSelect(DatabaseType.MSSQL, "#tmp27", "", "", "", "flow_no", new[] { into }, 20, 3).ToString(out pars);
+
+            Assert.Equal("select top 20 * " + into + " from #tmp27", page1);
+            Assert.Equal("select top 20 * " + into + " from #tmp27 where flow_no not in (select top 40 flow_no from #tmp27)", page3);
+            Assert.Empty(pars);
+        }
+
+        [Fact]
+        public void PagedSqlServerSelectNeedsKey()
+        {
+            Assert.Throws<NullReferenceException>(() => new SqlTextSelect(DatabaseType.SqlServer, "t", "", "", "", "", null, 20, 2));
+        }
+
+        [Fact]
+        public void SqliteHelperRunsSelectBuiltFromConditions()
+        {
+            // Mono looks for the native SQLite.Interop.dll beside System.Data.SQLite.dll; the
+            // runner's shadow copy moves that assembly away from the build output.
+            string shadow = Path.GetDirectoryName(typeof(System.Data.SQLite.SQLiteConnection).Assembly.Location);
+            string native = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SQLite.Interop.dll");
+            if (File.Exists(native) && !File.Exists(Path.Combine(shadow, "SQLite.Interop.dll"))) File.Copy(native, Path.Combine(shadow, "SQLite.Interop.dll"));
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+            DbHelper helper = DbHelper.GetSqliteHelper("Data Source=" + file);
+            try
+            {
+                helper.ExecuteNonQuery("create table item (name text, qty int)");
+                foreach (var row in new[] { new object[] { "a", 1 }, new object[] { "b", 5 }, new object[] { "c", 9 } })
+                    helper.ExecuteNonQuery("insert into item (name, qty) values (:n, :q)",
+                        Par(":n", row[0]), Par(":q", row[1]));
+
+                CondCollection conds = new CondCollection() { DatabaseType = DatabaseType.SQLITE };
+                conds.AddCond("qty", CondOpr.GreaterThan, 1, CondRel.And, "q");
+                conds.AddCond("name", CondOpr.NotEquals, "b", CondRel.And, "n");
+                CondCollection child = new CondCollection() { DatabaseType = DatabaseType.SQLITE };
+                child.AddCond("qty = 9", CondRel.Or);
+                conds.SetChildCondCollection(child, CondRel.And);
+                OrderCollection orders = new OrderCollection();
+                orders.AddOrder("qty", OrderBy.DESC);
+                List<DbParameter> pars;
+                string sql = new SqlTextSelect(DatabaseType.SQLITE, "item", new[] { "name", "qty" }, conds, orders).ToString(out pars);
+
+                DataTable dt = helper.ExecuteDataTable(sql, pars.ToArray());
+
+                Assert.Equal(1, dt.Rows.Count);
+                Assert.Equal("c", dt.Rows[0]["name"]);
+                Assert.Equal(3L, Convert.ToInt64(helper.ExecuteScalar("select count(*) from item")));
+            }
+            finally
+            {
+                helper.Dispose();
+                File.Delete(file);
+            }
+        }
+
+        static IDbDataParameter Par(string name, object value)
+        {
+            return Tiger.DataAccessEx.Tools.DbTools.CreateDbParameter(DatabaseType.SQLITE, name, "", value);
+        }
+    }
+}
