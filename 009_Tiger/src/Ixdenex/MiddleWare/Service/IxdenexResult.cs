@@ -30,6 +30,12 @@ namespace Tiger.MiddleWare.Service
             set { this._errMessage = value; }
         }
         /// <summary>
+        /// 流水号、结果代码、是否成功（App 运行结果）
+        /// </summary>
+        public int SerialNo { get; set; }
+        public string Code { get; set; }
+        public bool IsSuccess { get; set; }
+        /// <summary>
         /// 构造函数
         /// </summary>
         public TigerResult()
