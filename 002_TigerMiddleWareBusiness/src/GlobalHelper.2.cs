@@ -106,20 +106,6 @@ namespace Tiger.MiddleWare.Business
         }
         #endregion
 
-        #region 私有属性
-        /// <summary>
-        /// 当前系统支持的其它系统
-        /// </summary>
-        public ProductInfo[] SupportSystems
-        {
-            get
-            {
-                return _supportSystems;
-            }
-        }
-
-
-        #endregion
 
         public bool SetSqlConnection(string databaseServer, string databaseName, string uid, string pwd, int timeout, ref Message msg, bool isLock = false)
         {

@@ -1,12 +1,11 @@
 using System;
 using System.Linq;
+using Tiger.Global;
 using Tiger.MiddleWare.Models;
 using Tiger.Utility;
 
-using Tiger.Utility.Memory;
 using TigerData;
 using Tiger.Utility.Product;
-using Tiger.Utility.Windows;
 
 namespace Tiger.MiddleWare.Business
 {
@@ -262,8 +261,5 @@ namespace Tiger.MiddleWare.Business
                 return false;
             }
         }
-
-        public TigerDataHelper TigerDataHelper => _TigerDataHelper;
-        public TigerYunDogHelper TigerYunDogHelper => _TigerYunDogHelper;
     }
 }

@@ -11,7 +11,6 @@ using System.Text;
 using System.Data.SqlClient;
 using Tiger.Utility;
 using Tiger.Utility.DbAccess;
-using RalriTix.Client.Model;
 namespace Tiger.MiddleWare.Business
 {
     public partial class GlobalHelper

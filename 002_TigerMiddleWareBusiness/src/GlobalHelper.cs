@@ -80,9 +80,11 @@ namespace Tiger.MiddleWare.Business
             // Only products flagged as supported are kept; ReLoadServiceArgs matches the registry
             // product code against this array, so it must be filled before that call.
             _supportSystems = ((IEnumerable<Tiger.Utility.Product.ProductInfo>)LoadAllProducts()).Where(product => product.IsSupprotSystem).ToArray();
-            _serviceDepends = new Dictionary<string,string>{
-                {(string)GetStringResource(0),(string)GetStringResource(28)}
-            };
+            // The dependent service's name is a hidden string: a null name is not added (a
+            // Dictionary cannot hold a null key), so no dependency is waited for.
+            _serviceDepends = new Dictionary<string,string>();
+            if (GetStringResource(0) != null)
+                _serviceDepends.Add((string)GetStringResource(0),(string)GetStringResource(28));
             PackageConnection = new Dictionary<string, long>();
             lastTime = DateTime.Now.ToString((string)GetStringResource(44));
             // Instance is set before any step that can fail, so a helper whose start-up returned

@@ -16,6 +16,14 @@ namespace Tiger.MiddleWare.Business
             _message = new StringBuilder();
         }
 
+        /// <summary>
+        /// Setting Text is the same as Append: it replaces the held text.
+        /// </summary>
+        public string Text
+        {
+            set { Append(value); }
+        }
+
         public void Append(string value)
         {
             // Clearing first makes each call replace the held text.

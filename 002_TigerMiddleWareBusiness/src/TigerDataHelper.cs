@@ -29,6 +29,10 @@ namespace Tiger.MiddleWare.Business
         /// </summary>
         static string FirstNetWork = @"http://primary.service.example:5161";
         /// <summary>
+        /// 当前使用的云平台地址（静态的 Tiger.NewHandler.Tools.TigerDataHelper 共用）
+        /// </summary>
+        internal static string NetWork { get { return FirstNetWork; } }
+        /// <summary>
         /// 可用地址集合
         /// </summary>
         Dictionary<int, string> NetWorks = new Dictionary<int, string>();
@@ -137,12 +141,12 @@ namespace Tiger.MiddleWare.Business
             TigerData.ClientModels.ResultInfo result;
             try
             {
-                string txt;
+                string txt = "";
                 if (Tiger.Global.HttpHelper.PostWebRequest(
                     FirstNetWork + Tiger.Global.TigerGlobalConfig.GetAlipayUrl,
                     @"{""shop_id"":" + shop_id,
                     Encoding.UTF8,
-                    out txt, httpsTls
+                    ref txt, httpsTls
                     ))
                 {
                     result = Tiger.Global.JsonTools.JavaJsonToObject<TigerData.ClientModels.ResultInfo>(txt);
@@ -239,12 +243,12 @@ namespace Tiger.MiddleWare.Business
             TigerData.ClientModels.ResultInfo result;
             try
             {
-                string txt;
+                string txt = "";
                 if (Tiger.Global.HttpHelper.PostWebRequest(
                     FirstNetWork + Tiger.Global.TigerGlobalConfig.GetAlipayAuthUrl,
                     @"{""pid"":""" + pid + @""",""isv_appid"":""" + isv_appid,
                     Encoding.UTF8,
-                    out txt, httpsTls
+                    ref txt, httpsTls
                     ))
                 {
                     result = Tiger.Global.JsonTools.JavaJsonToObject<TigerData.ClientModels.ResultInfo>(txt);
@@ -309,12 +313,12 @@ namespace Tiger.MiddleWare.Business
         {
             try
             {
-                string txt;
+                string txt = "";
                 if (Tiger.Global.HttpHelper.PostWebRequest(
                     FirstNetWork + Tiger.Global.TigerGlobalConfig.GetTigerSoftUpgradeInfo,
                     @"{""TigerSoftWareInfo"":" + Tiger.Global.JsonTools.JavaObjectToJson(oldSoftInfo),
                     Encoding.UTF8,
-                    out txt, httpstls
+                    ref txt, httpstls
                     ))
                 {
                     TigerData.ClientModels.ResultInfo result = Tiger.Global.JsonTools.ByteToObject<TigerData.ClientModels.ResultInfo>(Tiger.Global.JsonTools.JavaJsonToObject<List<byte>>(txt).ToArray(), true);
@@ -355,12 +359,12 @@ namespace Tiger.MiddleWare.Business
         {
             try
             {
-                string txt;
+                string txt = "";
                 if (Tiger.Global.HttpHelper.PostWebRequest(
                     FirstNetWork + Tiger.Global.TigerGlobalConfig.GetTigerSoftUpgradeContentInfo,
                     @"{""flow_id"":" + flow_id + @",""md5"":""" + md5,
                     Encoding.UTF8,
-                    out txt, httpstls
+                    ref txt, httpstls
                     ))
                 {
                     TigerData.ClientModels.ResultInfo result = Tiger.Global.JsonTools.ByteToObject<TigerData.ClientModels.ResultInfo>(Tiger.Global.JsonTools.JavaJsonToObject<List<byte>>(txt).ToArray(), true);
@@ -444,7 +448,7 @@ namespace Tiger.MiddleWare.Business
                 {
                     string createFilePath = AppDomain.CurrentDomain.BaseDirectory + fileName;
                     string errorMessage = "";
-                    if (Tiger.Global.FileHelper.CreateFile(createFilePath, downContent.ToArray(), out errorMessage))
+                    if (Tiger.Global.FileHelper.CreateFile(createFilePath, downContent.ToArray(), ref errorMessage))
                     {
 
                         if (_UpgradeInfo != null)
@@ -540,12 +544,12 @@ namespace Tiger.MiddleWare.Business
         {
             try
             {
-                string txt;
+                string txt = "";
                 if (Tiger.Global.HttpHelper.PostWebRequest(
                     FirstNetWork + Tiger.Global.TigerGlobalConfig.GetTigerAnnounce,
                     @"{""startDate"":""" + versionDate + @""",""rightsStr"":""" + rigthsStr,
                     Encoding.UTF8,
-                    out txt, httpstls
+                    ref txt, httpstls
                     ))
                 {
                     TigerData.ClientModels.ResultInfo result = Tiger.Global.JsonTools.ByteToObject<TigerData.ClientModels.ResultInfo>(Tiger.Global.JsonTools.JavaJsonToObject<List<byte>>(txt).ToArray(), true);
@@ -583,12 +587,12 @@ namespace Tiger.MiddleWare.Business
             try
             {
                 TigerData.ClientModels.ResultInfo result;
-                string txt;
+                string txt = "";
                 if (Tiger.Global.HttpHelper.PostWebRequest(
                     FirstNetWork + Tiger.Global.TigerGlobalConfig.GetWideAction,
                     @"{""serial_no"":""" + serial_no + @""",""type"":""" + type,
                     Encoding.UTF8,
-                    out txt, httpstls
+                    ref txt, httpstls
                     ))
                 {
 
@@ -641,12 +645,12 @@ namespace Tiger.MiddleWare.Business
         {
             try
             {
-                string txt;
+                string txt = "";
                 if (Tiger.Global.HttpHelper.PostWebRequest(
                     FirstNetWork + Tiger.Global.TigerGlobalConfig.GetTigerAutoAction,
                     @"{""clientSoftwareVersionTime"":""" + GetVersionTime() + @""",""rightsStr"":""" + rigthsStr,
                     Encoding.UTF8,
-                    out txt, httpstls
+                    ref txt, httpstls
                     ))
                 {
 
@@ -686,12 +690,12 @@ namespace Tiger.MiddleWare.Business
         {
             try
             {
-                string txt;
+                string txt = "";
                 if (Tiger.Global.HttpHelper.PostWebRequest(
                     FirstNetWork + Tiger.Global.TigerGlobalConfig.GetTigerStopFunction,
                     @"{""clientSoftwareVersionTime"":""" + GetVersionTime() + @""",""rightsStr"":""" + rigthsStr,
                     Encoding.UTF8,
-                    out txt, httpstls
+                    ref txt, httpstls
                     ))
                 {
 
@@ -748,12 +752,12 @@ namespace Tiger.MiddleWare.Business
         {
             try
             {
-                string txt;
+                string txt = "";
                 if (Tiger.Global.HttpHelper.PostWebRequest(
                     FirstNetWork + Tiger.Global.TigerGlobalConfig.GetInvoiceRegister,
                     @"{""head_no"":""" + head_no,
                     Encoding.UTF8,
-                    out txt, httpstls
+                    ref txt, httpstls
                     ))
                 {
                     return Tiger.Global.JsonTools.JavaJsonToObject<TigerData.ClientModels.ResultInfo>(Tiger.Global.JsonTools.JavaJsonToObject<List<byte>>(txt).ToArray(), true);
