@@ -75,7 +75,7 @@ namespace Tiger.App.Service
             name = name.Trim();
             json = json.Trim();
 
-            type = string.Format("Tiger.App.Service.Request.{0}Request", name);
+            type = string.Format("Tiger.App.Service.Request.{0}_request", name);
             _server = Assembly.GetExecutingAssembly().CreateInstance(type);
 
             if (_server != null)
@@ -129,6 +129,14 @@ namespace Tiger.App.Service
 
 
         /// <summary>
+        /// 服务端App服务（TigerAppService.AppExecute）调用：请求名与json参数
+        /// </summary>
+        public string AppExecute(string name, string json)
+        {
+            return this.Get(name, json);
+        }
+
+        /// <summary>
         /// 公共方法实现（C#调用服务）
         /// </summary>
         /// <param name="Params">服务传入参数</param>
@@ -148,7 +156,7 @@ namespace Tiger.App.Service
             var param = Params.param.Trim();
             Logs.Debug(request, param);
             IRequestExtend serverContract = null;
-            var type = string.Format("Tiger.App.Service.Request.{0}Request", request);
+            var type = string.Format("Tiger.App.Service.Request.{0}_request", request);
             var server = Assembly.GetExecutingAssembly().CreateInstance(type);
 
             if (server != null)

@@ -1,6 +1,5 @@
 namespace Tiger.App.Service.Request
 {
-    using ChnCharInfo;
     using Globals.Result;
     using Newtonsoft.Json;
     using System;
@@ -109,7 +108,7 @@ namespace Tiger.App.Service.Request
                 {
                     // With no itemobj in the request, records come from every file in this
                     // client's upload folder that matches filename.
-                    string GetPath = (string)Utility.Utility.getCurrentPath(serial_no, "Upload\\BaItem\\");
+                    string GetPath = (string)Tiger.App.Service.Utility.Utility.getCurrentPath(serial_no, "Upload\\BaItem\\");
 
                     if (string.IsNullOrEmpty(filename))
                     {

@@ -14,7 +14,7 @@ namespace Tiger.App.Service.Request
 
             try
             {
-                Result.TigerResult<DownFile> UpdateResult = new Result.TigerResult<DownFile>();
+                Globals.Result.TigerResult<DownFile> UpdateResult = new Globals.Result.TigerResult<DownFile>();
                 UpdateResult.Result = true;
                 // A prepared file for this table is returned as is, with no fetch or write.
                 DownFile lastZip = getLastFile(tb_name);
@@ -68,7 +68,7 @@ namespace Tiger.App.Service.Request
                     else
                     {
                         // A failed fetch returns the fetch's own ErrKey, not "reqerror".
-                        Result.TigerResult<string> TigerError = new Result.TigerResult<string>(false, dataA.ErrMessage);
+                        Globals.Result.TigerResult<string> TigerError = new Globals.Result.TigerResult<string>(false, dataA.ErrMessage);
                         TigerError.ErrKey = dataA.ErrKey;
                         return JsonConvert.SerializeObject(TigerError);
                     }
@@ -89,7 +89,7 @@ namespace Tiger.App.Service.Request
                     {
                         // A zip result that does not allow updates is sent back as a failure, with
                         // its memo as the message.
-                        Result.TigerResult<string> TigerReturnA = new Result.TigerResult<string>(false, UpdateResult.Data.memo);
+                        Globals.Result.TigerResult<string> TigerReturnA = new Globals.Result.TigerResult<string>(false, UpdateResult.Data.memo);
                         TigerReturnA.ErrKey = "reqerror";
                         return JsonConvert.SerializeObject(TigerReturnA);
                     }
@@ -97,7 +97,7 @@ namespace Tiger.App.Service.Request
             }
             catch (Exception ex)
             {
-                Result.TigerResult<string> Error = new Result.TigerResult<string>(false, ex.Message);
+                Globals.Result.TigerResult<string> Error = new Globals.Result.TigerResult<string>(false, ex.Message);
                 Error.ErrKey = "reqerror";
                 return JsonConvert.SerializeObject(Error);
             }

@@ -54,15 +54,15 @@ namespace Tiger.App.Service.Request
                 // item_no is not sent; the procedure receives only these five parameters.
                 List<System.Data.Common.DbParameter> parm = new List<System.Data.Common.DbParameter>();
 
-                parm.Add(Utility.Utility.CreateDbParameter("flow_id", flow_id));
+                parm.Add(Tiger.App.Service.Utility.Utility.CreateDbParameter("flow_id", flow_id));
 
-                parm.Add(Utility.Utility.CreateDbParameter("in_qty", in_qty));
+                parm.Add(Tiger.App.Service.Utility.Utility.CreateDbParameter("in_qty", in_qty));
 
-                parm.Add(Utility.Utility.CreateDbParameter("diff_memo", diff_memo));
+                parm.Add(Tiger.App.Service.Utility.Utility.CreateDbParameter("diff_memo", diff_memo));
 
-                parm.Add(Utility.Utility.CreateDbParameter("action", action));
+                parm.Add(Tiger.App.Service.Utility.Utility.CreateDbParameter("action", action));
 
-                parm.Add(Utility.Utility.CreateDbParameter("oper_id", this.oper_id));
+                parm.Add(Tiger.App.Service.Utility.Utility.CreateDbParameter("oper_id", this.oper_id));
 
                 // Result false means the call itself failed; the helper's own object is then
                 // serialized as the answer.

@@ -5,7 +5,6 @@ using Globals.Result;
 using Tiger.App.Service.InterFace;
 using Tiger.App.Service.Models;
 using Tiger.App.Service.Tool;
-using Tiger.Utility;
 using Tiger.App.Service.Utility;
 using Tiger.DataAccessEx;
 using System.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Tiger.App.Service.InterFace;
-using Tiger.Utility;
 using Newtonsoft.Json;
 using Globals.Result;
 using Tiger.App.Service.Utility;

@@ -41,7 +41,7 @@ namespace Tiger.App.Service.Request
             {
                 var res = new TigerResult<string>()
                 {
-                    Success = false,
+                    Result = false,
                     ErrKey = "aloha_t5_check_input_0"
                 };
 

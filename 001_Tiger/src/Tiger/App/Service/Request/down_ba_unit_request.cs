@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Tiger.App.Service.InterFace;
 using Tiger.App.Service.Models;
 using Tiger.App.Service.Utility;
-using Tiger.Utility;
 using Tiger.App.Service.Tool;
 using Globals.Result;
 
@@ -12,6 +11,8 @@ namespace Tiger.App.Service.Request
 {
     public class down_ba_unit_request : down_request, IRequest
     {
+        public string filters { get; set; } = "";
+
         public string Execute()
         {
             tb_name = "ba_unit_cn";

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Tiger.Report.Design.DbTable;
 using Tiger.App.Service.Models;
 using Newtonsoft.Json;
 using Tiger.App.Service.InterFace;

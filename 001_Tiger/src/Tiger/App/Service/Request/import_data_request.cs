@@ -10,7 +10,6 @@ using Tiger.App.Service.Models;
 using Tiger.App.Service.Utility;
 using System.Data;
 using Tiger.DataAccessEx;
-using Globals.Result.Extensions;
 using System.Data.SqlClient;
 using System.Data.Common;
 using System.Runtime.CompilerServices;

@@ -38,7 +38,7 @@ namespace Tiger.App.Service.Request
                 return JsonConvert.SerializeObject(DataOper(posOrders));
             }
 
-            string path = Utility.Utility.getCurrentPath(serial_no, "temp") + "data";
+            string path = Tiger.App.Service.Utility.Utility.getCurrentPath(serial_no, "temp") + "data";
             // A name holding a path separator, a volume separator or ".." matches nothing, which
             // keeps the search inside the data folder. A null name counts as plain here.
             string[] files = IsPlainFileName(filename) ? Directory.GetFiles(path, filename) : new string[0];

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Tiger.DataAccessEx;
 using Tiger.Report.Design.Model;
-using Tiger.App.Service.Extension;
 using Tiger.App.Service.Utility;
 using Tiger.App.Service.InterFace;
 using System.ServiceModel.Web;

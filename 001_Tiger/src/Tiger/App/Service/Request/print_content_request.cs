@@ -279,7 +279,7 @@ namespace Tiger.App.Service.Request
             string sql = @" update chy_order_m  set  print_times=isnull(print_times,0)+1 where sheet_no=@sheet_no";
 
             System.Collections.Generic.List<SqlParameter> paramList = new System.Collections.Generic.List<SqlParameter>();
-            paramList.Add(Utility.Utility.CreateDbParameter("@sheet_no", this.sheet_no));
+            paramList.Add(Tiger.App.Service.Utility.Utility.CreateDbParameter("@sheet_no", this.sheet_no));
             TigerResult<int> dtnew_print = DataService.ExecuteNonQuery(dbHelper, sql, paramList.ToArray());
             // If the counter update fails, its failure result is returned and the printed output
             // is dropped.

@@ -59,7 +59,7 @@ namespace Tiger.App.Service.Request
                 {
                     Globals.Result.TigerResult<string> result = new Globals.Result.TigerResult<string>
                     {
-                        Success = false,
+                        Result = false,
                         ErrKey = "report_b0360"
                     };
                     return JsonConvert.SerializeObject(result);

@@ -1,6 +1,5 @@
 using Globals;
 using Globals.Result;
-using Tiger.Utility;
 using System.Data.SqlClient;
 using System.Security.Cryptography;
 using System.Web;

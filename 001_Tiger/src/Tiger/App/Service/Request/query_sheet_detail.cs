@@ -1,9 +1,7 @@
 using System;
 using Newtonsoft.Json;
 using Globals.Result;
-using Tiger.Utility;
 using Tiger.App.Service.Utility;
-using Tiger.DataAccess;
 using Tiger.App.Service.Tool;
 using Tiger.App.Service.InterFace;
 

@@ -1,6 +1,5 @@
 using Tiger.App.Service;
 using Tiger.App.Service.InterFace;
-using Tiger.Utility;
 using Newtonsoft.Json;
 
 namespace Tiger.App.Service.Request

@@ -1,5 +1,4 @@
 using Globals;
-using Globals.Constant;
 using Newtonsoft.Json;
 using System;
 using System.Data.Common;
@@ -64,7 +63,7 @@ namespace Tiger.App.Service.Request
             catch (Exception ex)
             {
                 Logs.Error("ta_pick_create_request", ex.Message);
-                return string.Format(g.g.Get("LangKey_service_request_fail"), ex.Message) + g.g.Get("ta_pick_create_request");
+                return string.Format(Globals.g.g.Get("LangKey_service_request_fail"), ex.Message) + Globals.g.g.Get("ta_pick_create_request");
             }
         }
 

@@ -1,4 +1,3 @@
-using Globals.Constant;
 using Newtonsoft.Json;
 using System;
 using Tiger.App.Service.InterFace;

@@ -5,9 +5,11 @@ using System.Data.Common;
 using System.Linq;
 using Tiger.App.Service.Models;
 using Tiger.App.Service.Tool;
+using Tiger.DataAccessEx;
 using Tiger.DataAccessEx.Common;
 using Newtonsoft.Json;
 using Tiger.App.Service.Utility;
+using Tiger.App.Service.Resources;
 
 namespace Tiger.App.Service.Request
 {

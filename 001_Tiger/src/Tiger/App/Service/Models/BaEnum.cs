@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Tiger.App.Service.Models
+{
+    public class BaEnum
+    {
+            public string text { get; set; }
+
+        public string value { get; set; }
+
+}
+}

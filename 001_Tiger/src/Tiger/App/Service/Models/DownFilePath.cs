@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Tiger.App.Service.Models
+{
+    public class DownFilePath
+    {
+            public string cls_item { get; set; }
+
+}
+}

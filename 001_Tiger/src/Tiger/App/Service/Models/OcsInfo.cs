@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+namespace Tiger.App.Service.Models
+{
+    public class OcsInfo
+    {
+            public int Points { get; set; }
+
+        public string ValidateDateTime { get; set; }
+
+        public string Version { get; set; }
+
+}
+}

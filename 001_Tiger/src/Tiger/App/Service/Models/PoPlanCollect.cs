@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Tiger.App.Service.Models
+{
+    public class PoPlanCollect
+    {
+            public PoPlanCollectItem[] Items { get; set; }
+
+        public string class_no { get; set; }
+
+}
+}

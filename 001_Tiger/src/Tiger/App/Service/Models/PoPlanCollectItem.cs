@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Tiger.App.Service.Models
+{
+    public class PoPlanCollectItem
+    {
+            public string class_no { get; set; }
+
+}
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace Tiger.App.Service.Models
+{
+    public class ReviewFlagEntity
+    {
+    }
+}

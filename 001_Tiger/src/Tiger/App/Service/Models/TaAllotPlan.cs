@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Tiger.App.Service.Models
+{
+    public class TaAllotPlan
+    {
+            public TaAllotPlanDetail[] details { get; set; }
+
+        public string sheet_no { get; set; }
+
+}
+}
