@@ -11,7 +11,6 @@ using Tiger.NewHandler;
 using TigerData.Client.Model;
 using Tiger.Utility.Product;
 using Tiger.MobileReport.ClientModels;
-using Tig=Tiger.NewHandler.Business;
 namespace Tiger.MiddleWare.Service.BLL
 {
 	public partial class CheckRegister

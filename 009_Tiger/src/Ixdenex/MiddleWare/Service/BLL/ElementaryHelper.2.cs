@@ -17,10 +17,8 @@ using System.CodeDom.Compiler;
 using Tiger.Global;
 using Tiger.Utility;
 using Tiger.Utility.DbAccess;
-using Tiger.Business;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.DataAccess;
 
 
 namespace Tiger.MiddleWare.Service.BLL

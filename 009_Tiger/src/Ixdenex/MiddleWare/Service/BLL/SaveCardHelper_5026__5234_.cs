@@ -5,9 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Data.SqlClient;
 using Tiger.MiddleWare.Models;
-using Tiger.DataHelp;
 using Tiger.Utility;
-using Tiger.Report;
 using System.Web.Script.Serialization;
 
 namespace Tiger.MiddleWare.Service.BLL

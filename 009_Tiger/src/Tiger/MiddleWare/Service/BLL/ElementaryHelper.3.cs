@@ -6,9 +6,6 @@ using System.Reflection;
 using System.Data.SqlClient;
 
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.Service.Data;
-using Tiger.MiddleWare.Service.DBUtility;
-using Tiger.MiddleWare.Models.Enum;
 using System.IO.Compression;
 
 namespace Tiger.MiddleWare.Service.BLL

@@ -5,7 +5,6 @@ using System.Data;
 using Tiger.Global;
 using Tiger.Utility;
 using Tiger.MiddleWare.Models;
-using Tiger.NewHandler.Services.BLL;
 
 namespace Tiger.MiddleWare.Service.BLL
 {

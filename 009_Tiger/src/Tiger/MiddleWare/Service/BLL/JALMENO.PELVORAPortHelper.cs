@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Tiger.MiddleWare.Models;
 using Tiger.Utility;
-using Tiger.Utility.Log;
 using Tiger.MiddleWare.Business;
 using Tiger.Global;
 using System.Reflection;

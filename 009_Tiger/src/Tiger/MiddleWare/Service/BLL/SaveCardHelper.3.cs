@@ -1,26 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Web.Services;
 using System.Data;
-using Tiger.Utility.ConfigurationHelper;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.Dal;
-using Tiger.MiddleWare.Enums;
 using Tiger.MiddleWare.Service.BLL;
-using Tiger.MiddleWare.Service.Reservation;
 using Tiger.MobileReport.ClientModels;
-using Tiger.Utility.DataHelper;
-using Tiger.MiddleWare.BLL;
 using Tiger.Global;
-using Tiger.Utility.GlobalUtil;
 using Tiger.Utility;
 using Tiger.Utility.Product;
 using Tiger.MiddleWare.Service;
-using Tiger.Business.A17;
-using Tiger.Models;
 using System.Runtime.CompilerServices;
-using Tiger.Business.A36;
-using AopSdk;
 using LitJson;
 
 

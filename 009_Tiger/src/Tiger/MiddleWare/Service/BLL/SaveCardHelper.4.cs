@@ -5,7 +5,6 @@ using System.Data;
 using System.Collections.Generic;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.Service.DAL;
 using Tiger.Utility.Product;
 
 namespace Tiger.MiddleWare.Service.BLL

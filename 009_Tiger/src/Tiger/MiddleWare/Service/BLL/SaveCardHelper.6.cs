@@ -10,11 +10,7 @@ using Tiger.Utility.Product;
 using Tiger.Global;
 using Communication.Core;
 using LitJson;
-using DealWithPrint;
-using Tiger.MiddleWare.Utility.Communication;
 using Newtonsoft.Json.Linq;
-using Games;
-using Tiger.MiddleWare.Utility.Database;
 
 namespace Tiger.MiddleWare.Service.BLL
 {

@@ -1,5 +1,4 @@
 using System;
-using Tiger.MiddleWare.Service.DAL;
 using Tiger.MiddleWare.Models;
 using System.Data;
 using System.Data.SqlClient;

@@ -5,13 +5,11 @@ using System.Data;
 using System.Data.SqlClient;
 using Tiger.Utility.DbAccess;
 using Tiger.Utility.Product;
-using Tiger.NewHandler.Glod;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Service.Sms;
 using Tiger.MiddleWare.Service.Sms.KLT;
 using Tiger.MiddleWare.Service.Sms.JXT;
-using Tiger.Utility.Operation;
 
 namespace Tiger.MiddleWare.Service.BLL
 {

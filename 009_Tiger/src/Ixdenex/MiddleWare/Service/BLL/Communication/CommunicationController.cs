@@ -3,7 +3,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Tiger.Communication;
 using Tiger.MiddleWare.Business;
 using Tiger.Utility;
 

@@ -1,5 +1,4 @@
 using System;
-using Tiger.Communication;
 
 namespace Tiger.MiddleWare.Service.BLL.Communication
 {

@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Web;
-using Tiger.Utility.Safety;
 using Tiger.Utility.DbAccess;
-using Tiger.Utility.XmlDataParser;
 using Tiger.Utility;
-using Tiger.Utility.Data;
 using System.Data.SqlClient;
-using Tiger.NewHandler.Handler;
 using System.Reflection;
 using System.Text;
 using System.Runtime.CompilerServices;
 
-using Tiger.MiddleWare.Sql;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 
