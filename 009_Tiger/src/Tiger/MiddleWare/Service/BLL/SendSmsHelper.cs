@@ -73,6 +73,10 @@ namespace Tiger.MiddleWare.Service.BLL
                         retMsg.State = false;
                         retMsg.Msg = "短信平台地址未配置！";
                     }
+                    else
+                    {
+                        retMsg.State = JXTSmsHelper.SendMessage(mobileNo, sms, ref retMsg.Msg);
+                    }
                     break;
                 case SmsTerrace.KLT:
                     KLTShortMessageHelper _klt = new KLTShortMessageHelper();

@@ -63,3 +63,27 @@ namespace Tiger.MiddleWare.Service.BLL
         Select
     }
 }
+
+namespace Tiger.MiddleWare.Models
+{
+    /// <summary>朗金会员服务的地址配置(MW_Api_SMS_Ljapi_query 读出的各项)</summary>
+    public class LJService
+    {
+        public string ManUrl { get; set; }
+        public string LoginUrl { get; set; }
+        public string RegisterUrl { get; set; }
+        public string GetUserUrl { get; set; }
+        public string GetCheckIDUrl { get; set; }
+        public string CheckIDUrl { get; set; }
+        public string CheckDKey { get; set; }
+        public string SubmitOrderUrl { get; set; }
+    }
+
+    /// <summary>朗金会员服务的应答：code 为 "0000" 时成功，data 为各返回字段</summary>
+    public class LJRetMessage
+    {
+        public string code { get; set; }
+        public string msg { get; set; }
+        public System.Collections.Generic.Dictionary<string, string> data { get; set; }
+    }
+}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -66,7 +67,7 @@ namespace Tiger.MiddleWare.Service.OtherUtility
     public static class PackageServiceExtention
     {
         /// <summary>从流的当前位置读到末尾，返回小写十六进制 MD5</summary>
-        public static string GetMD5(Stream stream)
+        public static string GetMD5(this Stream stream)
         {
             using (MD5 md5 = MD5.Create())
             {
@@ -79,5 +80,45 @@ namespace Tiger.MiddleWare.Service.OtherUtility
                 return sb.ToString();
             }
         }
+    }
+}
+
+namespace Tiger.MiddleWare.Models
+{
+    /// <summary>软件最新版本查询结果</summary>
+    public class VersionQueryResult
+    {
+        public bool Success { get; set; }
+        public string Version { get; set; }
+        public int Size { get; set; }
+        public string Md5 { get; set; }
+    }
+
+    /// <summary>一个可升级的软件：编号、最新版本、可用版本</summary>
+    public class UpgradeItem
+    {
+        public string SoftwareId { get; set; }
+        public string LatestVersion { get; set; }
+        public string[] AvailableVersions { get; set; }
+    }
+
+    /// <summary>软件包升级的数据来源</summary>
+    public interface ISoftUpgradeDataProvider
+    {
+        event EventHandler<VersionChangedEventArgs> Changed;
+
+        IEnumerable<UpgradeItem> GetUpgradeItems();
+
+        UpgradeItem GetUpgradeItem(string softwareId);
+
+        byte[] GetFile(string softwareId, string version);
+    }
+
+    /// <summary>软件包升级服务</summary>
+    public interface ISoftUpgradeService
+    {
+        VersionQueryResult GetLatestVersion(string softId);
+
+        Tiger.MiddleWare.Service.OtherUtility.PackageResult GetPackage(string softId, string ver, int startPos);
     }
 }

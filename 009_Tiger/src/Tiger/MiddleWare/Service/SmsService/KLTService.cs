@@ -25,7 +25,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             // credentials are read; the checker's own message is returned unchanged in Msg.
             retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo,
                                                               (string)terminalNo,
-                                                              out retMsg.Msg);
+                                                              ref retMsg.Msg);
             if (!retMsg.State)
             {
                 return retMsg;
@@ -45,7 +45,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             // rather than returning a failure flag.
             retMsg.State = helper.SendMessage((string)mobileNo,
                                               (string)sms,
-                                              out retMsg.Msg);
+                                              ref retMsg.Msg);
             return retMsg;
         }
         public static W82RetMsg SendSmsOfDate(object branchNo, object terminalNo, object mobileNo, object date, object time, object sms)
@@ -53,7 +53,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             W82RetMsg retMsg = new W82RetMsg();
             retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo,
                                                               (string)terminalNo,
-                                                              out retMsg.Msg);
+                                                              ref retMsg.Msg);
             if (!retMsg.State)
             {
                 return retMsg;
@@ -73,7 +73,7 @@ namespace Tiger.MiddleWare.Service.SmsService
                                                     (string)sms,
                                                     (string)date,
                                                     (string)time,
-                                                    out retMsg.Msg);
+                                                    ref retMsg.Msg);
             return retMsg;
         }
     }

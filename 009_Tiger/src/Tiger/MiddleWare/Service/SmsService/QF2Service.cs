@@ -25,7 +25,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             W82RetMsg retMsg = retMsg = new W82RetMsg();
             retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo,
                                                               (string)terminalNo,
-                                                              out retMsg.Msg);
+                                                              ref retMsg.Msg);
             if (!retMsg.State)
             {
                 return retMsg;
@@ -43,7 +43,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             retMsg.State = helper.SendMessage((string)mobileNo,
                                               (string)sms,
                                               "",
-                                              out retMsg.Msg);
+                                              ref retMsg.Msg);
             return retMsg;
         }
 
@@ -56,7 +56,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             W82RetMsg retMsg = new W82RetMsg();
             retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo,
                                                               (string)terminalNo,
-                                                              out retMsg.Msg);
+                                                              ref retMsg.Msg);
             if (!retMsg.State)
             {
                 return retMsg;
@@ -73,7 +73,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             QFSms2Service helper = new QFSms2Service();
             retMsg.State = helper.SendVoiceMessage((string)mobileNo,
                                               (string)sms,
-                                              out retMsg.Msg);
+                                              ref retMsg.Msg);
             return retMsg;
         }
 
@@ -87,7 +87,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             W82RetMsg retMsg = new W82RetMsg();
             retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo,
                                                               (string)terminalNo,
-                                                              out retMsg.Msg);
+                                                              ref retMsg.Msg);
             if (!retMsg.State)
             {
                 return retMsg;
@@ -104,7 +104,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             retMsg.State = helper.SendMessage((string)mobileNo,
                                               (string)sms,
                                               ((string)date).Trim() + "|" + (string)time,
-                                              out retMsg.Msg);
+                                              ref retMsg.Msg);
             return retMsg;
         }
     }

@@ -118,11 +118,9 @@ namespace Tiger.MiddleWare.Service.Sms.JXT
                         msg = "必填参数有空值";
                         success = false;
                         break;
-                    // Code "0" sets the readable message to success but still leaves success
-                    // false; callers relying on the return value see this reply as a failure.
                     case "0":
                         msg = "成功";
-                        success = false;
+                        success = true;
                         break;
                     case "Error:-6":
                         msg = "账户已过期";
