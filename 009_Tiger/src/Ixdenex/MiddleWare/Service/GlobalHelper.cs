@@ -61,6 +61,44 @@ namespace Tiger.MiddleWare.Service
             }
         }
 
+        /// <summary>
+        /// 接入应用（拉卡拉等接入方）的编号与名称，取自同名系统参数；有名称时才使用它代替微信 appid
+        /// </summary>
+        public static string AccessApplicationId = "";
+        public static string AccessApplicationName = "";
+        public static bool CanViewAccessApplication = false;
+
+        /// <summary>
+        /// 服务实例创建时调用：全局对象尚未建立则建立它
+        /// </summary>
+        public static void InitGlobal()
+        {
+            if (_Global == null)
+            {
+                ReCreateGlobalHelper();
+            }
+        }
+
+        /// <summary>
+        /// 服务实例创建时调用：读取接入应用参数
+        /// </summary>
+        public static void InitAccess(MiddleWareBase service)
+        {
+            try
+            {
+                if (_GlobalState)
+                {
+                    AccessApplicationId = _Global.GetSysOptionValue("AccessApplicationId", "");
+                    AccessApplicationName = _Global.GetSysOptionValue("AccessApplicationName", "");
+                    CanViewAccessApplication = !string.IsNullOrEmpty(AccessApplicationName);
+                }
+            }
+            catch (Exception ex)
+            {
+                _Global.WriterErrorLogToDataBase("InitAccess", ex.ToString());
+            }
+        }
+
         public static void ReCreateGlobalHelper()
         {
             try

@@ -8,9 +8,7 @@ using System.ServiceModel;
 using Tiger.Global;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Service.BLL;
-using Tiger.Utility.EasyData;
 using Tiger.MiddleWare.Service.DBUpdate;
-using Tiger.Utility.DBUpgrade;
 using Tiger.Utility.DbAccess;
 using Tiger.Utility.DBUpdate;
 using Tiger.Utility;
@@ -99,7 +97,7 @@ namespace Tiger.MiddleWare.Service
             errorScript = "";
             //开始升级
             //脚本执行类访问数据库对应的类
-            if (!ProductUtility.ExecuteDBUpdate(GlobalHelper._Global, new SqlDefinitions().SqlList, GlobalHelper._Global._MiddleWareArgs.LogPath, out errorScript))
+            if (!ProductUtility.ExecuteDBUpdate(GlobalHelper._Global, SqlDefinitions.Instance.SqlList, GlobalHelper._Global._MiddleWareArgs.LogPath, out errorScript))
             {
                 if (number == 1)
                 {
@@ -110,7 +108,7 @@ namespace Tiger.MiddleWare.Service
                 return false;
             }
             //升级存储过程
-            if (!ProductUtility.ExecuteDBUpdate(GlobalHelper._Global, new ProcDefinitions().Procdures, GlobalHelper._Global._MiddleWareArgs.LogPath, out errorScript))
+            if (!ProductUtility.ExecuteDBUpdate(GlobalHelper._Global, ProcDefinitions.Instance.Procdures, GlobalHelper._Global._MiddleWareArgs.LogPath, out errorScript))
             {
                 if (number == 1)
                 {
@@ -123,7 +121,7 @@ namespace Tiger.MiddleWare.Service
             }
 
             //升级函数
-            if (!ProductUtility.ExecuteDBUpdate(GlobalHelper._Global, new FuncDefinitions().Functions, GlobalHelper._Global._MiddleWareArgs.LogPath, out errorScript))
+            if (!ProductUtility.ExecuteDBUpdate(GlobalHelper._Global, FuncDefinitions.Instance.Functions, GlobalHelper._Global._MiddleWareArgs.LogPath, out errorScript))
             {
                 if (number == 1)
                 {
@@ -416,7 +414,7 @@ namespace Tiger.MiddleWare.Service
                 _RetMsg.Message = "没有使用权限";
                 return _RetMsg;
             }
-            return BLL.CardIntegral.EditCardIntegral(custID, flowNo, cardID, integral);
+            return Service.BLL.VipCardHelper.EditVipCardIntegral(custID, flowNo, cardID, integral);
 
         }
 
@@ -485,7 +483,7 @@ namespace Tiger.MiddleWare.Service
                 return _RetMsg;
             }
 
-            return SQL.EasyOperateCmd.Instance.GetSaveCardInfo(cardId);
+            return BLL.SaveCardHelper.GetSaveCardInfo(cardId);
         }
     }
 }
