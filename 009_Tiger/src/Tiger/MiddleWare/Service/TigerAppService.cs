@@ -12,7 +12,6 @@ using System.Web.Services.Protocols;
 using Tiger.App.Service.Models;
 
 using System.ServiceModel.Web;
-using Tiger.MiddleWare.Service.BLL.CblFunc.MPOS;
 using Newtonsoft.Json;
 using Tiger.App.Service;
 
@@ -20,8 +19,6 @@ using Tiger.MobileReport.ClientModels;
 using Tiger.NewHandler;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Runtime.CompilerServices;
-using AopSdk;
-using Tiger.MiddleWare.Service.BLL.Mpos;
 using Tiger.MiddleWare.Business;
 
 namespace Tiger.MiddleWare.Service
