@@ -13,7 +13,7 @@ namespace Tiger.MiddleWare.WinService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void WriteLog(string str)
         {
-                string path = (Path.GetDirectoryName((Assembly.GetEntryAssembly().GetName().CodeBase)) + "\\Log").Replace("file:\\", "");
+                string path = (Path.GetDirectoryName((Assembly.GetEntryAssembly().GetName().CodeBase)) + "\\Log").Replace("file:\\", "").Replace("file:", "");
                 if (!Directory.Exists(path))
                 {
                     Directory.CreateDirectory(path);

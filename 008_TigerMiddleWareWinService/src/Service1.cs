@@ -14,6 +14,11 @@ namespace Tiger.MiddleWare.WinService
         public static string AppName;
         bool isRun = false;
         /// <summary>
+        /// The launched MiddleWare.exe; under Mono it runs as a "mono" process, which the kill by
+        /// name in OnStop does not find.
+        /// </summary>
+        Process middleWare;
+        /// <summary>
         /// Format string for a key under HKEY_LOCAL_MACHINE; {0} is replaced by the app name, e.g.
         /// "LocalSys" gives SOFTWARE\Tiger\MiddleWare\LocalSys.
         /// </summary>
@@ -55,10 +60,12 @@ namespace Tiger.MiddleWare.WinService
                     }
                 }
                 var proc = new Process();
-                // BaseDirectory ends with a path separator, so plain concatenation yields a full
-                // path to the exe beside the service binary.
-                proc.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "MiddleWare.exe";
+                // BaseDirectory ends with a path separator on Windows but not under mono-service.
+                proc.StartInfo.FileName = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MiddleWare.exe");
+                // Mono cannot shell-execute an exe; started directly it runs the assembly under mono.
+                proc.StartInfo.UseShellExecute = Environment.OSVersion.Platform != PlatformID.Unix;
                 proc.Start();
+                middleWare = proc;
             }
             catch (Exception ex)
             {
@@ -169,6 +176,8 @@ namespace Tiger.MiddleWare.WinService
                         p.Kill();
                     }
                 }
+
+                if (middleWare != null && Environment.OSVersion.Platform == PlatformID.Unix && !middleWare.HasExited) middleWare.Kill();
 
                 // Forces a collection after the Process arrays are dropped.
                 GC.Collect();
