@@ -249,6 +249,11 @@ namespace Tiger.MiddleWare.Business
         public string GetParameterValue(string section, string systemID) { return GetSysOptionValue(systemID, ""); }
 
         /// <summary>
+        /// 系统参数：_Global["名称"]
+        /// </summary>
+        public object this[string systemID] { get { return GetSysOptionValue(systemID, ""); } }
+
+        /// <summary>
         /// 系统参数索引：ServiceConfig.Config["名称"]
         /// </summary>
         public GlobalOptionConfig ServiceConfig { get { return new GlobalOptionConfig(this); } }

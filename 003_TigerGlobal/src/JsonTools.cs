@@ -110,9 +110,9 @@ namespace Tiger.Global
         /// <summary>
         /// 简单 XML（根下一层元素）转字典，如微信接口应答
         /// </summary>
-        public static Dictionary<string, string> FromXml(string xml)
+        public static SortedDictionary<string, object> FromXml(string xml)
         {
-            Dictionary<string, string> dic = new Dictionary<string, string>();
+            SortedDictionary<string, object> dic = new SortedDictionary<string, object>();
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(xml);
             foreach (XmlNode node in doc.DocumentElement.ChildNodes)
