@@ -1,0 +1,165 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Business.DBAccessHelper;
+using Tiger.MiddleWare.Models;
+using Xunit;
+
+namespace Tests.Business
+{
+    public class GlobalHelperTests
+    {
+        /// <summary>
+        /// 与界面相同的方式创建全局对象（界面的应用名）：这里没有设置（注册表名称隐藏）也没有数据库，
+        /// 结果为 state false、没有参数，不抛出异常
+        /// </summary>
+        static GlobalHelper CreateLikeConsole(out bool state, out Message msg)
+        {
+            state = true;
+            msg = new Message();
+            return new GlobalHelper("MiddleWareService", ref state, ref msg, false);
+        }
+
+        [Fact]
+        public void Start_without_settings_ends_in_false_state_without_crash()
+        {
+            bool state;
+            Message msg;
+            GlobalHelper global = CreateLikeConsole(out state, out msg);
+
+            Assert.False(state);
+            Assert.Null(global._MiddleWareArgs);
+            Assert.Same(global, GlobalHelper.Instance);
+            Assert.Null(global.TigerDataHelper);
+            Assert.NotEmpty(global.SupportSystems);
+        }
+
+        static string Pack(string text)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            {
+                using (GZipStream zip = new GZipStream(ms, CompressionMode.Compress, true))
+                {
+                    byte[] data = Encoding.UTF8.GetBytes(text);
+                    zip.Write(data, 0, data.Length);
+                }
+                return Convert.ToBase64String(ms.ToArray());
+            }
+        }
+
+        [Fact]
+        public void Delay_code_is_valid_only_up_to_30_days_ahead()
+        {
+            bool state;
+            Message msg;
+            GlobalHelper global = CreateLikeConsole(out state, out msg);
+            DateTime in10 = DateTime.Now.Date.AddDays(10);
+
+            SoftDelayInfo info = global.CheckSoftDelayInfo(Pack("2024-01-01, Shop ,x," + in10.ToString("yyyy-MM-dd")));
+            Assert.NotNull(info);
+            Assert.Equal("Shop", info.ProjectName);
+            Assert.Equal(in10, info.DelayTime);
+
+            Assert.Null(global.CheckSoftDelayInfo(Pack("2024-01-01,Shop,x," + DateTime.Now.Date.AddDays(31).ToString("yyyy-MM-dd"))));
+            Assert.Null(global.CheckSoftDelayInfo(Pack("2024-01-01,Shop,x," + DateTime.Now.Date.AddDays(-1).ToString("yyyy-MM-dd"))));
+            Assert.Null(global.CheckSoftDelayInfo(""));
+        }
+
+        [Fact]
+        public void Serial_check_refuses_and_says_why()
+        {
+            bool state;
+            Message msg;
+            GlobalHelper global = CreateLikeConsole(out state, out msg);
+
+            Message checkMsg = new Message();
+            Assert.False(global.CheckSerailRegister("A1234567890512345", "12345678901234567", ref checkMsg));
+            Assert.Equal("序列号无效,请重新确认后输入!", checkMsg.ToString());
+
+            int num = -1;
+            Assert.False(global.CheckSerailRegister("A1234567890512345", "12345678901234567", ref num));
+            Assert.False(Tiger.Utility.Product.ProductUtility.ValueAddSoftCheckRegistion1("A1234567890512345", "12345678901234567").IsRegistion);
+        }
+
+        [Fact]
+        public void Save_settings_validates_and_writes_no_hidden_name()
+        {
+            bool state;
+            Message msg;
+            GlobalHelper global = CreateLikeConsole(out state, out msg);
+
+            Message saveMsg = new Message();
+            Assert.False(global.SaveServiceArgs(new MiddleWareArgs { Port = 0, DatabaseServer = "localhost" }, ref saveMsg));
+            // 参数有效，但注册表值名在隐藏字符串表中：什么也不写，返回 false
+            Assert.False(global.SaveServiceArgs(new MiddleWareArgs { Port = 8080, DatabaseServer = "localhost" }, ref saveMsg));
+            Assert.False(global.SaveServiceOtherArgs(new MiddleWareArgs()));
+        }
+
+        class CommandProbe : MSSQLHandler
+        {
+            public CommandType TypeOf(string text)
+            {
+                return BuildCommand(new SqlConnection(), null, text, new IDbDataParameter[] { CreateParameter("@key", null) }).CommandType;
+            }
+        }
+
+        [Fact]
+        public void Command_text_without_whitespace_runs_as_stored_procedure()
+        {
+            CommandProbe probe = new CommandProbe();
+            Assert.Equal(CommandType.StoredProcedure, probe.TypeOf("Monitoer_DelOption"));
+            Assert.Equal(CommandType.Text, probe.TypeOf("select 1"));
+            Assert.Equal(CommandType.Text, probe.TypeOf("delete\tfrom t"));
+        }
+
+        [Fact]
+        public void Failed_connection_gives_the_message_the_console_retries_on()
+        {
+            Message msg = new Message();
+            Assert.False(MSSQLHandler.SetSqlConnection("Data Source=127.0.0.1,1;Connect Timeout=2;User ID=u;Password=p", ref msg));
+            Assert.StartsWith("数据库连接失败：", msg.ToString());
+            Assert.False(new MSSQLHandler().TestConnection());
+        }
+
+        [Fact]
+        public void Dongle_calls_fail_and_report_without_a_dongle_server()
+        {
+            TigerYunDogHelper dog = new TigerYunDogHelper();
+            W82RetMsg login = dog.Login("S0001", "001122334455");
+            Assert.False(login.State);
+            Assert.False(string.IsNullOrEmpty(login.Msg));
+            // 未登录时不调用服务
+            Assert.Null(dog.TigerSoftdog(7, new byte[] { 99 }));
+        }
+
+        [Fact]
+        public void Pay_log_is_exported_to_the_daily_file()
+        {
+            bool state;
+            Message msg;
+            GlobalHelper global = CreateLikeConsole(out state, out msg);
+            global._MiddleWareArgs = new MiddleWareArgs();
+            string title = "pay-" + Guid.NewGuid().ToString("N");
+            global.WriterPayLogToDataBase(title, "content");
+
+            string file = AppDomain.CurrentDomain.BaseDirectory + "\\pay_log" + "\\" + DateTime.Today.ToString("yyyyMMdd") + "_log.txt";
+            MethodInfo export = typeof(GlobalHelper).GetMethod("ExportPayLogs", BindingFlags.NonPublic | BindingFlags.Instance);
+            Thread thread = new Thread(() => export.Invoke(global, null)) { IsBackground = true };
+            thread.Start();
+
+            bool found = false;
+            for (int i = 0; i < 50 && !found; i++)
+            {
+                Thread.Sleep(100);
+                found = File.Exists(file) && File.ReadAllText(file).Contains(title + " >> content");
+            }
+            Assert.True(found);
+        }
+    }
+}
