@@ -80,6 +80,15 @@ namespace Tiger.MiddleWare.Models
     [DataContract]
     public class W82NewSaveCardSaleFlow
     {
+        [DataMember] public string card_id { get; set; }
+        [DataMember] public string card_name { get; set; }
+        [DataMember] public string branch_no { get; set; }
+        [DataMember] public string oper_date { get; set; }
+        [DataMember] public string flow_no { get; set; }
+        [DataMember] public string oper_id { get; set; }
+        [DataMember] public decimal pay_amt { get; set; }
+        [DataMember] public decimal old_card_amt { get; set; }
+        [DataMember] public decimal new_card_amt { get; set; }
     }
 
     /// <summary>储值卡充值流水</summary>
@@ -128,6 +137,13 @@ namespace Tiger.MiddleWare.Models
     public class W82ItemInfo
     {
         [DataMember] public string item_no { get; set; }
+        [DataMember] public string item_subno { get; set; }
+        [DataMember] public string item_name { get; set; }
+        [DataMember] public string item_clsno { get; set; }
+        [DataMember] public string class_no { get; set; }
+        [DataMember] public string brand_no { get; set; }
+        [DataMember] public string unit_no { get; set; }
+        [DataMember] public DateTime? oper_date { get; set; }
         [DataMember] public string bonded_flag { get; set; }
         [DataMember] public DateTime? create_date { get; set; }
         [DataMember] public string creator { get; set; }
@@ -377,6 +393,7 @@ namespace Tiger.MiddleWare.Models
     public class W82InOrderDetail
     {
         [DataMember] public string sheet_no { get; set; }
+        [DataMember] public int line_no { get; set; }
         [DataMember] public string item_no { get; set; }
     }
 
@@ -406,6 +423,7 @@ namespace Tiger.MiddleWare.Models
     public class W82ReturnOrderDetail
     {
         [DataMember] public string sheet_no { get; set; }
+        [DataMember] public int line_no { get; set; }
         [DataMember] public string item_no { get; set; }
     }
 
