@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Tiger.MiddleWare.Service.Models;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 using System.Threading;
@@ -16,7 +15,7 @@ namespace Tiger.MiddleWare.Service
         public static OtherUtility.FileUpgradeService fileSvc;
         public static AutoBusinessHelper _AutoBusiness;
         public static bool MustUpGrade = false;
-        public static RightsInfo StopRights = null;
+        public static bool StopRights = false;
         public static bool allow_noregedit_use = false;
 
         internal static Dictionary<string, TrasferedRequest> transfer_http_result;
@@ -27,7 +26,7 @@ namespace Tiger.MiddleWare.Service
             _GlobalState = true;
 
             _GlobalMsg = new Message();
-            StopRights = new RightsInfo();
+            StopRights = false;
             allow_noregedit_use = false;
 
             transfer_http_result = new Dictionary<string, TrasferedRequest>();
