@@ -157,7 +157,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
             }
         }
 
-        private static AlipayTradePayResponse Pay(object biz_content, object branchNo)
+        internal static AlipayTradePayResponse Pay(object biz_content, object branchNo)
         {
             try
             {

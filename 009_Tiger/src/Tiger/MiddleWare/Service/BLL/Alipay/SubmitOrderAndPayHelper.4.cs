@@ -24,7 +24,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
             string resultCode = null;
             W82QueryResult result2;
             W82QueryResult check2;
-            W82QueryResult check3 = default(W82QueryResult);
+            W82QueryResult check3 = new W82QueryResult();
             try
             {
                 StringBuilder builder = new StringBuilder();
@@ -133,7 +133,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 else
                 {
                     // A null response is reported as Unknown with code "-1", not as Unpaid.
-                    result2 = default(W82QueryResult);
+                    result2 = new W82QueryResult();
                     result2.Code = "-1";
                     result2.State = OrderState.Unknown;
                     result2.Desc = "查询无返回";
@@ -142,7 +142,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
             }
             catch (Exception ex)
             {
-                result2 = default(W82QueryResult);
+                result2 = new W82QueryResult();
                 result2.Desc = "网络异常";
                 result2.State = OrderState.Unpaid;
                 check3 = result2;

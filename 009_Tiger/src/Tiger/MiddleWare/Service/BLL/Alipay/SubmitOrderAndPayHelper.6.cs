@@ -51,7 +51,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 // amount.ToString() follows the current culture, so a culture with a comma decimal
                 // separator sends "12,50" rather than "12.50".
                 dict.Add("refund_amount", amount.ToString());
-                AlipayTradeRefundResponse response = (AlipayTradeRefundResponse)CommonSubmitHelper.Submit(JsonConvert.SerializeObject(dict), branch_no);
+                AlipayTradeRefundResponse response = Refund(JsonConvert.SerializeObject(dict), branch_no);
                 GlobalHelper._Global.WriteLog("退款单号[" + sheet_no + "]返回结果", JsonConvert.SerializeObject(response));
 
                 if (response == null)

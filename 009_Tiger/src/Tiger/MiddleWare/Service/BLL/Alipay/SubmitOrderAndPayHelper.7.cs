@@ -14,7 +14,6 @@ using Tiger.NewHandler;
 
 namespace Tiger.MiddleWare.Service.BLL.Alipay
 {
-    using Config = Tiger.NewHandler.Handler.Config;
 
     /// <summary>
     /// 支付宝刷卡下单支付

@@ -27,7 +27,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
 
     partial class SubmitOrderAndPayHelper
     {
-        private static object client;
+        private static IAopClient client;
 
         private static bool isRun =false;
         private static object isRunErrMessage= null;
@@ -95,9 +95,9 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 else
                     subject = subject.ToStr().Replace("商品费用：", "");
 
-                // While isRun is set, every request is refused with the stored message, and
-                // nothing is sent to the provider.
-                if (isRun)
+                // While the client is not built (isRun false), every request is refused with the
+                // stored message, and nothing is sent to the provider.
+                if (!isRun)
                     return new W82PartialOrderResult() {
                         State = 0,
                         Desc = (string)isRunErrMessage
@@ -250,7 +250,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 bizContent.Append("}");
 
                 //进行下单任务
-                AlipayTradePrecreateResponse response = (AlipayTradePrecreateResponse)SubmitOrders(bizContent.ToString(), branchNo);
+                AlipayTradePrecreateResponse response = Prepay(bizContent.ToString(), branchNo);
 
                 // The result starts with its default State. Only a "10000" reply sets State to 1.
                 result = new W82PartialOrderResult();

@@ -8,10 +8,7 @@ using Tiger.Utility;
 using System.Xml;
 using Tiger.Global;
 using Tiger.MiddleWare.Service.BLL.UMPay;
-using Tiger.MiddleWare.Business.BLL;
-using Tiger.MiddleWare.Models.Entities.ProcedureEntity;
 
-using TigerData.Client.Model.Process;
 using TigerData.Client.Model;
 
 namespace Tiger.MiddleWare.Service.BLL.UMPay

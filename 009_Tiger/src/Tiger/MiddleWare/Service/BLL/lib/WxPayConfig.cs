@@ -7,8 +7,6 @@ using System.IO;
 using Tiger.Utility;
 using Tiger.Global;
 using Tiger.Utility.DbAccess;
-using Tiger.Utility.Xml;
-using Tiger.Utility.Log;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 using Tiger.Utility.Product;

@@ -1,0 +1,39 @@
+using System.Configuration;
+
+namespace Tiger.MiddleWare.Service.BLL.YunPay
+{
+    /// <summary>
+    /// 银联全渠道(ACP)参数，按 ACP SDK 的习惯从程序配置(appSettings 的 acpsdk.*)读入；
+    /// 未配置的网关地址为空，交易时不发出。
+    /// </summary>
+    public class Config
+    {
+        public static YunPaySettingInfo _YunPaySettingInfo;
+
+        static Config()
+        {
+            _YunPaySettingInfo = new YunPaySettingInfo();
+            _YunPaySettingInfo.MerId = ConfigurationManager.AppSettings["acpsdk.merId"] ?? "";
+            _YunPaySettingInfo.Version = ConfigurationManager.AppSettings["acpsdk.version"] ?? "5.1.0";
+            _YunPaySettingInfo.SignMethod = ConfigurationManager.AppSettings["acpsdk.signMethod"] ?? "01";
+            _YunPaySettingInfo.Encoding = "UTF-8";
+            _YunPaySettingInfo.AccessType = ConfigurationManager.AppSettings["acpsdk.accessType"] ?? "0";
+            _YunPaySettingInfo.BackTransUrl = ConfigurationManager.AppSettings["acpsdk.backTransUrl"] ?? "";
+            _YunPaySettingInfo.SingleQueryUrl = ConfigurationManager.AppSettings["acpsdk.singleQueryUrl"] ?? "";
+        }
+    }
+
+    /// <summary>
+    /// 银联全渠道(ACP)参数
+    /// </summary>
+    public class YunPaySettingInfo
+    {
+        public string MerId;
+        public string Version;
+        public string SignMethod;
+        public string Encoding;
+        public string AccessType;
+        public string BackTransUrl;
+        public string SingleQueryUrl;
+    }
+}
