@@ -36,10 +36,6 @@ namespace Tiger.App.Service.Request
         /// </summary>
         public Decimal amount { get; set; }
         /// <summary>
-        /// 标识ID
-        /// </summary>
-        public string uuid { get; set; }
-        /// <summary>
         /// 订单描述
         /// </summary>
         public string orderdesc { get; set; }

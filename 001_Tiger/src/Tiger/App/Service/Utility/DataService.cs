@@ -38,7 +38,8 @@ namespace Tiger.App.Service.Utility
         }
 
         /// <summary>
-        /// 分页查询（SqlTextSelect组织分页语句），Total为总条数/总页数/当前页
+        /// 分页查询：参数按位置交给SqlTextSelect(表, where, group, order, 主键, 列, 每页条数, 页码)，
+        /// Total为总条数/总页数/当前页；主键不是字符串时按无主键处理
         /// </summary>
         public static TigerResult<T> GetDataForSql<T>(DbHelper dbHelper, string sql, string whereClause, string columns, string orderBy, object groupBy, string[] kind, int pageSize, int page)
         {
