@@ -82,7 +82,7 @@ namespace Tiger.MiddleWare.Service
         /// <summary>
         /// 服务实例创建时调用：读取接入应用参数
         /// </summary>
-        public static void InitAccess(MiddleWareBase service)
+        public static void InitAccess(object service)
         {
             try
             {
