@@ -40,6 +40,7 @@ namespace Tests.AppService
         public override int ExecuteProcedureNonQuery(string storedProcedureName, params object[] parameterValues) { Answer(storedProcedureName, null); return 1; }
         public override DbDataReader ExecuteReader(string sqlText) { return Answer(sqlText, null).CreateDataReader(); }
         public override DbDataReader ExecuteReader(string sqlText, params IDbDataParameter[] sqlParams) { return Answer(sqlText, sqlParams).CreateDataReader(); }
+        public override DbDataReader ExecuteReader(string storedProcedureName, ref IDbDataParameter[] sqlParams) { return Answer(storedProcedureName, sqlParams).CreateDataReader(); }
         public override object ExecuteScalar(string sqlText) { return ExecuteScalar(sqlText, null); }
         public override object ExecuteScalar(string sqlText, params IDbDataParameter[] sqlParams) { var t = Answer(sqlText, sqlParams); return t.Rows.Count > 0 ? t.Rows[0][0] : null; }
         public override DataSet ExecuteStoredProcedure(string storedProcedureName, params object[] parameterValues) { var ds = new DataSet(); ds.Tables.Add(Answer(storedProcedureName, null)); return ds; }
