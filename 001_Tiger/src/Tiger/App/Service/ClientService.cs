@@ -36,7 +36,7 @@ namespace Tiger.App.Service
             {
                 ConnectionSetting.OnlineConnctionString = _config2;
             }
-            
+            SessionManager.Instance.Init();
         }
 
         private static string m_DefaultConnection;
