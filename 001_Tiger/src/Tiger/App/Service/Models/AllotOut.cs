@@ -1,13 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class AllotOut
     {
-            public string branch_no { get; set; }
+        public string branch_no { get; set; }
 
         public string item_no { get; set; }
-
-}
+    }
 }

@@ -1,13 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class BaEnum
     {
-            public string text { get; set; }
+        public string text { get; set; }
 
         public string value { get; set; }
-
-}
+    }
 }

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class BaItem

@@ -1,13 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class BaVersion
     {
-            public string app_type { get; set; }
+        public string app_type { get; set; }
 
         public string state { get; set; }
-
-}
+    }
 }

@@ -1,11 +1,7 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class DownFilePath
     {
-            public string cls_item { get; set; }
-
-}
+        public string cls_item { get; set; }
+    }
 }

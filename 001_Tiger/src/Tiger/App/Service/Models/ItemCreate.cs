@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class ItemCreate
     {
-            public int arrive_cycle { get; set; }
+        public int arrive_cycle { get; set; }
 
         public string base_price { get; set; }
 
@@ -86,6 +83,5 @@ namespace Tiger.App.Service.Models
         public string vip_price { get; set; }
 
         public string weight_flag { get; set; }
-
-}
+    }
 }

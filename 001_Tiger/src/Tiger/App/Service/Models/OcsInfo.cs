@@ -1,15 +1,11 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class OcsInfo
     {
-            public int Points { get; set; }
+        public int Points { get; set; }
 
         public string ValidateDateTime { get; set; }
 
         public string Version { get; set; }
-
-}
+    }
 }

@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class PayResult
     {
-            public decimal amount { get; set; }
+        public decimal amount { get; set; }
 
         public string buyer { get; set; }
 
@@ -26,6 +23,5 @@ namespace Tiger.App.Service.Models
         public string card_id { get; set; }
 
         public string vip_name { get; set; }
-
-}
+    }
 }

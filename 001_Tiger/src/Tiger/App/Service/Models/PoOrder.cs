@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class PoOrder
     {
-            public PoOrderDetail[] Items { get; set; }
+        public PoOrderDetail[] Items { get; set; }
 
         public string sheet_no { get; set; }
     }

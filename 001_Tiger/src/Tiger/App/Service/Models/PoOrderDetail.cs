@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class PoOrderDetail
     {
-            public string flow_id { get; set; }
+        public string flow_id { get; set; }
 
         public string is_end { get; set; }
 

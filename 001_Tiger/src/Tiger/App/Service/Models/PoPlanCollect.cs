@@ -1,13 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class PoPlanCollect
     {
-            public PoPlanCollectItem[] Items { get; set; }
+        public PoPlanCollectItem[] Items { get; set; }
 
         public string class_no { get; set; }
-
-}
+    }
 }

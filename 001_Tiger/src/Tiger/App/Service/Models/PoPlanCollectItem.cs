@@ -1,11 +1,7 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class PoPlanCollectItem
     {
-            public string class_no { get; set; }
-
-}
+        public string class_no { get; set; }
+    }
 }

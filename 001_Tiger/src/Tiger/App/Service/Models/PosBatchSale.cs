@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class PosBatchSale
     {
-            public PosBatchSaleDetail[] details { get; set; }
+        public PosBatchSaleDetail[] details { get; set; }
 
         public string sheet_no { get; set; }
     }

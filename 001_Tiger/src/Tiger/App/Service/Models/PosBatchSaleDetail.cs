@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class PosBatchSaleDetail
     {
-            public decimal? real_price { get; set; }
+        public decimal? real_price { get; set; }
 
         public decimal sale_price { get; set; }
 

@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class PosDetails
     {
-            public string flow_no { get; set; }
+        public string flow_no { get; set; }
 
         public string item_no { get; set; }
 
@@ -14,7 +11,7 @@ namespace Tiger.App.Service.Models
         public decimal price { get; set; }
 
         public decimal sale_amt { get; set; }
-            public string sale_man { get; set; }
 
-}
+        public string sale_man { get; set; }
+    }
 }

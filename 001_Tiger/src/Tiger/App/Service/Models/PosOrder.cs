@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class PosOrder
     {
-            public string branch_no { get; set; }
+        public string branch_no { get; set; }
 
         public PosDetails[] details { get; set; }
 
@@ -32,6 +29,5 @@ namespace Tiger.App.Service.Models
         public string total_qty2 { get; set; }
 
         public VipInfo vip { get; set; }
-
-}
+    }
 }

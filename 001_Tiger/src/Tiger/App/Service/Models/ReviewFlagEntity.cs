@@ -1,9 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class ReviewFlagEntity
     {
+        public string sheet_type { get; set; }
+
+        public string review_flag { get; set; }
     }
 }

@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class SheetDetail
     {
-            public string item_no { get; set; }
+        public string item_no { get; set; }
 
         public string item_subno { get; set; }
 
@@ -26,6 +23,5 @@ namespace Tiger.App.Service.Models
         public string sup_no { get; set; }
 
         public string valid_date { get; set; }
-
-}
+    }
 }

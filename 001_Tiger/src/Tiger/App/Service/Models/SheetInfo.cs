@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class SheetInfo
     {
-            public SheetDetail[] Details { get; set; }
+        public SheetDetail[] Details { get; set; }
 
         public string approve_flag { get; set; }
 
@@ -38,6 +35,5 @@ namespace Tiger.App.Service.Models
         public string voucher_no { get; set; }
 
         public string work_date { get; set; }
-
-}
+    }
 }

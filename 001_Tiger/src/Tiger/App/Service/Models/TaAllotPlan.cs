@@ -1,13 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class TaAllotPlan
     {
-            public TaAllotPlanDetail[] details { get; set; }
+        public TaAllotPlanDetail[] details { get; set; }
 
         public string sheet_no { get; set; }
-
-}
+    }
 }

@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class TaAllotPlanDetail
     {
-            public string branch_count { get; set; }
+        public string branch_count { get; set; }
 
         public string class_no { get; set; }
 
@@ -18,6 +15,5 @@ namespace Tiger.App.Service.Models
         public TaAllotPlanPick[] picks { get; set; }
 
         public decimal speed_prog { get; set; }
-
-}
+    }
 }

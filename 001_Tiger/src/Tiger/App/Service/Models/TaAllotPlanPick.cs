@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class TaAllotPlanPick
     {
-            public int frist_pick { get; set; }
+        public int frist_pick { get; set; }
 
         public string item_no { get; set; }
 
@@ -16,6 +13,5 @@ namespace Tiger.App.Service.Models
         public string pick_qty { get; set; }
 
         public decimal speed_prog { get; set; }
-
-}
+    }
 }

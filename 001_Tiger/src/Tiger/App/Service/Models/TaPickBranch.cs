@@ -1,13 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class TaPickBranch
     {
-            public string Branch_no { get; set; }
+        public string Branch_no { get; set; }
 
         public TaPickItemBranch[] ItemBranch { get; set; }
-
-}
+    }
 }

@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class TaPickItem
     {
-            public TaPickItemBranch[] ItemBranch { get; set; }
+        public TaPickItemBranch[] ItemBranch { get; set; }
 
         public int frist_pick { get; set; }
 
@@ -20,6 +17,5 @@ namespace Tiger.App.Service.Models
         public string sheet_no { get; set; }
 
         public decimal speed_prog { get; set; }
-
-}
+    }
 }

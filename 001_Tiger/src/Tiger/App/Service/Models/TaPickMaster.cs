@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class TaPickMaster
     {
-            public string branch_name_list { get; set; }
+        public string branch_name_list { get; set; }
 
         public string branch_no_list { get; set; }
 
@@ -14,6 +11,5 @@ namespace Tiger.App.Service.Models
         public string sheet_no { get; set; }
 
         public string voucher_no { get; set; }
-
-}
+    }
 }

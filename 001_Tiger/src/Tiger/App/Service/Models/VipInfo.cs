@@ -1,13 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class VipInfo
     {
-            public string vip_name { get; set; }
+        public string vip_name { get; set; }
 
         public string vip_no { get; set; }
-
-}
+    }
 }

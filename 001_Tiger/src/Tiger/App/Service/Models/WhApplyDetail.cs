@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class WhApplyDetail
     {
-            public string sheet_no { get; set; }
+        public string sheet_no { get; set; }
 
         public decimal order_qty { get; set; }
     }

@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class WhApplyItem
     {
-            public WhApplyBranch[] ApplyBranch { get; set; }
+        public WhApplyBranch[] ApplyBranch { get; set; }
 
         public decimal already_purch_qty { get; set; }
 
@@ -14,6 +11,5 @@ namespace Tiger.App.Service.Models
         public string item_no { get; set; }
 
         public decimal wait_purch_qty { get; set; }
-
-}
+    }
 }

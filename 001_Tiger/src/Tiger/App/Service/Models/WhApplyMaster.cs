@@ -1,15 +1,11 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class WhApplyMaster
     {
-            public WhApplyDetail[] Detail { get; set; }
+        public WhApplyDetail[] Detail { get; set; }
 
         public string sheet_no { get; set; }
 
         public decimal total_qty { get; set; }
-
-}
+    }
 }

@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class WhInOutDetail
     {
-            public string car_weight { get; set; }
+        public string car_weight { get; set; }
 
         public string gross_weight { get; set; }
 
@@ -16,6 +13,5 @@ namespace Tiger.App.Service.Models
         public string total_weight { get; set; }
 
         public decimal sub_amt { get; set; }
-
-}
+    }
 }

@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class app_func_list
     {
-            public int func_cls { get; set; }
+        public int func_cls { get; set; }
 
         public string func_href { get; set; }
 
@@ -24,6 +21,5 @@ namespace Tiger.App.Service.Models
         public string other3 { get; set; }
 
         public int sort_no { get; set; }
-
-}
+    }
 }

@@ -1,13 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class m_power
     {
-            public string m { get; set; }
+        public string m { get; set; }
 
         public string power { get; set; }
-
-}
+    }
 }

@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class user
     {
-            public string branch_no { get; set; }
+        public string branch_no { get; set; }
 
         public string edition { get; set; }
 
@@ -28,6 +25,5 @@ namespace Tiger.App.Service.Models
         public string valid_date { get; set; }
 
         public string version_name { get; set; }
-
-}
+    }
 }

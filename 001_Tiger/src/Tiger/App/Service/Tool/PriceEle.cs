@@ -1,11 +1,8 @@
 namespace Tiger.App.Service.Tool
 {
-    /// <summary>
-    /// 价签元素
-    /// </summary>
     public class PriceEle
     {
-            public string barcode_format { get; set; }
+        public string barcode_format { get; set; }
 
         public string display { get; set; }
 
@@ -44,6 +41,5 @@ namespace Tiger.App.Service.Tool
         public decimal x { get; set; }
 
         public decimal y { get; set; }
-
-}
+    }
 }
