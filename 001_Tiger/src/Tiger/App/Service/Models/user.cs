@@ -25,5 +25,9 @@ namespace Tiger.App.Service.Models
         public string valid_date { get; set; }
 
         public string version_name { get; set; }
+
+        public string oper_jur { get; set; }
+
+        public string brand_no { get; set; }
     }
 }
