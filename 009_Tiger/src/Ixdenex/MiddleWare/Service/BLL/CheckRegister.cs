@@ -10,6 +10,7 @@ using Tiger.MiddleWare.Models;
 using Tiger.NewHandler;
 using TigerData.Client.Model;
 using Tiger.Utility.Product;
+using Tiger.Utility;
 using Tiger.MobileReport.ClientModels;
 namespace Tiger.MiddleWare.Service.BLL
 {

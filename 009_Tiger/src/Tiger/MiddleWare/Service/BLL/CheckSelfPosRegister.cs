@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
 using Tiger.NewHandler.Tools;
 using Tiger.Global;

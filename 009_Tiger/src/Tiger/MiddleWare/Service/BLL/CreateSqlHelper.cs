@@ -316,5 +316,13 @@ namespace Tiger.MiddleWare.Service.BLL
                     return "";
             }
         }
+
+        /// <summary>
+        /// 类型的公共实例属性名，以逗号连接，用作 SELECT 的列清单；没有属性时为空串。
+        /// </summary>
+        public static string GetAttributeNamesForSql(Type type)
+        {
+            return string.Join(",", type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Select(p => p.Name).ToArray());
+        }
     }
 }

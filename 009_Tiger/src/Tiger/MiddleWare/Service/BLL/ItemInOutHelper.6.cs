@@ -6,6 +6,7 @@ using System.Linq;
 using Tiger.MiddleWare.Models;
 using Tiger.Utility;
 using Newtonsoft.Json.Linq;
+using Tiger.NewHandler.json;
 using Tiger.MiddleWare.Business;
 using ICSharpCode.SharpZipLib.Zip;
 

@@ -174,7 +174,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 json = "{\"REQ_HEAD\":{\"action\":\"getToken\",\"user\":\"" + user + "\",\"authCode\":\"" + CryptHelper.GetMD5(user + CryptHelper.GetMD5(AppId)) + "\"},\"REQ_BODY\":{}}";
                 tokenjson = "";
                 ErrorMessage = "";
-                HttpHelper.PostWebRequests(URL, json, Encoding.GetEncoding("utf-8"), ref ErrorMessage, ref tokenjson, GlobalHelper._Global._MiddleWareArgs);
+                HttpHelper.PostWebRequests(URL, json, Encoding.GetEncoding("utf-8"), ref ErrorMessage, ref tokenjson, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 // There is no response-shape check before this parse. A failed call that leaves
                 // tokenjson empty or non-JSON ends in the catch block.
@@ -190,7 +190,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 //查询会员储值账户
                 json = "{\"REQ_HEAD\":{\"action\":\"queryMember\",\"user\":\"" + HttpUtility.JavaScriptStringEncode(user) + "\",\"token\":\"" + HttpUtility.JavaScriptStringEncode(tokenResult.token) + "\",\"ccid\":\"" + HttpUtility.JavaScriptStringEncode(ccid) + "\"},\"REQ_BODY\":{\"cardId\":\"" + HttpUtility.JavaScriptStringEncode(cardId) + "\"}}";
                 tokenjson = "";
-                HttpHelper.PostWebRequests(URL, json, Encoding.GetEncoding("utf-8"), ref ErrorMessage, ref tokenjson, GlobalHelper._Global._MiddleWareArgs);
+                HttpHelper.PostWebRequests(URL, json, Encoding.GetEncoding("utf-8"), ref ErrorMessage, ref tokenjson, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 // A transport failure is detected only by the body not starting with {"code";
                 // ErrorMessage is never inspected.
                 if (!tokenjson.StartsWith("{\"code\""))
@@ -215,7 +215,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 //储值卡支付
                 json = "{\"REQ_HEAD\":{\"action\":\"salesPayment\",\"user\":\"" + HttpUtility.JavaScriptStringEncode(user) + "\",\"token\":\"" + HttpUtility.JavaScriptStringEncode(tokenResult.token) + "\",\"ccid\":\"" + HttpUtility.JavaScriptStringEncode(ccid) + "\"},\"REQ_BODY\":{\"secretKey\":\"" + HttpUtility.JavaScriptStringEncode(secretKey) + "\",\"poscode\":\"" + HttpUtility.JavaScriptStringEncode(poscode) + "\",\"payDate\":\"" + HttpUtility.JavaScriptStringEncode(payDate) + "\",\"cardId\":\"" + HttpUtility.JavaScriptStringEncode(cardId) + "\",\"authCode\":\"" + CryptHelper.GetMD5(pwd) + "\",\"fee\":\"" + payAmt + "\",\"voucherNo\":\"" + HttpUtility.JavaScriptStringEncode(voucherNo) + "\",\"cashierNo\":\"" + HttpUtility.JavaScriptStringEncode(cashierNo) + "\"}}";
                 tokenjson = "";
-                HttpHelper.PostWebRequests(URL, json, Encoding.GetEncoding("utf-8"), ref ErrorMessage, ref tokenjson, GlobalHelper._Global._MiddleWareArgs);
+                HttpHelper.PostWebRequests(URL, json, Encoding.GetEncoding("utf-8"), ref ErrorMessage, ref tokenjson, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 // A successful payment reply is expected to begin with salesTradeNo. Any other
                 // body, including a gateway error, is reported as a request failure.
                 if (!tokenjson.StartsWith("{\"salesTradeNo\""))

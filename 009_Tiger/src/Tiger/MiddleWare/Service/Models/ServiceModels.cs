@@ -53,6 +53,17 @@ namespace Tiger.MiddleWare.Service.BLL
         [DataMember] public object data { get; set; }
     }
 
+    /// <summary>CreateSqlHelper 用的标记：标在类上时 ColumnsName 为表名，标在成员上时为列名</summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = true)]
+    public class AttributeInfo : Attribute
+    {
+        public string ColumnsName { get; set; }
+        public string DefaultValue { get; set; }
+        public bool IsInsert { get; set; }
+        public bool IsUpdate { get; set; }
+        public bool IsSelect { get; set; }
+    }
+
     /// <summary>CreateSqlHelper 生成的语句类型</summary>
     public enum SqlType
     {

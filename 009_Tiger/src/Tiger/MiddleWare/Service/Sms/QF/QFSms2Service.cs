@@ -9,7 +9,6 @@ namespace Tiger.MiddleWare.Service.Sms.QF
     using System.Security.Cryptography;
     using System.Text;
     using System.Xml;
-    using Tiger.MiddleWare.Business;
     using Tiger.MiddleWare.Models;
     using Tiger.MiddleWare.Service.BLL;
 
