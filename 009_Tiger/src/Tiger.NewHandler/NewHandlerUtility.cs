@@ -24,9 +24,9 @@ namespace Tiger.NewHandler
     /// <summary>GZip 压缩/解压</summary>
     public static class StringHelper
     {
-        public static object GzipCompress(byte[] data, CompressionMode mode)
+        public static object GzipCompress(object data, CompressionMode mode)
         {
-            return DataMapper.GZip(data, mode);
+            return DataMapper.GZip((byte[])data, mode);
         }
     }
 

@@ -269,3 +269,40 @@ namespace Tiger.Utility
         }
     }
 }
+
+namespace Tiger.Utility
+{
+    /// <summary>把一个文件压进 zip 包</summary>
+    public static class ZipHelper
+    {
+        /// <summary>把 file 压缩为 zipPath；成功返回 1，失败返回 0</summary>
+        public static int ZipDictoryFiles(string file, string zipPath)
+        {
+            try
+            {
+                using (FileStream fs = File.Create(zipPath))
+                using (ICSharpCode.SharpZipLib.Zip.ZipOutputStream zip = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(fs))
+                {
+                    zip.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry(Path.GetFileName(file)));
+                    byte[] data = File.ReadAllBytes(file);
+                    zip.Write(data, 0, data.Length);
+                    zip.CloseEntry();
+                }
+                return 1;
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+    }
+
+    /// <summary>读出文件全部字节</summary>
+    public static class FileHelper
+    {
+        public static object LoadFileBytes(string path)
+        {
+            return File.ReadAllBytes(path);
+        }
+    }
+}

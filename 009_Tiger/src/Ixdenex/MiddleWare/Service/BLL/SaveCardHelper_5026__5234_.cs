@@ -6,6 +6,7 @@ using System.Text;
 using System.Data.SqlClient;
 using Tiger.MiddleWare.Models;
 using Tiger.Utility;
+using Product = Tiger.Utility.Product;
 using System.Web.Script.Serialization;
 
 namespace Tiger.MiddleWare.Service.BLL
@@ -269,13 +270,13 @@ namespace Tiger.MiddleWare.Service.BLL
         #region 储值消费
 
         /// <summary>
-        /// Serializes whatever VipAccountHelper.GetSaveCardInfo returns for the card.
+        /// Serializes whatever GetSaveCardInfo returns for the card.
         /// JavaScriptSerializer's default maximum length applies.
         /// </summary>
         public static string GetSaveCardInfoOfJson(string cardID)
         {
             JavaScriptSerializer jsonFormatter = new JavaScriptSerializer();
-            string jsonStr = jsonFormatter.Serialize(VipAccountHelper.GetSaveCardInfo(cardID));
+            string jsonStr = jsonFormatter.Serialize(GetSaveCardInfo(cardID));
             return jsonStr;
         }
         #endregion

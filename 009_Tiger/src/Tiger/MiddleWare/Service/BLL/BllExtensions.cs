@@ -11,6 +11,12 @@ namespace Tiger.MiddleWare.Service.BLL
     /// </summary>
     internal static class BllExtensions
     {
+        /// <summary>按记录类型写日志(写入数据库日志，类型作标题)</summary>
+        public static string WriteLog(this Tiger.MiddleWare.Business.GlobalHelper global, MWLogType type, string content)
+        {
+            return global.WriterErrorLogToDataBase(type.ToString(), content);
+        }
+
         /// <summary>GZip 压缩或解压</summary>
         public static byte[] Compress(this byte[] data, CompressionMode mode)
         {
@@ -33,6 +39,14 @@ namespace Tiger.MiddleWare.Service.BLL
         public static string TrimStr(this object value)
         {
             return value == null || value is DBNull ? "" : Convert.ToString(value).Trim();
+        }
+
+        /// <summary>按名称(不区分大小写)转成枚举值；名称不认识时为默认值</summary>
+        public static T StringToEnum<T>(this string value) where T : struct
+        {
+            T result;
+            Enum.TryParse((value ?? "").Trim(), true, out result);
+            return result;
         }
 
         public static int ToInt(this string value)

@@ -6,6 +6,8 @@ using System.Reflection;
 using System.Data.SqlClient;
 
 using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.Service.Data;
+using Tiger.MiddleWare.Service.DBUtility;
 using System.IO.Compression;
 
 namespace Tiger.MiddleWare.Service.BLL

@@ -5,6 +5,7 @@ using System.Text;
 using Tiger.MiddleWare.Models;
 using Tiger.NewHandler;
 using Tiger.Utility;
+using Tiger.Utility.Data;
 using TigerData.Client.Model;
 using System.Data.SqlClient;
 using System.Net.NetworkInformation;

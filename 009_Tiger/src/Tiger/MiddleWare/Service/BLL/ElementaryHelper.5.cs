@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using Tiger.MiddleWare.Models;
 using Tiger.Global;
 using Tiger.Utility;
+using Product = Tiger.Utility.Product;
 using Tiger.MobileReport.ClientModels;
 
 namespace Tiger.MiddleWare.Service.BLL

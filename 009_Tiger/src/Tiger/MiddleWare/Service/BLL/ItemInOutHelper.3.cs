@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using Tiger.MiddleWare.DA;
 using Tiger.MiddleWare.Models;
 
 namespace Tiger.MiddleWare.Service.BLL

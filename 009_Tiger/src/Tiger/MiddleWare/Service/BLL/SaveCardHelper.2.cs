@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Data;
 using Tiger.Utility;
+using Product = Tiger.Utility.Product;
 using Tiger.MiddleWare.Models;
 using System.Runtime.CompilerServices;
 

@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Text;
 using System.Runtime.CompilerServices;
 
+using Tiger.MiddleWare.Sql;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 
