@@ -151,3 +151,15 @@ namespace Aop.Api
         }
     }
 }
+
+namespace AopMsg
+{
+    /// <summary>Stand-in for the Alipay SDK's answer codes.</summary>
+    public static class Sdk
+    {
+        /// <summary>the call succeeded</summary>
+        public const string CODE_SUCCCESS = "10000";
+        /// <summary>the trade is still waiting for the buyer (not paid)</summary>
+        public const string NO_TRADEPAYMENT = "10003";
+    }
+}

@@ -6,10 +6,8 @@ using Aop.Api;
 using Aop.Api.Request;
 using Aop.Api.Response;
 using System.Security.Cryptography;
-using Tiger.MiddleWare.Model;
 using Tiger.Alipay.Trade;
 using LitJson;
-using Tiger.MiddleWare.Service.Utils;
 using System.Text;
 
 namespace Tiger.MiddleWare.Service.BLL.Alipay

@@ -7,10 +7,6 @@ using Aop.Api;
 using System.Text;
 using AopMsg;
 using Tiger.Alipay;
-using Tiger.MiddleWare.Service.Common.App.Service.All.AlipayFactory;
-using Tiger.MiddleWare.Model.Enums;
-using Tiger.MiddleWare.Service.BLL.TigerPayRecord;
-using Tiger.MiddleWare.Service.DTO.Building;
 
 namespace Tiger.MiddleWare.Service.BLL.Alipay {
     internal partial class SubmitOrderAndPayHelper {

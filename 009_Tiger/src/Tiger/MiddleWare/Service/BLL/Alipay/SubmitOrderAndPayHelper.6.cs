@@ -9,8 +9,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Tiger.Alipay.Trade;
 using Tiger.Global;
-using Tiger.MiddleWare.Service.Tool;
-using TigerTool;
 
 namespace Tiger.MiddleWare.Service.BLL.Alipay
 {
@@ -158,7 +156,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 // The partially filled result is discarded, so no trade number or buyer data
                 // survives an exception.
                 result = new W82RefundResult();
-                result.Desc = "支付宝退款操作发生异常错误：" + exception.GetMessage();
+                result.Desc = "支付宝退款操作发生异常错误：" + exception.Message;
                 result.State = 0;
                 // Only for this message is Desc replaced by the value WriteErrorLog returns; other
                 // errors keep the text built above.

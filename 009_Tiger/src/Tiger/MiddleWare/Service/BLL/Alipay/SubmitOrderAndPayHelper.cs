@@ -13,7 +13,6 @@ using Tiger.Alipay.Trade;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Tiger.Utility;
-using Tiger.MiddleWare.Models.ViewModel;
 using Tiger.MiddleWare.Business;
 using LitJson;
 
@@ -93,7 +92,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 if (String.IsNullOrEmpty((string)subject))
                     subject = "服务费";
                 else
-                    subject = subject.ToStr().Replace("商品费用：", "");
+                    subject = Convert.ToString(subject).Replace("商品费用：", "");
 
                 // While the client is not built (isRun false), every request is refused with the
                 // stored message, and nothing is sent to the provider.
@@ -350,12 +349,12 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
             try
             {
                 ZolozAuthenticationCustomerSmilepayInitializeRequest request = new ZolozAuthenticationCustomerSmilepayInitializeRequest();
-                request.BizContent = content.ToStr(); ;
+                request.BizContent = Convert.ToString(content); ;
 
                 // The branch's app auth token is passed so the call is made on that merchant's
                 // behalf. The content string is forwarded as the biz content without being
                 // checked.
-                ZolozAuthenticationCustomerSmilepayInitializeResponse response = ((IAopClient)client).Execute(request, null, GetAppAuthToken(branch_no).ToStr());
+                ZolozAuthenticationCustomerSmilepayInitializeResponse response = ((IAopClient)client).Execute(request, null, GetAppAuthToken(branch_no));
 
                 // On success, the full serialized reply is returned in detail. On failure, only
                 // the code and message are returned, joined without a separator.

@@ -121,7 +121,7 @@ namespace Tiger.MiddleWare.Service.BLL.BastPay
                 W82OrderResult queryResult = new W82OrderResult();
                 // State -1 means no usable answer arrived, so the result is unknown and should be
                 // checked with a query. State 0 means the provider refused the request.
-                if (!Tiger.Global.HttpHelper.PostWebRequest(_BastPaySettingInfo.SubmitOrderPayUrl, postData.ToString(), _BastPaySettingInfo.Encoding, out errMsg, out result, GlobalHelper._Global._MiddleWareArgs.HttpsTls))
+                if (!Tiger.Global.HttpHelper.PostWebRequest(_BastPaySettingInfo.SubmitOrderPayUrl, postData.ToString(), _BastPaySettingInfo.Encoding, ref errMsg, ref result, GlobalHelper._Global._MiddleWareArgs.HttpsTls))
                 {
                     queryResult = new W82OrderResult();
                     queryResult.State = -1;
@@ -218,7 +218,7 @@ namespace Tiger.MiddleWare.Service.BLL.BastPay
 
                 string result = "", errMsg = "";
                 W82QueryResult queryResult = new W82QueryResult();
-                if (!Tiger.Global.HttpHelper.PostWebRequest(_BastPaySettingInfo.QueryOrderUrl, postData.ToString(), _BastPaySettingInfo.Encoding, out errMsg, out result, GlobalHelper._Global._MiddleWareArgs.HttpsTls))
+                if (!Tiger.Global.HttpHelper.PostWebRequest(_BastPaySettingInfo.QueryOrderUrl, postData.ToString(), _BastPaySettingInfo.Encoding, ref errMsg, ref result, GlobalHelper._Global._MiddleWareArgs.HttpsTls))
                 {
                     queryResult = new W82QueryResult();
                     queryResult.State = -1;
@@ -337,7 +337,7 @@ namespace Tiger.MiddleWare.Service.BLL.BastPay
 
                 string result = "", errMsg = "";
                 W82RefundResult queryResult = new W82RefundResult();
-                if (!Tiger.Global.HttpHelper.PostWebRequest(_BastPaySettingInfo.RefundOrderUrl, postData.ToString(), _BastPaySettingInfo.Encoding, out errMsg, out result, GlobalHelper._Global._MiddleWareArgs.HttpsTls))
+                if (!Tiger.Global.HttpHelper.PostWebRequest(_BastPaySettingInfo.RefundOrderUrl, postData.ToString(), _BastPaySettingInfo.Encoding, ref errMsg, ref result, GlobalHelper._Global._MiddleWareArgs.HttpsTls))
                 {
                     queryResult = new W82RefundResult();
                     queryResult.State = -1;
@@ -407,7 +407,7 @@ namespace Tiger.MiddleWare.Service.BLL.BastPay
 
                 string result = "", errMsg = "";
                 W82RefundResult queryResult = new W82RefundResult();
-                if (!Tiger.Global.HttpHelper.PostWebRequest(_BastPaySettingInfo.ReverseOrderUrl, postData.ToString(), _BastPaySettingInfo.Encoding, out errMsg, out result, GlobalHelper._Global._MiddleWareArgs.HttpsTls))
+                if (!Tiger.Global.HttpHelper.PostWebRequest(_BastPaySettingInfo.ReverseOrderUrl, postData.ToString(), _BastPaySettingInfo.Encoding, ref errMsg, ref result, GlobalHelper._Global._MiddleWareArgs.HttpsTls))
                 {
                     queryResult = new W82RefundResult();
                     queryResult.State = -1;

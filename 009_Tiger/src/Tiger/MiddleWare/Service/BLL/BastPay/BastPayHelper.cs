@@ -105,7 +105,7 @@ namespace Tiger.MiddleWare.Service.BLL.BastPay
         {
             // Reversal exists only on the Alipay-type backend; other channels get State -1 with a
             // message instead of a backend call.
-            Tiger.Alipay.Trade.W82RefundResult refundResult = default(Tiger.Alipay.Trade.W82RefundResult);
+            Tiger.Alipay.Trade.W82RefundResult refundResult = new Tiger.Alipay.Trade.W82RefundResult();
             if (BestPayType == Tiger.Alipay.Trade.AlipayService.PayType)
                 return Bast1PayHelper.ReverseOrder(sheetNo, orderAmount);
             else

@@ -1,5 +1,4 @@
 using System;
-using Tiger.Web;
 using Tiger.MiddleWare.Business;
 namespace Tiger.MiddleWare.Service.BLL.TELTEVAN
 {

@@ -10,6 +10,8 @@ using Tiger.MiddleWare.Models;
 
 namespace Tiger.MiddleWare.Service.BLL.TELTEVAN
 {
+    using Alipay = Tiger.Alipay;
+    using Tiger.MiddleWare.Service.BLL.CIB;
     /// <summary>
     /// Builds signed barcode-gateway requests for pay, query and refund, and maps the gateway
     /// RESULT code to the caller's State: 1, 0, 4 or 2, with -1 reserved for local failures such as

@@ -56,7 +56,7 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
             try
             {
                 //调接口查询门店名单
-                TigerData.ClientModels.ResultInfo result = (TigerData.ClientModels.ResultInfo)TigerDataHelper.CheckAlipayOtherISVShopPay(Tiger.Global.JsonTools.JavaObjectToJson(new List<string> { Config._YunPaySettingInfo.MerId }), 1);
+                TigerData.ClientModels.ResultInfo result = (TigerData.ClientModels.ResultInfo)Tiger.NewHandler.Tools.TigerDataHelper.CheckAlipayOtherISVShopPay(Tiger.Global.JsonTools.JavaObjectToJson(new List<string> { Config._YunPaySettingInfo.MerId }), 1);
 
                 if (result.State)
                 {
