@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Tiger.MiddleWare.Services;
 using Tiger.MiddleWare.Business;
 using System.Runtime.Serialization.Json;
 using Tiger.MiddleWare.Models;

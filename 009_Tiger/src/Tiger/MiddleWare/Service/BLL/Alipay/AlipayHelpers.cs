@@ -30,3 +30,15 @@ namespace Tiger.MiddleWare.Service.Resources
         public static string ID_NET_INTERNET_DISCONNECTED_SUFFIX { get { return null; } }
     }
 }
+
+namespace Tiger.Global.T4
+{
+    internal static class ObjectUtil
+    {
+        /// <summary>有值：不为 null 且文本不为空</summary>
+        public static bool HasObjectValue(object value)
+        {
+            return value != null && value.ToString() != "";
+        }
+    }
+}

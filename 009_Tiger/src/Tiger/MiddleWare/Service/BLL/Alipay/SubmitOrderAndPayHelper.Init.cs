@@ -61,6 +61,38 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
             biz["refund_amount"] = fields.ContainsKey("refundMoney") ? fields["refundMoney"] : "";
             return Refund(JsonConvert.SerializeObject(biz), branchNo);
         }
+        /// <summary>
+        /// Refund from the text form " AlipayTradeNo : … " or " TigerPaySheetNo : … ", then
+        /// " TigerRefundSheetNo : … " and " Amount : … ", for the given branch code.
+        /// </summary>
+        private static class ALiPayHelper
+        {
+            public static string strAlipayCurrentAppID = "";
+
+            public static object AlipayRefundRequest(string request, string appId)
+            {
+                Dictionary<string, string> fields = new Dictionary<string, string>();
+                foreach (Match m in Regex.Matches(request, "(\\w+) : (\\S+)"))
+                {
+                    fields[m.Groups[1].Value] = m.Groups[2].Value;
+                }
+                Dictionary<string, string> biz = new Dictionary<string, string>();
+                if (fields.ContainsKey("AlipayTradeNo"))
+                {
+                    biz["trade_no"] = fields["AlipayTradeNo"];
+                }
+                else if (fields.ContainsKey("TigerPaySheetNo"))
+                {
+                    biz["out_trade_no"] = fields["TigerPaySheetNo"];
+                }
+                if (fields.ContainsKey("TigerRefundSheetNo"))
+                {
+                    biz["out_request_no"] = fields["TigerRefundSheetNo"];
+                }
+                biz["refund_amount"] = fields.ContainsKey("Amount") ? fields["Amount"] : "";
+                return Refund(JsonConvert.SerializeObject(biz), appId);
+            }
+        }
     }
 
     /// <summary>查询结果的状态(写入 W82QueryResult.State)，与付款结果同一约定</summary>

@@ -3,7 +3,6 @@ using System.Text;
 using Tiger.Utility;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
-using Tiger.Utility.Json;
 using System.Data;
 using System.Reflection;
 

@@ -7,7 +7,6 @@ using Tiger.NewHandler;
 using Tiger.Utility;
 using Tiger.MiddleWare.Business;
 
-using Tiger.MiddleWare.Service.BLL.Suixingfu;
 using System.Web;
 using Tiger.Alipay.Trade;
 using Tiger.Global;

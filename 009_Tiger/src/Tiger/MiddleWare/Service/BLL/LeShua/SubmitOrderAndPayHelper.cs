@@ -1,4 +1,3 @@
-using Config = Tiger.Global.Config;
 using Tiger.Global;
 using Tiger.NewHandler;
 using Tiger.MiddleWare.Business;
@@ -10,6 +9,7 @@ using System.Web;
 
 namespace Tiger.MiddleWare.Service.BLL.LeShua
 {
+    using Alipay = Tiger.Alipay;
     public class SubmitOrderAndPayHelper
     {
         #region  welink 统一下单（返回支付结果）

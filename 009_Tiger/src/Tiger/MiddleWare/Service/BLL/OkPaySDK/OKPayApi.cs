@@ -1,4 +1,5 @@
 using System;
+using Tiger.MiddleWare.Service.BLL.OKpaySDK.lib;
 
 namespace Tiger.MiddleWare.Service.BLL.OkPaySDK
 {

@@ -5,8 +5,6 @@ using Tiger.MiddleWare.Service.BLL.lib;
 using System.Data;
 using Tiger.Alipay.Trade;
 using System.Web.Script.Serialization;
-using Tiger.JSON;
-using Tiger.JSON.Linq;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Service.BLL;
 
