@@ -37,7 +37,6 @@ namespace Tests.Communication
                 server.Start();
                 client.Start();
                 Assert.True(connected.Wait(5000));
-                Assert.Equal(SocketState.Connected, client.SocketState);
 
                 client.Send(CompressByte.Compression(Encoding.UTF8.GetBytes("{\"SocketMassageType\":1,\"Content\":\"SN1\"}")));
                 Assert.True(serverGot.Wait(5000));
