@@ -24,6 +24,8 @@ namespace Tests.DataAccessEx
             Assert.Equal("select top 20 * " + into + " from #tmp27", page1);
             Assert.Equal("select top 20 * " + into + " from #tmp27 where flow_no not in (select top 40 flow_no from #tmp27)", page3);
             Assert.Empty(pars);
+            Assert.Equal("select top 20 flow_no,oper_name from t where flow_no not in (select top 20 flow_no from t)",
+                new SqlTextSelect(DatabaseType.SqlServer, "t", "", "", "", "flow_no", new[] { "flow_no", "oper_name" }, 20, 2).ToString());
         }
 
         [Fact]
