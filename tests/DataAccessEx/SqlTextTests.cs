@@ -62,7 +62,10 @@ namespace Tests.DataAccessEx
                 List<DbParameter> pars;
                 string sql = new SqlTextSelect(DatabaseType.SQLITE, "item", new[] { "name", "qty" }, conds, orders).ToString(out pars);
 
-                DataTable dt = helper.ExecuteDataTable(sql, pars.ToArray());
+                // A new helper per read, as 001's ConnectionSetting.ReportSqlitebDB hands out.
+                DbHelper reader = DbHelper.GetSqliteHelper("Data Source=" + file);
+                DataTable dt = reader.ExecuteDataTable(sql, pars.ToArray());
+                reader.Dispose();
 
                 Assert.Equal(1, dt.Rows.Count);
                 Assert.Equal("c", dt.Rows[0]["name"]);
