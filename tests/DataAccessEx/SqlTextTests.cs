@@ -24,6 +24,8 @@ namespace Tests.DataAccessEx
             Assert.Equal("select top 20 * " + into + " from #tmp27", page1);
             Assert.Equal("select top 20 * " + into + " from #tmp27 where flow_no not in (select top 40 flow_no from #tmp27)", page3);
             Assert.Empty(pars);
+            Assert.Equal("select top 20 flow_no,oper_name from t where flow_no not in (select top 20 flow_no from t)",
+                new SqlTextSelect(DatabaseType.SqlServer, "t", "", "", "", "flow_no", new[] { "flow_no", "oper_name" }, 20, 2).ToString());
         }
 
         [Fact]
@@ -60,7 +62,10 @@ namespace Tests.DataAccessEx
                 List<DbParameter> pars;
                 string sql = new SqlTextSelect(DatabaseType.SQLITE, "item", new[] { "name", "qty" }, conds, orders).ToString(out pars);
 
-                DataTable dt = helper.ExecuteDataTable(sql, pars.ToArray());
+                // A new helper per read, as 001's ConnectionSetting.ReportSqlitebDB hands out.
+                DbHelper reader = DbHelper.GetSqliteHelper("Data Source=" + file);
+                DataTable dt = reader.ExecuteDataTable(sql, pars.ToArray());
+                reader.Dispose();
 
                 Assert.Equal(1, dt.Rows.Count);
                 Assert.Equal("c", dt.Rows[0]["name"]);
