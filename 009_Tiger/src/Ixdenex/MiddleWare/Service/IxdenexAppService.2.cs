@@ -10,7 +10,6 @@ using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using LitJson;
 using Newtonsoft.Json;
-using Tiger.DataAccess.DataEntities;
 using Tiger.NewHandler.Handler;
 using Tiger.Global;
 using Tiger.Utility;

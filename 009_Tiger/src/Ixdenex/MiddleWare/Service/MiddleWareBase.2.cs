@@ -18,7 +18,6 @@ using LitJson;
 using Tiger.Global;
 using Tiger.Utility;
 using Tiger.MiddleWare.Service.BLL;
-using Tiger.MiddleWare.Service.Handlers.UploadLog;
 using Tiger.MiddleWare.Models;
 using Tiger.Alipay.Trade;
 

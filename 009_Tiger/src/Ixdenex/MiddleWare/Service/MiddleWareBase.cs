@@ -26,15 +26,12 @@ using System.Security.Policy;
 using System.Runtime.Remoting.Contexts;
 using System.Security.AccessControl;
 
-using New_HS_VER2_BillManage;
-using HS_BillManage.Bills;
 
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Service;
 using Tiger.MiddleWare.Service.BLL;
 using Tiger.NewHandler.Handler;
-using Ulits;
 
 using Tiger.Alipay.Trade;
 

@@ -5,15 +5,12 @@ using System;
 using System.ServiceModel;
 using Tiger.Global;
 using Tiger.Utility;
-using Tiger.MiddleWare.Business.Common;
 using System.Data.SqlClient;
 using System.Web.Services;
 using System.Runtime.CompilerServices;
 using Tiger.NewHandler;
 using System.Web.Configuration;
-using DataSchema.TyIntegral;
 using Communication.Core;
-using Tiger.MiddleWare.Service.MSMQ;
 
 namespace Tiger.MiddleWare.Service
 {

@@ -1,10 +1,7 @@
 using System;
 using System.ServiceModel;
-using Tiger.MiddleWare.Models.ResultModel;
 using Tiger.Alipay.Trade;
-using Tiger.Alipay.Trade.Common;
 using Tiger.NewHandler;
-using Tiger.MiddleWare.Service.Interface;
 using Tiger.MiddleWare.Service.BLL;
 
 namespace Tiger.MiddleWare.Service

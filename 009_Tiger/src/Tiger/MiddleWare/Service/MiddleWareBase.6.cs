@@ -3,15 +3,11 @@ using System.Linq;
 using System.Text;
 using Tiger.MiddleWare.Models;
 using System.ServiceModel;
-using Tiger.NewHandlers;
 using Tiger.App.Service;
 using System.Runtime.CompilerServices;
 using Tiger.Alipay.Trade;
-using Tiger.MobileReportClientModels;
 using Tiger.MiddleWare.Service.BLL;
 using Tiger.MiddleWare.Business;
-using Tiger.MiddleWare.Business.MobileReportWebService;
-using Tiger.MiddleWare.Service.CommonService;
 using Tiger.Utility;
 
 namespace Tiger.MiddleWare.Service

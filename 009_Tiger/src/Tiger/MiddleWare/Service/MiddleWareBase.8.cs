@@ -2,7 +2,6 @@ using System;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Service.Common;
 using Tiger.MiddleWare.Models;
-using Tiger.NewHandler.Interface;
 using Tiger.Utility;
 using Newtonsoft.Json;
 using Tiger.Global;
@@ -17,7 +16,6 @@ using Tiger.MiddleWare.Service.BLL.UMPay;
 using Tiger.MiddleWare.Service.BLL.NaHuaSuan;
 using TigerData.Client.Model;
 using System.Data.SqlClient;
-using Tiger.MiddleWare.Service.FileTransfer;
 using static Tiger.MiddleWare.Models.W82SpecialProgramModel;
 
 namespace Tiger.MiddleWare.Service

@@ -5,10 +5,8 @@ using System.Text;
 using System.Threading;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Service.BLL.Monitoer;
-using Tiger.MiddleWare.Service.BLL.Pms;
 using Tiger.MiddleWare.Service.BLL.WebServer;
 using Tiger.MiddleWare.Models;
-using Tiger.DataAccess;
 using Newtonsoft.Json;
 using Tiger.NewHandler.Handler;
 using Tiger.Utility;
@@ -17,11 +15,7 @@ using System.Collections.Generic;
 using Tiger.Global;
 using System.Web.Services.Protocols;
 using System.Web;
-using Tiger.MiddleWare.Service.BLL.IntPos;
-using Tiger.MiddleWare.Service.BLL.DYPos;
 using System.Management;
-using TigerCmd;
-using Tiger.MiddleWare.Service.BLL.Aop;
 
 namespace Tiger.MiddleWare.Service
 {

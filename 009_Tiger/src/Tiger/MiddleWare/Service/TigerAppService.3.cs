@@ -13,19 +13,7 @@ using System.Web;
 using Tiger.Alipay.Trade;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.Models.BHView;
-using Tiger.MiddleWare.Models.CGView;
-using Tiger.MiddleWare.Models.CJView;
-using Tiger.MiddleWare.Models.CPView;
-using Tiger.MiddleWare.Models.CSView;
-using Tiger.MiddleWare.Models.CWView;
-using Tiger.MiddleWare.Models.JYC;
-using Tiger.MiddleWare.Models.JYCView;
-using Tiger.MiddleWare.Models.KCView;
-using Tiger.MiddleWare.Models.PFView;
 using Tiger.MiddleWare.Service.BLL.LeShua;
-using Tiger.MiddleWare.Service.LeShua;
-using Tiger.MiddleWare.Service.Utils;
 using Tiger.Utility;
 
 namespace Tiger.MiddleWare.Service

@@ -9,10 +9,7 @@ using System.Web;
 using System.Web.Services;
 using Tiger.MiddleWare.Service.BLL;
 using System.ServiceModel.Activation;
-using Tiger.Basic.Models;
-using Tiger.MiddleWare.Core;
 using Tiger.MiddleWare.Models;
-using RalriTix.ClientModels;
 using System.ServiceModel.Web;
 using Tiger.App.Service;
 

@@ -3,18 +3,11 @@ using System.IO;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Runtime.Serialization.Json;
-using Tiger.Data.Client.Dll.JsonData;
-using Tiger.Global.GlobalModel;
 using System.Data.SqlClient;
 using Newtonsoft.Json;
-using JVSoncProIII.Dll;
-using Tiger.Utility.Dll.CustomUtilities;
 using LitJson;
-using Tiger.Global.Dll;
 using System.Security.Cryptography;
 using Tiger.MiddleWare.Models.MonitoerInfo;
-using Tiger.MiddleWare.Service.DataClass;
-using Tiger.MiddleWare.Models.MobileReport;
 using System.Collections.Specialized;
 using System.Web;
 

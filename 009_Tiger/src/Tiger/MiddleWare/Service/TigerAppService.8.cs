@@ -2,20 +2,11 @@ using System;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Web.Services;
-using Tiger.App.Service.Models.RespModels.Request;
-using Tiger.App.Service.Models.RespModels.Response;
 using Tiger.Global;
 using Tiger.Utility;
-using Tiger.MiddleWare.Service.SyncTask;
-using Tiger.MiddleWare.Service.Business.Monitoer;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.Models.Monitoer;
 using System.Data.SqlClient;
-using TigerData.Interface;
-using Tiger.MiddleWare.Service.Business;
 using TigerData.Client.Model;
-using Tiger.MiddleWare.Service.Business.Asset;
-using Tiger.MiddleWare.Models.Asset;
 
 namespace Tiger.MiddleWare.Service
 {

@@ -1,7 +1,3 @@
-using AopSdk;
-using AopSdk.Response;
-using AopSdk.Request;
-using AopSdk.Domain;
 using System;
 using System.Collections.Specialized;
 using System.ServiceModel.Web;
@@ -16,19 +12,12 @@ using System.IO;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Tiger.MiddleWare.Business;
-using Tiger.MiddleWare.Business.MonitoerBusiness;
-using Tiger.MiddleWare.Business.PackBusiness;
 using Tiger.MiddleWare.Models;
 using Tiger.NewHandler;
 using Tiger.MiddleWare.Models.MonitoerInfo;
 using TigerData.Client;
-using Tiger.App.Service.PackBusiness;
-using Tiger.App.Service.SaleBusiness;
 using Tiger.Global;
-using Tiger.MobileReport.ClientModels.ReportData;
 using Tiger.Utility;
-using Tiger.Utility.TigerPackProduce;
-using Tiger.Utility.Sharepoint;
 using TigerData.Client.Model;
 using System.ServiceModel.Channels;
 
