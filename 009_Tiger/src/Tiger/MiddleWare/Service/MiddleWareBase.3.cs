@@ -12,7 +12,6 @@ using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Service.BLL;
 using Tiger.Utility;
 using TigerData.Client.Model;
-using RefundResult = Tiger.Alipay.Trade.RefundResult;
 using System.Net.Security;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;

@@ -16,7 +16,6 @@ using Tiger.MiddleWare.Service.BLL.UMPay;
 using Tiger.MiddleWare.Service.BLL.NaHuaSuan;
 using TigerData.Client.Model;
 using System.Data.SqlClient;
-using static Tiger.MiddleWare.Models.W82SpecialProgramModel;
 
 namespace Tiger.MiddleWare.Service
 {

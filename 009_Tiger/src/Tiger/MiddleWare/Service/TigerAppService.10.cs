@@ -1,5 +1,7 @@
 using System;
 using System.ServiceModel;
+using System.ServiceModel.Web;
+using Result = Tiger.MiddleWare.Models.MonitoerInfo.MonitoerResult;
 using System.Data;
 using System.Text;
 using System.Threading;

@@ -23,8 +23,6 @@ using Tiger.NewHandler;
 using Tiger.Utility;
 using Tiger.Global;
 using Tiger.MiddleWare.Models;
-using static Tiger.Global.GlobalHelper;
-using static TigerData.Client.GetDataHep;
 
 
 namespace Tiger.MiddleWare.Service
