@@ -70,3 +70,11 @@ namespace Tiger.MiddleWare.Service.BLL.OKpaySDK.lib
         }
     }
 }
+
+namespace Tiger.MiddleWare.Service.BLL.OKpaySDK.lib
+{
+    /// <summary>Stand-in for the OK-Pay SDK's order query parameters (same fields, those set are sent).</summary>
+    public class ParameterOrderSearch : ParameterPay
+    {
+    }
+}

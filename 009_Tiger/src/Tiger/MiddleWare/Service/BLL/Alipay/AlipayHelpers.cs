@@ -1,3 +1,5 @@
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace Tiger.Utility
 {
     internal static class JsonHelper

@@ -42,7 +42,7 @@ namespace Tiger.MiddleWare.Service.BLL.FuYou
         {
             try
             {
-                MchID = (string)Tiger.MiddleWare.Business.GlobalHelper._Global.GetSysOptionValue("Tiger.FS.SY.AuthCode", "");
+                MchID = (string)GlobalHelper._Global.GetSysOptionValue("Tiger.FS.SY.AuthCode", "");
                
                 // ConfigState only ever becomes true here; nothing in this class resets it to
                 // false.
@@ -52,7 +52,7 @@ namespace Tiger.MiddleWare.Service.BLL.FuYou
             }
             catch (Exception ex)
             {
-                msg = Tiger.MiddleWare.Business.GlobalHelper._Global.WriterErrorLogToDataBase("胜阳付", "加载配置文件异常:" + ex.Message);
+                msg = GlobalHelper._Global.WriterErrorLogToDataBase("胜阳付", "加载配置文件异常:" + ex.Message);
                 return false;
             }
         }
@@ -97,7 +97,7 @@ namespace Tiger.MiddleWare.Service.BLL.FuYou
             }
             catch (Exception z)
             {
-                Tiger.MiddleWare.Business.GlobalHelper._Global.WriterErrorLogToDataBase("胜阳付", "设置主请求地址:" + z.ToString());
+                GlobalHelper._Global.WriterErrorLogToDataBase("胜阳付", "设置主请求地址:" + z.ToString());
             }
         }
 

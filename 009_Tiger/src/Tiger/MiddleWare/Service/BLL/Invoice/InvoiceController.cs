@@ -39,7 +39,7 @@ namespace Tiger.MiddleWare.Service.BLL.Invoice
                 foreach (string head_no in all_configs.Select(P => P.invoice_head_no).Distinct().ToList())
                 {
                     //查询税号的发票登记情况
-                    List<Dictionary<string, object>> gets = Tiger.Global.JsonTools.JavaJsonToObject<List<Dictionary<string, object>>>((string)Tiger.Global.JsonTools.JavaObjectToJson(TigerDataHelper.GetInvoiceRegister(head_no, 1).Value));
+                    List<Dictionary<string, object>> gets = Tiger.Global.JsonTools.JavaJsonToObject<List<Dictionary<string, object>>>((string)Tiger.Global.JsonTools.JavaObjectToJson(Tiger.NewHandler.Tools.TigerDataHelper.GetInvoiceRegister(head_no, 1).Value));
                     foreach (Dictionary<string, object> row in gets)
                     {
                         string invoice_type = row["invoice_type"].ToString();

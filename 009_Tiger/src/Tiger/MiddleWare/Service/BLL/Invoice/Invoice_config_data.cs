@@ -5,6 +5,7 @@ namespace Tiger.MiddleWare.Service.BLL.Invoice
     /// </summary>
     public class Invoice_config_data
     {
+        public string branch_no { get; set; }
         public string invoice_head_no { get; set; }
         public string invoice_head_name { get; set; }
         public string invoice_type { get; set; }

@@ -17,7 +17,7 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
     /// under stubs/, because it works on the project's own Cert and W82RetMsg.
     /// Sign and Validate do the local work of the 5.1.0 RSA scheme (signMethod 01): the message is
     /// the parameters sorted by name as k=v&amp;..., its SHA-256 hex digest is signed SHA256withRSA.
-    /// The signing certificate is the .pfx named by appSettings acpsdk.signCert.path / .pwd.
+    /// The signing certificate is the .pfx of the settings SignCertPath / SignCertPwd.
     /// Post reaches no gateway: the answer is empty unless a test's own call sets Answer.
     /// </summary>
     public class AcpService
@@ -93,8 +93,8 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
         {
             if (signCert == null)
             {
-                string path = ConfigurationManager.AppSettings["acpsdk.signCert.path"];
-                string pwd = ConfigurationManager.AppSettings["acpsdk.signCert.pwd"] ?? "";
+                string path = Config._YunPaySettingInfo.SignCertPath;
+                string pwd = Config._YunPaySettingInfo.SignCertPwd ?? "";
                 Pkcs12Store store;
                 using (FileStream fs = File.OpenRead(path))
                 {

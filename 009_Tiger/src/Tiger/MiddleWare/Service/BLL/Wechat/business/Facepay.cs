@@ -5,6 +5,7 @@ namespace Tiger.MiddleWare.Service.BLL.Wechat.business
     using Tiger.MiddleWare.Service.BLL;
     using Tiger.MiddleWare.Service.BLL.lib;
     using Tiger.MiddleWare.Business;
+    using GlobalHelper = Tiger.MiddleWare.Service.GlobalHelper;
     using Tiger.Alipay.Trade;
     using System.Net;
 
