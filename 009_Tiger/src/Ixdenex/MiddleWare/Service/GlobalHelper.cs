@@ -4,6 +4,7 @@ using System.Linq;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 using System.Threading;
+using System.Data;
 
 namespace Tiger.MiddleWare.Service
 {
@@ -99,6 +100,66 @@ namespace Tiger.MiddleWare.Service
             }
         }
 
+        /// <summary>
+        /// 在调用方事务中执行语句的帮助对象（BLL 的事务写入）
+        /// </summary>
+        public static readonly DALExecutor DALHelper = new DALExecutor();
+
+        /// <summary>
+        /// 错误日志（写入全局对象的错误日志）
+        /// </summary>
+        public static readonly ErrorLogger _Logger = new ErrorLogger();
+
+        public class DALExecutor
+        {
+            /// <summary>在连接上开启事务（连接未打开时先打开）</summary>
+            public IDbTransaction CreatTransaction(IDbConnection conn)
+            {
+                if (conn.State != ConnectionState.Open)
+                {
+                    conn.Open();
+                }
+                return conn.BeginTransaction();
+            }
+
+            public int ExecuteNonQueryEx(IDbConnection conn, IDbTransaction tran, string sql, params IDbDataParameter[] parameters)
+            {
+                return _Global.GetDBHelper().ExecuteNonQuery(tran, sql, parameters);
+            }
+        }
+
+        public class ErrorLogger
+        {
+            public void Error(string title, string msg)
+            {
+                _Global.WriterErrorLogToDataBase(title, msg);
+            }
+        }
+
+        /// <summary>
+        /// 回滚事务（事务为空时不做任何事）
+        /// </summary>
+        public static void RollBack(IDbTransaction trans)
+        {
+            if (trans != null)
+            {
+                trans.Rollback();
+            }
+        }
+
+        public static void Commit(IDbTransaction trans)
+        {
+            if (trans != null)
+            {
+                trans.Commit();
+            }
+        }
+
+        public static void WriteLog(Tiger.MiddleWare.Business.GlobalHelper global, string title, string msg)
+        {
+            global.WriterErrorLogToDataBase(title, msg);
+        }
+
         public static void ReCreateGlobalHelper()
         {
             try
@@ -116,7 +177,7 @@ namespace Tiger.MiddleWare.Service
                 }
 
                 // Built even when the state is false.
-                fileSvc = new Service.OtherUtility.FileUpgradeService(System.AppDomain.CurrentDomain.BaseDirectory + "Upgrades", 20, new FileUpgradeDataProvider(), new OtherUtility.BandWidthController(256));
+                fileSvc = new OtherUtility.FileUpgradeService(System.AppDomain.CurrentDomain.BaseDirectory + "Upgrades", 20, new FileUpgradeDataProvider(), new OtherUtility.BandWidthController(256));
             }
             catch (Exception ex)
             {

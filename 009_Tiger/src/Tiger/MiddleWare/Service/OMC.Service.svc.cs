@@ -15,14 +15,6 @@ using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Models.MonitoerInfo;
 using Tiger.MiddleWare.Service.BLL.Monitoer;
-using OMCDAL = Tiger.MiddleWare.Business.OMCRefs;
-using OMCDAA = Tiger.MiddleWare.Business.OMCActions;
-using OMCDAU = Tiger.MiddleWare.Business.OMCUsers;
-using OMCDAM = Tiger.MiddleWare.Business.OMCMenuSet;
-using OMCDAR = Tiger.MiddleWare.Business.OMCRights;
-using OMCDAS = Tiger.MiddleWare.Business.OMCSystemSet;
-using OMCDAIS = Tiger.MiddleWare.Business.OMCIndustryService;
-using OMCDAV = Tiger.MiddleWare.Business.OMCVipManage;
 using System.ServiceModel.Web;
 using System.ServiceModel.Channels;
 using Tiger.Global;
@@ -86,7 +78,7 @@ namespace Tiger.MiddleWare.Service
                     {
                         //JSON字符串解析成dataTable
                         DataTable dtTemplateItem = JSONHelper.JSONStringToDataTable(input_str);
-                        result = JSONHelper.ModelToJson(OMCDAIS.OMCAddTmeplateItem(dtTemplateItem, template_no));
+                        result = JSONHelper.ModelToJson(MonitoerHelper.AddTmeplateItem(dtTemplateItem, template_no));
                     }
                 }
             }
@@ -112,7 +104,7 @@ namespace Tiger.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
             try
             {               
-                return JSONHelper.ModelToJson(OMCDAIS.GetTemplateProperty(template_no));
+                return JSONHelper.ModelToJson(MonitoerHelper.GetTemplateProperty(template_no));
             }
             catch (Exception ex)
             {
@@ -135,7 +127,7 @@ namespace Tiger.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
             try
             {
-                return JSONHelper.ModelToJson(OMCDAIS.GetBoothInfo(screen_no));
+                return JSONHelper.ModelToJson(MonitoerHelper.GetScreenProperty(screen_no));
             }
             catch (Exception ex)
             {
@@ -159,7 +151,7 @@ namespace Tiger.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
             try
             {               
-                return JSONHelper.ModelToJson(OMCDAIS.GetImageUrl(image_no));
+                return JSONHelper.ModelToJson(MonitoerHelper.GetImages(image_no));
             }
             catch (Exception ex)
             {
@@ -178,7 +170,7 @@ namespace Tiger.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
             try
             {
-                return JSONHelper.ModelToJson(OMCDAIS.DelOption(option_key));
+                return JSONHelper.ModelToJson(MonitoerHelper.DelOption(option_key));
             }
             catch (Exception ex)
             {
@@ -232,7 +224,7 @@ namespace Tiger.MiddleWare.Service
                 }
                 else
                 {
-                    result = JSONHelper.ModelToJson(OMCDAIS.SetOption(option_type, option_key, option_value));
+                    result = JSONHelper.ModelToJson(MonitoerHelper.SetOption(option_type, option_key, option_value));
                 }
             }
             catch (Exception ex)
@@ -307,7 +299,7 @@ namespace Tiger.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
             try
             {
-                return JSONHelper.ModelToJson(OMCDAIS.GetOmcBranchInfo(option_key));
+                return JSONHelper.ModelToJson(MonitoerHelper.GetBranchInfo(option_key));
             }
             catch (Exception ex)
             {
@@ -336,7 +328,7 @@ namespace Tiger.MiddleWare.Service
                     DateRange dateRange = CalcDateRnage(date_period);
                     DateTime? startTime = dateRange.Start;
                     DateTime? endTime = dateRange.End;
-                    result = JSONHelper.ModelToJson(OMCDAIS.GetOmcPurchaseOrder(startTime.Value, endTime.Value, branch_no, branch_list));
+                    result = JSONHelper.ModelToJson(MonitoerHelper.GetPurchaseOrder(startTime.Value, endTime.Value, branch_no, branch_list));
                     return result;
                 }
                 else
@@ -422,7 +414,7 @@ namespace Tiger.MiddleWare.Service
                     DateRange dateRange = CalcDateRnage(date_period);
                     DateTime? startTime = dateRange.Start;
                     DateTime? endTime = dateRange.End;
-                    result = JSONHelper.ModelToJson(OMCDAIS.GetOmcBranchSale(startTime.Value, endTime.Value, top, branch_no, branch_list));
+                    result = JSONHelper.ModelToJson(MonitoerHelper.GetBranchSale(startTime.Value, endTime.Value, top, branch_no, branch_list));
                     return result;
                 }
                 else

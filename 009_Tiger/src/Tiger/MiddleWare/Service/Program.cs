@@ -24,12 +24,19 @@ namespace Tiger.MiddleWare.Service
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; exit.Set(); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => exit.Set();
             MiddleWareController.Instance.Open();
+            if (!GlobalHelper._GlobalState)
+            {
+                // 设置或数据库未就绪：控制器在后台每 30 秒重试
+                Console.WriteLine("MiddleWare: " + GlobalHelper._GlobalMsg.ToString());
+            }
             exit.WaitOne();
             // 主机未打开时（数据库未就绪）没有可关闭的
             if (MiddleWareController.Instance.State == System.ServiceModel.CommunicationState.Opened)
             {
                 MiddleWareController.Instance.Close();
             }
+            // 结束等待数据库的后台线程
+            Environment.Exit(0);
         }
     }
 }
