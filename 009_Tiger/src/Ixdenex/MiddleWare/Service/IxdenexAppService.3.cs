@@ -10,6 +10,7 @@ using Tiger.App.Service;
 using Tiger.Global;
 using Tiger.MiddleWare.Models;
 using TigerData.ClientModels;
+using MonitoerInfo = Tiger.MiddleWare.Models.MonitoerInfo;
 
 namespace Tiger.MiddleWare.Service
 {
@@ -69,7 +70,7 @@ namespace Tiger.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                MyLog.Error("AddOfflineDevice Controller中有一个远程接口被请求invoke发生异常AddOfflineDevice：" + ex.Message);
+                Tiger.Utility.LogUtility.WriteErrorLog("AddOfflineDevice Controller中有一个远程接口被请求invoke发生异常AddOfflineDevice：" + ex.Message);
                 result = JsonMapper.ToJson(new ResultInfo(false, ex.Message));
                 return result;
             }
@@ -121,7 +122,7 @@ namespace Tiger.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                MyLog.Error("DelOfflineDevice Controller中有一个远程接口被请求invoke发生异常：" + ex.Message);
+                Tiger.Utility.LogUtility.WriteErrorLog("DelOfflineDevice Controller中有一个远程接口被请求invoke发生异常：" + ex.Message);
                 result = JsonMapper.ToJson(new ResultInfo(false, ex.Message));
                 return result;
             }
@@ -155,7 +156,7 @@ namespace Tiger.MiddleWare.Service
                 // null part is rejected too.
                 if (!IsPlainFileName(servicemac) || !IsPlainFileName(AppID) || !IsPlainFileName(LoginName))
                 {
-                    MyLog.Error("TigerAppUploadLog 日志文件名无效");
+                    Tiger.Utility.LogUtility.WriteErrorLog("TigerAppUploadLog 日志文件名无效");
                     return;
                 }
                 // For example, deviceId "d1" and appID "a2" give the directory BaseDirectory +
@@ -173,7 +174,7 @@ namespace Tiger.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                MyLog.Error("TigerAppUploadLog Controller中有一个远程接口被请求invoke发生异常：" + ex.ToString());
+                Tiger.Utility.LogUtility.WriteErrorLog("TigerAppUploadLog Controller中有一个远程接口被请求invoke发生异常：" + ex.ToString());
             }
         }
 
@@ -245,9 +246,9 @@ namespace Tiger.MiddleWare.Service
                     return JsonMapper.ToJson(ixdenexResult);
                 }
                 // A null result from the conversion gets a generic failure with SerialNo -1.
-                tvs1 = OtherData.JavaJsonToObject<TempVerifysignEntity>();
+                tvs1 = JsonTools.JavaJsonToObject<TempVerifysignEntity>(OtherData);
                 if (tvs1 != null)
-                    return JsonMapper.ToJson(VerifySignCreator.GetInstance().verifySign(tvs1));
+                    return JsonMapper.ToJson(BLL.Communication.AgenHelper.Instance.SetVerifysign(tvs1));
                 ixdenexResult.SerialNo = -1;
                 ixdenexResult.IsSuccess = false;
                 return JsonMapper.ToJson(ixdenexResult);
@@ -261,9 +262,9 @@ namespace Tiger.MiddleWare.Service
                     ixdenexResult.IsSuccess = false;
                     return JsonMapper.ToJson(ixdenexResult);
                 }
-                verifysession = OtherData.JavaJsonToObject<VerifySession>();
+                verifysession = JsonTools.JavaJsonToObject<VerifySession>(OtherData);
                 if (verifysession != null)
-                    return JsonMapper.ToJson(VerifySignCreator.GetInstance().verifySession(verifysession));
+                    return JsonMapper.ToJson(BLL.Communication.AgenHelper.Instance.VerifySession(verifysession));
                 ixdenexResult.SerialNo = -1;
                 ixdenexResult.IsSuccess = false;
                 return JsonMapper.ToJson(ixdenexResult);
@@ -277,7 +278,7 @@ namespace Tiger.MiddleWare.Service
             }
             catch (Exception ex)
             {
-                MyLog.Error(ex.ToString());
+                Tiger.Utility.LogUtility.WriteErrorLog(ex.ToString());
             }
             return result;
         }
