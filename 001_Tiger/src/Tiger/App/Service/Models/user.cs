@@ -1,11 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 namespace Tiger.App.Service.Models
 {
     public class user
     {
-            public string branch_no { get; set; }
+        public string branch_no { get; set; }
 
         public string edition { get; set; }
 
@@ -29,5 +26,8 @@ namespace Tiger.App.Service.Models
 
         public string version_name { get; set; }
 
-}
+        public string oper_jur { get; set; }
+
+        public string brand_no { get; set; }
+    }
 }
