@@ -9,17 +9,6 @@ using Tiger.MiddleWare.Service.BLL;
 
 namespace Tiger.MiddleWare.Service
 {
-    [System.Web.Services.Protocols.SoapRpcService(RoutingStyle = System.Web.Services.Protocols.SoapServiceRoutingStyle.SoapAction)]
-    [System.ServiceModel.ServiceBehavior(
-        InstanceContextMode = System.ServiceModel.InstanceContextMode.PerCall,
-        ConcurrencyMode = System.ServiceModel.ConcurrencyMode.Multiple,
-        UseSynchronizationContext = false
-    )]
-    [ServiceThrottling(int.MaxValue, 999999, 999999)]
-    [System.ServiceModel.CallbackBehavior(
-        UseSynchronizationContext = false,
-        ConcurrencyMode = System.ServiceModel.ConcurrencyMode.Multiple
-    )]
     public abstract partial class MiddleWareBase : IMiddleWare
     {
         #region Implement IMiddleWare Members U秒接口
@@ -62,17 +51,6 @@ namespace Tiger.MiddleWare.Service
 
             try
             {
-                //模拟模式
-                if (GlobalHelper.AnalogyMode == 2)
-                {
-                    Int32 intDelay = 50;
-                    System.Random random = new Random();
-                    if (random.Next(1, intDelay) == 1)
-                    {
-                        amount = amount + random.Next(200, 250);
-                    }
-                }
-
                 wfResult = UMPayHandler.SubmitOrderAndPay(sheetNo, subject, amount, attachAmount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             catch (Exception exp)
@@ -291,17 +269,6 @@ namespace Tiger.MiddleWare.Service
 
             try
             {
-                //模拟模式
-                if (GlobalHelper.AnalogyMode == 2)
-                {
-                    Int32 intDelay = 50;
-                    System.Random random = new Random();
-                    if (random.Next(1, intDelay) == 1)
-                    {
-                        amount = amount + random.Next(200, 250);
-                    }
-                }
-
                 wfResult = NaHuaSuanHandler.SubmitOrder(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             catch (Exception exp)

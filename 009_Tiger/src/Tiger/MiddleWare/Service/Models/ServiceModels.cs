@@ -53,6 +53,17 @@ namespace Tiger.MiddleWare.Service.BLL
         [DataMember] public object data { get; set; }
     }
 
+    /// <summary>CreateSqlHelper 用的标记：标在类上时 ColumnsName 为表名，标在成员上时为列名</summary>
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = true)]
+    public class AttributeInfo : Attribute
+    {
+        public string ColumnsName { get; set; }
+        public string DefaultValue { get; set; }
+        public bool IsInsert { get; set; }
+        public bool IsUpdate { get; set; }
+        public bool IsSelect { get; set; }
+    }
+
     /// <summary>CreateSqlHelper 生成的语句类型</summary>
     public enum SqlType
     {
@@ -61,5 +72,29 @@ namespace Tiger.MiddleWare.Service.BLL
         Delete,
         Update,
         Select
+    }
+}
+
+namespace Tiger.MiddleWare.Models
+{
+    /// <summary>朗金会员服务的地址配置(MW_Api_SMS_Ljapi_query 读出的各项)</summary>
+    public class LJService
+    {
+        public string ManUrl { get; set; }
+        public string LoginUrl { get; set; }
+        public string RegisterUrl { get; set; }
+        public string GetUserUrl { get; set; }
+        public string GetCheckIDUrl { get; set; }
+        public string CheckIDUrl { get; set; }
+        public string CheckDKey { get; set; }
+        public string SubmitOrderUrl { get; set; }
+    }
+
+    /// <summary>朗金会员服务的应答：code 为 "0000" 时成功，data 为各返回字段</summary>
+    public class LJRetMessage
+    {
+        public string code { get; set; }
+        public string msg { get; set; }
+        public System.Collections.Generic.Dictionary<string, string> data { get; set; }
     }
 }

@@ -1,0 +1,6 @@
+namespace Tiger.App.Service.Models
+{
+    public class BaItem
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Tiger.App.Service.Utility
+{
+    public class item_result
+    {
+    }
+}
