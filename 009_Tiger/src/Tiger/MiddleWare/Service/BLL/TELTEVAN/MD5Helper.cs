@@ -3,27 +3,13 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace Tiger.Global
+namespace Tiger.MiddleWare.Service.BLL.TELTEVAN
 {
     /// <summary>
-    /// 支付渠道签名用的摘要与加密(本程序内)。
+    /// 建行签名用的加密(Tiger.Global.MD5Helper 之外的一项)。
     /// </summary>
     internal static class MD5Helper
     {
-        /// <summary>MD5 摘要，小写十六进制</summary>
-        public static string GetMD5HashFromByte(byte[] data)
-        {
-            using (MD5 md5 = MD5.Create())
-            {
-                StringBuilder sb = new StringBuilder();
-                foreach (byte b in md5.ComputeHash(data))
-                {
-                    sb.Append(b.ToString("x2"));
-                }
-                return sb.ToString();
-            }
-        }
-
         /// <summary>建行签名用 DES 加密：8 字节密钥，向量同密钥(CBC)，PKCS7 填充，Base64 输出</summary>
         public static string CCBDESEncrypt(string text, string key)
         {
