@@ -3,6 +3,8 @@ using System.ServiceModel;
 using Tiger.Alipay.Trade;
 using Tiger.NewHandler;
 using Tiger.MiddleWare.Service.BLL;
+using UMPayHandler = Tiger.MiddleWare.Service.BLL.UMPay.NormalUMPayHelper;
+using NaHuaSuanHandler = Tiger.MiddleWare.Service.BLL.NaHuaSuan.NaHuaSuanPayHelper;
 
 namespace Tiger.MiddleWare.Service
 {
@@ -212,7 +214,7 @@ namespace Tiger.MiddleWare.Service
 
             try
             {
-                wfResult = UMPayHandler.GetOrderDetail(orderDate);
+                wfResult = UMPayHandler.UMPayGetOrderDetail(orderDate);
             }
             catch (Exception exp)
             {
@@ -266,7 +268,7 @@ namespace Tiger.MiddleWare.Service
 
             try
             {
-                wfResult = NaHuaSuanHandler.SubmitOrder(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
+                wfResult = NaHuaSuanHandler.SubmitOrderAndPay(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             catch (Exception exp)
             {

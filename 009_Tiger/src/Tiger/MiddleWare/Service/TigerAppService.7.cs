@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using LitJson;
 using System.Security.Cryptography;
 using Tiger.MiddleWare.Models.MonitoerInfo;
+using Tiger.MiddleWare.Service.BLL.Monitoer;
 using System.Collections.Specialized;
 using System.Web;
 
@@ -39,7 +40,7 @@ namespace Tiger.MiddleWare.Service {
         public string OMCGetOption(string option_key) {
             GlobalHelper._Global.debugSet(DateTime.Now.ToString("yyyy-MM-dd HH:MM:ss:fff"));
             try {
-                return ServerHelper.service_OMCGetOption(option_key).toJson();
+                return MonitoerHelper.GetOption(option_key).toJson();
 
             } catch (Exception ex) {
                 GlobalHelper._Global.writeDebugLog("未捕获异常:", "异常" + ex.ToString());
@@ -54,7 +55,7 @@ namespace Tiger.MiddleWare.Service {
         public string OMCGetTemplate(int com_no) {
             GlobalHelper._Global.debugSet(DateTime.Now.ToString("yyyy-MM-dd HH:MM:ss:fff"));
             try {
-                return ServerHelper.service_OMCGetTemplate(com_no).toJson();
+                return MonitoerHelper.GetTemplate(com_no).toJson();
 
             } catch (Exception ex) {
                 GlobalHelper._Global.writeDebugLog("未捕获异常:", "异常" + ex.ToString());
@@ -69,7 +70,7 @@ namespace Tiger.MiddleWare.Service {
         public string GetTemplateByScreenNo(string screen_no) {
             GlobalHelper._Global.debugSet(DateTime.Now.ToString("yyyy-MM-dd HH:MM:ss:fff"));
             try {
-                return ServerHelper.service_GetTemplateByScreenNo(screen_no).toJson();
+                return MonitoerHelper.GetTemplateByScreenNo(screen_no).toJson();
 
             } catch (Exception ex) {
                 GlobalHelper._Global.writeDebugLog("未捕获异常:", "异常" + ex.ToString());
@@ -101,7 +102,7 @@ namespace Tiger.MiddleWare.Service {
         public string OMCDelTemplate(int com_no) {
             GlobalHelper._Global.debugSet(DateTime.Now.ToString("yyyy-MM-dd HH:MM:ss:fff"));
             try {
-                return ServerHelper.service_OMCDelTemplate(com_no).toJson();
+                return MonitoerHelper.DelTemplate(com_no).toJson();
             } catch (Exception ex) {
                 GlobalHelper._Global.writeDebugLog("未捕获异常:", "OMCGetItems" + ex.ToString());
                 MonitoerResult monitoerResult = new MonitoerResult();
@@ -115,7 +116,7 @@ namespace Tiger.MiddleWare.Service {
         public string OMCAddTemplate(string template_name, int template_type) {
             GlobalHelper._Global.debugSet(DateTime.Now.ToString("yyyy-MM-dd HH:MM:ss:fff"));
             try {
-                return ServerHelper.service_OMCAddTemplate(template_name, template_type).toJson();
+                return MonitoerHelper.AddTemplate(template_name, template_type).toJson();
             } catch (Exception ex) {
                 GlobalHelper._Global.writeDebugLog("未捕获异常:", "异常" + ex.ToString());
                 MonitoerResult monitoerResult = new MonitoerResult();
@@ -193,7 +194,7 @@ namespace Tiger.MiddleWare.Service {
                     return monitoerResult.toJson();
                 }
 
-                return ServerHelper.service_OMCSetTemplate(modify, com_sql_value, com_desc, com_coordinate, com_sql_param).toJson();
+                return MonitoerHelper.SetTemplate(modify, com_sql_value, com_desc, com_coordinate, com_sql_param).toJson();
             } catch (Exception ex) {
                 GlobalHelper._Global.writeDebugLog("未捕获异常:", "OMCSetTemplate异常" + ex.ToString());
                 MonitoerResult monitoerResult = new MonitoerResult();
@@ -208,7 +209,7 @@ namespace Tiger.MiddleWare.Service {
         public string OMCGetTemplates() {
             GlobalHelper._Global.debugSet(DateTime.Now.ToString("yyyy-MM-dd HH:MM:ss:fff"));
             try {
-                return ServerHelper.service_OMCGetTemplates().toJson();
+                return MonitoerHelper.GetTemplate().toJson();
             } catch (Exception ex) {
                 GlobalHelper._Global.writeDebugLog("未捕获异常:", "异常" + ex.ToString());
                 MonitoerResult monitoerResult = new MonitoerResult();
@@ -222,7 +223,7 @@ namespace Tiger.MiddleWare.Service {
         public string OMCGetItems(int pageIndex, int pageSize, string sqlWhere) {
             GlobalHelper._Global.debugSet(DateTime.Now.ToString("yyyy-MM-dd HH:MM:ss:fff"));
             try {
-                return ServerHelper.service_OMCGetItems(pageIndex, pageSize, sqlWhere).toJson();
+                return MonitoerHelper.GetItems(pageIndex, pageSize, sqlWhere).toJson();
             } catch (Exception ex) {
                 GlobalHelper._Global.writeDebugLog("未捕获异常:", "OMCGetItems" + ex.ToString());
                 MonitoerResult monitoerResult = new MonitoerResult();
@@ -236,7 +237,7 @@ namespace Tiger.MiddleWare.Service {
         public string GetItemFulls(int pageIndex, int pageSize, string sqlWhere) {
             GlobalHelper._Global.debugSet(DateTime.Now.ToString("yyyy-MM-dd HH:MM:ss:fff"));
             try {
-                return ServerHelper.service_OMCGetItemFulls(pageIndex, pageSize, sqlWhere).toJson();
+                return MonitoerHelper.GetItemFulls(pageIndex, pageSize, sqlWhere).toJson();
             } catch (Exception ex) {
                 GlobalHelper._Global.writeDebugLog("未捕获异常:", "OMCGetItems" + ex.ToString());
                 MonitoerResult monitoerResult = new MonitoerResult();
@@ -250,7 +251,7 @@ namespace Tiger.MiddleWare.Service {
         public string OMCGetItemClass() {
             GlobalHelper._Global.debugSet(DateTime.Now.ToString("yyyy-MM-dd HH:MM:ss:fff"));
             try {
-                return ServerHelper.service_OMCGetItemClass().toJson();
+                return MonitoerHelper.GetItemClass().toJson();
             } catch (Exception ex) {
                 GlobalHelper._Global.writeDebugLog("未捕获异常:", "OMCGetItems" + ex.ToString());
                 MonitoerResult monitoerResult = new MonitoerResult();
