@@ -281,7 +281,7 @@ namespace Tiger.MiddleWare.Service
 
 
             String LimitStr = "";
-            if (!CheckRegister.ApplyUsersMiddleWare(branchNo, terminalID.ToString(), out LimitStr))
+            if (!CheckRegister.ApplyUsersMiddleWare(branchNo, terminalID.ToString(), ref LimitStr))
             {
                 return new W82OrderResult()
                 {

@@ -123,7 +123,7 @@ namespace Tiger.MiddleWare.Service
             string msg = "";
             // The first argument selects order-number checking; the checked value is written back
             // into sheetNo, so the helper receives the normalised form, not the raw input.
-            if (CheckAlipayWechatSheetNo(true, sheetNo, out sheetNo, out msg) == false)
+            if (CheckAlipayWechatSheetNo(true, sheetNo, ref sheetNo, ref msg) == false)
             {
                 // A fresh result object is built for the failure; State 0 marks a validation
                 // refusal, distinct from the upgrade refusal of 99.
@@ -134,7 +134,7 @@ namespace Tiger.MiddleWare.Service
             }
             // With false the same check is applied to the customer's barcode and its output
             // replaces userBarcode; this runs only after the order number has passed.
-            if (CheckAlipayWechatSheetNo(false, userBarcode, out userBarcode, out msg) == false)
+            if (CheckAlipayWechatSheetNo(false, userBarcode, ref userBarcode, ref msg) == false)
             {
                 W82OrderResult = new W82OrderResult();
                 W82OrderResult.State = 0;
@@ -194,7 +194,7 @@ namespace Tiger.MiddleWare.Service
 
             // Order number is checked and normalised before the barcode; a failure on either
             // returns State 0 with the check's message.
-            if (CheckAlipayWechatSheetNo(true, sheetNo, out sheetNo, out msg) == false)
+            if (CheckAlipayWechatSheetNo(true, sheetNo, ref sheetNo, ref msg) == false)
             {
                 W82OrderResult = new W82OrderResult();
                 W82OrderResult.State = 0;
@@ -202,7 +202,7 @@ namespace Tiger.MiddleWare.Service
                 return W82OrderResult;
             }
 
-            if (CheckAlipayWechatSheetNo(false, userBarcode, out userBarcode, out msg) == false)
+            if (CheckAlipayWechatSheetNo(false, userBarcode, ref userBarcode, ref msg) == false)
             {
                 W82OrderResult = new W82OrderResult();
                 W82OrderResult.State = 0;
@@ -263,7 +263,7 @@ namespace Tiger.MiddleWare.Service
             }
             string msg = "";
             // Only the order number is validated here; there is no barcode for a partial refund.
-            if (CheckAlipayWechatSheetNo(true, sheetNO, out sheetNO, out msg) == false)
+            if (CheckAlipayWechatSheetNo(true, sheetNO, ref sheetNO, ref msg) == false)
             {
                 W82PartialOrderResult = new W82PartialOrderResult();
                 W82PartialOrderResult.State = 0;

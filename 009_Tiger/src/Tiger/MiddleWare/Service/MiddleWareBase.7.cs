@@ -52,32 +52,32 @@ namespace Tiger.MiddleWare.Service
 
             //檢查機號是否已授權
             tmpErrMsg = "";
-            if (!CheckRegister.ApplyUsersMiddleWare(branchNo, terminalID.ToString().Trim(), out tmpErrMsg))
+            if (!CheckRegister.ApplyUsersMiddleWare(branchNo, terminalID.ToString().Trim(), ref tmpErrMsg))
             {
                 result.State = 99;
                 result.Desc = tmpErrMsg;
                 return result;
             }
 
-            return YunPaySubmitOrderAndPay(sheetNO, subject, sheetAmt, userBarCode, branchNo, terminalID, payTime);
+            return BLL.YunPay.YunPayHelper.SubmitOrderAndPay(sheetNO, subject, sheetAmt, userBarCode, branchNo, terminalID, payTime);
         }
 
         //查詢訂單
         public virtual W82QueryResult YunPayQueryOrder(string sheetNo, string payTime, string[] otherParameters)
         {
-            return YunPayQueryOrder(sheetNo, payTime);
+            return BLL.YunPay.YunPayHelper.QueryOrder(sheetNo, payTime);
         }
 
         //取消訂單
         public virtual W82CancelResult YunPayCancelOrder(string trandNo, string sheetNo, string payTime, decimal amount, string[] otherParameters)
         {
-            return YunPayCancelOrder(trandNo, sheetNo, payTime, amount);
+            return BLL.YunPay.YunPayHelper.CancelOrder(trandNo, sheetNo, payTime, amount);
         }
 
         //退款
         public virtual W82RefundResult YunPayRefundOrder(string trandNo, string sheetNo, string payTime, decimal amount, string[] otherParameters)
         {
-            return YunPayRefundOrder(trandNo, sheetNo, payTime, amount);
+            return BLL.YunPay.YunPayHelper.RefundOrder(trandNo, sheetNo, payTime, amount);
         }
 
         //老虎軟件狗
@@ -212,7 +212,7 @@ namespace Tiger.MiddleWare.Service
         //云審核
         public virtual W82RetMsg OrderApprove(string branchNo, string orderNo, string other)
         {
-            W82RetMsg msg = null;
+            W82RetMsg msg = default(W82RetMsg);
 
             try
             {
@@ -309,7 +309,7 @@ namespace Tiger.MiddleWare.Service
 
             if (type.Equals("ITEM"))
             {
-                return getItemImage(key);
+                return ItemInOutHelper.GetItemImage(key);
             }
             else
             {
@@ -320,7 +320,7 @@ namespace Tiger.MiddleWare.Service
         #region 金石銀聯POS機綁定
         public virtual W82NewRetMsg JSBankPort(string type, string url, string data1, string data2, string data3, string data4, string data5, string encoding)
         {
-            return JSBankHelper.JSBankPort(type, url, data1, data2, data3, data4, data5, encoding);
+            return BLL.JSBank.PortHandler.JSBankPort(type, url, data1, data2, data3, data4, data5, encoding);
         }
         #endregion
 
@@ -328,7 +328,7 @@ namespace Tiger.MiddleWare.Service
 
         public virtual _168Result_auth_info _168CashierLogin(string store_no, string sercet, string par1, string par2)
         {
-            return _168CashierLogin(store_no, sercet);
+            return _168shlPayHelper.Auth(store_no, sercet);
         }
         public virtual _168Result_getvip_info _168GetVip(string branch_no, string auth_code, string barcode, string par1, string par2)
         {
@@ -340,7 +340,7 @@ namespace Tiger.MiddleWare.Service
         }
         public virtual W82RetInvoic SendInvoic(string branch_no, string flow_no, decimal amount, string body, string par1, string par2, string par3)
         {
-            return InvoicHelper.SendInvoic(branch_no, flow_no, amount, body, par1, par2, par3);
+            return BLL.Invoice.InvoiceController.SendInvoic(branch_no, flow_no, amount, body, par1, par2, par3);
         }
 
         #endregion
@@ -355,24 +355,24 @@ namespace Tiger.MiddleWare.Service
 
         public virtual W82RetMsg ZBLSaveVipInfo(string cardNumber, string typeId, string typeName, string vipName, int vipSex, string vipBirthday, string mobileNo, string vipTel, string vipEmail, int grade, string vipZip, string vipAddress, string vipStartDate, string vipEndDate, int shopId, string branchNo, string branchName, string operId, string operName, string operDate)
         {
-            return ZBLHelper.SaveVipInfo(cardNumber, typeId, typeName, vipName, vipSex, vipBirthday, mobileNo, vipTel, vipEmail, grade, vipZip, vipAddress, vipStartDate, vipEndDate, shopId, branchNo, branchName, operId, operName, operDate);
+            return ZBLHelper.SaveVipInfo(new { cardNumber, typeId, typeName, vipName, vipSex, vipBirthday, mobileNo, vipTel, vipEmail, grade, vipZip, vipAddress, vipStartDate, vipEndDate, shopId, branchNo, branchName, operId, operName, operDate });
         }
         #endregion
 
         #region 訂單保存
         public virtual W82ZBLSavOrderInfo ZBLSaveOrderInfo(string branch_no, string flow_no)
         {
-            return ZBLHelper.SaveOrderInfo(branch_no, flow_no);
+            return ZBLHelper.SaveOrder(branch_no, flow_no);
         }
 
         public virtual W82RetMsg ZBLPay(string branch_no, string flow_no, string shop_id, string mobile_no, decimal sale_amt, string details, string other1, string other2, string other3)
         {
-            return ZBLHelper.Pay(branch_no, flow_no, shop_id, mobile_no, sale_amt, details, other1, other2, other3);
+            return ZBLHelper.ZBLPay(branch_no, flow_no, shop_id, mobile_no, sale_amt, details, other1, other2, other3);
         }
 
         public virtual W82QueryResult ZBLPayQuery(string branch_no, string flow_no, string shop_id, string other1, string other2, string other3)
         {
-            return ZBLHelper.PayQuery(branch_no, flow_no, shop_id, other1, other2, other3);
+            return ZBLHelper.ZBLPayQuery(branch_no, flow_no, shop_id, other1, other2, other3);
         }
         #endregion
 

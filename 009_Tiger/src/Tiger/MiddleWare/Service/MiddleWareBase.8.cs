@@ -287,7 +287,7 @@ namespace Tiger.MiddleWare.Service
         /// 得到供应商进销存流水
         /// </summary>
         /// <returns></returns>
-        public string GetSupItemInOutFlows(string supCode,DateTime startDate,DateTime endDate)
+        public W82SupItemInOutFlow[] GetSupItemInOutFlows(string supCode,DateTime startDate,DateTime endDate)
         {
             // There is no check that startDate precedes endDate, and the range is forwarded as
             // given.
