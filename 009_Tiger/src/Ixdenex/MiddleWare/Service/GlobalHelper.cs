@@ -155,6 +155,15 @@ namespace Tiger.MiddleWare.Service
             }
         }
 
+        /// <summary>
+        /// 查询是否有记录
+        /// </summary>
+        public static bool Exists(string sql, params IDbDataParameter[] parameters)
+        {
+            DataSet ds = _Global.GetDBHelper().ExecuteDataSet(sql, parameters);
+            return ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0;
+        }
+
         public static void WriteLog(Tiger.MiddleWare.Business.GlobalHelper global, string title, string msg)
         {
             global.WriterErrorLogToDataBase(title, msg);
