@@ -34,6 +34,10 @@ namespace Tiger.MiddleWare.Service.BLL.LeShua
         /// </summary>
         public static bool NoUploadItem;
 
+        /// <summary>JSAPI 付款的子商户公众号 appid 与结果通知地址；程序中没有它们的设置，为空</summary>
+        public static string APPID = "";
+        public static string NotifyUrl = "";
+
         /// <summary>
         /// 分店号对应乐刷商户号
         /// </summary>
