@@ -184,9 +184,8 @@ namespace Tests.ServerPay
         {
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "yunpay_test_sign.pfx");
             var cert = PayFixture.MakeP12(path, "000000");
-            var settings = Tiger.MiddleWare.Service.BLL.YunPay.Config._YunPaySettingInfo;
-            settings.SignCertPath = path;
-            settings.SignCertPwd = "000000";
+            Tiger.MiddleWare.Service.BLL.YunPay.AcpService.SignCertPath = path;
+            Tiger.MiddleWare.Service.BLL.YunPay.AcpService.SignCertPwd = "000000";
             Dictionary<string, string> p = new Dictionary<string, string> { { "txnType", "01" }, { "orderId", "S5" }, { "txnAmt", "100" } };
 
             Tiger.MiddleWare.Service.BLL.YunPay.AcpService.Sign(p, Encoding.UTF8);

@@ -20,8 +20,6 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
             _YunPaySettingInfo.AccessType = ConfigurationManager.AppSettings["acpsdk.accessType"] ?? "0";
             _YunPaySettingInfo.BackTransUrl = ConfigurationManager.AppSettings["acpsdk.backTransUrl"] ?? "";
             _YunPaySettingInfo.SingleQueryUrl = ConfigurationManager.AppSettings["acpsdk.singleQueryUrl"] ?? "";
-            _YunPaySettingInfo.SignCertPath = ConfigurationManager.AppSettings["acpsdk.signCert.path"] ?? "";
-            _YunPaySettingInfo.SignCertPwd = ConfigurationManager.AppSettings["acpsdk.signCert.pwd"] ?? "";
         }
     }
 
@@ -37,7 +35,5 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
         public string AccessType;
         public string BackTransUrl;
         public string SingleQueryUrl;
-        public string SignCertPath;
-        public string SignCertPwd;
     }
 }

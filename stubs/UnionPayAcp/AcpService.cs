@@ -1,3 +1,4 @@
+// Stand-in for UnionPay ACP SDK (AcpService).
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -13,22 +14,26 @@ using Tiger.MiddleWare.Models;
 namespace Tiger.MiddleWare.Service.BLL.YunPay
 {
     /// <summary>
-    /// Stands in for UnionPay's ACP SDK AcpService (the SDK is not in the tree). It sits here, not
-    /// under stubs/, because it works on the project's own Cert and W82RetMsg.
-    /// Sign and Validate do the local work of the 5.1.0 RSA scheme (signMethod 01): the message is
-    /// the parameters sorted by name as k=v&amp;..., its SHA-256 hex digest is signed SHA256withRSA.
-    /// The signing certificate is the .pfx of the settings SignCertPath / SignCertPwd.
-    /// Post reaches no gateway: the answer is empty unless a test's own call sets Answer.
+    /// Stands in for UnionPay's ACP SDK AcpService (the SDK is not in the tree; its files sat in the
+    /// YunPay folder, hence the namespace). Sign and Validate do the local work of the 5.1.0 RSA scheme
+    /// (signMethod 01): the message is the parameters sorted by name as k=v&amp;..., its SHA-256 hex
+    /// digest is signed SHA256withRSA. The signing certificate is the PKCS#12 file named by the SDK's
+    /// settings (appSettings acpsdk.signCert.path / acpsdk.signCert.pwd, held in SignCertPath /
+    /// SignCertPwd). Post reaches no gateway: the answer is empty (nothing paid) unless a test's own
+    /// call sets Answer.
     /// </summary>
     public class AcpService
     {
         public static Func<Dictionary<string, string>, string, Dictionary<string, string>> Answer = (reqData, url) => new Dictionary<string, string>();
 
-        private static Cert signCert;
+        public static string SignCertPath = ConfigurationManager.AppSettings["acpsdk.signCert.path"];
+        public static string SignCertPwd = ConfigurationManager.AppSettings["acpsdk.signCert.pwd"] ?? "";
+
+        private static SignCert signCert;
 
         public static bool Sign(Dictionary<string, string> reqData, Encoding encoding)
         {
-            Cert cert = GetSignCert();
+            SignCert cert = GetSignCert();
             reqData["certId"] = cert.certId;
             string digest = Sha256Hex(CreateLinkString(reqData), encoding);
             ISigner signer = SignerUtilities.GetSigner("SHA256WithRSA");
@@ -89,19 +94,19 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
             }
         }
 
-        private static Cert GetSignCert()
+        private static SignCert GetSignCert()
         {
             if (signCert == null)
             {
-                string path = Config._YunPaySettingInfo.SignCertPath;
-                string pwd = Config._YunPaySettingInfo.SignCertPwd ?? "";
+                string path = SignCertPath;
+                string pwd = SignCertPwd ?? "";
                 Pkcs12Store store;
                 using (FileStream fs = File.OpenRead(path))
                 {
                     store = new Pkcs12Store(fs, pwd.ToCharArray());
                 }
                 string alias = store.Aliases.Cast<string>().First(a => store.IsKeyEntry(a));
-                Cert cert = new Cert();
+                SignCert cert = new SignCert();
                 cert.key = store.GetKey(alias).Key;
                 cert.cert = store.GetCertificate(alias).Certificate;
                 cert.certId = cert.cert.SerialNumber.ToString();
@@ -109,5 +114,12 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
             }
             return signCert;
         }
+    }
+
+    internal class SignCert
+    {
+        public AsymmetricKeyParameter key;
+        public Org.BouncyCastle.X509.X509Certificate cert;
+        public string certId;
     }
 }
