@@ -8,7 +8,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
 {
     /// <summary>
     /// 当面付2.0参数：控制台(支付宝设置)经 PROC_SETTING_* 存入、由 PROC_GET_BRANCH_ALIPAY 读出的 KEY/VALUE 行，
-    /// 花呗分期参数(FQ 开头，GetAlipayFQSetting)与系统参数 AlipayType。首次使用时读入，LoadData 重新读入。
+    /// 花呗分期参数(FQ 开头，GetAlipayFQSetting)与 alipay_settings 的 ALIPAYTYPE。首次使用时读入，LoadData 重新读入。
     /// </summary>
     public class Config
     {
@@ -57,7 +57,8 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 }
                 BranchTokens = tokens;
                 IsServiceProvider = tokens.Count > 0;
-                _AlipayType = GlobalHelper._Global.GetSysOptionValue("AlipayType", "");
+                object alipayType = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT BUILDID FROM alipay_settings WHERE INNERID = @INNERID", GlobalHelper._Global.GetDBHelper().CreateParameter("@INNERID", "ALIPAYTYPE"));
+                _AlipayType = alipayType == null ? "" : alipayType.ToString().Trim();
 
                 Dictionary<string, string> fq = new Dictionary<string, string>();
                 GlobalHelper._Global.GetAlipayFQSetting(ref fq);
