@@ -156,6 +156,19 @@ namespace Tiger.MiddleWare.Service
         }
 
         /// <summary>
+        /// 本地数据（系统参数）读取
+        /// </summary>
+        public static readonly LocalDataReader _GlobalSV = new LocalDataReader();
+
+        public class LocalDataReader
+        {
+            public string LocalData(string key)
+            {
+                return _Global.GetSysOptionValue(key, "");
+            }
+        }
+
+        /// <summary>
         /// 查询是否有记录
         /// </summary>
         public static bool Exists(string sql, params IDbDataParameter[] parameters)

@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Specialized;
 using System.Data;
+using System.Linq;
 using System.IO;
 using System.IO.Compression;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -78,7 +79,7 @@ namespace Tiger.MiddleWare.Service
                     {
                         //JSON字符串解析成dataTable
                         DataTable dtTemplateItem = JSONHelper.JSONStringToDataTable(input_str);
-                        result = JSONHelper.ModelToJson(MonitoerHelper.AddTmeplateItem(dtTemplateItem, template_no));
+                        result = JSONHelper.ModelToJson(MonitoerHelper.AddTmeplateItem(Convert.ToInt32(template_no), string.Join(",", dtTemplateItem.Rows.Cast<DataRow>().Select(r => Convert.ToString(r["item_no"])))));
                     }
                 }
             }
