@@ -11,44 +11,10 @@ using System.ServiceModel.Description;
 using System.ServiceModel.Web;
 using System.Web;
 using System.Web.SessionState;
-using Tiger.Comm.Helper;
-using Tiger.Dishes.Business;
-using Tiger.EmailHandle.Handle;
-using Tiger.EmailHandle.Models;
-using Tiger.EmailHandle.Models.Email;
-using Tiger.Global.Models;
 using Tiger.MiddleWare.Business;
-using Tiger.MiddleWare.Business.LocalService;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.Models.CronTab;
-using Tiger.MiddleWare.Models.DBData;
-using Tiger.MiddleWare.Models.DishesModel;
-using Tiger.MiddleWare.Models.DishesModel.ClientMdoel;
-using Tiger.MiddleWare.Models.DishesModel.StrongModel;
 using Tiger.MiddleWare.Models.MonitoerInfo;
-using Tiger.MiddleWare.Models.SaaSModel;
-using Tiger.MiddleWare.Service.BLL.Dishes;
 using Tiger.MiddleWare.Service.BLL.Monitoer;
-using Tiger.MiddleWare.Service.BLL.OmcExtend;
-using Tiger.MiddleWare.Service.BLL.Weixin;
-using TigerData.Client.Model.Data;
-using TigerData.Client.Model.Helper;
-using TigerData.Client.Model.Reference;
-using Tiger.App.Service.BLL;
-using OMCDAL = Tiger.MiddleWare.Business.OMCRefs;
-using OMCDAA = Tiger.MiddleWare.Business.OMCActions;
-using OMCDAU = Tiger.MiddleWare.Business.OMCUsers;
-using OMCDAM = Tiger.MiddleWare.Business.OMCMenuSet;
-using OMCDAR = Tiger.MiddleWare.Business.OMCRights;
-using OMCDAS = Tiger.MiddleWare.Business.OMCSystemSet;
-using OMCDAIS = Tiger.MiddleWare.Business.OMCIndustryService;
-using OMCDAV = Tiger.MiddleWare.Business.OMCVipManage;
-using Tiger.Weixin.Service.BLL;
-using Tiger.Weixin.Service.DAL;
-using Tiger.WeChatServer.Models;
-using Tiger.WeChatServer.BLL;
-using Tiger.HQSendCenter.BLL;
-using Tiger.HQSendCenter.Models;
 using System.ServiceModel.Web;
 using System.ServiceModel.Channels;
 using Tiger.Global;
@@ -56,20 +22,11 @@ using Tiger.Utility;
 using Tiger.NewHandler;
 using Tiger.App.Service.Models;
 #region 同业模块的引用
-using Tiger.MiddleWare.Models.TradeModel;
-using Tiger.MiddleWare.Service.BLL.Trade;
-using Oath;
-using OssProject;
-using System.Messaging;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.Web;
-using Aliyun.OpenServices;
-using Aliyun.OpenServices.OpenStorageService;
-using CommonHelper;
 using System.Web.Services;
-using Tiger.MiddleWare.Models.Picture;
 using Tiger.MiddleWare.Service.Common;
 
 #endregion
@@ -121,7 +78,7 @@ namespace Tiger.MiddleWare.Service
                     {
                         //JSON字符串解析成dataTable
                         DataTable dtTemplateItem = JSONHelper.JSONStringToDataTable(input_str);
-                        result = JSONHelper.ModelToJson(OMCDAIS.OMCAddTmeplateItem(dtTemplateItem, template_no));
+                        result = JSONHelper.ModelToJson(MonitoerHelper.AddTmeplateItem(dtTemplateItem, template_no));
                     }
                 }
             }
@@ -147,7 +104,7 @@ namespace Tiger.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
             try
             {               
-                return JSONHelper.ModelToJson(OMCDAIS.GetTemplateProperty(template_no));
+                return JSONHelper.ModelToJson(MonitoerHelper.GetTemplateProperty(template_no));
             }
             catch (Exception ex)
             {
@@ -170,7 +127,7 @@ namespace Tiger.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
             try
             {
-                return JSONHelper.ModelToJson(OMCDAIS.GetBoothInfo(screen_no));
+                return JSONHelper.ModelToJson(MonitoerHelper.GetScreenProperty(screen_no));
             }
             catch (Exception ex)
             {
@@ -194,7 +151,7 @@ namespace Tiger.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
             try
             {               
-                return JSONHelper.ModelToJson(OMCDAIS.GetImageUrl(image_no));
+                return JSONHelper.ModelToJson(MonitoerHelper.GetImages(image_no));
             }
             catch (Exception ex)
             {
@@ -213,7 +170,7 @@ namespace Tiger.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
             try
             {
-                return JSONHelper.ModelToJson(OMCDAIS.DelOption(option_key));
+                return JSONHelper.ModelToJson(MonitoerHelper.DelOption(option_key));
             }
             catch (Exception ex)
             {
@@ -267,7 +224,7 @@ namespace Tiger.MiddleWare.Service
                 }
                 else
                 {
-                    result = JSONHelper.ModelToJson(OMCDAIS.SetOption(option_type, option_key, option_value));
+                    result = JSONHelper.ModelToJson(MonitoerHelper.SetOption(option_type, option_key, option_value));
                 }
             }
             catch (Exception ex)
@@ -342,7 +299,7 @@ namespace Tiger.MiddleWare.Service
             WebOperationContext.Current.OutgoingResponse.Headers.Add("Access-Control-Allow-Origin", "*");
             try
             {
-                return JSONHelper.ModelToJson(OMCDAIS.GetOmcBranchInfo(option_key));
+                return JSONHelper.ModelToJson(MonitoerHelper.GetBranchInfo(option_key));
             }
             catch (Exception ex)
             {
@@ -371,7 +328,7 @@ namespace Tiger.MiddleWare.Service
                     DateRange dateRange = CalcDateRnage(date_period);
                     DateTime? startTime = dateRange.Start;
                     DateTime? endTime = dateRange.End;
-                    result = JSONHelper.ModelToJson(OMCDAIS.GetOmcPurchaseOrder(startTime.Value, endTime.Value, branch_no, branch_list));
+                    result = JSONHelper.ModelToJson(MonitoerHelper.GetPurchaseOrder(startTime.Value, endTime.Value, branch_no, branch_list));
                     return result;
                 }
                 else
@@ -457,7 +414,7 @@ namespace Tiger.MiddleWare.Service
                     DateRange dateRange = CalcDateRnage(date_period);
                     DateTime? startTime = dateRange.Start;
                     DateTime? endTime = dateRange.End;
-                    result = JSONHelper.ModelToJson(OMCDAIS.GetOmcBranchSale(startTime.Value, endTime.Value, top, branch_no, branch_list));
+                    result = JSONHelper.ModelToJson(MonitoerHelper.GetBranchSale(startTime.Value, endTime.Value, top, branch_no, branch_list));
                     return result;
                 }
                 else
