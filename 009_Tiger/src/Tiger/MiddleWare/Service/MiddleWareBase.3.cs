@@ -43,7 +43,7 @@ namespace Tiger.MiddleWare.Service
             // When no upgrade is required the call goes straight to the V2 handler; otherwise the
             // refund is not attempted and the caller gets State 99 with the configured refusal
             // text instead.
-            if (!GlobalHelper.MustUpGrade) return Alipay2RefundOrderV2(trandNo, sheetNo, amount);
+            if (!GlobalHelper.MustUpGrade) return RefundAlipayOrder(trandNo, sheetNo, amount);
             W82RefundResult W82RefundResult = new W82RefundResult();
             W82RefundResult.State = 99;
             W82RefundResult.Desc = TigerNumberMiddleWare.Current.AlipayW82Refund;
@@ -64,7 +64,7 @@ namespace Tiger.MiddleWare.Service
         {
             // Same gate as the single-refund call: only when no upgrade is required is the refund
             // forwarded, so State 99 here means the refund was never submitted.
-            if (!GlobalHelper.MustUpGrade) return Alipay2RefundOrder2V2(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo, amount);
+            if (!GlobalHelper.MustUpGrade) return RefundAlipayOrderWithId(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo, amount);
             W82RefundResult W82RefundResult = new W82RefundResult();
             W82RefundResult.State = 99;
             W82RefundResult.Desc = TigerNumberMiddleWare.Current.AlipayW82Refund;
@@ -89,7 +89,7 @@ namespace Tiger.MiddleWare.Service
             // Queries are refused while an upgrade is required too, so a terminal cannot read
             // refund status until it no longer needs an upgrade.
             if (!GlobalHelper.MustUpGrade)
-                return Alipay2QueryRefundOrderV2(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo);
+                return QueryAlipayRefund(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo);
             W82QueryResult W82QueryResult = new W82QueryResult();
             W82QueryResult.State = 99;
             W82QueryResult.Desc = TigerNumberMiddleWare.Current.AlipayW82QueryRefund;
@@ -271,7 +271,7 @@ namespace Tiger.MiddleWare.Service
                 return W82PartialOrderResult;
             }
 
-            return Wechat2SubmitPartialOrderyV2(sheetNO, subject, sheetAmt, branchNo, terminalID, itemInfo);
+            return SubmitWechatPartialOrderViaHelper(sheetNO, subject, sheetAmt, branchNo, terminalID, itemInfo);
         }
 
         #endregion
@@ -411,9 +411,9 @@ namespace Tiger.MiddleWare.Service
                 W82OrderResult.Desc = TigerNumberMiddleWare.Current.OKSubmitOrderAndPay;
                 return W82OrderResult;
             }
-            // An empty UserRights is treated as not registered and refused with the same State 99
-            // and text as the upgrade case, so callers cannot tell the two apart from the result.
-            if (string.IsNullOrEmpty(CheckRegister.UserRights))
+            // Missing user rights (not registered) are refused with the same State 99 and text as
+            // the upgrade case, so callers cannot tell the two apart from the result.
+            if (!CheckRegister.UserRights)
             {
                 W82OrderResult.State = 99;
                 W82OrderResult.Desc = TigerNumberMiddleWare.Current.OKSubmitOrderAndPay;
@@ -432,7 +432,7 @@ namespace Tiger.MiddleWare.Service
             var result = CheckRegister.ApplyUsersMiddleWare(branchNo, terminalID.ToString(), ref msg);
             if (result)
             {
-                return OKSubmitOrderAndPayV2(sheetNo, subject, amount, userBarcode, branchNo, terminalID, otherParameters);
+                return BLL.OkPaySDK.SubmitOrderAndPayHelper.SubmitOrderAndPay(sheetNo, subject, amount, userBarcode, branchNo, terminalID, otherParameters);
             }
 
             // Authorisation failure also reports State 99, but with the message from
