@@ -19,10 +19,10 @@ namespace Tiger.MiddleWare.Service
             Tiger.Alipay.Trade.W82QueryResult result;
             if (GlobalHelper.MustUpGrade)
 			{
-				// The result type is a struct, so default() gives a zeroed value whose fields can
+				// A new result with zeroed fields, whose fields can
 				// be set directly. The fields not set here keep their zero or null defaults in the
 				// refusal reply.
-				result = default(Tiger.Alipay.Trade.W82QueryResult);
+				result = new Tiger.Alipay.Trade.W82QueryResult();
 				// Every refusal from this method reports State 99. The wrapped call is the only
 				// source of any other State value.
 				result.State = 99;
@@ -33,20 +33,20 @@ namespace Tiger.MiddleWare.Service
 			// Any other RegisterType value passes this gate.
 			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
 			{
-				result = default(Tiger.Alipay.Trade.W82QueryResult);
+				result = new Tiger.Alipay.Trade.W82QueryResult();
 				result.State = 99;
 				result.Desc = WStrConstant.UserCMNoRight;
 				return result;
 			}
 			if (GlobalHelper.StopRights)
 			{
-				result = default(Tiger.Alipay.Trade.W82QueryResult);
+				result = new Tiger.Alipay.Trade.W82QueryResult();
 				result.State = 99;
 				result.Desc = WStrConstant.StopRightTips;
 				return result;
 			}
 			// The work runs only after all three gates pass, and its result is returned unchanged.
-			return this.OKQueryOrder_EXEC(sheetNo, trandNo);
+			return this.QuerySheetState(sheetNo, trandNo);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual Tiger.MiddleWare.Models.W82ZYLoginUser ZYLoginIn(string branchNo, string terminalNo, string verData, string shopData, string timeData)
@@ -54,7 +54,7 @@ namespace Tiger.MiddleWare.Service
 			Tiger.MiddleWare.Models.W82ZYLoginUser result;
 			if (GlobalHelper.MustUpGrade)
 			{
-				result = default(Tiger.MiddleWare.Models.W82ZYLoginUser);
+				result = new Tiger.MiddleWare.Models.W82ZYLoginUser();
 				// A refusal has State false, and Message holds the reason for the tripped gate.
 				result.State = false;
 				result.Message = WStrConstant.MustUpGradeTips;
@@ -62,19 +62,19 @@ namespace Tiger.MiddleWare.Service
 			}
 			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
 			{
-				result = default(Tiger.MiddleWare.Models.W82ZYLoginUser);
+				result = new Tiger.MiddleWare.Models.W82ZYLoginUser();
 				result.State = false;
 				result.Message = WStrConstant.UserCMNoRight;
 				return result;
 			}
 			if (GlobalHelper.StopRights)
 			{
-				result = default(Tiger.MiddleWare.Models.W82ZYLoginUser);
+				result = new Tiger.MiddleWare.Models.W82ZYLoginUser();
 				result.State = false;
 				result.Message = WStrConstant.StopRightTips;
 				return result;
 			}
-			return this.ZYLoginIn_EXEC(branchNo, terminalNo, verData, shopData, timeData);
+			return this.LoginIn(branchNo, terminalNo, verData, shopData, timeData);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -102,7 +102,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.StopRightTips;
 				return result;
 			}
-			return ZYLoginOut_EXEC(branchNo, terminalNo, verData, shopData, timeData);
+			return LoginOut(branchNo, terminalNo, verData, shopData, timeData);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -132,7 +132,7 @@ namespace Tiger.MiddleWare.Service
 			}
 			// The arguments are passed in the same order they were received. If a parameter is
 			// reordered here, the callee reads the wrong field without any error.
-			return ZYSubmitTrade_EXEC(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, proofData, addressData, cartData, serviceData);
+			return SubmitTrade(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, proofData, addressData, cartData, serviceData);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -160,7 +160,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.StopRightTips;
 				return result;
 			}
-			return ZYRegeditUser_EXEC(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, proofData, addressData, cartData, serviceData);
+			return RegeditUser(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, proofData, addressData, cartData, serviceData);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -188,7 +188,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.StopRightTips;
 				return result;
 			}
-			return ZYGetEUserInfo_EXEC(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, addressData);
+			return GetEUserInfo(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, addressData);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual W82RetMsg ZYResCustomerPwd(string branchNo, string terminalNo, string verData, string shopData, string timeData, string userData)
@@ -215,7 +215,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.StopRightTips;
 				return result;
 			}
-			return ZYResCustomerPwd_EXEC(branchNo, terminalNo, verData, shopData, timeData, userData);
+			return ResCustomerPwd(branchNo, terminalNo, verData, shopData, timeData, userData);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -243,7 +243,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.StopRightTips;
 				return result;
 			}
-			return ZYSubmitReturnRecord_EXEC(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, proofData, addressData, cartData);
+			return SubmitReturnRecord(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, proofData, addressData, cartData);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -271,7 +271,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.StopRightTips;
 				return result;
 			}
-			return ZYChangeCasherPwd_EXEC(branchNo, terminalNo, verData, shopData, timeData);
+			return ChangeCasherPwd(branchNo, terminalNo, verData, shopData, timeData);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -299,7 +299,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.StopRightTips;
 				return result;
 			}
-			return ZYAddOrModifyCasherInfo_EXEC(branchNo, terminalNo, verData, shopData, timeData);
+			return AddOrModifyCasherInfo(branchNo, terminalNo, verData, shopData, timeData);
 		}
 	}
 }
