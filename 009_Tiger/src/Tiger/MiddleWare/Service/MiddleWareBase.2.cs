@@ -1,6 +1,7 @@
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Service.BLL;
+using MiddleWareHelper = Tiger.MiddleWare.Service.BLL.PELVORAPortHelper;
 using System;
 using System.ServiceModel;
 using Tiger.Global;
@@ -46,7 +47,7 @@ namespace Tiger.MiddleWare.Service
                 return list;
             }
 
-            return SaveCardPay(accountId, cardId, payDate.ToString("yyyy-MM-dd HH:mm:ss"), voucherNo, branchNo, payAmt, residualAmount, pwd);
+            return SaveCardHelper.SaveCardPay(accountId, cardId, payDate.ToString("yyyy-MM-dd HH:mm:ss"), voucherNo, branchNo, payAmt, residualAmount, pwd);
 
         }
 
@@ -112,7 +113,7 @@ namespace Tiger.MiddleWare.Service
             {
                 return null;
             }
-            return ChargePlanHelper.GetChargePlan();
+            return SaveCardHelper.GetChargePlan();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -352,7 +353,7 @@ namespace Tiger.MiddleWare.Service
                 return list;
             }
 
-            return ElementaryHelper.GetVipCardInfo(cardId);
+            return Service.BLL.VipCardHelper.GetVipCardInfo(cardId);
         }
 
 
