@@ -27,7 +27,7 @@ namespace Tiger.MiddleWare.Service
             if (!GlobalHelper._GlobalState)
             {
                 // 设置或数据库未就绪：控制器在后台每 30 秒重试
-                Console.WriteLine("MiddleWare: " + GlobalHelper._GlobalMsg.ToString());
+                Console.WriteLine("MiddleWare: 设置或数据库未就绪，每 30 秒重试。" + GlobalHelper._GlobalMsg.ToString());
             }
             exit.WaitOne();
             // 主机未打开时（数据库未就绪）没有可关闭的
