@@ -41,7 +41,7 @@ namespace Tiger.MiddleWare.Service
 				return msg;
 			}
 
-			return ATBClient.ZYAddStorageInfo(branchNo, terminalNo, verData, shopData, timeData, cartData);
+			return BLL.ESale.ESaleHelper.AddStorageInfo(branchNo, terminalNo, verData, shopData, timeData, cartData);
 
 		}
 
@@ -83,7 +83,7 @@ namespace Tiger.MiddleWare.Service
 				return msg;
 			}
 
-			return ATBClient.ZYAddGoodsStocksInfo(branchNo, terminalNo, verData, shopData, timeData, cartData);
+			return BLL.ESale.ESaleHelper.AddGoodsStocksInfo(branchNo, terminalNo, verData, shopData, timeData, cartData);
 
 		}
 
@@ -126,7 +126,7 @@ namespace Tiger.MiddleWare.Service
 				return info;
 			}
 
-			return HttpServiceHelper.ZYReturnCalculatorNew(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, addressData, cartData);
+			return BLL.ESale.ESaleHelper.ReturnCalculator(branchNo, terminalNo, verData, shopData, timeData, userData, cardData, addressData, cartData);
 		}
 
         #endregion
@@ -542,7 +542,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual W82RetMsg UpLoadMerchantSalePayflow(W82ShopsSaleflow[] flows)
 		{
-			return SQLHelper.Data.UpLoadMerchantSalePayflow(flows);
+			return ItemInOutHelper.UpLoadMerchantSalePayflow(flows);
 		}
 
 
@@ -791,7 +791,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<List<string>> SelectDataManage(string sql)
         {
-            return SettingHelper.SelectDataManage(sql);
+            return Tiger.Utility.SettingHelper.SelectDataManage(sql);
         }
 
         /// <summary>
