@@ -293,7 +293,7 @@ namespace Tiger.MiddleWare.Service
             try
             {
                 // 一切正常 付款
-                return WeChatAndAlipayHandler.WeChatAndAlipayPayment.SubmitOrderAndPay(sheetNo, subject,
+                return BLL.BastPay.BastPayHelper.SubmitOrderAndPay(sheetNo, subject,
                     amount, attachAmount, userBarcode, cashierNo, branchNo, terminalID, itemString);
             }
             catch (Exception e)
@@ -339,7 +339,7 @@ namespace Tiger.MiddleWare.Service
 
             try
             {
-                return WeChatAndAlipayHandler.WeChatAndAlipayPayment.QueryOrder(sheetNo);
+                return BLL.BastPay.BastPayHelper.QueryOrder(sheetNo);
             }
             catch (Exception e)
             {
@@ -383,7 +383,7 @@ namespace Tiger.MiddleWare.Service
 
             try
             {
-                return WeChatAndAlipayHandler.WeChatAndAlipayPayment.RefundOrder(sheetNo, orderAmount);
+                return BLL.BastPay.BastPayHelper.RefundOrder(sheetNo, orderAmount);
             }
             catch (Exception e)
             {
@@ -428,7 +428,7 @@ namespace Tiger.MiddleWare.Service
 
             try
             {
-                return WeChatAndAlipayHandler.WeChatAndAlipayPayment.ReverseOrder(sheetNo, orderAmount);
+                return BLL.BastPay.BastPayHelper.ReverseOrder(sheetNo, orderAmount);
             }
             catch (Exception e)
             {

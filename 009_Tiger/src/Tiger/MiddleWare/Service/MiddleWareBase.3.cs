@@ -43,7 +43,7 @@ namespace Tiger.MiddleWare.Service
             // When no upgrade is required the call goes straight to the V2 handler; otherwise the
             // refund is not attempted and the caller gets State 99 with the configured refusal
             // text instead.
-            if (!GlobalHelper.MustUpGrade) return RefundAlipayOrder(trandNo, sheetNo, amount);
+            if (!GlobalHelper.MustUpGrade) return BLL.Alipay.SubmitOrderAndPayHelper.ReFundOrder(trandNo, sheetNo, amount);
             W82RefundResult W82RefundResult = new W82RefundResult();
             W82RefundResult.State = 99;
             W82RefundResult.Desc = TigerNumberMiddleWare.Current.AlipayW82Refund;
@@ -64,7 +64,7 @@ namespace Tiger.MiddleWare.Service
         {
             // Same gate as the single-refund call: only when no upgrade is required is the refund
             // forwarded, so State 99 here means the refund was never submitted.
-            if (!GlobalHelper.MustUpGrade) return RefundAlipayOrderWithId(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo, amount);
+            if (!GlobalHelper.MustUpGrade) return BLL.Alipay.SubmitOrderAndPayHelper.ReFundOrder(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo, amount);
             W82RefundResult W82RefundResult = new W82RefundResult();
             W82RefundResult.State = 99;
             W82RefundResult.Desc = TigerNumberMiddleWare.Current.AlipayW82Refund;
@@ -89,7 +89,7 @@ namespace Tiger.MiddleWare.Service
             // Queries are refused while an upgrade is required too, so a terminal cannot read
             // refund status until it no longer needs an upgrade.
             if (!GlobalHelper.MustUpGrade)
-                return QueryAlipayRefund(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo);
+                return BLL.Alipay.SubmitOrderAndPayHelper.QueryReFundOrder(alypayTradeNo, tigerPaySheetNo, tigerRefundSheetNo);
             W82QueryResult W82QueryResult = new W82QueryResult();
             W82QueryResult.State = 99;
             W82QueryResult.Desc = TigerNumberMiddleWare.Current.AlipayW82QueryRefund;
@@ -271,7 +271,7 @@ namespace Tiger.MiddleWare.Service
                 return W82PartialOrderResult;
             }
 
-            return SubmitWechatPartialOrderViaHelper(sheetNO, subject, sheetAmt, branchNo, terminalID, itemInfo);
+            return BLL.Wechat.SubmitOrderAndPayHelper.Wechat1SubmitPartialOrdery(sheetNO, subject, sheetAmt, branchNo, terminalID, itemInfo);
         }
 
         #endregion
