@@ -14,6 +14,8 @@ using Tiger.MiddleWare.Service.BLL;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Service;
+using Tiger.MiddleWare.Service.Common;
+using TigerData.ClientModels;
 using Tiger.NewHandler;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
