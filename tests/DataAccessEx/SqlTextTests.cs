@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
@@ -37,11 +38,17 @@ namespace Tests.DataAccessEx
         [Fact]
         public void SqliteHelperRunsSelectBuiltFromConditions()
         {
-            // Mono looks for the native SQLite.Interop.dll beside System.Data.SQLite.dll; the
-            // runner's shadow copy moves that assembly away from the build output.
-            string shadow = Path.GetDirectoryName(typeof(System.Data.SQLite.SQLiteConnection).Assembly.Location);
-            string native = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SQLite.Interop.dll");
-            if (File.Exists(native) && !File.Exists(Path.Combine(shadow, "SQLite.Interop.dll"))) File.Copy(native, Path.Combine(shadow, "SQLite.Interop.dll"));
+            // Under Mono a WCF call (tests/Server) can leave a completed ambient transaction on a pool
+            // thread, which SQLite's Open then refuses to run under: run on a thread of its own.
+            Exception error = null;
+            Thread thread = new Thread(() => { try { SqliteRoundTrip(); } catch (Exception ex) { error = ex; } });
+            thread.Start();
+            thread.Join();
+            if (error != null) throw error;
+        }
+
+        static void SqliteRoundTrip()
+        {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
             DbHelper helper = DbHelper.GetSqliteHelper("Data Source=" + file);
             try
