@@ -5,10 +5,8 @@ using System.Linq;
 using System.Text;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
-using global::Global;
 using System.Windows.Forms;
 using Tiger.Utility.Product;
-using Common;
 
 namespace Tiger.MiddleWare.UI.Action
 {

@@ -27,6 +27,19 @@ namespace Tiger.MiddleWare.UI.Action
         private DataGridViewTextBoxColumn Type;
         private DataGridViewCheckBoxColumn IsDown;
 
+        public FrmBranchDownData(OpenToolType type)
+        {
+            InitializeComponent();
+            _Type = type;
+            string message = "";
+            dg_object.AutoGenerateColumns = false;
+            dg_object.DataSource = BranchDownDataHelper.GetBranchDownDataSetting(type, ref message);
+            if (!string.IsNullOrEmpty(message))
+            {
+                MessageBox.Show(message);
+            }
+        }
+
         private void btn_enter_Click(object sender, EventArgs e)
         {
             _Settings = new List<OpenToolBranchDownDataInfo>();
@@ -191,7 +204,6 @@ namespace Tiger.MiddleWare.UI.Action
             this.Controls.Add(this.dg_object);
             this.Controls.Add(this.btn_enter);
             this.Controls.Add(this.ch_all);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FrmBranchDownData";

@@ -2,11 +2,8 @@ using System;
 using System.Windows.Forms;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
-using global::Global;
-using Tiger.MiddleWare.UI.Model;
 using Tiger.MiddleWare.UI.Action;
 using Tiger.Utility.Product;
-using Common;
 
 namespace Tiger.MiddleWare.UI.Action
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Tiger.MiddleWare.UI.Model;
 using Tiger.MiddleWare.Models.OpenToolInfo;
 using Tiger.MiddleWare.UI.Action.YunPay;
 using Tiger.MiddleWare.UI.Action.UMpay;
@@ -152,6 +151,42 @@ namespace Tiger.MiddleWare.UI.Action
                 //设置功能开启状态
                 FunctionState = FuncationHandler.CheckFunctionState();
             }
+        }
+
+        /// <summary>
+        /// 功能类型（设置窗口设计器用的名字）
+        /// </summary>
+        public OpenToolType OpenToolType
+        {
+            get { return FunctionType; }
+            set { FunctionType = value; }
+        }
+
+        /// <summary>
+        /// 功能开启状态（设置窗口设计器用的名字）
+        /// </summary>
+        public bool Checked
+        {
+            get { return FunctionState; }
+            set { FunctionState = value; }
+        }
+
+        /// <summary>
+        /// 功能描述（设置窗口设计器用的名字）
+        /// </summary>
+        public string Description
+        {
+            get { return FunctionRemark; }
+            set { FunctionRemark = value; }
+        }
+
+        /// <summary>
+        /// 是否提供关闭、测试按钮
+        /// </summary>
+        public bool IsOn
+        {
+            get { return CloseButtonVisible && TestButtonVisible; }
+            set { Init(value, value); }
         }
 
         /// <summary>

@@ -15,8 +15,6 @@ using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
 using TigerData.Client.Model;
 using System.Runtime.CompilerServices;
-using Tiger.Utility.Serialize;
-using Tiger.Utility.Extention;
 using Tiger.Global;
 
 namespace Tiger.MiddleWare.UI.Action.Alipay

@@ -9,7 +9,6 @@ using System.Runtime.Serialization.Json;
 using System.Web;
 using Tiger.Global;
 using Tiger.MiddleWare.Business;
-using Tiger.MiddleWare.Models.Entity;
 using Tiger.Utility;
 
 namespace Tiger.MiddleWare.UI.Action.Alipay

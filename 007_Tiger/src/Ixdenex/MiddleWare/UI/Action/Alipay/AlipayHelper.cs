@@ -7,7 +7,6 @@ using System.Web;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 
-using AopSdk.Util;
 using Tiger.Utility;
 using Tiger.Utility.Product;
 

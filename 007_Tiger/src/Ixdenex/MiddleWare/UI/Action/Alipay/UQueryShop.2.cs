@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Tiger.MiddleWare.Business.Alipay;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 using TigerData.Client.Model;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Tiger.Utility.Cfg;
 using Tiger.Utility;
 using System.ServiceModel;
 using Tiger.MiddleWare.Business;
@@ -8,8 +7,6 @@ using Tiger.Global;
 using Tiger.Utility.Product;
 using System.Net;
 using System.Text.RegularExpressions;
-using Tiger.MiddleWare.UI.Action.CommonProxy;
-using Tiger.MiddleWare.UI.Action.ClientSet;
 using System.Net.Sockets;
 
 

@@ -4,12 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Tiger.MiddleWare.Business;
 using Tiger.Global;
-using Tiger.Utility.IO;
-using Tiger.Utility.Cfg;
 using Tiger.Utility.Product;
 using Tiger.Utility.DbAccess;
-using Tiger.MiddleWare.UI.Action.CommonProxy;
-using Tiger.MiddleWare.UI.Action.MobilNotice;
 using Tiger.Utility;
 
 

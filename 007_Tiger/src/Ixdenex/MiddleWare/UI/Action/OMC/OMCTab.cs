@@ -1,10 +1,6 @@
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.UI.Login;
 using System;
 using System.Windows.Forms;
-using Tiger.Global.CommonUtils;
-using Tiger.MiddleWare.Business.OMC;
-using Tiger.Utility.Global;
 using Tiger.MiddleWare.UI.Action.OMC;
 using Tiger.Global;
 using System.Linq;

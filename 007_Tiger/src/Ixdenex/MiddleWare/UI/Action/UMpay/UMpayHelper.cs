@@ -1,4 +1,3 @@
-using AopSdk;
 using System;
 using System.Linq;
 using System.Text;

@@ -8,7 +8,6 @@ using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Models.OpenToolInfo;
 using Tiger.MiddleWare.UI.Action.Wechat;
-using TigerData.Client;
 
 namespace Tiger.MiddleWare.UI.Action.Wechat
 {

@@ -10,7 +10,6 @@ using Aop.Api.Request;
 using Tiger.Utility.Product;
 using Tiger.MiddleWare.Models.OpenToolInfo;
 using Tiger.Utility.DbAccess;
-using Tiger.Enum.GlobalArgs;
 
 namespace Tiger.MiddleWare.UI.Action.Alipay
 {

@@ -7,7 +7,6 @@ using System.Data;
 using System.Runtime.Serialization.Json;
 using System.Security.Cryptography;
 using System.Text;
-using RalriTix.Client.Model;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 using Tiger.Utility;
@@ -17,7 +16,6 @@ using Aop.Api.Response;
 using Aop.Api.Domain;
 using Aop.Api.Request;
 using System.ServiceModel;
-using GlobalHelper;
 
 namespace Tiger.MiddleWare.UI.Action.Alipay
 {

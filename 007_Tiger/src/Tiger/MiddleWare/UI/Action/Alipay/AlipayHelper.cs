@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
-using AopSdk.alipay.Request;
-using AopSdk.alipay.Response;
 using Tiger.Global;
 using System.Data;
 using System.Text;
-using Tiger.Global.Extended;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.Models.Tools;
-using RalriTix.Client.Model.IDSFour;
 using Tiger.Utility.Product;
 
 namespace Tiger.MiddleWare.UI.Action.Alipay

@@ -7,6 +7,11 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 {
   public class FrmCheckAlipayType : FrmNewBase
   {
+      public FrmCheckAlipayType()
+      {
+          InitializeComponent();
+      }
+
     public bool isCheckKouBeiPay;
     private IContainer components;
     private RadioButton rbtn_checkkoubei;
@@ -116,7 +121,6 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
       this.Controls.Add((Control) this.btn_enter);
       this.Controls.Add((Control) this.rbn_alipay);
       this.Controls.Add((Control) this.rbtn_checkkoubei);
-      this.Icon = (System.Drawing.Icon) resources.GetObject("$this.Icon");
       this.Name = "FrmCheckAlipayType";
       this.Text = "FrmCheckAlipayType";
       this.TsbVisible = true;

@@ -106,7 +106,6 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             this.BtnMinVisible = true;
             this.ClientSize = new System.Drawing.Size(802, 520);
             this.Controls.Add(this.panel2);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "FrmMap";
             this.Text = "地图拾取坐标点";
             this.TsbVisible = true;

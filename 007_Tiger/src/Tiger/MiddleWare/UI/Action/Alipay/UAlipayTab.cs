@@ -5,10 +5,8 @@ using Tiger.Global;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
 using System.Drawing;
-using RalriTix.Client.Model;
 using Tiger.Utility;
 using System.Linq;
-using AopSdk;
 namespace Tiger.MiddleWare.UI.Action.Alipay
 {
     public partial class UAlipayTab : UserControl

@@ -6,9 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.UI.Action.Forms.TransactionMiddleware;
 using Tiger.Global;
-using Tiger.MiddleWare.Utility;
 
 #endregion
 

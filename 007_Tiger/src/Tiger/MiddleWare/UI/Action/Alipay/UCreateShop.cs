@@ -4,7 +4,6 @@ using Tiger.Global;
 using System.Windows.Forms;
 using Tiger.MiddleWare.UI;
 using System.Threading;
-using Tiger.MiddleWare.UI.Action.Base;
 using Tiger.Utility;
 using System.Linq;
 

@@ -5,9 +5,6 @@ using System.Drawing;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using Tiger.MiddleWare.Business.Alipay.ShopUpdate;
-using errcode;
-using com.alipay.api;
 using System.Linq.Expressions;
 
 namespace Tiger.MiddleWare.UI.Action.Alipay

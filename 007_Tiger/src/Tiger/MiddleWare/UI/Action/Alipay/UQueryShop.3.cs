@@ -7,8 +7,6 @@ using System.ServiceModel;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models.OpenToolInfo;
-using Tiger.MiddleWare.Models.ApiResult;
-using Tiger.MiddleWare.Helper;
 
 namespace Tiger.MiddleWare.UI.Action.Alipay
 {

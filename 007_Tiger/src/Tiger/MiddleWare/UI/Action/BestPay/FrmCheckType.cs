@@ -7,6 +7,11 @@ namespace Tiger.MiddleWare.UI.Action.BestPay
 {
     public class FrmCheckType : FrmNewBase
     {
+        public FrmCheckType()
+        {
+            InitializeComponent();
+        }
+
         private void btn_enter_Click(object sender, EventArgs e)
         {
 
@@ -120,7 +125,6 @@ namespace Tiger.MiddleWare.UI.Action.BestPay
             this.Controls.Add(this.btn_enter);
             this.Controls.Add(this.rbn_bestpay);
             this.Controls.Add(this.rbn_best2pay);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "FrmCheckType";
             this.Text = "请选择支付类型";
             this.TsbVisible = true;

@@ -4,13 +4,9 @@ using System.Text;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models.OpenToolInfo;
 using Tiger.Utility;
-using Tiger.MiddleWare.Models.SysManageInfo;
 using System.Data;
 using System.Security.Principal;
-using Tiger.Utility.Security;
-using Tiger.MiddleWare.BLL.SysManage.PermissionsManage;
 using Microsoft.Win32;
-using Tiger.MiddleWare.BLL.Base;
 namespace Tiger.MiddleWare.UI.Action.DaysumBak
 {
     partial class BakDataHelper

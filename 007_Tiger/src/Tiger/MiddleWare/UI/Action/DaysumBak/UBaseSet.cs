@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Tiger.MiddleWare.Business.OpenTool;
 using Tiger.MiddleWare.Models.OpenToolInfo;
 
 namespace Tiger.MiddleWare.UI.Action.DaysumBak

@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System;
 using System.Linq;
-using Tiger.Global.Utility;
-using Tiger.MiddleWare.Business.Action.Sales.ProcessOrder;
 using System.Collections.Generic;
 
 namespace Tiger.MiddleWare.UI.Action.Invoice

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Tiger.MiddleWare.UI.Action.TELTEVANTrans;
-using Tiger.Global.Model;
-using Tiger.Client.ModelEntities.Common;
 using System.ServiceModel;
 using Tiger.MiddleWare.Business;
 
@@ -11,6 +8,8 @@ namespace Tiger.MiddleWare.UI.Action.LQB
 {
     public class LQBFunction : FunctionBase
     {
+        public LQBFunction(string title) : base(new ULQBTab(), "", title) { }
+
         #region FunctionBase 成员
 
         public override bool CheckFunctionState()

@@ -13,6 +13,8 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
 {
     public class MobileAssistantFunction : FunctionBase
     {
+        public MobileAssistantFunction(string title) : base(new UMobileAssistantTab(), "", title) { }
+
         public override bool CheckFunctionState()
         {
             // The add-on counts as on whenever the MobileAssistantUrl option is non-empty.

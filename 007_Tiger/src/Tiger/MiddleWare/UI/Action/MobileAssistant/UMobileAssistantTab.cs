@@ -1,4 +1,3 @@
-using Tiger.MiddleWare.UI.GlobalForm;
 using System;
 using System.Linq;
 using System.Windows.Forms;

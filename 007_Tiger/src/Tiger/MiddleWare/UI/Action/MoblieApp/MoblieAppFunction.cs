@@ -8,6 +8,8 @@ namespace Tiger.MiddleWare.UI.Action.MoblieApp
 {
     public class MoblieAppFunction : FunctionBase
     {
+        public MoblieAppFunction(string title) : base(tab_, url_, title) { }
+
         #region 重写FunctionBase方法
         /// <summary>
         /// 获取功能状态(指示是否可用)，如果不写默认True

@@ -4,13 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Tiger.MiddleWare.Business;
-using Tiger.MiddleWare.Models.App;
-using Tiger.MiddleWare.Models.CommonData;
-using Tiger.MiddleWare.Models.Orders;
-using Tiger.MiddleWare.Business.Orders;
-using Tiger.Global.DataEntity;
 using Tiger.Global;
-using Tiger.MiddleWare.Business.CommonData;
 using TigerData.Client.Model;
 
 using System.Web;

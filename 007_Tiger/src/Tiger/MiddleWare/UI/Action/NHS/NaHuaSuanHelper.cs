@@ -8,7 +8,6 @@ using System.Web;
 using Tiger.Utility.DbAccess;
 using Tiger.Utility;
 using Tiger.MiddleWare.Models.OpenToolInfo;
-using AopSdk;
 
 namespace Tiger.MiddleWare.UI.Action.NHS
 {

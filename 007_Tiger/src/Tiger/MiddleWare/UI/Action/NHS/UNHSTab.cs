@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using Tiger.MiddleWare.UI.Action.Desc;
-using Tiger.Global.Model;
 using Tiger.MiddleWare.Business;
 
 namespace Tiger.MiddleWare.UI.Action.NHS

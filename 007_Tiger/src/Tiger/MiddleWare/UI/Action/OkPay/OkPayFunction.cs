@@ -6,6 +6,8 @@ namespace Tiger.MiddleWare.UI.Action.OkPay
 
     public class OkPayFunction : FunctionBase
     {
+        public OkPayFunction(string title) : base(tab_, url_, title) { }
+
         #region 局部变量
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using Tiger.MiddleWare.Business;
-using Tiger.MiddleWare.Business.Enum;
 using Tiger.MiddleWare.Models.OpenToolInfo;
 using Tiger.Utility.Product;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Tiger.MiddleWare.UI.Action.Global;
 using System.Drawing;
 
 namespace Tiger.MiddleWare.UI.Action.PayService

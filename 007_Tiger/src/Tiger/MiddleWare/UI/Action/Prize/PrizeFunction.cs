@@ -11,6 +11,8 @@ namespace Tiger.MiddleWare.UI.Action.Prize
     /// </summary>
     public class PrizeFunction : FunctionBase
     {
+        public PrizeFunction(string title) : base(new UPrizeTab(), "", title) { }
+
         public override bool CheckFunctionState()
         {
             // Active only when the station's PrizeEnume option is exactly "MAIN"; any other value

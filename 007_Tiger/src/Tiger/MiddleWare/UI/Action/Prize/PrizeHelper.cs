@@ -8,7 +8,6 @@ using Tiger.MiddleWare.Business;
 using Tiger.Utility.DbAccess;
 using TigerData.Client.Model;
 using System.Windows.Forms;
-using Tiger.Utility.CommonHelper;
 using System.ServiceProcess;
 using System.Net.Mail;
 using Tiger.Global;

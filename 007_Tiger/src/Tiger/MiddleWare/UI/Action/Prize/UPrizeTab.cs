@@ -1,11 +1,9 @@
 using Tiger.MiddleWare.Business;
-using Tiger.MiddleWare.UI.Base;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Tiger.MiddleWare.UI.Action.Settlement;
 using TigerData.Client.Model;
 using Tiger.Global;
 using Tiger.MiddleWare.Models;

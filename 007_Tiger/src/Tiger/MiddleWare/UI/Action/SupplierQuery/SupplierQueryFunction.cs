@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Tiger.MiddleWare.Business;
-using Tiger.MiddleWare.Business.Global;
-using Tiger.MiddleWare.Business.Global2;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.UI.Action.ChangeConfig;
-using Tiger.MiddleWare.UI.Properties;
 using Tiger.Utility;
 using Tiger.Utility.Product;
 
@@ -13,6 +9,8 @@ namespace Tiger.MiddleWare.UI.Action.SupplierQuery
 {
     public class SupplierQueryFunction : FunctionBase
     {
+        public SupplierQueryFunction(string title) : base(new USupplierQueryTab(), "", title) { }
+
         /// <summary>
         /// The feature counts as on whenever a non-empty 'SupplierQueryUrl' option exists, whatever
         /// the edition.

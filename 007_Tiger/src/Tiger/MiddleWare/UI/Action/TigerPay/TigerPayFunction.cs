@@ -1,26 +1,17 @@
 using System;
-using Tiger.Utilitiy;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.Models.AOP;
-using Tiger.MiddleWare.Models.FacadeModels;
-using Tiger.MiddleWare.Process;
-using Tiger.MiddleWare.Models.Enums;
 using Tiger.MiddleWare.Business;
 using System.IO.Ports;
-using Excel = Microsoft.Office.Interop.Excel;
 using Tiger.Global;
-using System.Web.Script.Serialization;
-using AopSdk;
-using Oppo.Server.Util;
-using Tiger.MiddleWare.Models.FacadeModels.TigerPayModels;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using TigerData.Client.Model;
-using TigerData.Service;
 namespace Tiger.MiddleWare.UI.Action.TigerPay
 {
     public class TigerPayFunction : FunctionBase
     {
+        public TigerPayFunction(string title) : base(new UTigerPayTab(), "", title) { }
+
         public override bool CheckFunctionState()
         {
             // Scan-code payment counts as configured whenever the SCAN_CODE option is non-empty.

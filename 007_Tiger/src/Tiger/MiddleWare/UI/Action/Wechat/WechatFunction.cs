@@ -7,6 +7,8 @@ namespace Tiger.MiddleWare.UI.Action.Wechat
 {
     public class WechatFunction : FunctionBase
     {
+        public WechatFunction(string title) : base(new UWechatTab(), "", title) { }
+
         public override bool CheckFunctionState()
         {
             // Enabled means a non-empty server address is stored; an unset option falls back to

@@ -1,12 +1,13 @@
 using System;
 using System.Windows.Forms;
 using Tiger.MiddleWare.Business;
-using Tiger.MiddleWare.UI.Thread;
 
 namespace Tiger.MiddleWare.UI.Action.WechatScanCodeBuy
 {
     public class ScanCodeBuyFunction : FunctionBase
     {
+        public ScanCodeBuyFunction(string title) : base(new UScanCodeBuyTab(), "", title) { }
+
         public override bool CheckFunctionState()
         {
             // Any non-empty UseScanCodeBuy option value counts as enabled.

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using TigerData.Client.ModelFactory;
-using Tiger.MiddleWare.Business.Shop;
 
 namespace Tiger.MiddleWare.UI.Action.WechatScanCodeBuy
 {

@@ -15,6 +15,8 @@ namespace Tiger.MiddleWare.UI.Action.YunPay
     /// </summary>
     public class YunPayFunction : FunctionBase
     {
+        public YunPayFunction(string title) : base(new UYunPayTab(), "", title) { }
+
         /// <summary>
         /// 跨境购是否已经启用
         /// </summary>

@@ -5,12 +5,10 @@ using System.Text;
 
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.Models.Input;
 using Tiger.MiddleWare.Models.OpenToolInfo;
 using Tiger.MiddleWare.UI.Action;
 using Tiger.Utility;
 using Tiger.Utility.DbAccess;
-using Tiger.Utility.Json;
 using Tiger.Utility.Product;
 using System.Data;
 using System.Windows.Forms;
