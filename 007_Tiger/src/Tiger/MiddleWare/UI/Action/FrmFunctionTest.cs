@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Tiger.MiddleWare.Models.OpenToolInfo;
 
-
 namespace Tiger.MiddleWare.UI.OpenedFunctionCheck
 {
     /// <summary>
@@ -10,14 +9,20 @@ namespace Tiger.MiddleWare.UI.OpenedFunctionCheck
     /// </summary>
     public class FrmFunctionTest : FrmNewBase
     {
-        public FrmFunctionTest(OpenToolType type, string title)
+        public FrmFunctionTest(OpenToolType type, string title) : this(type == OpenToolType.BestPay ? new UBestPay() : null, title)
+        {
+        }
+
+        public FrmFunctionTest(string type, string title) : this((Control)null, title)
+        {
+        }
+
+        private FrmFunctionTest(Control test, string title)
         {
             Text = title + "测试";
             StartPosition = FormStartPosition.CenterParent;
-            Control test;
-            if (type == OpenToolType.BestPay)
+            if (test != null)
             {
-                test = new UBestPay();
                 ClientSize = new Size(test.Width + 2, test.Height + 32);
             }
             else

@@ -8,7 +8,7 @@ namespace Tiger.MiddleWare.UI.Action.Invoice
 
         public override bool CheckFunctionState()
         {
-            return !string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue(BaseHelper.ConfigOption, ""));
+            return !string.IsNullOrEmpty(GlobalHelper._Global.GetMiddleSysOptionValue(BaseHelper.ConfigOption, ""));
         }
 
         public override bool CloseFunction(ref string msg)

@@ -2,7 +2,6 @@ namespace Tiger.MiddleWare.UI.Action.OkPay
 {
     using System;
     using System.Windows.Forms;
-    using Tiger.MiddleWare.Business;
 
     public class OkPayFunction : FunctionBase
     {

@@ -7,6 +7,7 @@ using Tiger.Utility.DbAccess;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models.OpenToolInfo;
 using Tiger.Utility;
+using Product = Tiger.Utility.Product;
 using Tiger.MiddleWare.Models;
 
 namespace Tiger.MiddleWare.UI.Action.TigerPay

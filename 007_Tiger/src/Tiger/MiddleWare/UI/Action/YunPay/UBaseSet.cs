@@ -6,7 +6,6 @@ namespace Tiger.MiddleWare.UI.Action.YunPay
     using System.Drawing;
     using System.Windows.Forms;
     using Tiger.Global;
-    using Tiger.MiddleWare.Business;
     using Tiger.MiddleWare.Models;
     using Tiger.MiddleWare.Models.OpenToolInfo;
 
