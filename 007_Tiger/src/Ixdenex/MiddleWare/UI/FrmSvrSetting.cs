@@ -6,12 +6,8 @@ using System.Data.Common;
 using System.Linq;
 using System.Windows.Forms;
 using Tiger.Global;
-using Tiger.MiddleWare.Bussiness;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.UI.Action.PackageService;
-using Tiger.MiddleWare.UI.Action.SoftInfo;
-using Tiger.Result;
 using Tiger.Utility;
 using Tiger.Utility.Product;
 
@@ -250,13 +246,13 @@ namespace Tiger.MiddleWare.UI
                     #endregion
 
                     // The lock password is loaded whatever the product type is.
-                    tb_lockPass.Text = GlobalHelper.GetLockPassword();
+                    tb_lockPass.Text = GlobalHelper.GetLockPass();
 
                     // When ConnectionState is false, the YunPay button and both addresses are not
                     // loaded at all. The controls keep their designer values.
                     if (!ConnectionState)
                     {
-                        MessageBoxEx.Show("数据库连接失败，请检查数据库配置。");
+                        MessageBox.Show("数据库连接失败，请检查数据库配置。");
                     }
                     else
                     {
@@ -275,7 +271,7 @@ namespace Tiger.MiddleWare.UI
                         // is still filled in below.
                         if (string.IsNullOrWhiteSpace(linkAddress) || string.IsNullOrWhiteSpace(internetAddress))
                         {
-                            MessageBoxEx.Show("服务地址未配置，请先完成基础设置。");
+                            MessageBox.Show("服务地址未配置，请先完成基础设置。");
                             tabControl1.SelectedTab = tab_baseSetting;
                         }
                         // The unparsed link address is kept even when it is empty. This happens
@@ -283,7 +279,7 @@ namespace Tiger.MiddleWare.UI
                         old_address = linkAddress;
                         if (LinkAddressHelper.ParseLinkAddress(linkAddress, out LinkAddrss address))
                         {
-                            txt_local_address.Text = address.Ip;
+                            txt_local_address.Text = address.Url;
                             // This overwrites the service port set from SvrPort above whenever
                             // LinkAddress parses. The port in the link address therefore wins, and
                             // moving this block above that line would reverse which one wins.
@@ -291,7 +287,7 @@ namespace Tiger.MiddleWare.UI
                         }
                         if (LinkAddressHelper.ParseLinkAddress(internetAddress, out address))
                         {
-                            txt_internet_address.Text = address.Ip;
+                            txt_internet_address.Text = address.Url;
                             num_internet_port.Value = Convert.ToInt32(address.Port);
                         }
                     }
@@ -301,7 +297,7 @@ namespace Tiger.MiddleWare.UI
             {
                 // Any exception from the configuration block ends up here, and only the full
                 // exception text is shown.
-                MessageBoxEx.Show(ex.ToString());
+                MessageBox.Show(ex.ToString());
             }
 
             //加载hosts文件	
@@ -341,7 +337,7 @@ namespace Tiger.MiddleWare.UI
             catch (Exception ex)
             {
                 // A leading space and a line break come before the exception text in this message.
-                MessageBoxEx.Show($" 获取域名配置出现错误\r\n{ex.ToString()}");
+                MessageBox.Show($" 获取域名配置出现错误\r\n{ex.ToString()}");
             }
         }
         #endregion

@@ -31,13 +31,18 @@ namespace Tiger.MiddleWare.UI
         private int _showKeepTime = 3000;
         private int _showOpenTime = 2000;
         private int _showCloseTime = 2000;
-        private int _showKeepCloseTimeUnit = 0;
-        private int _showKeepClosePointUnit = 0;
+        private int _showKeepCloseTimeUnit = 10;
+        private int _showKeepClosePointUnit = 10;
         private ShowWindowType _showType = ShowWindowType.RightBottomUpDown;
 
         #endregion
 
         #region function
+
+        public AlertForm()
+        {
+            InitializeComponent();
+        }
 
         /// <summary>
         /// 信息展示

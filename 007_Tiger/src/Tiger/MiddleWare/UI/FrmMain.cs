@@ -32,6 +32,12 @@ namespace Tiger.MiddleWare.UI
         public FrmMain()
         {
             InitializeComponent();
+            // 服务方式下控制 008 安装的 Windows 服务；按钮状态由 timer1 每 3 秒刷新
+            if (!Program.IsDoubleRun)
+            {
+                _service = new ServiceController("Tiger.MiddleWare");
+            }
+            timer1.Enabled = true;
         }
 
         private void StartServer()
@@ -217,7 +223,7 @@ namespace Tiger.MiddleWare.UI
                             }
                             tickcounts = Environment.TickCount;
                             sleep = TimeSpan.FromMinutes(30);
-                        } while (tickcounts < sleep.Milliseconds);
+                        } while (tickcounts < sleep.TotalMilliseconds);
 
                         if (!b)
                         {
@@ -539,7 +545,7 @@ namespace Tiger.MiddleWare.UI
                     return;
                 }
 
-                if (Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).Milliseconds)
+                if (Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).TotalMilliseconds)
                 {
                     RestartService();
                 }
@@ -558,7 +564,7 @@ namespace Tiger.MiddleWare.UI
                     new Thread(LoadForm).Start();
                 }
                 if (GlobalHelper._Global._MiddleWareArgs.AutoReStartSystem &&
-                    Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).Milliseconds)
+                    Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).TotalMilliseconds)
                 {
                     new Thread(AutoRestartService).Start();
                 }
@@ -607,7 +613,7 @@ namespace Tiger.MiddleWare.UI
             btn_errorMsg.Visible = true;
             tsb_log.Enabled = true;
             tsb_register.Enabled = true;
-            if (Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).Milliseconds)
+            if (Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).TotalMilliseconds)
             {
                 RestartService();
             }

@@ -37,6 +37,11 @@ namespace Tiger.MiddleWare.UI
         /// </summary>
         public string Rights { get; set; }
 
+        public FrmRegister()
+        {
+            InitializeComponent();
+        }
+
         #region 事件
 
         private void btn_enter_Click(object sender, EventArgs e)
@@ -54,8 +59,8 @@ namespace Tiger.MiddleWare.UI
             }
 
             // The check gets the untrimmed text, but the trimmed values are the ones stored and
-            // saved. The out argument overwrites the shared GlobalHelper._GlobalMsg.
-            if (GlobalHelper._Global.CheckSerailRegister(tb_serialNo.Text, tb_registerNo.Text, out GlobalHelper._GlobalMsg))
+            // saved. The ref argument overwrites the shared GlobalHelper._GlobalMsg.
+            if (GlobalHelper._Global.CheckSerailRegister(tb_serialNo.Text, tb_registerNo.Text, ref GlobalHelper._GlobalMsg))
             {
                 SerialNo = tb_serialNo.Text.Trim();
                 RegisterNo = tb_registerNo.Text.Trim();
@@ -244,7 +249,7 @@ namespace Tiger.MiddleWare.UI
             {
                 // A failed check or save stops the handler. Codes saved before that point stay
                 // saved.
-                if (!GlobalHelper._Global.CheckSerailRegisterBySelfPos(tb_selfSerialNo.Text, tb_selfTigerRegeditNo.Text, out GlobalHelper._GlobalMsg))
+                if (!GlobalHelper._Global.CheckSerailRegisterBySelfPos(tb_selfSerialNo.Text, tb_selfTigerRegeditNo.Text, ref GlobalHelper._GlobalMsg))
                 {
                     MessageBox.Show(GlobalHelper._GlobalMsg.ToString());
                     return;
@@ -259,7 +264,7 @@ namespace Tiger.MiddleWare.UI
 
             if (!string.IsNullOrEmpty(tb_selfAlipayRegeditNo.Text))
             {
-                if (!GlobalHelper._Global.CheckSerailRegisterBySelfPos(tb_selfSerialNo.Text, tb_selfAlipayRegeditNo.Text, out GlobalHelper._GlobalMsg))
+                if (!GlobalHelper._Global.CheckSerailRegisterBySelfPos(tb_selfSerialNo.Text, tb_selfAlipayRegeditNo.Text, ref GlobalHelper._GlobalMsg))
                 {
                     MessageBox.Show(GlobalHelper._GlobalMsg.ToString());
                     return;
@@ -274,7 +279,7 @@ namespace Tiger.MiddleWare.UI
 
             if (!string.IsNullOrEmpty(tb_selfWechatRegeditNo.Text))
             {
-                if (!GlobalHelper._Global.CheckSerailRegisterBySelfPos(tb_selfSerialNo.Text, tb_selfWechatRegeditNo.Text, out GlobalHelper._GlobalMsg))
+                if (!GlobalHelper._Global.CheckSerailRegisterBySelfPos(tb_selfSerialNo.Text, tb_selfWechatRegeditNo.Text, ref GlobalHelper._GlobalMsg))
                 {
                     MessageBox.Show(GlobalHelper._GlobalMsg.ToString());
                     return;

@@ -14,6 +14,51 @@ namespace Tiger.MiddleWare.UI
     public partial class FrmSvrSetting : FrmNewBase
     {
         /// <summary>
+        /// connectionState：数据库是否已连通，决定 OnLoadSetting 是否读取服务地址等数据库配置
+        /// </summary>
+        public FrmSvrSetting(bool connectionState)
+        {
+            InitializeComponent();
+            ConnectionState = connectionState;
+            cbb_database.DataSource = GlobalHelper._Global.SupportSystems;
+            OnLoadSetting();
+        }
+
+        private void MessageShwo(string message)
+        {
+            MessageBox.Show(message);
+        }
+
+        /// <summary>
+        /// 保存基础设置（数据库、服务端口、产品），成功后重新读取配置，并以 OK 关闭让主窗体重启服务
+        /// </summary>
+        private void bt_save_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                MiddleWareArgs args = new MiddleWareArgs();
+                args.DatabaseServer = tb_DatabaseServer.Text.Trim() + "," + Convert.ToInt32(num_DatabasePort.Value);
+                args.Port = Convert.ToInt32(num_middlewarePort.Value);
+                args.Product = cbb_database.SelectedValue as Tiger.Utility.Product.ProductInfo;
+                args.DatabaseUID = tb_database_uid.Text.Trim();
+                args.DatabasePWD = tb_database_pwd.Text.Trim();
+                Business.Message msg = new Business.Message();
+                if (!GlobalHelper._Global.SaveServiceArgs(args, ref msg))
+                {
+                    MessageShwo("保存操作失败：" + msg.ToString());
+                    return;
+                }
+                GlobalHelper.ReCreateGlobalHelper();
+                isEdit = true;
+                this.DialogResult = System.Windows.Forms.DialogResult.OK;
+            }
+            catch (Exception e1)
+            {
+                MessageShwo("保存操作产生错误：" + e1.ToString());
+            }
+        }
+
+        /// <summary>
         /// 保存系统设置
         /// </summary>
         private void btn_other_save_Click(object sender, EventArgs e)

@@ -23,6 +23,16 @@ namespace Tiger.MiddleWare.UI
         }
 
         /// <summary>
+        /// version：要升级到的版本；newSoft.FileMd5 为程序目录下的更新工具文件名
+        /// </summary>
+        public FrmUpgradePackage(string version, TigerSoftWareInfo newSoft) : this()
+        {
+            NewSoft = newSoft;
+            NewSoft.VersionNo = version;
+            upgradeExeFile = AppDomain.CurrentDomain.BaseDirectory + newSoft.FileMd5;
+        }
+
+        /// <summary>
         /// 更新信息
         /// </summary>
         private TigerSoftWareInfo NewSoft;

@@ -1,4 +1,6 @@
 namespace Tiger.MiddleWare.UI.ServiceReference1 {
+    using Tiger.MiddleWare.Models;
+
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName="ServiceReference1.IMiddleWare")]
     public interface IMiddleWare {
