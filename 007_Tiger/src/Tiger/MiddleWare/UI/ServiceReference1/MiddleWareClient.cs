@@ -238,5 +238,9 @@ namespace Tiger.MiddleWare.UI.ServiceReference1 {
         public W82RetMsg EditSaveCardInfo(string columnsNames, string columnsValues, string cardID) {
             return base.Channel.EditSaveCardInfo(columnsNames, columnsValues, cardID);
         }
+
+        public byte[] GetOnline() {
+            return base.Channel.GetOnline();
+        }
     }
 }
