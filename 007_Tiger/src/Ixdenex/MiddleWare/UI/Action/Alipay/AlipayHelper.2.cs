@@ -10,7 +10,6 @@ using System.Security.Cryptography.X509Certificates;
 using Aop.Api.Request;
 using Aop.Api.Response;
 using Aop.Api.Domain;
-using Aop.Api.Util;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
 using TigerData.Client.Model;

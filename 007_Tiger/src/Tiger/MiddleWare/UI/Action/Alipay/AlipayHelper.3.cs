@@ -11,7 +11,6 @@ using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 using Tiger.Utility;
 using Aop.Api;
-using Aop.Api.Util;
 using Aop.Api.Response;
 using Aop.Api.Domain;
 using Aop.Api.Request;

@@ -1,0 +1,6 @@
+namespace Tiger.MiddleWare.UI.Action.Alipay
+{
+    public class AlipayInfo
+    {
+    }
+}
