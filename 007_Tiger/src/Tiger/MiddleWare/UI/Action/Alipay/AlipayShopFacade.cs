@@ -58,11 +58,4 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public ErrorResponse error_response { get; set; }
     }
-
-    /// <summary>
-    /// 口碑门店（门店查询页的一行）
-    /// </summary>
-    public class AlipayShop
-    {
-    }
 }
