@@ -14,5 +14,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         public string ImageID { get; set; }
         public string ImageName { get; set; }
         public string ImagePath { get; set; }
+        public string FilePath { get; set; }
+        public string ImgContent { get; set; }
     }
 }

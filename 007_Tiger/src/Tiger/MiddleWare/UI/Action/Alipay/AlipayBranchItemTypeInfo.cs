@@ -2,11 +2,15 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 {
     public class AlipayBranchItemTypeInfo
     {
+        public string category1 { get; set; }
+
+        public string category2 { get; set; }
+
         public string Desc { get; set; }
 
         public string ID { get; set; }
 
-        public string Id { get; set; }
+        public System.Guid Id { get; set; }
 
         public string IsOperatingOnline { get; set; }
 

@@ -167,7 +167,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             {
                 // Upload needs the access token, so GeToken must have succeeded before this is
                 // called.
-                if (string.IsNullOrWhiteSpace(AlipayHelper.Instance._AlipayInfo.access_token))
+                if (string.IsNullOrWhiteSpace(AlipayHelper.Instance()._AlipayInfo.access_token))
                 {
                     message = "【上传支付宝图片】未取得支付宝授权";
                     return false;
@@ -318,7 +318,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                     // while startIndex is within that count.
                     if (startIndex <= Convert.ToInt32(pageCount))
                     {
-                        if (!AlipayHelper.Instance.GetAlipayShopID(startIndex, ref shopList, ref totalCount, ref pageCount, ref message))
+                        if (!AlipayHelper.Instance().GetAlipayShopID(startIndex, ref shopList, ref totalCount, ref pageCount, ref message))
                         {
                             _Global.WriteMessage("支付宝线上", "【API】" + _AlipayInfo.AgentID + "【返回切换门店服务窗提示信息】 " + message);
                             return;

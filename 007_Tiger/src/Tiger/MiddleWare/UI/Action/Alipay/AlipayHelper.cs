@@ -31,7 +31,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         /// <summary>
         /// 支付宝对象
         /// </summary>
-        public object _AlipayInfo = null;
+        public Tiger.MiddleWare.Models.OpenToolInfo.AlipaySettingInfo _AlipayInfo = null;
 
         /// <summary>
         /// 省市区列表
@@ -39,7 +39,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         private List<AreaInfo> Areas;
         private List<AlipayBranchItemTypeInfo> BranchType;
         private Dictionary<string, string> Translation;
-        private object AlipayClient = null;
+        private Aop.Api.IAopClient AlipayClient = null;
         #endregion//属性
         #region "构造函数"
         /// <summary>
@@ -147,7 +147,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 // The product type chooses which branch is switched on: accounting uses the first
                 // BranchNO returned, trademark registration does nothing, and every other type
                 // uses branch 1.
-                ProductType productType = GlobalHelper._Global._MiddleWareArgs.oAuthUserClaim.oAuthUserId.productTypeList.ProductType();
+                ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 object _branchNo = null;
                 string branchNo;
                 switch (productType)
@@ -208,7 +208,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             try
             {
                 string sql = "";
-                switch (GlobalHelper._Global._MiddleWareArgs.oAuthUserClaim.oAuthUserId.productTypeList.ProductType())
+                switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
                     case ProductType.会计:
                         sql = "SELECT BranchNO,BranchName FROM BranchAuthorizationInfo";
@@ -243,7 +243,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             try
             {
                 string sql = "";
-                switch (GlobalHelper._Global._MiddleWareArgs.oAuthUserClaim.oAuthUserId.productTypeList.ProductType())
+                switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
                     case ProductType.会计:
                         sql = "SELECT BranchNO,BranchName FROM BranchAuthorizationInfo";

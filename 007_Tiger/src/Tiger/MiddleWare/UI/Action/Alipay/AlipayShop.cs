@@ -23,7 +23,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string Coupon { get; set; }
 
-        public string ErrorInfo { get; set; }
+        public ErrorInfoSTKoubeiMerchantBaseInfoQueryResponse ErrorInfo { get; set; }
 
         public string Licence { get; set; }
 

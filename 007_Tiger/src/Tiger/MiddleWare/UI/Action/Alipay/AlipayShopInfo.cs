@@ -2,6 +2,20 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 {
     public class AlipayShopInfo
     {
+        public string category3 { get; set; }
+
+        public string logo_image { get; set; }
+
+        public string branch_name { get; set; }
+
+        public bool is_wifi { get; set; }
+
+        public bool is_parking { get; set; }
+
+        public bool is_no_smoking { get; set; }
+
+        public bool is_label { get; set; }
+
         public string Address { get; set; }
 
         public string Address1 { get; set; }
@@ -10,7 +24,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string Address3 { get; set; }
 
-        public string Adname { get; set; }
+        public bool Adname { get; set; }
 
         public string AuditImages { get; set; }
 
@@ -18,13 +32,13 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string AuthLetter { get; set; }
 
-        public string AvgPrice { get; set; }
+        public decimal AvgPrice { get; set; }
 
         public string BizVersion { get; set; }
 
         public string BookTradeLicense { get; set; }
 
-        public string Box { get; set; }
+        public bool Box { get; set; }
 
         public string BranchName { get; set; }
 
@@ -80,9 +94,9 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string InnerPic2 { get; set; }
 
-        public string InnerPic3 { get; set; }
+        public bool InnerPic3 { get; set; }
 
-        public string IsOperatingOnline { get; set; }
+        public bool IsOperatingOnline { get; set; }
 
         public string IsvUid { get; set; }
 
@@ -116,7 +130,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string Memo { get; set; }
 
-        public string NoSmoking { get; set; }
+        public bool NoSmoking { get; set; }
 
         public string NotifyMobile { get; set; }
 
@@ -130,7 +144,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string OtherAuthorization { get; set; }
 
-        public string Parking { get; set; }
+        public bool Parking { get; set; }
 
         public string ProvCode { get; set; }
 
@@ -146,7 +160,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string Sort { get; set; }
 
-        public string Status { get; set; }
+        public bool Status { get; set; }
 
         public string StoreID { get; set; }
 
@@ -158,7 +172,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string ValueAdded { get; set; }
 
-        public string Wifi { get; set; }
+        public bool Wifi { get; set; }
 
         public string address { get; set; }
 
@@ -166,11 +180,11 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string auth_letter { get; set; }
 
-        public string avg_price { get; set; }
+        public decimal avg_price { get; set; }
 
-        public string box { get; set; }
+        public bool box { get; set; }
 
-        public string box_service { get; set; }
+        public bool box_service { get; set; }
 
         public string branch_shop_name { get; set; }
 
@@ -210,9 +224,9 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string entry_date { get; set; }
 
-        public string free_parking { get; set; }
+        public bool free_parking { get; set; }
 
-        public string id { get; set; }
+        public System.Guid id { get; set; }
 
         public string implement_id { get; set; }
 
@@ -220,11 +234,11 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string isConnectedShop { get; set; }
 
-        public string is_online { get; set; }
+        public bool is_online { get; set; }
 
-        public string is_operating_online { get; set; }
+        public bool is_operating_online { get; set; }
 
-        public string is_running { get; set; }
+        public bool is_running { get; set; }
 
         public string isv { get; set; }
 
@@ -240,7 +254,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string licence_name { get; set; }
 
-        public string longitude { get; set; }
+        public object longitude { get; set; }
 
         public string main_image { get; set; }
 
@@ -250,7 +264,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string min_consumption { get; set; }
 
-        public string no_smoking { get; set; }
+        public bool no_smoking { get; set; }
 
         public string notify_mobile { get; set; }
 
@@ -264,7 +278,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string other_authorization { get; set; }
 
-        public string parking { get; set; }
+        public bool parking { get; set; }
 
         public string pay_type { get; set; }
 
@@ -276,9 +290,9 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string shopname { get; set; }
 
-        public string smoking { get; set; }
+        public bool smoking { get; set; }
 
-        public string smoking_area { get; set; }
+        public bool smoking_area { get; set; }
 
         public string status { get; set; }
 
@@ -286,11 +300,11 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string storecode { get; set; }
 
-        public string user_wifi { get; set; }
+        public bool user_wifi { get; set; }
 
         public string value_added { get; set; }
 
-        public string wifi { get; set; }
+        public bool wifi { get; set; }
 
     }
 }

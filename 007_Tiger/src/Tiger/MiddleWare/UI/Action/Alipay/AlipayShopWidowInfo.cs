@@ -18,7 +18,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string district_code { get; set; }
 
-        public string id { get; set; }
+        public System.Guid id { get; set; }
 
         public string is_online { get; set; }
 

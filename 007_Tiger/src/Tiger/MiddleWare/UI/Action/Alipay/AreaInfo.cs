@@ -14,5 +14,6 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         public string AreaID { get; set; }
         public string AreaName { get; set; }
         public string FAreaID { get; set; }
+        public string Code { get; set; }
     }
 }

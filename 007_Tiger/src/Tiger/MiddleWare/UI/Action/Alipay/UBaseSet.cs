@@ -1,6 +1,7 @@
 #region
 
 using System;
+using OpenToolInfo = Tiger.MiddleWare.Models.OpenToolInfo;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

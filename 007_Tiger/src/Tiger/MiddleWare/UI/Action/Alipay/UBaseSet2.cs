@@ -1,4 +1,5 @@
 using System;
+using OpenToolInfo = Tiger.MiddleWare.Models.OpenToolInfo;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;

@@ -92,7 +92,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             }
             // LoadInBackground runs on its own thread, so the Load handler returns without waiting
             // for it.
-            new Thread(new ThreadStart(LoadInBackground)).Start();
+            new Thread(new ThreadStart(LoadDataThread)).Start();
         }
         #region ==========图片数据源=========
         private void rtb_audit_images_Click(object sender, EventArgs e)//审核附加图片
