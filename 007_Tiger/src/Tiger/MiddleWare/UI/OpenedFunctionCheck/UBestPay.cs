@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Tiger.Global;
 using Tiger.MiddleWare.Business;
-using Tiger.MiddleWare.Models.GYJData;
 using Tiger.MiddleWare.UI.ServiceReference1;
 
 namespace Tiger.MiddleWare.UI.OpenedFunctionCheck
