@@ -192,14 +192,14 @@ namespace Tiger.MiddleWare.UI
 
                 PackageInfo package = new PackageInfo()
                 {
-                    packageGuid = Guid.NewGuid().ToString("B"),
-                    StartTime = this.dt_start_time.Value.ToString("yyyy-MM-dd HH:mm:ss"),
-                    EndTime = this.dt_end_time.Value.ToString("yyyy-MM-dd HH:mm:ss"),
-                    FileName = this.tb_package_path.Text,
-                    FileType = fileType,
-                    PackType = (PackageType)(Enum.Parse(typeof(PackageType),cmb_package_type.Text)),
-                    VersionNo = this.tb_versionNo.Text,
-                    PackageLength = fileContent.Length
+                    Guid = Guid.NewGuid().ToString("B"),
+                    ZsDate = this.dt_start_time.Value.ToString("yyyy-MM-dd HH:mm:ss"),
+                    DownDate = this.dt_end_time.Value.ToString("yyyy-MM-dd HH:mm:ss"),
+                    Description = this.tb_package_path.Text,
+                    Author = fileType,
+                    Type = (PackageType)(Enum.Parse(typeof(PackageType),cmb_package_type.Text)),
+                    VersionCode = this.tb_versionNo.Text,
+                    ContentLen = fileContent.Length
                 };
 
                 W82RetMsg result = GlobalHelper._Global.AddPackageInfo(package, fileContent);
@@ -225,31 +225,31 @@ namespace Tiger.MiddleWare.UI
                 DataGridViewRow row = new DataGridViewRow();
                 // The Tag carries the package GUID that the void handler reads back, since no
                 // column shows it.
-                row.Tag = package.packageGuid;
+                row.Tag = package.Guid;
                 DataGridViewTextBoxCell tb_PackType = new DataGridViewTextBoxCell();
-                tb_PackType.Value = package.PackType.ToString();
+                tb_PackType.Value = package.Type.ToString();
                 row.Cells.Add(tb_PackType);
 
                 DataGridViewTextBoxCell tb_FileName = new DataGridViewTextBoxCell();
-                tb_FileName.Value = package.FileName.ToString();
+                tb_FileName.Value = package.Description.ToString();
                 row.Cells.Add(tb_FileName);
 
                 DataGridViewTextBoxCell tb_FileType = new DataGridViewTextBoxCell();
-                tb_FileType.Value = package.FileType.ToString();
+                tb_FileType.Value = package.Author.ToString();
                 row.Cells.Add(tb_FileType);
 
                 DataGridViewTextBoxCell tb_VersionNo = new DataGridViewTextBoxCell();
-                tb_VersionNo.Value = package.VersionNo.ToString()+"";
+                tb_VersionNo.Value = package.VersionCode.ToString()+"";
                 row.Cells.Add(tb_VersionNo);
 
                 DataGridViewTextBoxCell tb_StartTime = new DataGridViewTextBoxCell();
                 // A midnight time is trimmed so date-only values show just the date. Any other
                 // time of day is shown in full.
-                tb_StartTime.Value = package.StartTime.ToString().Replace(" 00:00:00", "");
+                tb_StartTime.Value = package.ZsDate.ToString().Replace(" 00:00:00", "");
                 row.Cells.Add(tb_StartTime);
 
                 DataGridViewTextBoxCell tb_ValidTime = new DataGridViewTextBoxCell();
-                tb_ValidTime.Value = package.EndTime.ToString().Replace(" 00:00:00", "");
+                tb_ValidTime.Value = package.DownDate.ToString().Replace(" 00:00:00", "");
                 row.Cells.Add(tb_ValidTime);
 
                 DataGridViewButtonCell btn_delete = new DataGridViewButtonCell();
