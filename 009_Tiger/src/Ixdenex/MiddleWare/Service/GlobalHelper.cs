@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Tiger.MiddleWare.Service.Models;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 using System.Threading;
@@ -16,7 +15,7 @@ namespace Tiger.MiddleWare.Service
         public static OtherUtility.FileUpgradeService fileSvc;
         public static AutoBusinessHelper _AutoBusiness;
         public static bool MustUpGrade = false;
-        public static RightsInfo StopRights = null;
+        public static bool StopRights = false;
         public static bool allow_noregedit_use = false;
 
         internal static Dictionary<string, TrasferedRequest> transfer_http_result;
@@ -27,7 +26,7 @@ namespace Tiger.MiddleWare.Service
             _GlobalState = true;
 
             _GlobalMsg = new Message();
-            StopRights = new RightsInfo();
+            StopRights = false;
             allow_noregedit_use = false;
 
             transfer_http_result = new Dictionary<string, TrasferedRequest>();
@@ -59,6 +58,44 @@ namespace Tiger.MiddleWare.Service
             catch (Exception ex)
             {
                 _Global.WriterErrorLogToDataBase("清理transfer_http_result数组", ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 接入应用（拉卡拉等接入方）的编号与名称，取自同名系统参数；有名称时才使用它代替微信 appid
+        /// </summary>
+        public static string AccessApplicationId = "";
+        public static string AccessApplicationName = "";
+        public static bool CanViewAccessApplication = false;
+
+        /// <summary>
+        /// 服务实例创建时调用：全局对象尚未建立则建立它
+        /// </summary>
+        public static void InitGlobal()
+        {
+            if (_Global == null)
+            {
+                ReCreateGlobalHelper();
+            }
+        }
+
+        /// <summary>
+        /// 服务实例创建时调用：读取接入应用参数
+        /// </summary>
+        public static void InitAccess(MiddleWareBase service)
+        {
+            try
+            {
+                if (_GlobalState)
+                {
+                    AccessApplicationId = _Global.GetSysOptionValue("AccessApplicationId", "");
+                    AccessApplicationName = _Global.GetSysOptionValue("AccessApplicationName", "");
+                    CanViewAccessApplication = !string.IsNullOrEmpty(AccessApplicationName);
+                }
+            }
+            catch (Exception ex)
+            {
+                _Global.WriterErrorLogToDataBase("InitAccess", ex.ToString());
             }
         }
 

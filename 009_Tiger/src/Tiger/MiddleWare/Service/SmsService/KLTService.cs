@@ -2,15 +2,9 @@ using System.Security;
 using System.Data.SqlClient;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Service.BLL;
-using Tiger.MiddleWare.Service.Sms.DDLH;
-using Tiger.MiddleWare.Service.Sms.JGT;
 using Tiger.MiddleWare.Service.Sms.KLT;
-using Tiger.MiddleWare.Service.Sms.HLT;
 using Tiger.MiddleWare.Service.Sms.QF;
-using Tiger.MiddleWare.Service.Sms.ZZX;
-using Tiger.MiddleWare.Models.Sms;
 using Tiger.Utility;
-using Tiger.Utility.XXTea;
 using Newtonsoft.Json;
 using System.Net.Security;
 using System.Security.Cryptography;
@@ -31,7 +25,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             // credentials are read; the checker's own message is returned unchanged in Msg.
             retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo,
                                                               (string)terminalNo,
-                                                              out retMsg.Msg);
+                                                              ref retMsg.Msg);
             if (!retMsg.State)
             {
                 return retMsg;
@@ -51,7 +45,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             // rather than returning a failure flag.
             retMsg.State = helper.SendMessage((string)mobileNo,
                                               (string)sms,
-                                              out retMsg.Msg);
+                                              ref retMsg.Msg);
             return retMsg;
         }
         public static W82RetMsg SendSmsOfDate(object branchNo, object terminalNo, object mobileNo, object date, object time, object sms)
@@ -59,7 +53,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             W82RetMsg retMsg = new W82RetMsg();
             retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo,
                                                               (string)terminalNo,
-                                                              out retMsg.Msg);
+                                                              ref retMsg.Msg);
             if (!retMsg.State)
             {
                 return retMsg;
@@ -79,7 +73,7 @@ namespace Tiger.MiddleWare.Service.SmsService
                                                     (string)sms,
                                                     (string)date,
                                                     (string)time,
-                                                    out retMsg.Msg);
+                                                    ref retMsg.Msg);
             return retMsg;
         }
     }

@@ -3,15 +3,9 @@ using System.Security;
 using System.Data.SqlClient;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Service.BLL;
-using Tiger.MiddleWare.Service.Sms.DDLH;
-using Tiger.MiddleWare.Service.Sms.JGT;
 using Tiger.MiddleWare.Service.Sms.KLT;
-using Tiger.MiddleWare.Service.Sms.HLT;
 using Tiger.MiddleWare.Service.Sms.QF;
-using Tiger.MiddleWare.Service.Sms.ZZX;
-using Tiger.MiddleWare.Models.Sms;
 using Tiger.Utility;
-using Tiger.Utility.XXTea;
 using Newtonsoft.Json;
 using System.Net.Security;
 using System.Security.Cryptography;
@@ -31,7 +25,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             W82RetMsg retMsg = retMsg = new W82RetMsg();
             retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo,
                                                               (string)terminalNo,
-                                                              out retMsg.Msg);
+                                                              ref retMsg.Msg);
             if (!retMsg.State)
             {
                 return retMsg;
@@ -49,7 +43,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             retMsg.State = helper.SendMessage((string)mobileNo,
                                               (string)sms,
                                               "",
-                                              out retMsg.Msg);
+                                              ref retMsg.Msg);
             return retMsg;
         }
 
@@ -62,7 +56,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             W82RetMsg retMsg = new W82RetMsg();
             retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo,
                                                               (string)terminalNo,
-                                                              out retMsg.Msg);
+                                                              ref retMsg.Msg);
             if (!retMsg.State)
             {
                 return retMsg;
@@ -79,7 +73,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             QFSms2Service helper = new QFSms2Service();
             retMsg.State = helper.SendVoiceMessage((string)mobileNo,
                                               (string)sms,
-                                              out retMsg.Msg);
+                                              ref retMsg.Msg);
             return retMsg;
         }
 
@@ -93,7 +87,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             W82RetMsg retMsg = new W82RetMsg();
             retMsg.State = CheckRegister.ApplyUsersMiddleWare((string)branchNo,
                                                               (string)terminalNo,
-                                                              out retMsg.Msg);
+                                                              ref retMsg.Msg);
             if (!retMsg.State)
             {
                 return retMsg;
@@ -110,7 +104,7 @@ namespace Tiger.MiddleWare.Service.SmsService
             retMsg.State = helper.SendMessage((string)mobileNo,
                                               (string)sms,
                                               ((string)date).Trim() + "|" + (string)time,
-                                              out retMsg.Msg);
+                                              ref retMsg.Msg);
             return retMsg;
         }
     }
