@@ -208,9 +208,9 @@ namespace Tiger.MiddleWare.UI
 
 		private void pic_frm_close_Click(object sender, EventArgs e)
 		{
-			// Closing hides the window to the tray unless BtnCloseIsExit is set or the window is
-			// already hidden.
-			if (this.Visible && !this.canExit)
+			// Closing hides the window to the tray unless BtnCloseIsExit is set, the window is
+			// already hidden, or it is a modal dialog (which simply closes).
+			if (this.Visible && !this.canExit && !this.Modal)
 			{
 				this.ShowNotify(null);
 			}
@@ -311,8 +311,8 @@ namespace Tiger.MiddleWare.UI
 		private void FrmMain_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			// Cancelling the close keeps the form alive in the tray. Only QuitApp, message 17 or
-			// BtnCloseIsExit let it close.
-			if (this.Visible && !this.canExit)
+			// BtnCloseIsExit let it close; a modal dialog closes normally.
+			if (this.Visible && !this.canExit && !this.Modal)
 			{
 				e.Cancel = true;
 				this.ShowNotify(null);
