@@ -12,7 +12,6 @@ using System.Web.Services.Protocols;
 using Tiger.App.Service.Models;
 
 using System.ServiceModel.Web;
-using Tiger.MiddleWare.Service.BLL.CblFunc.MPOS;
 using Newtonsoft.Json;
 using Tiger.App.Service;
 
@@ -20,8 +19,6 @@ using Tiger.MobileReport.ClientModels;
 using Tiger.NewHandler;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Runtime.CompilerServices;
-using AopSdk;
-using Tiger.MiddleWare.Service.BLL.Mpos;
 using Tiger.MiddleWare.Business;
 
 namespace Tiger.MiddleWare.Service
@@ -60,6 +57,16 @@ namespace Tiger.MiddleWare.Service
         /// serializes across concurrent requests.
         /// </summary>
         private static object obj_lock;
+
+        /// <summary>
+        /// 控制器以单例宿主本服务：App 请求交给 001 的 ClientService 处理
+        /// </summary>
+        public TigerAppService()
+        {
+            notPermitRequest = new List<string>();
+            obj_lock = new object();
+            appService = new Tiger.App.Service.ClientService();
+        }
 
         //------------------------------IBank缴费----------------------------------
         #region "IBank缴费"

@@ -5,11 +5,10 @@ using System.Data;
 using Tiger.Global;
 using Tiger.Utility;
 using Tiger.MiddleWare.Models;
-using Tiger.NewHandler.Services.BLL;
 
 namespace Tiger.MiddleWare.Service.BLL
 {
-    public class ItemInOutHelper
+    public partial class ItemInOutHelper
     {
         /// <summary>
         /// 查询供应商出入库流水帐
