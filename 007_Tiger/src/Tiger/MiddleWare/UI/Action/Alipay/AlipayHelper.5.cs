@@ -19,11 +19,39 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         }
 
         /// <summary>
-        /// 全局对象
+        /// 门店入驻用到的全局对象：日志与本店参数
         /// </summary>
-        static Business.GlobalHelper _Global
+        static AlipayGlobal _Global
         {
-            get { return GlobalHelper._Global; }
+            get { return new AlipayGlobal(); }
+        }
+
+        internal sealed class AlipayGlobal
+        {
+            public AlipayArgs _MiddleWareArgs
+            {
+                get { return new AlipayArgs(); }
+            }
+
+            public string WriteMessage(string title, string msg)
+            {
+                return GlobalHelper._Global.WriteMessage(title, msg);
+            }
+        }
+
+        internal sealed class AlipayArgs
+        {
+            /// <summary>
+            /// 本店号（分店授权表中的总店）
+            /// </summary>
+            public string BranchNo
+            {
+                get
+                {
+                    object no = GlobalHelper._Global.GetDBHelper().ExecuteScalar("SELECT BranchNO FROM BranchAuthorizationInfo WHERE BranchID=1", new System.Data.IDbDataParameter[0]);
+                    return no == null ? "" : no.ToString();
+                }
+            }
         }
 
         internal static AlipayHelper Instance()
