@@ -41,7 +41,11 @@ namespace Tiger.MiddleWare.UI.Action
             {
                 foreach (DataGridViewRow row in grid.Rows)
                 {
-                    GlobalHelper._Global.SetSysOptionValue(row.Cells[0].Value.ToString(), Convert.ToString(row.Cells[1].Value));
+                    if (!GlobalHelper._Global.SetSysOptionValue(row.Cells[0].Value.ToString(), Convert.ToString(row.Cells[1].Value)))
+                    {
+                        MessageBox.Show("保存设置失败：" + row.Cells[0].Value);
+                        return;
+                    }
                 }
                 this.FindForm().DialogResult = DialogResult.OK;
                 MessageBox.Show("保存成功");

@@ -37,15 +37,15 @@ namespace Tiger.MiddleWare.UI.Action.IntegralPay
             try
             {
                 var g = GlobalHelper._Global;
-                g.SetSysOptionValue("InterfaceAddress", info.MiddleWareUrl ?? "");
-                g.SetSysOptionValue("InterfaceAddressBranch", info.BranchMiddleWareUrl ?? "");
-                g.SetSysOptionValue("IntegralPayOpenBranch", info.IsOpenBranch ? "1" : "0");
-                g.SetSysOptionValue("IntegralPayIntegral", info.Integral.ToString());
-                g.SetSysOptionValue("IntegralPayOrderAmountRate", info.OrderAmountRate.ToString());
-                g.SetSysOptionValue("IntegralPayAllowUseMinAmount", info.AllowUseMinAmount.ToString());
-                g.SetSysOptionValue("IntegralPayIntegralAllowUse", info.IntegralAllowUse.ToString());
-                message = "保存积分支付设置成功";
-                return true;
+                bool ok = g.SetSysOptionValue("InterfaceAddress", info.MiddleWareUrl ?? "")
+                    && g.SetSysOptionValue("InterfaceAddressBranch", info.BranchMiddleWareUrl ?? "")
+                    && g.SetSysOptionValue("IntegralPayOpenBranch", info.IsOpenBranch ? "1" : "0")
+                    && g.SetSysOptionValue("IntegralPayIntegral", info.Integral.ToString())
+                    && g.SetSysOptionValue("IntegralPayOrderAmountRate", info.OrderAmountRate.ToString())
+                    && g.SetSysOptionValue("IntegralPayAllowUseMinAmount", info.AllowUseMinAmount.ToString())
+                    && g.SetSysOptionValue("IntegralPayIntegralAllowUse", info.IntegralAllowUse.ToString());
+                message = ok ? "保存积分支付设置成功" : "保存积分支付设置失败";
+                return ok;
             }
             catch (Exception ex)
             {
@@ -58,10 +58,9 @@ namespace Tiger.MiddleWare.UI.Action.IntegralPay
         {
             try
             {
-                GlobalHelper._Global.SetSysOptionValue("InterfaceAddress", "");
-                GlobalHelper._Global.SetSysOptionValue("InterfaceAddressBranch", "");
-                message = "关闭积分支付成功";
-                return true;
+                bool ok = GlobalHelper._Global.SetSysOptionValue("InterfaceAddress", "") && GlobalHelper._Global.SetSysOptionValue("InterfaceAddressBranch", "");
+                message = ok ? "关闭积分支付成功" : "关闭积分支付失败";
+                return ok;
             }
             catch (Exception ex)
             {

@@ -40,9 +40,9 @@ namespace Tiger.MiddleWare.UI.Action.Invoice
         {
             try
             {
-                GlobalHelper._Global.SetMiddleSysOptionValue("Invoice", ConfigOption, ConfigOption, json);
-                message = "保存发票设置成功";
-                return true;
+                bool ok = GlobalHelper._Global.SetMiddleSysOptionValue("Invoice", ConfigOption, ConfigOption, json);
+                message = ok ? "保存发票设置成功" : "保存发票设置失败";
+                return ok;
             }
             catch (Exception ex)
             {

@@ -125,7 +125,11 @@ namespace Tiger.MiddleWare.UI.Action.TigerSelfPay
         {
             try
             {
-                GlobalHelper._Global.SetSysOptionValue(option, value);
+                if (!GlobalHelper._Global.SetSysOptionValue(option, value))
+                {
+                    message = "保存自助购设置失败";
+                    return false;
+                }
                 message = ok;
                 return true;
             }

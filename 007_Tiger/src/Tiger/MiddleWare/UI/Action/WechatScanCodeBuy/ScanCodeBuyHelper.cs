@@ -47,11 +47,11 @@ namespace Tiger.MiddleWare.UI.Action.WechatScanCodeBuy
         {
             try
             {
-                GlobalHelper._Global.SetSysOptionValue("UseScanCodeBuy", info.ScbUrl);
-                GlobalHelper._Global.SetSysOptionValue("ScanCodeBuyAppID", info.AppID);
-                GlobalHelper._Global.SetSysOptionValue("ScanCodeBuyBranchs", JsonConvert.SerializeObject(info.OpenBranchs));
-                message = "保存扫码购设置成功";
-                return true;
+                bool ok = GlobalHelper._Global.SetSysOptionValue("UseScanCodeBuy", info.ScbUrl)
+                    && GlobalHelper._Global.SetSysOptionValue("ScanCodeBuyAppID", info.AppID)
+                    && GlobalHelper._Global.SetSysOptionValue("ScanCodeBuyBranchs", JsonConvert.SerializeObject(info.OpenBranchs));
+                message = ok ? "保存扫码购设置成功" : "保存扫码购设置失败";
+                return ok;
             }
             catch (Exception ex)
             {
@@ -64,9 +64,9 @@ namespace Tiger.MiddleWare.UI.Action.WechatScanCodeBuy
         {
             try
             {
-                GlobalHelper._Global.SetSysOptionValue("UseScanCodeBuy", "");
-                message = "已关闭扫码购";
-                return true;
+                bool ok = GlobalHelper._Global.SetSysOptionValue("UseScanCodeBuy", "");
+                message = ok ? "已关闭扫码购" : "关闭扫码购失败";
+                return ok;
             }
             catch (Exception ex)
             {
