@@ -10,13 +10,10 @@ using System.Security.Cryptography.X509Certificates;
 using Aop.Api.Request;
 using Aop.Api.Response;
 using Aop.Api.Domain;
-using Aop.Api.Util;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
 using TigerData.Client.Model;
 using System.Runtime.CompilerServices;
-using Tiger.Utility.Serialize;
-using Tiger.Utility.Extention;
 using Tiger.Global;
 
 namespace Tiger.MiddleWare.UI.Action.Alipay

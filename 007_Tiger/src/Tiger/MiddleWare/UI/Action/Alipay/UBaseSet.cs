@@ -1,14 +1,13 @@
 #region
 
 using System;
+using OpenToolInfo = Tiger.MiddleWare.Models.OpenToolInfo;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.UI.Action.Forms.TransactionMiddleware;
 using Tiger.Global;
-using Tiger.MiddleWare.Utility;
 
 #endregion
 

@@ -1,0 +1,17 @@
+using System;
+
+namespace Tiger.MiddleWare.UI
+{
+    static partial class Program
+    {
+        /// <summary>
+        /// 注册表应用名，与服务端 MiddleWareController.AppName 相同，两边读同一套配置
+        /// </summary>
+        public static string AppName = "MiddleWareService";
+
+        /// <summary>
+        /// 没有 Windows 服务管理器时，由本程序以子进程方式运行服务端
+        /// </summary>
+        public static bool IsDoubleRun = Environment.OSVersion.Platform != PlatformID.Win32NT;
+    }
+}
