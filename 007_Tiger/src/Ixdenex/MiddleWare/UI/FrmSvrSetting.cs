@@ -217,7 +217,7 @@ namespace Tiger.MiddleWare.UI
                     num_netwok_speed.Value = Convert.ToInt32(GlobalHelper._Global._MiddleWareArgs.NetworkSpeed);
                     #region 判断产品提示
 
-                    ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product;
+                    ProductType productType = GlobalHelper._Global._MiddleWareArgs.ProductType;
 
                     // These branches only switch the listed buttons one way. Every other button
                     // keeps the visibility set in the designer, so a product in neither list
@@ -238,7 +238,7 @@ namespace Tiger.MiddleWare.UI
                     // For metercopy the day-sum backup tab is taken out of the tab control, not
                     // hidden. Any later code that selects tab_daysumBak on this control will not
                     // find it among the pages.
-                    if (GlobalHelper._Global._MiddleWareArgs.Product == ProductType.metercopy)
+                    if (GlobalHelper._Global._MiddleWareArgs.ProductType == ProductType.metercopy)
                     {
                         tabControl1.TabPages.Remove(tab_daysumBak);
                         ubtn_integralpay.Visible = false;

@@ -74,7 +74,7 @@ namespace Tiger.MiddleWare.UI
                     return;
                 }
 
-                GlobalHelper notifygh = GlobalHelper._Global;
+                Business.GlobalHelper notifygh = GlobalHelper._Global;
                 MiddleWareArgs args = new MiddleWareArgs();
                 // Each single quote is doubled, so a'b is stored as a''b, and an empty or blank
                 // box is stored as "".
