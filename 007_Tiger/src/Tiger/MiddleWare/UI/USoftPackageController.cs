@@ -179,11 +179,11 @@ namespace Tiger.MiddleWare.UI
                 }
                 PackageInfo p = new PackageInfo()
                 {
-                    packageGuid = Guid.NewGuid().ToString("N"),
-                    FileName = tb_package_path.Text,
-                    FileType = fileType,
-                    PackType = (PackageType)Enum.Parse(typeof(PackageType), cmb_package_type.Text),
-                    PackageLength = fileContent.Length
+                    Guid = Guid.NewGuid().ToString("N"),
+                    Description = tb_package_path.Text,
+                    Author = fileType,
+                    Type = (PackageType)Enum.Parse(typeof(PackageType), cmb_package_type.Text),
+                    ContentLen = fileContent.Length
                 };
                 var result = GlobalHelper._Global.AddPackageInfo(p, fileContent);
                 // The row is added only when the server accepts the package. The server message is
@@ -208,30 +208,30 @@ namespace Tiger.MiddleWare.UI
             {
                 DataGridViewRow dr = new DataGridViewRow();
                 // The delete handler reads the GUID back from here.
-                dr.Tag = package.packageGuid;
+                dr.Tag = package.Guid;
 
                 var c = new DataGridViewTextBoxCell();
-                c.Value = package.PackType.ToString();
+                c.Value = package.Type.ToString();
                 dr.Cells.Add(c);
                 c = new DataGridViewTextBoxCell();
-                c.Value = package.FileName.ToString();
+                c.Value = package.Description.ToString();
                 dr.Cells.Add(c);
                 c = new DataGridViewTextBoxCell();
-                c.Value = package.FileType.ToString();
+                c.Value = package.Author.ToString();
                 dr.Cells.Add(c);
 
                 c = new DataGridViewTextBoxCell();
-                c.Value = package.VersionNo.ToString();
+                c.Value = package.VersionCode.ToString();
                 dr.Cells.Add(c);
 
                 c = new DataGridViewTextBoxCell();
                 // A midnight time is trimmed so the cell shows just the date. This depends on the
                 // current culture's DateTime format producing " 00:00:00".
-                c.Value = package.StartTime.ToString().Replace(" 00:00:00", "");
+                c.Value = package.ZsDate.ToString().Replace(" 00:00:00", "");
                 dr.Cells.Add(c);
 
                 c = new DataGridViewTextBoxCell();
-                c.Value = package.EndTime.ToString().Replace(" 00:00:00", "");
+                c.Value = package.DownDate.ToString().Replace(" 00:00:00", "");
                 dr.Cells.Add(c);
 
                 var b = new DataGridViewButtonCell();
