@@ -27,6 +27,14 @@ namespace Tests.Console
         /// </summary>
         static List<string> ShowAndPump(Form form)
         {
+            return WithBoxes(() => { form.Show(); Pump(500); });
+        }
+
+        /// <summary>
+        /// 执行 action，期间弹出的提示框被记下并关闭
+        /// </summary>
+        static List<string> WithBoxes(System.Action action)
+        {
             List<string> boxes = new List<string>();
             Timer closer = new Timer { Interval = 50 };
             closer.Tick += (s, e) =>
@@ -35,15 +43,22 @@ namespace Tests.Console
                 {
                     if (open.GetType().Name == "MessageBoxForm")
                     {
-                        boxes.Add(open.Text + ":" + ToText(open));
+                        // Mono 的提示框自己绘制正文，正文在其私有字段 msgbox_text 中
+                        FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        boxes.Add(text != null ? (string)text.GetValue(open) : ToText(open));
                         open.Close();
                     }
                 }
             };
             closer.Start();
-            form.Show();
-            Pump(500);
-            closer.Stop();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                closer.Stop();
+            }
             return boxes;
         }
 
@@ -53,7 +68,7 @@ namespace Tests.Console
             while (DateTime.Now < until) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
         }
 
-        static List<Form> ToList(FormCollection forms)
+        internal static List<Form> ToList(FormCollection forms)
         {
             List<Form> list = new List<Form>();
             foreach (Form f in forms) list.Add(f);

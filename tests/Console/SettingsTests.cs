@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 using Tiger.MiddleWare.UI;
@@ -25,6 +26,26 @@ namespace Tests.Console
                 MethodInfo keyUp = typeof(FrmSvrSetting).GetMethod("FrmSvrSetting_KeyUp", BindingFlags.Instance | BindingFlags.NonPublic);
                 keyUp.Invoke(form, new object[] { form, new KeyEventArgs(Keys.F1) });
                 Assert.True(yunpay.Visible);
+            }
+            finally
+            {
+                CloseForm(form);
+            }
+        }
+
+        [Fact]
+        public void Other_settings_refuse_a_lock_password_other_than_network_and_keep_the_form_open()
+        {
+            FrmSvrSetting form = new FrmSvrSetting(false);
+            ShowAndPump(form);
+            try
+            {
+                Field<TextBox>(form, "tb_lockPass").Text = "abc";
+                MethodInfo save = typeof(FrmSvrSetting).GetMethod("btn_other_save_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+                List<string> boxes = WithBoxes(() => save.Invoke(form, new object[] { form, System.EventArgs.Empty }));
+                Assert.Contains(boxes, b => b.Contains("网络访问密码只允许为空或者为network"));
+                Assert.Equal(DialogResult.None, form.DialogResult);
+                Assert.False(GlobalHelper.isOpenSetting);
             }
             finally
             {
