@@ -188,9 +188,9 @@ namespace Tiger.MiddleWare.UI
                         // the argument passed is
                         // "-C:UI\Tiger.MiddleWare.Server\Tiger.MiddleWare.Server.exe.config".
                         var pp = AppDomain.CurrentDomain.BaseDirectory.Substring(0, AppDomain.CurrentDomain.BaseDirectory.Length - 1);
-                        if (File.Exists(pp.Substring(0, pp.LastIndexOf(@"\")) + "\\Tiger.MiddleWare.Server\\Tiger.MiddleWare.Server.exe.config"))
+                        if (File.Exists(pp.Substring(0, pp.LastIndexOf(Path.DirectorySeparatorChar)) + "\\Tiger.MiddleWare.Server\\Tiger.MiddleWare.Server.exe.config"))
                         {
-                            myprocess.StartInfo.Arguments = "-C:" + pp.Substring(pp.LastIndexOf(@"\") + 1) + "\\Tiger.MiddleWare.Server\\Tiger.MiddleWare.Server.exe.config";
+                            myprocess.StartInfo.Arguments = "-C:" + pp.Substring(pp.LastIndexOf(Path.DirectorySeparatorChar) + 1) + "\\Tiger.MiddleWare.Server\\Tiger.MiddleWare.Server.exe.config";
                         }
                         myprocess.StartInfo.UseShellExecute = false;
                         myprocess.StartInfo.Verb = "runas";//RunAs管理员身份启动
@@ -305,7 +305,7 @@ namespace Tiger.MiddleWare.UI
                     }
                     foreach (var item in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "Tiger.MiddleWare.Server.exe", SearchOption.AllDirectories))
                     {
-                        var path = item.Substring(item.LastIndexOf(@"\")+1);
+                        var path = item.Substring(item.LastIndexOf(Path.DirectorySeparatorChar)+1);
                         foreach (System.Diagnostics.Process proc in System.Diagnostics.Process.GetProcessesByName(path.Substring(0, path.LastIndexOf("."))))
                         {
                             try
