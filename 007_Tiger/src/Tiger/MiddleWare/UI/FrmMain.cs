@@ -786,7 +786,7 @@ namespace Tiger.MiddleWare.UI
 
         private void tsb_online_Click(object sender, EventArgs e)
         {
-            new FrmOnLine(GlobalHelper._Global._MiddleWareArgs.Port + "/TigerService").ShowDialog();
+            new FrmOnLine(GlobalHelper._Global._MiddleWareArgs.Port + "/MiddleWare/Service").ShowDialog();
         }
 
         private void tsb_log_Click(object sender, EventArgs e)

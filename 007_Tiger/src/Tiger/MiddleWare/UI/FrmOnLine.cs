@@ -16,7 +16,7 @@ namespace Tiger.MiddleWare.UI
         private Button btn_refresh;
 
         /// <summary>
-        /// url 为 "端口/服务路径"，如 "8080/TigerService"
+        /// url 为 "端口/服务路径"，如 "9008/MiddleWare/Service"
         /// </summary>
         public FrmOnLine(string url)
         {
