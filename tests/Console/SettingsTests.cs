@@ -52,5 +52,32 @@ namespace Tests.Console
                 CloseForm(form);
             }
         }
+
+        [Fact]
+        public void Settings_lock_opens_the_settings_only_with_the_lock_password()
+        {
+            string before = GlobalHelper.lockPass;
+            GlobalHelper.lockPass = "network";
+            FrmSettingLock form = new FrmSettingLock();
+            try
+            {
+                ShowAndPump(form);
+                MethodInfo enter = typeof(FrmSettingLock).GetMethod("btn_enter_Click", BindingFlags.Instance | BindingFlags.NonPublic);
+                Field<TextBox>(form, "tb_password").Text = "wrong";
+                List<string> boxes = WithBoxes(() => enter.Invoke(form, new object[] { form, System.EventArgs.Empty }));
+                Assert.Contains("访问密码不正确", boxes);
+                Assert.False(GlobalHelper.isOpenSetting);
+                Field<TextBox>(form, "tb_password").Text = "network";
+                enter.Invoke(form, new object[] { form, System.EventArgs.Empty });
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.True(GlobalHelper.isOpenSetting);
+            }
+            finally
+            {
+                GlobalHelper.lockPass = before;
+                GlobalHelper.isOpenSetting = false;
+                form.Dispose();
+            }
+        }
     }
 }
