@@ -32,6 +32,12 @@ namespace Tiger.MiddleWare.UI
         public FrmMain()
         {
             InitializeComponent();
+            // 服务方式下控制 008 安装的 Windows 服务；按钮状态由 timer1 每 3 秒刷新
+            if (!Program.IsDoubleRun)
+            {
+                _service = new ServiceController("Tiger.MiddleWare");
+            }
+            timer1.Enabled = true;
         }
 
         private void StartServer()
@@ -182,9 +188,9 @@ namespace Tiger.MiddleWare.UI
                         // the argument passed is
                         // "-C:UI\Tiger.MiddleWare.Server\Tiger.MiddleWare.Server.exe.config".
                         var pp = AppDomain.CurrentDomain.BaseDirectory.Substring(0, AppDomain.CurrentDomain.BaseDirectory.Length - 1);
-                        if (File.Exists(pp.Substring(0, pp.LastIndexOf(@"\")) + "\\Tiger.MiddleWare.Server\\Tiger.MiddleWare.Server.exe.config"))
+                        if (File.Exists(pp.Substring(0, pp.LastIndexOf(Path.DirectorySeparatorChar)) + "\\Tiger.MiddleWare.Server\\Tiger.MiddleWare.Server.exe.config"))
                         {
-                            myprocess.StartInfo.Arguments = "-C:" + pp.Substring(pp.LastIndexOf(@"\") + 1) + "\\Tiger.MiddleWare.Server\\Tiger.MiddleWare.Server.exe.config";
+                            myprocess.StartInfo.Arguments = "-C:" + pp.Substring(pp.LastIndexOf(Path.DirectorySeparatorChar) + 1) + "\\Tiger.MiddleWare.Server\\Tiger.MiddleWare.Server.exe.config";
                         }
                         myprocess.StartInfo.UseShellExecute = false;
                         myprocess.StartInfo.Verb = "runas";//RunAs管理员身份启动
@@ -217,7 +223,7 @@ namespace Tiger.MiddleWare.UI
                             }
                             tickcounts = Environment.TickCount;
                             sleep = TimeSpan.FromMinutes(30);
-                        } while (tickcounts < sleep.Milliseconds);
+                        } while (tickcounts < sleep.TotalMilliseconds);
 
                         if (!b)
                         {
@@ -299,7 +305,7 @@ namespace Tiger.MiddleWare.UI
                     }
                     foreach (var item in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "Tiger.MiddleWare.Server.exe", SearchOption.AllDirectories))
                     {
-                        var path = item.Substring(item.LastIndexOf(@"\")+1);
+                        var path = item.Substring(item.LastIndexOf(Path.DirectorySeparatorChar)+1);
                         foreach (System.Diagnostics.Process proc in System.Diagnostics.Process.GetProcessesByName(path.Substring(0, path.LastIndexOf("."))))
                         {
                             try
@@ -539,7 +545,7 @@ namespace Tiger.MiddleWare.UI
                     return;
                 }
 
-                if (Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).Milliseconds)
+                if (Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).TotalMilliseconds)
                 {
                     RestartService();
                 }
@@ -558,7 +564,7 @@ namespace Tiger.MiddleWare.UI
                     new Thread(LoadForm).Start();
                 }
                 if (GlobalHelper._Global._MiddleWareArgs.AutoReStartSystem &&
-                    Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).Milliseconds)
+                    Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).TotalMilliseconds)
                 {
                     new Thread(AutoRestartService).Start();
                 }
@@ -607,7 +613,7 @@ namespace Tiger.MiddleWare.UI
             btn_errorMsg.Visible = true;
             tsb_log.Enabled = true;
             tsb_register.Enabled = true;
-            if (Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).Milliseconds)
+            if (Environment.TickCount > 0 && Environment.TickCount < TimeSpan.FromMinutes(5).TotalMilliseconds)
             {
                 RestartService();
             }
@@ -780,7 +786,7 @@ namespace Tiger.MiddleWare.UI
 
         private void tsb_online_Click(object sender, EventArgs e)
         {
-            new FrmOnLine(GlobalHelper._Global._MiddleWareArgs.Port + "/TigerService").ShowDialog();
+            new FrmOnLine(GlobalHelper._Global._MiddleWareArgs.Port + "/MiddleWare/Service").ShowDialog();
         }
 
         private void tsb_log_Click(object sender, EventArgs e)

@@ -10,7 +10,6 @@ using Aop.Api.Request;
 using Tiger.Utility.Product;
 using Tiger.MiddleWare.Models.OpenToolInfo;
 using Tiger.Utility.DbAccess;
-using Tiger.Enum.GlobalArgs;
 
 namespace Tiger.MiddleWare.UI.Action.Alipay
 {
@@ -34,6 +33,11 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         /// Returns "" both when the procedure returns null and when it throws, so callers cannot
         /// tell "no version" from a failed read.
         /// </summary>
+        /// <summary>
+        /// 口碑版（第一版）支付宝设置的版本号
+        /// </summary>
+        public const string VERSION_1 = "1.0.0.0";
+
         public static string GetVersion()
         {
             string version;

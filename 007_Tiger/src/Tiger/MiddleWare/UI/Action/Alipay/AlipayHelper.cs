@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
-using AopSdk.alipay.Request;
-using AopSdk.alipay.Response;
 using Tiger.Global;
 using System.Data;
 using System.Text;
-using Tiger.Global.Extended;
 using Tiger.MiddleWare.Models;
-using Tiger.MiddleWare.Models.Tools;
-using RalriTix.Client.Model.IDSFour;
 using Tiger.Utility.Product;
 
 namespace Tiger.MiddleWare.UI.Action.Alipay
@@ -36,7 +31,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         /// <summary>
         /// 支付宝对象
         /// </summary>
-        public object _AlipayInfo = null;
+        public Tiger.MiddleWare.Models.OpenToolInfo.AlipaySettingInfo _AlipayInfo = null;
 
         /// <summary>
         /// 省市区列表
@@ -44,7 +39,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         private List<AreaInfo> Areas;
         private List<AlipayBranchItemTypeInfo> BranchType;
         private Dictionary<string, string> Translation;
-        private object AlipayClient = null;
+        private Aop.Api.IAopClient AlipayClient = null;
         #endregion//属性
         #region "构造函数"
         /// <summary>
@@ -152,7 +147,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 // The product type chooses which branch is switched on: accounting uses the first
                 // BranchNO returned, trademark registration does nothing, and every other type
                 // uses branch 1.
-                ProductType productType = GlobalHelper._Global._MiddleWareArgs.oAuthUserClaim.oAuthUserId.productTypeList.ProductType();
+                ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 object _branchNo = null;
                 string branchNo;
                 switch (productType)
@@ -213,7 +208,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             try
             {
                 string sql = "";
-                switch (GlobalHelper._Global._MiddleWareArgs.oAuthUserClaim.oAuthUserId.productTypeList.ProductType())
+                switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
                     case ProductType.会计:
                         sql = "SELECT BranchNO,BranchName FROM BranchAuthorizationInfo";
@@ -248,7 +243,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             try
             {
                 string sql = "";
-                switch (GlobalHelper._Global._MiddleWareArgs.oAuthUserClaim.oAuthUserId.productTypeList.ProductType())
+                switch (GlobalHelper._Global._MiddleWareArgs.Product.ProductType)
                 {
                     case ProductType.会计:
                         sql = "SELECT BranchNO,BranchName FROM BranchAuthorizationInfo";

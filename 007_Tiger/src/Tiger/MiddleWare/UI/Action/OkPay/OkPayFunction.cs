@@ -2,10 +2,11 @@ namespace Tiger.MiddleWare.UI.Action.OkPay
 {
     using System;
     using System.Windows.Forms;
-    using Tiger.MiddleWare.Business;
 
     public class OkPayFunction : FunctionBase
     {
+        public OkPayFunction(string title) : base(tab_, url_, title) { }
+
         #region 局部变量
 
         /// <summary>
