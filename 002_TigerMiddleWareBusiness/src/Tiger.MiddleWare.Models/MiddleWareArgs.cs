@@ -55,6 +55,12 @@ namespace Tiger.MiddleWare.Models
         public string InternetAddress { get; set; }
         /// <summary>日志目录</summary>
         public string LogPath { get; set; } = AppDomain.CurrentDomain.BaseDirectory;
+        /// <summary>公司（乐刷配置按公司与终端取分店商户号；程序中没有它们的设置）</summary>
+        public string Company { get; set; }
+        /// <summary>终端号</summary>
+        public string TerminalID { get; set; }
+        /// <summary>银行接口参数（乐刷接口类型字段名与各业务的取值；程序中没有它们的设置）</summary>
+        public BankArgs BankArgs { get; set; } = new BankArgs();
 
         #region 同一字段的其它名称（设置界面与服务端使用）
         public string DatabaseUID { get { return DatabaseUid; } set { DatabaseUid = value; } }
@@ -91,11 +97,28 @@ namespace Tiger.MiddleWare.Models
         public string ProductName { get { return Product == null ? null : Product.ProductType.ToString(); } }
         /// <summary>支撑系统类型名</summary>
         public string FloatingApp { get { return ProductName; } }
+        /// <summary>支撑系统类型名</summary>
+        public string PosCode { get { return ProductName; } }
         /// <summary>本对象（CommonArgs.ProductType）</summary>
         public MiddleWareArgs CommonArgs { get { return this; } }
         public ProductType GetProduct() { return ProductType; }
         public ProductType GetProductType() { return ProductType; }
         public ProductType Get_Product_Type() { return ProductType; }
         #endregion
+    }
+
+    /// <summary>
+    /// 银行接口参数
+    /// </summary>
+    [Serializable]
+    public class BankArgs
+    {
+        public string JkType { get; set; }
+        public string Platform_code { get; set; }
+        public string Pay { get; set; }
+        public string JSAPI { get; set; }
+        public string Query { get; set; }
+        public string Refund { get; set; }
+        public string Refund_Query { get; set; }
     }
 }

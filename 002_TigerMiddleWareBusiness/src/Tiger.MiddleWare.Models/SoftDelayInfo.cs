@@ -12,6 +12,8 @@ namespace Tiger.MiddleWare.Models
         public int TimeOut { get; set; }
         public DateTime DelayTime { get; set; }
         public int LicenseCount { get; set; }
-        public string LimitedDate { get; set; }
+        public DateTime LimitedDate { get; set; }
+        public string CustomerName { get; set; }
+        public string PosPrintTitle { get; set; }
     }
 }

@@ -13,11 +13,11 @@ namespace Tiger.MiddleWare.Models
         /// 消息状态
         /// </summary>
         [DataMember]
-        public bool State { get; set; }
+        public bool State;
         /// <summary>
         /// 消息
         /// </summary>
         [DataMember]
-        public string Msg { get; set; }
+        public string Msg;
     }
 }
