@@ -39,6 +39,18 @@ namespace Tiger.DataAccessEx.Params
         }
 
         /// <summary>
+        /// 按给定编码读取应答全文
+        /// </summary>
+        public static string GetResponseAsString(HttpWebResponse response, Encoding encoding)
+        {
+            using (Stream stream = response.GetResponseStream())
+            using (StreamReader reader = new StreamReader(stream, encoding))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        /// <summary>
         /// UTF-8 JSON 字节（compressed 时先 GZip 解压）转为对象
         /// </summary>
         public static T MidBytesToData<T>(this byte[] data, bool compressed)

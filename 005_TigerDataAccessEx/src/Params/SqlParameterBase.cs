@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
-namespace Tiger.DataAccessEx.Params
+namespace Tiger.MobileReport.ClientModels
 {
     /// <summary>
     /// 可序列化的 SqlParameter，随 Agent 请求/应答传送
@@ -25,6 +25,11 @@ namespace Tiger.DataAccessEx.Params
                 Size = p.Size,
                 Value = p.Value == DBNull.Value ? null : p.Value
             };
+        }
+
+        public SqlParameter ToSqlParameter()
+        {
+            return ToSqlParameter(this);
         }
 
         public static SqlParameter ToSqlParameter(SqlParameterBase p)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Tiger.DataAccessEx.Params;
 
 namespace Tiger.MobileReport.ClientModels
 {
@@ -27,8 +26,8 @@ namespace Tiger.MobileReport.ClientModels
     public class ActionRequestBase
     {
         public string Command { get; set; }
-        public bool DisableTransaction { get; set; }
-        public ExecutionType ExecutionType { get; set; }
+        public bool? DisableTransaction { get; set; }
+        public ExecutionType? ExecutionType { get; set; }
         public SqlParameterBase[] SqlParameters { get; set; }
         /// <summary>
         /// 应答是否 GZip 压缩
@@ -45,7 +44,18 @@ namespace Tiger.MobileReport.ClientModels
         public bool ResultState { get; set; }
         public string Message { get; set; }
         public List<byte> Result { get; set; }
+        /// <summary>
+        /// 结果字节数
+        /// </summary>
+        public int ResultTotalLength { get; set; }
         public SqlParameterBase[] ResultSqlParameters { get; set; }
+    }
+
+    /// <summary>
+    /// 执行结果（Agent 任务的应答）
+    /// </summary>
+    public class ActionResultBase : ActionResponseBase
+    {
     }
 
     /// <summary>
@@ -53,11 +63,18 @@ namespace Tiger.MobileReport.ClientModels
     /// </summary>
     public enum ExecutionType
     {
-        ExecuteDataTable,
-        ExecuteDataSet,
-        ExecuteNonQuery,
-        ExecuteReader,
-        ExecuteScalar
+        DataTable,
+        DataSet,
+        NonQuery,
+        Reader,
+        Scalar,
+        NonQueryScalar,
+        DataAdapter,
+        ExecuteDataTable = DataTable,
+        ExecuteDataSet = DataSet,
+        ExecuteNonQuery = NonQuery,
+        ExecuteReader = Reader,
+        ExecuteScalar = Scalar
     }
 
     /// <summary>

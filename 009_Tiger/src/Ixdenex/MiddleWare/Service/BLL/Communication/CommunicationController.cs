@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using Tiger.MiddleWare.Business;
 using Tiger.Utility;
+using Tiger.DataAccessEx.Params;
 
 namespace Tiger.MiddleWare.Service.BLL.Communication
 {
