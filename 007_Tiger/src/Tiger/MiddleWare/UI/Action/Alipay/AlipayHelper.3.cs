@@ -7,17 +7,14 @@ using System.Data;
 using System.Runtime.Serialization.Json;
 using System.Security.Cryptography;
 using System.Text;
-using RalriTix.Client.Model;
 using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Business;
 using Tiger.Utility;
 using Aop.Api;
-using Aop.Api.Util;
 using Aop.Api.Response;
 using Aop.Api.Domain;
 using Aop.Api.Request;
 using System.ServiceModel;
-using GlobalHelper;
 
 namespace Tiger.MiddleWare.UI.Action.Alipay
 {
@@ -170,7 +167,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             {
                 // Upload needs the access token, so GeToken must have succeeded before this is
                 // called.
-                if (string.IsNullOrWhiteSpace(AlipayHelper.Instance._AlipayInfo.access_token))
+                if (string.IsNullOrWhiteSpace(AlipayHelper.Instance()._AlipayInfo.access_token))
                 {
                     message = "【上传支付宝图片】未取得支付宝授权";
                     return false;
@@ -321,7 +318,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                     // while startIndex is within that count.
                     if (startIndex <= Convert.ToInt32(pageCount))
                     {
-                        if (!AlipayHelper.Instance.GetAlipayShopID(startIndex, ref shopList, ref totalCount, ref pageCount, ref message))
+                        if (!AlipayHelper.Instance().GetAlipayShopID(startIndex, ref shopList, ref totalCount, ref pageCount, ref message))
                         {
                             _Global.WriteMessage("支付宝线上", "【API】" + _AlipayInfo.AgentID + "【返回切换门店服务窗提示信息】 " + message);
                             return;
