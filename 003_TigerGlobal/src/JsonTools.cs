@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Xml;
 using Newtonsoft.Json;
@@ -10,7 +9,7 @@ using Newtonsoft.Json;
 namespace Tiger.Global
 {
     /// <summary>
-    /// JSON 与字节流转换工具（Newtonsoft.Json；字节流为 BinaryFormatter，可选 GZip 压缩）
+    /// JSON 与字节流转换工具（Newtonsoft.Json；字节流为 UTF-8 JSON，可选 GZip 压缩）
     /// </summary>
     public static class JsonTools
     {
@@ -56,16 +55,12 @@ namespace Tiger.Global
         }
 
         /// <summary>
-        /// 对象序列化为字节（BinaryFormatter），isCompress 时再 GZip 压缩
+        /// 对象序列化为 UTF-8 JSON 字节，isCompress 时再 GZip 压缩
         /// </summary>
         public static byte[] ObjectToByte(object obj, bool isCompress = false)
         {
-            using (MemoryStream ms = new MemoryStream())
-            {
-                new BinaryFormatter().Serialize(ms, obj);
-                byte[] data = ms.ToArray();
-                return isCompress ? Compression(data, CompressionMode.Compress) : data;
-            }
+            byte[] data = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(obj));
+            return isCompress ? Compression(data, CompressionMode.Compress) : data;
         }
 
         /// <summary>
@@ -75,10 +70,7 @@ namespace Tiger.Global
         {
             if (isCompress)
                 data = Compression(data, CompressionMode.Decompress);
-            using (MemoryStream ms = new MemoryStream(data))
-            {
-                return (T)new BinaryFormatter().Deserialize(ms);
-            }
+            return JsonConvert.DeserializeObject<T>(Encoding.UTF8.GetString(data));
         }
 
         /// <summary>
