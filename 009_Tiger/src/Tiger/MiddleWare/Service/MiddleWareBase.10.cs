@@ -98,7 +98,7 @@ namespace Tiger.MiddleWare.Service
                 errMsg = "服务器升级中";
                 return false;
             }
-            if (!CheckRegister.UserRights && !GlobalHelper.allow_noregedit_use)
+            if (!CheckRegister.UserRights.HasRights() && !GlobalHelper.allow_noregedit_use)
             {
                 errMsg = "未注册";
                 return false;

@@ -24,7 +24,7 @@ namespace Tiger.MiddleWare.Service
                 return wfResult;
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 wfResult.State = 99;
                 wfResult.Desc = "系统维护升级中，请与开发商联系。";
@@ -75,7 +75,7 @@ namespace Tiger.MiddleWare.Service
                 return wfResult;
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 wfResult.State = 99;
                 wfResult.Desc = "系统维护升级中，请与开发商联系。";
@@ -116,7 +116,7 @@ namespace Tiger.MiddleWare.Service
                 return wfResult;
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 wfResult.State = 99;
                 wfResult.Desc = "系统维护升级中，请与开发商联系。";
@@ -157,7 +157,7 @@ namespace Tiger.MiddleWare.Service
                 return wfResult;
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 wfResult.State = 99;
                 wfResult.Desc = "系统维护升级中，请与开发商联系。";
@@ -198,7 +198,7 @@ namespace Tiger.MiddleWare.Service
                 return wfResult;
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 wfResult.State = 99;
                 wfResult.Desc = "系统维护升级中，请与开发商联系。";
@@ -242,7 +242,7 @@ namespace Tiger.MiddleWare.Service
                 return wfResult;
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 wfResult.State = 99;
                 wfResult.Desc = "系统维护升级中，请与开发商联系。";
@@ -293,7 +293,7 @@ namespace Tiger.MiddleWare.Service
                 return wfResult;
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 wfResult.State = 99;
                 wfResult.Desc = "系统维护升级中，请与开发商联系。";
@@ -334,7 +334,7 @@ namespace Tiger.MiddleWare.Service
                 return wfResult;
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 wfResult.State = 99;
                 wfResult.Desc = "系统维护升级中，请与开发商联系。";
@@ -375,7 +375,7 @@ namespace Tiger.MiddleWare.Service
                 return wfResult;
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 wfResult.State = 99;
                 wfResult.Desc = "系统维护升级中，请与开发商联系。";

@@ -237,7 +237,7 @@ namespace Tiger.MiddleWare.Service
 
                 var _RetMsg = new W82RetMsg();
                 var ss = "";
-                if (CheckRegister.UserRights == false && (GlobalHelper.allow_noregedit_use == false))
+                if (CheckRegister.UserRights.HasRights() == false && (GlobalHelper.allow_noregedit_use == false))
                 {
                     _RetMsg = new W82RetMsg();
                     _RetMsg.State = false;
@@ -294,7 +294,7 @@ namespace Tiger.MiddleWare.Service
 
                 var _RetMsg = new W82RetMsg();
                 var ss = "";
-                if (CheckRegister.UserRights == false && (GlobalHelper.allow_noregedit_use == false))
+                if (CheckRegister.UserRights.HasRights() == false && (GlobalHelper.allow_noregedit_use == false))
                 {
                     _RetMsg = new W82RetMsg();
                     _RetMsg.State = false;
@@ -349,7 +349,7 @@ namespace Tiger.MiddleWare.Service
 
                     return _RetMsg;
                 }
-                if (CheckRegister.UserRights == false && (GlobalHelper.allow_noregedit_use == false))
+                if (CheckRegister.UserRights.HasRights() == false && (GlobalHelper.allow_noregedit_use == false))
                 {
                     _RetMsg = new W82Cardinfo();
                     _RetMsg.State = false;
@@ -400,7 +400,7 @@ namespace Tiger.MiddleWare.Service
             }
    
             var _RetMsg = new W82NewRetMsg();
-            if (CheckRegister.UserRights == false && (GlobalHelper.allow_noregedit_use == false))
+            if (CheckRegister.UserRights.HasRights() == false && (GlobalHelper.allow_noregedit_use == false))
             {
                 _RetMsg = new W82NewRetMsg();
                 _RetMsg.State = false;
@@ -435,7 +435,7 @@ namespace Tiger.MiddleWare.Service
                 errorMsg = "服务器升级中";
                 return -1;
             }
-            if (CheckRegister.UserRights == false && (GlobalHelper.allow_noregedit_use == false))
+            if (CheckRegister.UserRights.HasRights() == false && (GlobalHelper.allow_noregedit_use == false))
             {
                 errorMsg = "未注册";
                 return -1;
@@ -468,7 +468,7 @@ namespace Tiger.MiddleWare.Service
             }
             
             var _RetMsg = new W82SaveCardInfo();
-            if (CheckRegister.UserRights == false && (GlobalHelper.allow_noregedit_use == false))
+            if (CheckRegister.UserRights.HasRights() == false && (GlobalHelper.allow_noregedit_use == false))
             {
                 _RetMsg = new W82SaveCardInfo();
                 _RetMsg.State = false;
