@@ -274,7 +274,7 @@ namespace Tiger.MiddleWare.Service
             result = string.Empty;
             try
             {
-                result = appService.Get(OpeType, OtherData);
+                result = appService.AppExecute(OpeType, OtherData);
             }
             catch (Exception ex)
             {

@@ -1,4 +1,6 @@
 using System.ServiceModel;
+using Tiger.Alipay.Trade;
+using Tiger.MiddleWare.Models;
 
 namespace Tiger.MiddleWare.Interface
 {
@@ -20,6 +22,63 @@ namespace Tiger.MiddleWare.Interface
 
         [OperationContract]
         void Test();
+
+        [OperationContract]
+        W82OrderResult NaHuaSuanSubmitOrder(string sheetNo, string subject, decimal amount, string userBarcode, string cashierNo, string branchNo, string terminalID, string itemString);
+
+        [OperationContract]
+        W82QueryResult NaHuaSuanQueryOrder(string sheetNo);
+
+        [OperationContract]
+        W82RefundResult NaHuaSuanRefundOrder(string sheetNo, decimal orderAmount);
+
+        [OperationContract]
+        W82CancelResult NaHuaSuanCancelOrder(string sheetNo);
+
+        [OperationContract]
+        W82OrderResult UMPaySubmitOrderAndPay(string sheetNo, string subject, decimal amount, decimal attachAmount, string userBarcode, string cashierNo, string branchNo, string terminalID, string itemString);
+
+        [OperationContract]
+        W82QueryResult UMPayQueryOrder(string sheetNo);
+
+        [OperationContract]
+        W82RefundResult UMPayRefundOrder(string sheetNo, decimal orderAmount);
+
+        [OperationContract]
+        W82RefundResult UMPayReverseOrder(string sheetNo, decimal orderAmount);
+
+        [OperationContract]
+        W82RefundResult UMPayGetOrderDetail(string orderDate);
+
+        [OperationContract]
+        W82RetMsg VipIntegralPay(string accountID, string cardID, string voucherNo, System.DateTime payDate, string branchNo, string posID, decimal payInt, decimal payAmount);
+
+        [OperationContract]
+        W82RetMsg VipIntegralPay2(string accountID, string cardID, string voucherNo, System.DateTime payDate, string branchNo, string posID, decimal payInt, decimal payAmount, string operID);
+
+        [OperationContract]
+        W82OrderResult Alipay2SubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string cashierNo, string branchNo, string terminalID, string itemString);
+
+        [OperationContract]
+        W82PartialOrderResult Alipay2SubmitPartialOrder(string sheetNo, string subject, decimal amount, string cashierNo, string branchNo, string terminalID, string itemString);
+
+        [OperationContract]
+        W82QueryResult Alipay2QueryOrder(string sheet_no);
+
+        [OperationContract]
+        W82CancelResult Alipay2CancelOrder(string orderid);
+
+        [OperationContract]
+        W82RetMsg PayOrTopUP(string branchNo, string terminalNo, string trans_no, string lqb_pass, string cardId, string remark, decimal amount);
+
+        [OperationContract]
+        W82RetMsg ModifyPayPassWord(string branchNo, string terminalNo, string cardId, string oldPwd, string newPwd);
+
+        [OperationContract]
+        W82Cardinfo GetCardInfo(string branchNo, string terminalNo, string cardId);
+
+        [OperationContract]
+        long GetRandPrize(ref string errorMsg, string branchNo, string flowNo, decimal amount, string vipType, decimal payAmount);
     }
 }
 

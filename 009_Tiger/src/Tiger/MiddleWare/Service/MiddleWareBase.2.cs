@@ -31,7 +31,7 @@ namespace Tiger.MiddleWare.Service
                     return list;
                 }
             }
-            else if (!CheckRegister.UserRights)
+            else if (!CheckRegister.UserRights.HasRights())
             {
                 //服务授权不合法；
                 if (!GlobalHelper.allow_noregedit_use)
@@ -72,7 +72,7 @@ namespace Tiger.MiddleWare.Service
                     return list;
                 }
             }
-            else if (!CheckRegister.UserRights)
+            else if (!CheckRegister.UserRights.HasRights())
             {
                 //服务授权不合法；
                 if (!GlobalHelper.allow_noregedit_use)
@@ -101,7 +101,7 @@ namespace Tiger.MiddleWare.Service
                     return null;
                 }
             }
-            else if (!CheckRegister.UserRights)
+            else if (!CheckRegister.UserRights.HasRights())
             {
                 //服务授权不合法；
                 if (!GlobalHelper.allow_noregedit_use)
@@ -130,7 +130,7 @@ namespace Tiger.MiddleWare.Service
                     return list;
                 }
             }
-            else if (!CheckRegister.UserRights)
+            else if (!CheckRegister.UserRights.HasRights())
             {
                 //服务授权不合法；
                 if (!GlobalHelper.allow_noregedit_use)
@@ -168,7 +168,7 @@ namespace Tiger.MiddleWare.Service
                     return list;
                 }
             }
-            else if (!CheckRegister.UserRights)
+            else if (!CheckRegister.UserRights.HasRights())
             {
                 //服务授权不合法；
                 if (!GlobalHelper.allow_noregedit_use)
@@ -337,7 +337,7 @@ namespace Tiger.MiddleWare.Service
                     return list;
                 }
             }
-            else if (!CheckRegister.UserRights)
+            else if (!CheckRegister.UserRights.HasRights())
             {
                 //服务授权不合法；
                 if (!GlobalHelper.allow_noregedit_use)

@@ -26,7 +26,7 @@ namespace Tiger.MiddleWare.Service
 				return msg;
 			}
 
-			else if (!CheckRegister.UserRights)
+			else if (!CheckRegister.UserRights.HasRights())
 			{
 				msg = new W82RetMsg();
 				msg.State = false;
@@ -68,7 +68,7 @@ namespace Tiger.MiddleWare.Service
 				return msg;
 			}
 
-			if (!CheckRegister.UserRights)
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				msg = new W82RetMsg();
 				msg.State = false;
@@ -111,7 +111,7 @@ namespace Tiger.MiddleWare.Service
 				info.Message = "收银机程序过于陈旧，需要更新，请与厂家联系！";
 				return info;
 			}
-			if (!CheckRegister.UserRights)
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				info = new CalculatorReturnOrderInfo();
 				info.State = false;
