@@ -1,0 +1,62 @@
+using System;
+using System.Net;
+using System.ServiceModel;
+using System.ServiceModel.Description;
+using System.ServiceModel.Web;
+using Tiger.MiddleWare.Models;
+using Tiger.MiddleWare.Service;
+using Xunit;
+
+namespace Tests.Server
+{
+    public class HostTests
+    {
+        [Fact]
+        public void AppHostOpensAndHandsAppRequestsToTheClientService()
+        {
+            // 与 MiddleWareController.delopyWCF 相同：单例实例、类本身为契约、WebHttp（多参数操作按 Wrapped）
+            Uri app = new Uri(string.Format("http://localhost:{0}/MiddleWare/AppService", UpgradeServiceTests.FreePort()));
+            ServiceHost host = new ServiceHost(new TigerAppService(), app);
+            host.AddServiceEndpoint(typeof(TigerAppService), new WebHttpBinding() { TransferMode = TransferMode.Streamed }, app).Behaviors.Add(new WebHttpBehavior() { DefaultBodyStyle = WebMessageBodyStyle.Wrapped });
+            host.Open();
+            try
+            {
+                WebClient client = new WebClient();
+                Assert.Equal("true", client.DownloadString(app + "/OpenState"));
+                // 原始流参数：以纯文本提交（Mono 的 WCF 对 application/json 会尝试反序列化为 Stream）
+                client.Headers[HttpRequestHeader.ContentType] = "text/plain";
+                string reply = client.UploadString(app + "/AppExecute", "{\"OpeType\":\"no_such\",\"OtherData\":\"{}\"}");
+                Assert.Contains("request not found", reply);
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
+
+        [Fact]
+        public void PosHostServesTheContractAndRefusesPaymentsWhenUnregistered()
+        {
+            // 与 MiddleWareController.delopyWCF 相同：SmsSendService（即 MiddleWareService）以 IMiddleWare 契约、BasicHttp
+            Uri pos = new Uri(string.Format("http://localhost:{0}/MiddleWare/Service", UpgradeServiceTests.FreePort()));
+            ServiceHost host = new ServiceHost(typeof(TigerAppService).Assembly.GetType("Tiger.MiddleWare.Service.SmsService.SmsSendService"), pos);
+            host.AddServiceEndpoint(typeof(Tiger.MiddleWare.Interface.IMiddleWare), new BasicHttpBinding() { TransferMode = TransferMode.Streamed }, pos);
+            host.Open();
+            try
+            {
+                ChannelFactory<Tiger.MiddleWare.Interface.IMiddleWare> factory = new ChannelFactory<Tiger.MiddleWare.Interface.IMiddleWare>(new BasicHttpBinding(), new EndpointAddress(pos));
+                Tiger.MiddleWare.Interface.IMiddleWare client = factory.CreateChannel();
+                Assert.True(client.ValidateDataBase());
+                // 未注册：乐钱包充值在授权检查处被拒绝
+                W82RetMsg ret = client.PayOrTopUP("001", "01", "T1", "pw", "C1", "", 10m);
+                Assert.False(ret.State);
+                Assert.Equal("未注册", ret.Msg);
+                factory.Close();
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
+    }
+}
