@@ -45,8 +45,6 @@ namespace Tiger.MiddleWare.UI.Action
             Controls.Add(content);
             openTab.BringToFront();
             content.BringToFront();
-            // 标签页为共用（静态）实例时，关窗前取下，免得随窗口一起释放
-            FormClosing += (s, e) => Controls.Remove(openTab);
         }
     }
 }

@@ -12,7 +12,8 @@ namespace Tiger.MiddleWare.UI.Action.OMC
         public OMCSet()
         {
             BackColor = Color.White;
-            string url = "http://localhost:" + GlobalHelper._Global._MiddleWareArgs.Port + "/";
+            var args = GlobalHelper._Global._MiddleWareArgs;
+            string url = "http://localhost:" + (args == null ? 0 : args.Port) + "/";
             Label label = new Label { Text = "OMC 网页服务随中间件启动，地址：", AutoSize = true, Location = new Point(20, 20) };
             LinkLabel link = new LinkLabel { Text = url, AutoSize = true, Location = new Point(20, 50) };
             link.LinkClicked += (s, e) => Process.Start(url);

@@ -1,0 +1,160 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tiger.MiddleWare.Models.OpenToolInfo;
+using Tiger.MiddleWare.UI.Action;
+using Tiger.MiddleWare.UI.OpenedFunctionCheck;
+using Xunit;
+
+namespace Tests.ConsoleTiles
+{
+    /// <summary>
+    /// The function tiles of the settings window, as FrmSvrSetting's designer places them: open
+    /// (the tab in FrmOpenOption), close (Yes/No, then the helper), test (FrmFunctionTest). There
+    /// is no SQL Server here, so the screens load empty and every save reports the failure.
+    /// </summary>
+    public class TileTests
+    {
+        static IFunction Handler(UFuncationButton tile)
+        {
+            return (IFunction)typeof(UFuncationButton).GetField("FuncationHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tile);
+        }
+
+        static Control Tab(IFunction function)
+        {
+            return (Control)typeof(FunctionBase).GetField("OpenTab", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(function);
+        }
+
+        [Theory]
+        [InlineData(OpenToolType.Tigerpay, "TigerPayFunction", "panel1", "UBaseSet")]
+        [InlineData(OpenToolType.Alipay, "AlipayFunction", "pan_content", "UBaseSet2")]
+        [InlineData(OpenToolType.Bestpay, "BestFunction", "pan_center", "UBaseSet")]
+        [InlineData(OpenToolType.Yunpay, "YunPayFunction", "panel_Context", "UBaseSet")]
+        [InlineData(OpenToolType.Umpay, "UMpayFunction", "pnl__content", "UMPaySet")]
+        [InlineData(OpenToolType.Wechat, "WechatFunction", "panelUserControl", "UBaseSet")]
+        [InlineData(OpenToolType.Okpay, "OkPayFunction", "content", "OkPaySet")]
+        [InlineData(OpenToolType.Invoice, "BaseFunction", "Main", "UBaseSet")]
+        [InlineData(OpenToolType.Omc, "OMCFunction", "container", "OMCSet")]
+        [InlineData(OpenToolType.App, "MoblieAppFunction", "pnl_container", "MoblieAppSet")]
+        [InlineData(OpenToolType.Supplierquery, "SupplierQueryFunction", "panel2", "UBaseSet")]
+        [InlineData(OpenToolType.Mbanklimkautobuy, "TigerMobilePayFunction", "panelMainContent", "UBagsSet")]
+        [InlineData(OpenToolType.Autobuy, "TigerSelfPayFunction", "pnlMain", "UBagsSet")]
+        [InlineData(OpenToolType.Alipayscanbuy, "ScanCodeBuyFunction", "FrmBusinessAll", "UBaseSet")]
+        [InlineData(OpenToolType.Wechatscanbuy, "ScanCodeBuyFunction", "UScanCodeBuyer", "UBaseSet")]
+        [InlineData(OpenToolType.Mbanklimk, "MobileAssistantFunction", "pnMain", "UBaseSet")]
+        [InlineData(OpenToolType.NaHuaSuan, "NHSFunction", "panel2", "UBaseSet")]
+        [InlineData(OpenToolType.DaysumBak, "DaysumBakFunction", "plMain", "UBaseSet")]
+        // licence gates: the tab closes before its first screen
+        [InlineData(OpenToolType.Lqb, "LQBFunction", "panel_main", null)]
+        [InlineData(OpenToolType.Prize, "PrizeFunction", "tabControl", null)]
+        [InlineData(OpenToolType.Integralpay, "IntegralPayFunction", "panel1", null)]
+        public void Tile_BuildsItsFunction_AndItsTabOpensItsFirstScreenInTheOptionWindow(OpenToolType type, string function, string panel, string screen)
+        {
+            using (var dialogs = new Dialogs())
+            {
+                var tile = new UFuncationButton { Checked = false, Description = "", OpenToolType = type };
+                IFunction handler = Handler(tile);
+                Assert.Equal(function, handler.GetType().Name);
+                Assert.False(tile.Checked); // no option holds a value without the database
+
+                string shown = null;
+                var form = new FrmOpenOption(Tab(handler), "", tile.Title);
+                form.Shown += (s, e) =>
+                {
+                    Panel content = form.Controls.OfType<Panel>().Single(p => p.Name == panel);
+                    if (content.Controls.Count == 0 && screen != null)
+                    {
+                        // tabs without a Load handler open their first screen from the first button
+                        ((Button)(Tab(handler).Controls["btn_base"] ?? Tab(handler).Controls["base"]))?.PerformClick();
+                    }
+                    shown = content.Controls.Cast<Control>().Select(c => c.GetType().Name).FirstOrDefault() ?? "";
+                };
+                dialogs.Answer = f => f == form && shown == null ? DialogResult.None : DialogResult.OK;
+                form.ShowDialog();
+                if (screen == null)
+                {
+                    Assert.Equal("", shown); // the gate closes the window without a screen
+                    Assert.StartsWith("MessageBoxForm:", dialogs.Seen[0]);
+                    return;
+                }
+                Assert.Equal(screen, shown);
+            }
+        }
+
+        [Fact]
+        public void Close_AsksFirst_ThenClosesThroughTheHelper_WhichReportsTheMissingDatabase()
+        {
+            using (var dialogs = new Dialogs())
+            {
+                IFunction daysum = Handler(new UFuncationButton { OpenToolType = OpenToolType.DaysumBak });
+                IFunction integral = Handler(new UFuncationButton { OpenToolType = OpenToolType.IntegralPay });
+                string msg = "";
+
+                dialogs.Answer = f => DialogResult.No;
+                Assert.False(daysum.CloseFunction(ref msg));
+                Assert.Equal("", msg);
+
+                dialogs.Answer = f => DialogResult.Yes;
+                Assert.False(daysum.CloseFunction(ref msg));
+                Assert.Contains("ConnectionString", msg);
+                Assert.False(integral.CloseFunction(ref msg));
+                Assert.Equal("关闭积分支付失败", msg);
+                Assert.Equal(3, dialogs.Seen.Count);
+            }
+        }
+
+        [Fact]
+        public void Test_BestPayGetsItsTestPanel_OtherFunctionsTestTheMiddlewareService()
+        {
+            using (var dialogs = new Dialogs())
+            {
+                string bestPay = null;
+                bool clicked = false;
+                dialogs.Answer = f =>
+                {
+                    if (f is FrmFunctionTest && bestPay == null)
+                    {
+                        bestPay = f.Controls.OfType<UBestPay>().Count().ToString();
+                    }
+                    else if (f is FrmFunctionTest)
+                    {
+                        if (!clicked)
+                        {
+                            clicked = true;
+                            Button test = f.Controls.OfType<Panel>().First().Controls.OfType<Button>().Single();
+                            f.BeginInvoke(new MethodInvoker(test.PerformClick));
+                        }
+                        return dialogs.Seen.Any(s => s.StartsWith("MessageBoxForm")) ? DialogResult.OK : DialogResult.None;
+                    }
+                    return DialogResult.OK;
+                };
+                new FrmFunctionTest(OpenToolType.BestPay, "BestPay").ShowDialog();
+                new FrmFunctionTest(OpenToolType.Wechat, "Wechat").ShowDialog();
+                Assert.Equal("1", bestPay);
+                Assert.Contains(dialogs.Seen, s => s.EndsWith("中间件服务未响应"));
+            }
+        }
+
+        [Fact]
+        public void SettingScreens_SaveThroughTheHelpersAndOptions_AndDoNotReportSuccessWhenTheWriteFails()
+        {
+            using (var dialogs = new Dialogs())
+            {
+                var form = new Form();
+                var prize = new Tiger.MiddleWare.UI.Action.Prize.UBaseSet();
+                var vipInit = new UVipInitSet();
+                form.Controls.Add(prize);
+                form.Controls.Add(vipInit);
+                form.Show();
+                ((Button)prize.Controls["btn_enter"]).PerformClick();
+                ((Button)vipInit.Controls["btn_enter"]).PerformClick();
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                Assert.DoesNotContain(dialogs.Seen, s => s.EndsWith("保存成功"));
+                Assert.Contains(dialogs.Seen, s => s.Contains("调用PrizeSavePrizeSetting是错误"));
+                Assert.Contains(dialogs.Seen, s => s.EndsWith("保存设置失败：VipInitLevel"));
+                form.Dispose();
+            }
+        }
+    }
+}
