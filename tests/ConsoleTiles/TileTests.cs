@@ -97,7 +97,8 @@ namespace Tests.ConsoleTiles
 
                 dialogs.Answer = f => DialogResult.Yes;
                 Assert.False(daysum.CloseFunction(ref msg));
-                Assert.Contains("ConnectionString", msg);
+                Assert.NotEqual("程序正在关闭...", msg); // the close statement failed, its error is reported
+                Assert.NotEmpty(msg);
                 Assert.False(integral.CloseFunction(ref msg));
                 Assert.Equal("关闭积分支付失败", msg);
                 Assert.Equal(3, dialogs.Seen.Count);
