@@ -7,12 +7,9 @@ using System.ServiceModel.Channels;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
-using MyHelper;
 using System.IO;
-using MyDebug;
 using System.Net.Mail;
 using System.Reflection;
-using MoShi;
 using Newtonsoft.Json;
 using LitJson;
 using Newtonsoft.Json.Linq;
@@ -23,20 +20,9 @@ using System.Collections.Specialized;
 using System.Web;
 
 using Tiger.NewHandler;
-using Tiger.Migration.NewHandle.Models.Input;
-using Tiger.MobileReport.QueryText;
 using Tiger.Utility;
 using Tiger.Global;
-using Tiger.Migration;
-using Tiger.Global.Middleware.ClientStateChange;
-using Tiger.Global.Middleware;
-using Tiger.Core;
 using Tiger.MiddleWare.Models;
-using Tiger.App.LocalServer.Service.Model;
-using TigerMiddleWare.Service;
-using Tiger.App.Logger.Client;
-using static Tiger.Global.GlobalHelper;
-using static TigerData.Client.GetDataHep;
 
 
 namespace Tiger.MiddleWare.Service

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Tiger.MiddleWare.Services;
 using Tiger.MiddleWare.Business;
 using System.Runtime.Serialization.Json;
 using Tiger.MiddleWare.Models;
@@ -34,6 +33,10 @@ namespace Tiger.MiddleWare.Service.BLL.LeShua
         /// 不上传商品
         /// </summary>
         public static bool NoUploadItem;
+
+        /// <summary>JSAPI 付款的子商户公众号 appid 与结果通知地址；程序中没有它们的设置，为空</summary>
+        public static string APPID = "";
+        public static string NotifyUrl = "";
 
         /// <summary>
         /// 分店号对应乐刷商户号
