@@ -157,5 +157,29 @@ namespace Tests.ConsoleTiles
                 form.Dispose();
             }
         }
+
+        [Fact]
+        public void BranchDownData_LoadsTheBranchesAndSavesTheFlagsThroughItsHelper()
+        {
+            using (var dialogs = new Dialogs())
+            {
+                bool clicked = false;
+                var form = new FrmBranchDownData(OpenToolType.Wechat);
+                dialogs.Answer = f =>
+                {
+                    if (f == form && !clicked)
+                    {
+                        clicked = true;
+                        f.BeginInvoke(new MethodInvoker(((Button)f.Controls["btn_enter"]).PerformClick));
+                        return DialogResult.None;
+                    }
+                    return f == form && dialogs.Seen.Count(s => s.StartsWith("MessageBoxForm")) < 2 ? DialogResult.None : DialogResult.Cancel;
+                };
+                form.ShowDialog();
+                Assert.StartsWith("MessageBoxForm:获取", dialogs.Seen[0]); // the branch list needs the database
+                Assert.DoesNotContain(dialogs.Seen, s => s.EndsWith("设置成功！"));
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+            }
+        }
     }
 }
