@@ -87,7 +87,11 @@ namespace Tests.ConsoleTiles
         {
             using (var dialogs = new Dialogs())
             {
-                IFunction daysum = Handler(new UFuncationButton { OpenToolType = OpenToolType.DaysumBak });
+                var tile = new UFuncationButton { Checked = false, OpenToolType = OpenToolType.DaysumBak };
+                Assert.False(tile.Controls["btn_close"].Enabled); // an off function offers no close
+                tile.Checked = true;
+                Assert.True(tile.Controls["btn_close"].Enabled && tile.Controls["btn_test"].Enabled);
+                IFunction daysum = Handler(tile);
                 IFunction integral = Handler(new UFuncationButton { OpenToolType = OpenToolType.IntegralPay });
                 string msg = "";
 

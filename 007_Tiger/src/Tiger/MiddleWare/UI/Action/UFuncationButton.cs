@@ -208,8 +208,8 @@ namespace Tiger.MiddleWare.UI.Action
             get { return lb_state.Text == "已开启"; }
             set
             {
-                // Turning the state off disables the close and test buttons, but turning it on
-                // only changes the text, so those buttons stay disabled until the tile is rebuilt.
+                // Turning the state off disables the close and test buttons; turning it on
+                // enables them again.
                 if (value == false)
                 {
                     btn_close.Enabled = false;
@@ -218,6 +218,8 @@ namespace Tiger.MiddleWare.UI.Action
                 }
                 else
                 {
+                    btn_close.Enabled = true;
+                    btn_test.Enabled = true;
                     lb_state.Text = "已开启";
                 }
             }
