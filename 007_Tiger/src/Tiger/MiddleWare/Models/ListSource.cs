@@ -18,5 +18,14 @@ namespace Tiger.MiddleWare.Models
         public string Value { get; set; }
 
         public string ID { get; set; }
+
+        /// <summary>
+        /// 显示名（下拉框 DisplayMember 用的各种写法）
+        /// </summary>
+        public string key { get { return Name; } }
+
+        public string Display { get { return Name; } }
+
+        public string Lable { get { return Name; } }
     }
 }
