@@ -26,30 +26,47 @@ namespace Tests.ConsoleTiles
             return (Control)typeof(FunctionBase).GetField("OpenTab", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(function);
         }
 
+        static System.Collections.Generic.IEnumerable<Button> Buttons(Control control)
+        {
+            foreach (Control c in control.Controls)
+            {
+                if (c is Button)
+                {
+                    yield return (Button)c;
+                }
+                foreach (Button b in Buttons(c))
+                {
+                    yield return b;
+                }
+            }
+        }
+
         [Theory]
-        [InlineData(OpenToolType.Tigerpay, "TigerPayFunction", "panel1", "UBaseSet")]
-        [InlineData(OpenToolType.Alipay, "AlipayFunction", "pan_content", "UBaseSet2")]
-        [InlineData(OpenToolType.Bestpay, "BestFunction", "pan_center", "UBaseSet")]
-        [InlineData(OpenToolType.Yunpay, "YunPayFunction", "panel_Context", "UBaseSet")]
-        [InlineData(OpenToolType.Umpay, "UMpayFunction", "pnl__content", "UMPaySet")]
-        [InlineData(OpenToolType.Wechat, "WechatFunction", "panelUserControl", "UBaseSet")]
-        [InlineData(OpenToolType.Okpay, "OkPayFunction", "content", "OkPaySet")]
-        [InlineData(OpenToolType.Invoice, "BaseFunction", "Main", "UBaseSet")]
-        [InlineData(OpenToolType.Omc, "OMCFunction", "container", "OMCSet")]
-        [InlineData(OpenToolType.App, "MoblieAppFunction", "pnl_container", "MoblieAppSet")]
-        [InlineData(OpenToolType.Supplierquery, "SupplierQueryFunction", "panel2", "UBaseSet")]
-        [InlineData(OpenToolType.Mbanklimkautobuy, "TigerMobilePayFunction", "panelMainContent", "UBagsSet")]
-        [InlineData(OpenToolType.Autobuy, "TigerSelfPayFunction", "pnlMain", "UBagsSet")]
-        [InlineData(OpenToolType.Alipayscanbuy, "ScanCodeBuyFunction", "FrmBusinessAll", "UBaseSet")]
-        [InlineData(OpenToolType.Wechatscanbuy, "ScanCodeBuyFunction", "UScanCodeBuyer", "UBaseSet")]
-        [InlineData(OpenToolType.Mbanklimk, "MobileAssistantFunction", "pnMain", "UBaseSet")]
-        [InlineData(OpenToolType.NaHuaSuan, "NHSFunction", "panel2", "UBaseSet")]
-        [InlineData(OpenToolType.DaysumBak, "DaysumBakFunction", "plMain", "UBaseSet")]
-        // licence gates: the tab closes before its first screen
-        [InlineData(OpenToolType.Lqb, "LQBFunction", "panel_main", null)]
-        [InlineData(OpenToolType.Prize, "PrizeFunction", "tabControl", null)]
-        [InlineData(OpenToolType.Integralpay, "IntegralPayFunction", "panel1", null)]
-        public void Tile_BuildsItsFunction_AndItsTabOpensItsFirstScreenInTheOptionWindow(OpenToolType type, string function, string panel, string screen)
+        [InlineData(OpenToolType.Tigerpay, "TigerPayFunction", "panel1", "UBaseSet", null)]
+        [InlineData(OpenToolType.Alipay, "AlipayFunction", "pan_content", "UBaseSet2,UFQSellerSet", null)]
+        [InlineData(OpenToolType.Alipay, "AlipayFunction", "pan_content", "UBaseSet,UFQSellerSet,UQueryShop", "rbtn_checkkoubei")]
+        [InlineData(OpenToolType.Bestpay, "BestFunction", "pan_center", "UBaseSet", null)]
+        [InlineData(OpenToolType.Bestpay, "BestFunction", "pan_center", "UBase2Set", "rbn_best2pay")]
+        [InlineData(OpenToolType.Yunpay, "YunPayFunction", "panel_Context", "UBaseSet", null)]
+        [InlineData(OpenToolType.Umpay, "UMpayFunction", "pnl__content", "UMPaySet", null)]
+        [InlineData(OpenToolType.Wechat, "WechatFunction", "panelUserControl", "UBaseSet", null)]
+        [InlineData(OpenToolType.Okpay, "OkPayFunction", "content", "OkPaySet", null)]
+        [InlineData(OpenToolType.Invoice, "BaseFunction", "Main", "UBaseSet,UItemTaxSet", null)]
+        [InlineData(OpenToolType.Omc, "OMCFunction", "container", "OMCSet", null)]
+        [InlineData(OpenToolType.App, "MoblieAppFunction", "pnl_container", "MoblieAppSet", null)]
+        [InlineData(OpenToolType.Supplierquery, "SupplierQueryFunction", "panel2", "UBaseSet", null)]
+        [InlineData(OpenToolType.Mbanklimkautobuy, "TigerMobilePayFunction", "panelMainContent", "UBagsSet,UBaseSet1,UDeviceBind,UVipInitSet", null)]
+        [InlineData(OpenToolType.Autobuy, "TigerSelfPayFunction", "pnlMain", "UBagsSet,UBanner,UBaseSet,UVipInitSet", null)]
+        [InlineData(OpenToolType.Alipayscanbuy, "ScanCodeBuyFunction", "FrmBusinessAll", "UBaseSet", null)]
+        [InlineData(OpenToolType.Wechatscanbuy, "ScanCodeBuyFunction", "UScanCodeBuyer", "UBaseSet,UVipInitSet", null)]
+        [InlineData(OpenToolType.Mbanklimk, "MobileAssistantFunction", "pnMain", "UBaseSet", null)]
+        [InlineData(OpenToolType.NaHuaSuan, "NHSFunction", "panel2", "UBaseSet", null)]
+        [InlineData(OpenToolType.DaysumBak, "DaysumBakFunction", "plMain", "UBaseSet", null)]
+        // licence gates: the tab closes before any screen
+        [InlineData(OpenToolType.Lqb, "LQBFunction", "panel_main", "", null)]
+        [InlineData(OpenToolType.Prize, "PrizeFunction", "tabControl", "", null)]
+        [InlineData(OpenToolType.Integralpay, "IntegralPayFunction", "panel1", "", null)]
+        public void Tile_BuildsItsFunction_AndItsTabOpensEachScreenInTheOptionWindow(OpenToolType type, string function, string panel, string screens, string choice)
         {
             using (var dialogs = new Dialogs())
             {
@@ -58,27 +75,37 @@ namespace Tests.ConsoleTiles
                 Assert.Equal(function, handler.GetType().Name);
                 Assert.False(tile.Checked); // no option holds a value without the database
 
+                Control tab = Tab(handler);
                 string shown = null;
-                var form = new FrmOpenOption(Tab(handler), "", tile.Title);
+                var form = new FrmOpenOption(tab, "", tile.Title);
                 form.Shown += (s, e) =>
                 {
                     Panel content = form.Controls.OfType<Panel>().Single(p => p.Name == panel);
-                    if (content.Controls.Count == 0 && screen != null)
+                    if (screens != "")
                     {
-                        // tabs without a Load handler open their first screen from the first button
-                        ((Button)(Tab(handler).Controls["btn_base"] ?? Tab(handler).Controls["base"]))?.PerformClick();
+                        // every button of the tab but the description pages
+                        foreach (Button b in Buttons(tab).Where(b => b.Visible && !b.Name.Contains("desc") && b.Name != "button1").ToList())
+                        {
+                            b.PerformClick();
+                        }
                     }
-                    shown = content.Controls.Cast<Control>().Select(c => c.GetType().Name).FirstOrDefault() ?? "";
+                    shown = string.Join(",", content.Controls.Cast<Control>().Select(c => c.GetType().Name).OrderBy(n => n, StringComparer.Ordinal));
                 };
-                dialogs.Answer = f => f == form && shown == null ? DialogResult.None : DialogResult.OK;
-                form.ShowDialog();
-                if (screen == null)
+                dialogs.Answer = f =>
                 {
-                    Assert.Equal("", shown); // the gate closes the window without a screen
-                    Assert.StartsWith("MessageBoxForm:", dialogs.Seen[0]);
-                    return;
+                    if (choice != null && f.Controls.Find(choice, true).Length == 1)
+                    {
+                        ((RadioButton)f.Controls.Find(choice, true)[0]).Checked = true;
+                        ((Button)f.Controls.Find("btn_enter", true)[0]).PerformClick();
+                    }
+                    return f == form && shown == null ? DialogResult.None : DialogResult.OK;
+                };
+                form.ShowDialog();
+                Assert.Equal(screens, shown);
+                if (screens == "")
+                {
+                    Assert.StartsWith("MessageBoxForm:", dialogs.Seen[0]); // the gate's refusal
                 }
-                Assert.Equal(screen, shown);
             }
         }
 
