@@ -1,26 +1,5 @@
 using System.Text;
 
-namespace Tiger.MiddleWare.Models.OpenToolInfo
-{
-    /// <summary>
-    /// 纳华算支付参数(系统参数 NaHuaSuan*)
-    /// </summary>
-    public class NaHuaSuanSettingInfo
-    {
-        public string MiddleWareUrl;
-        public string BranchMiddleWareUrl;
-        public string MerchantId;
-        public string Key;
-        public string ShopID;
-        public string ShopName;
-        public string ShopKey;
-        public string SyncUrl;
-        public string Version;
-        public string MainUrl;
-        public Encoding Encoding;
-    }
-}
-
 namespace Tiger.MiddleWare.Service.BLL.NaHuaSuan
 {
     /// <summary>纳华算订单的支付状态</summary>

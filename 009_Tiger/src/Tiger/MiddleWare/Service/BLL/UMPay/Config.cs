@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using Tiger.MiddleWare.Business;
+using Tiger.MiddleWare.Models.OpenToolInfo;
 
 namespace Tiger.MiddleWare.Service.BLL.UMPay
 {
@@ -15,7 +16,7 @@ namespace Tiger.MiddleWare.Service.BLL.UMPay
 
         static Config()
         {
-            _UMPaySettingInfo = new UMPaySettingInfo();
+            _UMPaySettingInfo = new UMPaySettingInfo { Encoding = Encoding.UTF8 };
             try
             {
                 foreach (DataRow dataRow in GlobalHelper._Global.GetDBHelper().ExecuteDataSet("select * from alipay_settings;", null).Tables[0].Rows)
@@ -48,29 +49,5 @@ namespace Tiger.MiddleWare.Service.BLL.UMPay
                 GlobalHelper._Global.WriterErrorLogToDataBase("UMPay", "联动优势参数读取异常:" + ex.ToString());
             }
         }
-    }
-
-    /// <summary>
-    /// 联动优势(UMPay)参数
-    /// </summary>
-    public class UMPaySettingInfo
-    {
-        public bool IsOpenBranch;
-        public string MiddleWareUrl = "";
-        public string BranchMiddleWareUrl = "";
-        public string MerchantId = "";
-        public string DataKey = "";
-        public string Type = "";
-        public string PrivateKeyPath = "";
-        public string PublicKeyPath = "";
-        public string SubmitOrderPayCode = "";
-        public string QueryOrderCode = "";
-        public string RefundOrderCode = "";
-        public string ReverseOrderCode = "";
-        public string Channel = "";
-        public string MainUrl = "";
-        public string GetDetailUrl = "";
-        public int WaitTime;
-        public Encoding Encoding = Encoding.UTF8;
     }
 }
