@@ -1,0 +1,216 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tiger.MiddleWare.Models.OpenToolInfo;
+using Tiger.MiddleWare.UI.Action;
+using Tiger.MiddleWare.UI.OpenedFunctionCheck;
+using Xunit;
+
+namespace Tests.ConsoleTiles
+{
+    /// <summary>
+    /// The function tiles of the settings window, as FrmSvrSetting's designer places them: open
+    /// (the tab in FrmOpenOption), close (Yes/No, then the helper), test (FrmFunctionTest). There
+    /// is no SQL Server here, so the screens load empty and every save reports the failure.
+    /// </summary>
+    public class TileTests
+    {
+        static IFunction Handler(UFuncationButton tile)
+        {
+            return (IFunction)typeof(UFuncationButton).GetField("FuncationHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tile);
+        }
+
+        static Control Tab(IFunction function)
+        {
+            return (Control)typeof(FunctionBase).GetField("OpenTab", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(function);
+        }
+
+        static System.Collections.Generic.IEnumerable<Button> Buttons(Control control)
+        {
+            foreach (Control c in control.Controls)
+            {
+                if (c is Button)
+                {
+                    yield return (Button)c;
+                }
+                foreach (Button b in Buttons(c))
+                {
+                    yield return b;
+                }
+            }
+        }
+
+        [Theory]
+        [InlineData(OpenToolType.Tigerpay, "TigerPayFunction", "panel1", "UBaseSet", null)]
+        [InlineData(OpenToolType.Alipay, "AlipayFunction", "pan_content", "UBaseSet2,UFQSellerSet", null)]
+        [InlineData(OpenToolType.Alipay, "AlipayFunction", "pan_content", "UBaseSet,UFQSellerSet,UQueryShop", "rbtn_checkkoubei")]
+        [InlineData(OpenToolType.Bestpay, "BestFunction", "pan_center", "UBaseSet", null)]
+        [InlineData(OpenToolType.Bestpay, "BestFunction", "pan_center", "UBase2Set", "rbn_best2pay")]
+        [InlineData(OpenToolType.Yunpay, "YunPayFunction", "panel_Context", "UBaseSet", null)]
+        [InlineData(OpenToolType.Umpay, "UMpayFunction", "pnl__content", "UMPaySet", null)]
+        [InlineData(OpenToolType.Wechat, "WechatFunction", "panelUserControl", "UBaseSet", null)]
+        [InlineData(OpenToolType.Okpay, "OkPayFunction", "content", "OkPaySet", null)]
+        [InlineData(OpenToolType.Invoice, "BaseFunction", "Main", "UBaseSet,UItemTaxSet", null)]
+        [InlineData(OpenToolType.Omc, "OMCFunction", "container", "OMCSet", null)]
+        [InlineData(OpenToolType.App, "MoblieAppFunction", "pnl_container", "MoblieAppSet", null)]
+        [InlineData(OpenToolType.Supplierquery, "SupplierQueryFunction", "panel2", "UBaseSet", null)]
+        [InlineData(OpenToolType.Mbanklimkautobuy, "TigerMobilePayFunction", "panelMainContent", "UBagsSet,UBaseSet1,UDeviceBind,UVipInitSet", null)]
+        [InlineData(OpenToolType.Autobuy, "TigerSelfPayFunction", "pnlMain", "UBagsSet,UBanner,UBaseSet,UVipInitSet", null)]
+        [InlineData(OpenToolType.Alipayscanbuy, "ScanCodeBuyFunction", "FrmBusinessAll", "UBaseSet", null)]
+        [InlineData(OpenToolType.Wechatscanbuy, "ScanCodeBuyFunction", "UScanCodeBuyer", "UBaseSet,UVipInitSet", null)]
+        [InlineData(OpenToolType.Mbanklimk, "MobileAssistantFunction", "pnMain", "UBaseSet", null)]
+        [InlineData(OpenToolType.NaHuaSuan, "NHSFunction", "panel2", "UBaseSet", null)]
+        [InlineData(OpenToolType.DaysumBak, "DaysumBakFunction", "plMain", "UBaseSet", null)]
+        // licence gates: the tab closes before any screen
+        [InlineData(OpenToolType.Lqb, "LQBFunction", "panel_main", "", null)]
+        [InlineData(OpenToolType.Prize, "PrizeFunction", "tabControl", "", null)]
+        [InlineData(OpenToolType.Integralpay, "IntegralPayFunction", "panel1", "", null)]
+        public void Tile_BuildsItsFunction_AndItsTabOpensEachScreenInTheOptionWindow(OpenToolType type, string function, string panel, string screens, string choice)
+        {
+            using (var dialogs = new Dialogs())
+            {
+                var tile = new UFuncationButton { Checked = false, Description = "", OpenToolType = type };
+                IFunction handler = Handler(tile);
+                Assert.Equal(function, handler.GetType().Name);
+                Assert.False(tile.Checked); // no option holds a value without the database
+
+                Control tab = Tab(handler);
+                string shown = null;
+                var form = new FrmOpenOption(tab, "", tile.Title);
+                form.Shown += (s, e) =>
+                {
+                    Panel content = form.Controls.OfType<Panel>().Single(p => p.Name == panel);
+                    if (screens != "")
+                    {
+                        // every button of the tab but the description pages
+                        foreach (Button b in Buttons(tab).Where(b => b.Visible && !b.Name.Contains("desc") && b.Name != "button1").ToList())
+                        {
+                            b.PerformClick();
+                        }
+                    }
+                    shown = string.Join(",", content.Controls.Cast<Control>().Select(c => c.GetType().Name).OrderBy(n => n, StringComparer.Ordinal));
+                };
+                dialogs.Answer = f =>
+                {
+                    if (choice != null && f.Controls.Find(choice, true).Length == 1)
+                    {
+                        ((RadioButton)f.Controls.Find(choice, true)[0]).Checked = true;
+                        ((Button)f.Controls.Find("btn_enter", true)[0]).PerformClick();
+                    }
+                    return f == form && shown == null ? DialogResult.None : DialogResult.OK;
+                };
+                form.ShowDialog();
+                Assert.Equal(screens, shown);
+                if (screens == "")
+                {
+                    Assert.StartsWith("MessageBoxForm:", dialogs.Seen[0]); // the gate's refusal
+                }
+            }
+        }
+
+        [Fact]
+        public void Close_AsksFirst_ThenClosesThroughTheHelper_WhichReportsTheMissingDatabase()
+        {
+            using (var dialogs = new Dialogs())
+            {
+                var tile = new UFuncationButton { Checked = false, OpenToolType = OpenToolType.DaysumBak };
+                Assert.False(tile.Controls["btn_close"].Enabled); // an off function offers no close
+                tile.Checked = true;
+                Assert.True(tile.Controls["btn_close"].Enabled && tile.Controls["btn_test"].Enabled);
+                IFunction daysum = Handler(tile);
+                IFunction integral = Handler(new UFuncationButton { OpenToolType = OpenToolType.IntegralPay });
+                string msg = "";
+
+                dialogs.Answer = f => DialogResult.No;
+                Assert.False(daysum.CloseFunction(ref msg));
+                Assert.Equal("", msg);
+
+                dialogs.Answer = f => DialogResult.Yes;
+                Assert.False(daysum.CloseFunction(ref msg));
+                Assert.NotEqual("程序正在关闭...", msg); // the close statement failed, its error is reported
+                Assert.NotEmpty(msg);
+                Assert.False(integral.CloseFunction(ref msg));
+                Assert.Equal("关闭积分支付失败", msg);
+                Assert.Equal(3, dialogs.Seen.Count);
+            }
+        }
+
+        [Fact]
+        public void Test_BestPayGetsItsTestPanel_OtherFunctionsTestTheMiddlewareService()
+        {
+            using (var dialogs = new Dialogs())
+            {
+                string bestPay = null;
+                bool clicked = false;
+                dialogs.Answer = f =>
+                {
+                    if (f is FrmFunctionTest && bestPay == null)
+                    {
+                        bestPay = f.Controls.OfType<UBestPay>().Count().ToString();
+                    }
+                    else if (f is FrmFunctionTest)
+                    {
+                        if (!clicked)
+                        {
+                            clicked = true;
+                            Button test = f.Controls.OfType<Panel>().First().Controls.OfType<Button>().Single();
+                            f.BeginInvoke(new MethodInvoker(test.PerformClick));
+                        }
+                        return dialogs.Seen.Any(s => s.StartsWith("MessageBoxForm")) ? DialogResult.OK : DialogResult.None;
+                    }
+                    return DialogResult.OK;
+                };
+                new FrmFunctionTest(OpenToolType.BestPay, "BestPay").ShowDialog();
+                new FrmFunctionTest(OpenToolType.Wechat, "Wechat").ShowDialog();
+                Assert.Equal("1", bestPay);
+                Assert.Contains(dialogs.Seen, s => s.EndsWith("中间件服务未响应"));
+            }
+        }
+
+        [Fact]
+        public void SettingScreens_SaveThroughTheHelpersAndOptions_AndDoNotReportSuccessWhenTheWriteFails()
+        {
+            using (var dialogs = new Dialogs())
+            {
+                var form = new Form();
+                var prize = new Tiger.MiddleWare.UI.Action.Prize.UBaseSet();
+                var vipInit = new UVipInitSet();
+                form.Controls.Add(prize);
+                form.Controls.Add(vipInit);
+                form.Show();
+                ((Button)prize.Controls["btn_enter"]).PerformClick();
+                ((Button)vipInit.Controls["btn_enter"]).PerformClick();
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                Assert.DoesNotContain(dialogs.Seen, s => s.EndsWith("保存成功"));
+                Assert.Contains(dialogs.Seen, s => s.Contains("调用PrizeSavePrizeSetting是错误"));
+                Assert.Contains(dialogs.Seen, s => s.EndsWith("保存设置失败：VipInitLevel"));
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void BranchDownData_LoadsTheBranchesAndSavesTheFlagsThroughItsHelper()
+        {
+            using (var dialogs = new Dialogs())
+            {
+                bool clicked = false;
+                var form = new FrmBranchDownData(OpenToolType.Wechat);
+                dialogs.Answer = f =>
+                {
+                    if (f == form && !clicked)
+                    {
+                        clicked = true;
+                        f.BeginInvoke(new MethodInvoker(((Button)f.Controls["btn_enter"]).PerformClick));
+                        return DialogResult.None;
+                    }
+                    return f == form && dialogs.Seen.Count(s => s.StartsWith("MessageBoxForm")) < 2 ? DialogResult.None : DialogResult.Cancel;
+                };
+                form.ShowDialog();
+                Assert.StartsWith("MessageBoxForm:获取", dialogs.Seen[0]); // the branch list needs the database
+                Assert.DoesNotContain(dialogs.Seen, s => s.EndsWith("设置成功！"));
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+            }
+        }
+    }
+}
