@@ -79,6 +79,15 @@ namespace Tiger.MiddleWare.Interface
 
         [OperationContract]
         long GetRandPrize(ref string errorMsg, string branchNo, string flowNo, decimal amount, string vipType, decimal payAmount);
+
+        [OperationContract]
+        W82RetMsg SaveCardPay(string accountId, string cardId, System.DateTime payDate, string voucherNo, string branchNo, decimal payAmt, decimal residualAmount, string pwd);
+
+        [OperationContract]
+        W82RetMsg ICRMSaveCardPay(string cardId, string payDate, string voucherNo, string cashierNo, decimal payAmt, string pwd, string[] otherParameters);
+
+        [OperationContract]
+        W82RetMsg EditSaveCardInfo(string columnsNames, string columnsValues, string cardID);
     }
 }
 

@@ -186,7 +186,7 @@ namespace Tiger.MiddleWare.Service
 
             string message = "";
             if (CheckRegister.ApplyUsersMiddleWare(custID, custID, ref message) == true)
-                return SaveCardHelper.SaveCardEditVipCardIntegral(custID, flowNo, cardID, integral);
+                return Service.BLL.VipCardHelper.EditVipCardIntegral(custID, flowNo, cardID, integral);
 
             list = new W82NewRetMsg();
             list.State = false;
