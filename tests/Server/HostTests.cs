@@ -27,6 +27,9 @@ namespace Tests.Server
                 client.Headers[HttpRequestHeader.ContentType] = "text/plain";
                 string reply = client.UploadString(app + "/AppExecute", "{\"OpeType\":\"no_such\",\"OtherData\":\"{}\"}");
                 Assert.Contains("request not found", reply);
+                // OMC 报表只答复 OMC 网页服务器已验证的会话
+                string report = new WebClient().DownloadString(app + "/get_omc_guest_total?type=1&date_period=01&branch_no=&branch_list=&identity=nobody");
+                Assert.Contains("用户信息错误", report);
             }
             finally
             {

@@ -7,6 +7,10 @@ namespace Tiger.MiddleWare.Service
     /// </summary>
     public class DateRange
     {
+        public DateRange()
+        {
+        }
+
         public DateRange(DateTime? start, DateTime? end)
         {
             Start = start;

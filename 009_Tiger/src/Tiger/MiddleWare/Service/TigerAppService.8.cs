@@ -5,6 +5,7 @@ using System.Web.Services;
 using Tiger.Global;
 using Tiger.Utility;
 using Tiger.MiddleWare.Models;
+using MonitoerInfo = Tiger.MiddleWare.Models.MonitoerInfo;
 using System.Data.SqlClient;
 using TigerData.Client.Model;
 
@@ -126,7 +127,7 @@ namespace Tiger.MiddleWare.Service
                 {
                     //连接目标数据库获取结果集并返回
                     calcTimePeriod = CalcDateRnage(date_period);
-                    res = (BLL.Monitoer.MonitoerHelper.GetGuestVIPCompareTotal(type, flag, calcTimePeriod.Start.Value, calcTimePeriod.End.Value, branch_no, branch_list)).ToJson();
+                    res = (BLL.Monitoer.MonitoerHelper.GetGuestVipCompareTotal(type, flag, calcTimePeriod.Start.Value, calcTimePeriod.End.Value, branch_no, branch_list)).ToJson();
                 }
             }
             catch (Exception err)
@@ -321,7 +322,7 @@ namespace Tiger.MiddleWare.Service
                 {
                     //连接目标数据库获取结果集并返回
                     calcTimePeriod = CalcDateRnage(date_period);
-                    res = BLL.Monitoer.MonitoerHelper.GetOnsumeVIPTotal(type, calcTimePeriod.Start.Value.ToString(), calcTimePeriod.End.Value.ToString(), branch_no, branch_list).ToJson();
+                    res = BLL.Monitoer.MonitoerHelper.GetAddVipCount(type, calcTimePeriod.Start.Value.ToString(), calcTimePeriod.End.Value.ToString(), branch_no, branch_list).ToJson();
                 }
 
             }
@@ -363,7 +364,7 @@ namespace Tiger.MiddleWare.Service
                 {
                     //连接目标数据库获取结果集并返回
                     calcTimePeriod = CalcDateRnage(date_period);
-                    res = BLL.Monitoer.MonitoerHelper.GetSaleItemTotal(type, calcTimePeriod.Start.Value.ToString(), calcTimePeriod.End.Value.ToString(), branch_no, branch_list).ToJson();
+                    res = BLL.Monitoer.MonitoerHelper.GetSaleItemTotalTop10(type, calcTimePeriod.Start.Value.ToString(), calcTimePeriod.End.Value.ToString(), branch_no, branch_list).ToJson();
                 }
 
             }
