@@ -88,6 +88,60 @@ namespace Tiger.MiddleWare.Interface
 
         [OperationContract]
         W82RetMsg EditSaveCardInfo(string columnsNames, string columnsValues, string cardID);
+
+        [OperationContract]
+        W82OrderResult YunPaySubmitOrderAndPay(string sheetNO, string subject, decimal sheetAmt, string userBarCode, string branchNo, string terminalID, string payTime, string[] otherParameters);
+
+        [OperationContract]
+        W82QueryResult YunPayQueryOrder(string sheetNo, string payTime, string[] otherParameters);
+
+        [OperationContract]
+        W82CancelResult YunPayCancelOrder(string trandNo, string sheetNo, string payTime, decimal amount, string[] otherParameters);
+
+        [OperationContract]
+        W82RefundResult YunPayRefundOrder(string trandNo, string sheetNo, string payTime, decimal amount, string[] otherParameters);
+
+        [OperationContract]
+        W82OrderResult Wechat2SubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string branchNo, string terminalID, string[] otherParameters);
+
+        [OperationContract]
+        W82OrderResult Wechat3SubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string branchNo, string terminalID, string itemInfo);
+
+        [OperationContract]
+        W82OrderResult OKSubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string branchNo, string terminalID, string[] otherParameters);
+
+        [OperationContract]
+        W82PartialOrderResult Wechat1SubmitPartialOrdery(string sheetNO, string subject, decimal sheetAmt, string branchNo, string terminalID, string[] otherParameters);
+
+        [OperationContract]
+        W82PartialOrderResult Wechat2SubmitPartialOrdery(string sheetNO, string subject, decimal sheetAmt, string branchNo, string terminalID, string itemInfo);
+
+        [OperationContract]
+        W82RefundResult Wechat1RefundOrder2(string wechatTradeNo, string tigerPaySheetNo, string tigerRefundSheetNo, decimal sheetAmount, decimal refundAmount);
+
+        [OperationContract]
+        W82QueryResult Wechat1QueryRefundOrder(string wechatRefundTrandNo, string wechatTrandNo, string tigerPaySheetNO, string tigerRefundSheetNo);
+
+        [OperationContract]
+        W82RefundResult Alipay2RefundOrder2(string alypayTradeNo, string tigerPaySheetNo, string tigerRefundSheetNo, decimal amount);
+
+        [OperationContract]
+        W82QueryResult Alipay2QueryRefundOrder(string alypayTradeNo, string tigerPaySheetNo, string tigerRefundSheetNo);
+
+        [OperationContract]
+        W82CancelResult Wechat1CancelOrder(string trandNo, string sheetNo);
+
+        [OperationContract]
+        W82RefundResult Wechat1RefundOrder(string trandNo, string sheetNo, decimal amount);
+
+        [OperationContract]
+        W82RefundResult Alipay2RefundOrder(string trandNo, string sheetNo, decimal amount);
+
+        [OperationContract]
+        W82OrderResult Wechat1SubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string branchNo, string terminalID);
+
+        [OperationContract]
+        W82QueryResult Wechat1QueryOrder(string trandNo, string sheetNo);
     }
 }
 

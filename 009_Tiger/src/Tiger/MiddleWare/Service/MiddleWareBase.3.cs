@@ -413,7 +413,7 @@ namespace Tiger.MiddleWare.Service
             }
             // Missing user rights (not registered) are refused with the same State 99 and text as
             // the upgrade case, so callers cannot tell the two apart from the result.
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 W82OrderResult.State = 99;
                 W82OrderResult.Desc = TigerNumberMiddleWare.Current.OKSubmitOrderAndPay;

@@ -35,7 +35,7 @@ namespace Tiger.MiddleWare.Service
             }
 
             //given fake status request 
-            if (CheckRegister.UserRights == UserStatus.GivenFalseStatusRequest)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 result.State = 99;
                 result.Desc = "W82_GivenFalseStatusRequest";
