@@ -29,9 +29,8 @@ namespace Tiger.MiddleWare.Service
 				result.Desc = WStrConstant.MustUpGradeTips;
 				return result;
 			}
-			// Both the Multi and the OverRegister licence types are refused with the same message.
-			// Any other RegisterType value passes this gate.
-			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
+			// A server without user rights (unregistered) is refused.
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				result = new Tiger.Alipay.Trade.W82QueryResult();
 				result.State = 99;
@@ -60,7 +59,7 @@ namespace Tiger.MiddleWare.Service
 				result.Message = WStrConstant.MustUpGradeTips;
 				return result;
 			}
-			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				result = new Tiger.MiddleWare.Models.W82ZYLoginUser();
 				result.State = false;
@@ -88,7 +87,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.MustUpGradeTips;
 				return result;
 			}
-			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				result = default(W82RetMsg);
 				result.State = false;
@@ -116,7 +115,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.MustUpGradeTips;
 				return result;
 			}
-			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				result = default(W82RetMsg);
 				result.State = false;
@@ -146,7 +145,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.MustUpGradeTips;
 				return result;
 			}
-			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				result = default(W82RetMsg);
 				result.State = false;
@@ -174,7 +173,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.MustUpGradeTips;
 				return result;
 			}
-			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				result = default(W82RetMsg);
 				result.State = false;
@@ -201,7 +200,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.MustUpGradeTips;
 				return result;
 			}
-			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				result = default(W82RetMsg);
 				result.State = false;
@@ -229,7 +228,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.MustUpGradeTips;
 				return result;
 			}
-			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				result = default(W82RetMsg);
 				result.State = false;
@@ -257,7 +256,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.MustUpGradeTips;
 				return result;
 			}
-			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				result = default(W82RetMsg);
 				result.State = false;
@@ -285,7 +284,7 @@ namespace Tiger.MiddleWare.Service
 				result.Msg = WStrConstant.MustUpGradeTips;
 				return result;
 			}
-			if (CheckRegister.UserRights == RegisterType.Multi || CheckRegister.UserRights == RegisterType.OverRegister)
+			if (!CheckRegister.UserRights.HasRights())
 			{
 				result = default(W82RetMsg);
 				result.State = false;
