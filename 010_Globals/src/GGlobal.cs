@@ -3,7 +3,7 @@ namespace Globals
     /// <summary>
     /// 控制台用到的全局常量
     /// </summary>
-    internal static class GGlobal
+    public static class GGlobal
     {
         /// <summary>
         /// 服务状态地址（{0} 为服务端口）：服务端 App 服务的 OpenState，服务开着时答 true
