@@ -14,17 +14,17 @@ namespace Tests.Server
         [Fact]
         public void AppHostOpensAndHandsAppRequestsToTheClientService()
         {
-            // 与 MiddleWareController.delopyWCF 相同：单例实例、类本身为契约、WebHttp（多参数操作按 Wrapped）
+            // 与 MiddleWareController.delopyWCF 相同：单例实例、类本身为契约、WebHttp（多参数操作按 Wrapped，json 按原始流）
             Uri app = new Uri(string.Format("http://localhost:{0}/MiddleWare/AppService", UpgradeServiceTests.FreePort()));
             ServiceHost host = new ServiceHost(new TigerAppService(), app);
-            host.AddServiceEndpoint(typeof(TigerAppService), new WebHttpBinding() { TransferMode = TransferMode.Streamed }, app).Behaviors.Add(new WebHttpBehavior() { DefaultBodyStyle = WebMessageBodyStyle.Wrapped });
+            host.AddServiceEndpoint(typeof(TigerAppService), new WebHttpBinding() { TransferMode = TransferMode.Streamed, ContentTypeMapper = new RawContentTypeMapper() }, app).Behaviors.Add(new WebHttpBehavior() { DefaultBodyStyle = WebMessageBodyStyle.Wrapped });
             host.Open();
             try
             {
                 WebClient client = new WebClient();
                 Assert.Equal("true", client.DownloadString(app + "/OpenState"));
-                // 原始流参数：以纯文本提交（Mono 的 WCF 对 application/json 会尝试反序列化为 Stream）
-                client.Headers[HttpRequestHeader.ContentType] = "text/plain";
+                // App 以 application/json 提交到原始流参数的操作
+                client.Headers[HttpRequestHeader.ContentType] = "application/json; charset=utf-8";
                 string reply = client.UploadString(app + "/AppExecute", "{\"OpeType\":\"no_such\",\"OtherData\":\"{}\"}");
                 Assert.Contains("request not found", reply);
                 // OMC 报表只答复 OMC 网页服务器已验证的会话

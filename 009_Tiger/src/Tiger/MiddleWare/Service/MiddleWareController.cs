@@ -241,6 +241,7 @@ namespace Tiger.MiddleWare.Service
                 smsMutiDataBinding.ReceiveTimeout = TimeSpan.FromMinutes(3);
                 smsMutiDataBinding.SendTimeout = TimeSpan.FromMinutes(3);
                 smsMutiDataBinding.TransferMode = TransferMode.Streamed;
+                smsMutiDataBinding.ContentTypeMapper = new RawContentTypeMapper();
                 // WebHttpBehavior turns this endpoint into a plain HTTP/REST endpoint rather than
                 // a SOAP endpoint.
                 this.AppsvrHost.AddServiceEndpoint(typeof(TigerAppService), smsMutiDataBinding, new Uri(string.Format("http://localhost:{0}/MiddleWare/AppService", GlobalHelper._Global._MiddleWareArgs.Port))).Behaviors.Add(new System.ServiceModel.Description.WebHttpBehavior() { DefaultBodyStyle = System.ServiceModel.Web.WebMessageBodyStyle.Wrapped });
