@@ -369,7 +369,7 @@ namespace Tiger.MiddleWare.Service
 
                 if (GlobalHelper._Global.GetPackageInfo(appKey, DateTime.UtcNow.Ticks.ToString("X"), ref packageInfo).State && !string.IsNullOrEmpty(packageInfo.Version))
                 {
-                    resultValue = JsonConvert.SerializeObject(new { Version = packageInfo.Version, TaskID = packageInfo.TaskID, Message = "" });
+                    resultValue = JsonConvert.SerializeObject(new { Version = packageInfo.Version, TaskID = packageInfo.Guid, Message = "" });
                 }
                 else
                 {
