@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Tiger.NewHandler.Handler
 {
     /// <summary>
@@ -9,6 +11,21 @@ namespace Tiger.NewHandler.Handler
         public static bool TigerSelfPosCardPay(string buyerID, string payTime, string terminalId, string productId, decimal cash, decimal amountPayable, string partyID, ref string cardMsg, ref decimal balance)
         {
             cardMsg = "会员卡支付未开通";
+            return false;
+        }
+
+        /// <summary>
+        /// 网联会员开通后绑定/新建本店会员：源码中没有实现，只在网联平台（替身，总是拒绝）开通成功后才会调用；按失败答复。
+        /// </summary>
+        public static bool TigerAppBindVipInfo(string customNumber, Dictionary<string, string> beginNos, ref string strMsg)
+        {
+            strMsg = "会员绑定未开通";
+            return false;
+        }
+
+        public static bool TigerAppCreateVipInfo(string phone, string customIDs, ref string strMsg)
+        {
+            strMsg = "会员新建未开通";
             return false;
         }
     }

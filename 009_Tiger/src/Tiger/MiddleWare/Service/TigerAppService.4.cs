@@ -16,6 +16,7 @@ using System.ServiceModel.Activation;
 using ICSharpCode.SharpZipLib.GZip;
 using Tiger.Alipay.Trade;
 using Tiger.NewHandler.Handler;
+using Tiger.MiddleWare.Service.Common;
 
 namespace Tiger.MiddleWare.Service
 {
@@ -86,7 +87,7 @@ namespace Tiger.MiddleWare.Service
                     //支付宝查询退款
                     if (payWay == "Alipay")
                     {
-                        refundQueryResult = SubmitOrderAndPayHelper.AlipayQueryRefundOrder(customNumber, refundNo, orderNo);
+                        refundQueryResult = Tiger.MiddleWare.Service.BLL.Alipay.SubmitOrderAndPayHelper.AlipayQueryRefundOrder(customNumber, refundNo, orderNo);
                     }
 
                     else
