@@ -12,6 +12,7 @@ using System.ServiceModel.Activation;
 using Tiger.MiddleWare.Models;
 using System.ServiceModel.Web;
 using Tiger.App.Service;
+using TigerData.ClientModels;
 
 namespace Tiger.MiddleWare.Service
 {
