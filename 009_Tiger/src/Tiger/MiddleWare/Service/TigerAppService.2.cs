@@ -39,7 +39,7 @@ namespace Tiger.MiddleWare.Service
                 var str = sr.ReadToEnd();              
                 sr.Dispose();
 
-                var jsonStr = JsonConvert.DeserializeObject<NameValueCollection>(str);
+                var jsonStr = ReadJsonParameters(str);
                 var spType = (string)jsonStr["spType"];
                 var notifyUrl = (string)jsonStr["notifyUrl"];
                 var productId = (string)jsonStr["productID"];

@@ -149,7 +149,7 @@ namespace Tiger.MiddleWare.Service
             receiveStr = reader.ReadToEnd();
             reader.Close();
 
-            _data = JsonConvert.DeserializeObject<NameValueCollection>(receiveStr);
+            _data = ReadJsonParameters(receiveStr);
 
             if (_data.AllKeys.Contains("app_id")) { app_id = _data["app_id"]; } else { app_id = ""; }
             if (_data.AllKeys.Contains("function")) { function = _data["function"]; } else { function = ""; }
@@ -187,7 +187,7 @@ namespace Tiger.MiddleWare.Service
             receiveStr = reader.ReadToEnd();
             reader.Close();
 
-            _data = JsonConvert.DeserializeObject<NameValueCollection>(receiveStr);
+            _data = ReadJsonParameters(receiveStr);
 
             if (_data.AllKeys.Contains("app_id")) { app_id = _data["app_id"]; } else { app_id = ""; }
             if (_data.AllKeys.Contains("function")) { function = _data["function"]; } else { function = ""; }
@@ -225,7 +225,7 @@ namespace Tiger.MiddleWare.Service
             receiveStr = reader.ReadToEnd();
             reader.Close();
 
-            _data = JsonConvert.DeserializeObject<NameValueCollection>(receiveStr);
+            _data = ReadJsonParameters(receiveStr);
 
             if (_data.AllKeys.Contains("app_id")) { app_id = _data["app_id"]; } else { app_id = ""; }
             if (_data.AllKeys.Contains("function")) { function = _data["function"]; } else { function = ""; }
