@@ -29,7 +29,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(Method = "POST", UriTemplate = "TigerAppReGetItemPrice", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        string TigerAppReGetItemPrice(System.IO.Stream stream)
+        public string TigerAppReGetItemPrice(System.IO.Stream stream)
         {
             string rs = "";
             try
@@ -118,7 +118,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(Method = "POST", UriTemplate = "TigerAppInit", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        string TigerAppInit(System.IO.Stream stream)
+        public string TigerAppInit(System.IO.Stream stream)
         {
             string rs = "";
             try
@@ -160,7 +160,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(Method = "POST", UriTemplate = "TigerAppAddPayFlow", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        string TigerAppAddPayFlow(System.IO.Stream stream)
+        public string TigerAppAddPayFlow(System.IO.Stream stream)
         {
             string rs = "";
             try
@@ -200,7 +200,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(Method = "POST", UriTemplate = "TigerAppSmileInit", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        string TigerAppSmileInit(System.IO.Stream stream)
+        public string TigerAppSmileInit(System.IO.Stream stream)
         {
             string rs = "";
             try
@@ -239,7 +239,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(Method = "POST", UriTemplate = "TigerAppGetPaymentDesc", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
-        string TigerAppGetPaymentDesc(System.IO.Stream stream)
+        public string TigerAppGetPaymentDesc(System.IO.Stream stream)
         {
             string rs = "";
 

@@ -38,7 +38,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(UriTemplate = "TigerAppGetItem", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [OperationContract]
-        string TigerAppGetItem(System.IO.Stream stream)
+        public string TigerAppGetItem(System.IO.Stream stream)
         {
             #region "GetItem"
             NameValueCollection requestParm = null;
@@ -136,7 +136,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(UriTemplate = "TigerAppGetItemPrice", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [OperationContract]
-        string TigerAppGetItemPrice(System.IO.Stream stream)
+        public string TigerAppGetItemPrice(System.IO.Stream stream)
         {
             #region "GetItemPrice"
             NameValueCollection requestParm = null;

@@ -37,7 +37,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "TigerAppRefundQuery", ResponseFormat = WebMessageFormat.Json, RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string TigerAppRefundQuery(Stream stream)
+        public string TigerAppRefundQuery(Stream stream)
         {
             string strResult = "";
             try
@@ -129,7 +129,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "TigerAppGetVipInfo", ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string TigerAppGetVipInfo(Stream stream)
+        public string TigerAppGetVipInfo(Stream stream)
         {
             string jsonString = "";
             string strResult = "";
@@ -166,7 +166,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "TigerAppEnableVipInfo", ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string TigerAppEnableVipInfo(Stream stream)
+        public string TigerAppEnableVipInfo(Stream stream)
         {
             string jsonString = "";
             string strResult = "";
@@ -249,7 +249,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "TigerAppGetSaveCardInfo", ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string TigerAppGetSaveCardInfo(Stream stream)
+        public string TigerAppGetSaveCardInfo(Stream stream)
         {
             string jsonString = "";
             string strResult = "";
@@ -283,7 +283,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "TigerAppGetItemBags", ResponseFormat = WebMessageFormat.Json, RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare)]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private string TigerAppGetItemBags(Stream stream)
+        public string TigerAppGetItemBags(Stream stream)
         {
             string strResult = "";
             try

@@ -37,7 +37,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContractAttribute]
         [WebInvoke(UriTemplate = "TigerAppWechatfaceInit", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        string TigerAppWechatfaceInit(Stream stream)
+        public string TigerAppWechatfaceInit(Stream stream)
         {
             string postData;
 
@@ -80,7 +80,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContractAttribute]
         [WebInvoke(UriTemplate = "TigerAppGetMiddleWareVersion", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        string TigerAppGetMiddleWareVersion(Stream stream)
+        public string TigerAppGetMiddleWareVersion(Stream stream)
         {
             if (Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyFileVersionAttribute), false).Length > 0)
             {
@@ -98,7 +98,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [WebInvoke(UriTemplate = "TigerAppWechatfaceReport", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        string TigerAppWechatfaceReport(Stream stream)
+        public string TigerAppWechatfaceReport(Stream stream)
         {
             string postData;
 
@@ -150,7 +150,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [WebInvoke(UriTemplate = "TigerAppGetOrderDetails", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        string TigerAppGetOrderDetails(Stream stream)
+        public string TigerAppGetOrderDetails(Stream stream)
         {
             string postData;
 
@@ -188,7 +188,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [WebInvoke(UriTemplate = "TigerAppGetLoginUser", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        string TigerAppGetLoginUser(Stream stream)
+        public string TigerAppGetLoginUser(Stream stream)
         {
             //返回值
             string resultValue = "";
@@ -253,7 +253,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [WebInvoke(UriTemplate = "TigerAppGetBanner", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        string TigerAppGetBanner(Stream stream)
+        public string TigerAppGetBanner(Stream stream)
         {
 
             //返回值
@@ -303,7 +303,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [WebInvoke(UriTemplate = "TigerAppGetIsCheckItem", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        string TigerAppGetIsCheckItem(Stream stream)
+        public string TigerAppGetIsCheckItem(Stream stream)
         {
             //返回值
             string resultValue = "";
@@ -347,7 +347,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [WebInvoke(UriTemplate = "GetNewPackageInfo", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        string GetNewPackageInfo(Stream stream)
+        public string GetNewPackageInfo(Stream stream)
         {
             //返回值
             string resultValue = "";

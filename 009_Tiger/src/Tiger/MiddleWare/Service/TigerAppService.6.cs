@@ -24,7 +24,7 @@ namespace Tiger.MiddleWare.Service
         /// </summary>
         [OperationContract, WebInvoke(BodyStyle = WebMessageBodyStyle.Bare,
             ResponseFormat = WebMessageFormat.Json, Method = "GET", UriTemplate = "GetNewPackageContent?packageGuid={packageGuid}"), MethodImpl(MethodImplOptions.NoInlining)]
-        private Stream GetNewPackageContent(string packageGuid)
+        public Stream GetNewPackageContent(string packageGuid)
         {
             try
             {
@@ -45,7 +45,7 @@ namespace Tiger.MiddleWare.Service
         /// 记录日志
         /// </summary>
         [OperationContract, WebInvoke(UriTemplate = "TigerAppWriteErrLog", Method = "POST", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json), MethodImpl(MethodImplOptions.NoInlining)]
-        private void TigerAppWriteErrLog(Stream stream)
+        public void TigerAppWriteErrLog(Stream stream)
         {
             try
             {
@@ -71,7 +71,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns>查询结果</returns>
         [OperationContract, WebInvoke(BodyStyle = WebMessageBodyStyle.Bare,
             ResponseFormat = WebMessageFormat.Json, Method = "POST", UriTemplate = "TigerAppSheetEdit", RequestFormat = WebMessageFormat.Json), MethodImpl(MethodImplOptions.NoInlining)]
-        private string TigerAppSheetEdit(Stream stream)
+        public string TigerAppSheetEdit(Stream stream)
         {
             string result = "";
             try
@@ -108,7 +108,7 @@ namespace Tiger.MiddleWare.Service
         /// <param name="stream">参数</param>
         /// <returns>审批结果</returns>
         [OperationContract, WebInvoke(BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json, Method = "POST", UriTemplate = "TigerAppSheetApprove", RequestFormat = WebMessageFormat.Json), MethodImpl(MethodImplOptions.NoInlining)]
-        private string TigerAppSheetApprove(Stream stream)
+        public string TigerAppSheetApprove(Stream stream)
         {
             string result = "";
             try
@@ -140,7 +140,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns>查询结果</returns>
         [OperationContract, WebInvoke(BodyStyle = WebMessageBodyStyle.Bare,
             ResponseFormat = WebMessageFormat.Json, Method = "POST", UriTemplate = "TigerAppSheetQuery", RequestFormat = WebMessageFormat.Json), MethodImpl(MethodImplOptions.NoInlining)]
-        private string TigerAppSheetQuery(System.IO.Stream stream)
+        public string TigerAppSheetQuery(System.IO.Stream stream)
         {
             string result = "";
             try
@@ -176,7 +176,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns>查询结果</returns>
         [OperationContract, WebInvoke(BodyStyle = WebMessageBodyStyle.Bare,
             ResponseFormat = WebMessageFormat.Json, Method = "POST", UriTemplate = "TigerAppSheetDetailQuery", RequestFormat = WebMessageFormat.Json), MethodImpl(MethodImplOptions.NoInlining)]
-        private string TigerAppSheetDetailQuery(Stream stream)
+        public string TigerAppSheetDetailQuery(Stream stream)
         {
             string result = "";
             try
@@ -206,7 +206,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns>查询结果</returns>
         [OperationContract, WebInvoke(BodyStyle = WebMessageBodyStyle.Bare,
             ResponseFormat = WebMessageFormat.Json, Method = "POST", UriTemplate = "TigerAppSheetItemQuery", RequestFormat = WebMessageFormat.Json), MethodImpl(MethodImplOptions.NoInlining)]
-        private string TigerAppSheetItemQuery(Stream stream)
+        public string TigerAppSheetItemQuery(Stream stream)
         {
             string result = "";
             try
@@ -238,7 +238,7 @@ namespace Tiger.MiddleWare.Service
         /// <param name="stream">参数</param>
         /// <returns>查询结果</returns>
         [OperationContract, WebInvoke(UriTemplate = "CheckOfflineDevice", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json), MethodImpl(MethodImplOptions.NoInlining)]
-        private string CheckOfflineDevice(System.IO.Stream stream)
+        public string CheckOfflineDevice(System.IO.Stream stream)
         {
             ResultInfo ri;
 
@@ -273,7 +273,7 @@ namespace Tiger.MiddleWare.Service
         /// <param name="stream">参数</param>
         /// <returns>查询结果</returns>
         [OperationContract, WebInvoke(UriTemplate = "GetOfflineDevice", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json), MethodImpl(MethodImplOptions.NoInlining)]
-        private string GetOfflineDevice(Stream stream)
+        public string GetOfflineDevice(Stream stream)
         {
             try
             {

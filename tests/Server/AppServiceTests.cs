@@ -1,0 +1,35 @@
+using System;
+using System.Net;
+using System.ServiceModel;
+using System.ServiceModel.Description;
+using System.ServiceModel.Web;
+using Tiger.MiddleWare.Service;
+using Xunit;
+
+namespace Tests.Server
+{
+    public class AppServiceTests
+    {
+        [Fact]
+        public void AppPaymentDescriptionListsTheRequestedPayments()
+        {
+            // 与 MiddleWareController.delopyWCF 的 App 宿主相同；该操作原为非 public，Mono 的类契约只收 public 方法
+            Uri app = new Uri(string.Format("http://localhost:{0}/MiddleWare/AppService", UpgradeServiceTests.FreePort()));
+            ServiceHost host = new ServiceHost(new TigerAppService(), app);
+            host.AddServiceEndpoint(typeof(TigerAppService), new WebHttpBinding() { TransferMode = TransferMode.Streamed, ContentTypeMapper = new RawContentTypeMapper() }, app).Behaviors.Add(new WebHttpBehavior() { DefaultBodyStyle = WebMessageBodyStyle.Wrapped });
+            host.Open();
+            try
+            {
+                WebClient client = new WebClient() { Encoding = System.Text.Encoding.UTF8 };
+                client.Headers[HttpRequestHeader.ContentType] = "application/json; charset=utf-8";
+                string reply = client.UploadString(app + "/TigerAppGetPaymentDesc", "{\"PaymentCode\":\"19\",\"WXPayCode\":\"104\"}");
+                Assert.Contains("\\\"Success\\\":true", reply);
+                Assert.Contains("支持支付宝付款码，银联在线等支付方式", reply);
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
+    }
+}
