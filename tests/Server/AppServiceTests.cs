@@ -13,7 +13,8 @@ namespace Tests.Server
         [Fact]
         public void AppPaymentDescriptionListsTheRequestedPayments()
         {
-            // 与 MiddleWareController.delopyWCF 的 App 宿主相同；该操作原为非 public，Mono 的类契约只收 public 方法
+            // 与 MiddleWareController 相同：先建全局对象（Open），再按 delopyWCF 建 App 宿主；该操作原为非 public，Mono 的类契约只收 public 方法
+            GlobalHelper.ReCreateGlobalHelper();
             Uri app = new Uri(string.Format("http://localhost:{0}/MiddleWare/AppService", UpgradeServiceTests.FreePort()));
             ServiceHost host = new ServiceHost(new TigerAppService(), app);
             host.AddServiceEndpoint(typeof(TigerAppService), new WebHttpBinding() { TransferMode = TransferMode.Streamed, ContentTypeMapper = new RawContentTypeMapper() }, app).Behaviors.Add(new WebHttpBehavior() { DefaultBodyStyle = WebMessageBodyStyle.Wrapped });
