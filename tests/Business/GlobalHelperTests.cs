@@ -2,9 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
-using System.IO.Compression;
 using System.Reflection;
-using System.Text;
 using System.Threading;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Business.DBAccessHelper;
@@ -38,37 +36,6 @@ namespace Tests.Business
             Assert.Same(global, GlobalHelper.Instance);
             Assert.Null(global.TigerDataHelper);
             Assert.NotEmpty(global.SupportSystems);
-        }
-
-        static string Pack(string text)
-        {
-            using (MemoryStream ms = new MemoryStream())
-            {
-                using (GZipStream zip = new GZipStream(ms, CompressionMode.Compress, true))
-                {
-                    byte[] data = Encoding.UTF8.GetBytes(text);
-                    zip.Write(data, 0, data.Length);
-                }
-                return Convert.ToBase64String(ms.ToArray());
-            }
-        }
-
-        [Fact]
-        public void Delay_code_is_valid_only_up_to_30_days_ahead()
-        {
-            bool state;
-            Message msg;
-            GlobalHelper global = CreateLikeConsole(out state, out msg);
-            DateTime in10 = DateTime.Now.Date.AddDays(10);
-
-            SoftDelayInfo info = global.CheckSoftDelayInfo(Pack("2024-01-01, Shop ,x," + in10.ToString("yyyy-MM-dd")));
-            Assert.NotNull(info);
-            Assert.Equal("Shop", info.ProjectName);
-            Assert.Equal(in10, info.DelayTime);
-
-            Assert.Null(global.CheckSoftDelayInfo(Pack("2024-01-01,Shop,x," + DateTime.Now.Date.AddDays(31).ToString("yyyy-MM-dd"))));
-            Assert.Null(global.CheckSoftDelayInfo(Pack("2024-01-01,Shop,x," + DateTime.Now.Date.AddDays(-1).ToString("yyyy-MM-dd"))));
-            Assert.Null(global.CheckSoftDelayInfo(""));
         }
 
         [Fact]

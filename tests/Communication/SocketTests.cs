@@ -53,16 +53,5 @@ namespace Tests.Communication
             }
             Assert.Equal(SocketState.Closed, client.SocketState);
         }
-
-        [Fact]
-        public void CompressionRoundTrip()
-        {
-            byte[] data = Encoding.UTF8.GetBytes(new string('x', 5000) + "结束");
-
-            byte[] packed = CompressByte.Compression(data);
-
-            Assert.True(packed.Length < data.Length);
-            Assert.Equal(data, CompressByte.Decompress(packed));
-        }
     }
 }

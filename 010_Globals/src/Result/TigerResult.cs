@@ -15,10 +15,6 @@ namespace Globals.Result
         private Total m_total;
         private object m_tag;
 
-        /// <summary>
-        /// A reply built from data alone is always marked as successful, with no error text and no
-        /// paging.
-        /// </summary>
         public TigerResult()
         {
         }
@@ -36,6 +32,10 @@ namespace Globals.Result
             ErrMessage = errMessage;
         }
 
+        /// <summary>
+        /// A reply built from data alone is always marked as successful, with no error text and no
+        /// paging.
+        /// </summary>
         public TigerResult(T _data)
         {
             this.Result = true;
