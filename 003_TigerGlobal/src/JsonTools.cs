@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.IO.Compression;
 using System.Text;
 using System.Xml;
@@ -78,20 +77,7 @@ namespace Tiger.Global
         /// </summary>
         public static byte[] Compression(byte[] data, CompressionMode mode)
         {
-            using (MemoryStream output = new MemoryStream())
-            {
-                if (mode == CompressionMode.Compress)
-                {
-                    using (GZipStream zip = new GZipStream(output, CompressionMode.Compress, true))
-                        zip.Write(data, 0, data.Length);
-                }
-                else
-                {
-                    using (GZipStream zip = new GZipStream(new MemoryStream(data), CompressionMode.Decompress))
-                        zip.CopyTo(output);
-                }
-                return output.ToArray();
-            }
+            return Globals.ZipHelper.GZipCompression(data, mode);
         }
 
         public static string Base64StringToString(string base64)

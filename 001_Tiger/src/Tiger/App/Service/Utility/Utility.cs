@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.IO;
-using System.Security.Cryptography;
 using System.Text;
 using Globals.Enums;
 using Globals.Result;
@@ -287,16 +286,8 @@ namespace Tiger.App.Service.Utility
         /// </summary>
         public static string EncyptPass(string password, bool upper)
         {
-            using (MD5 md5 = MD5.Create())
-            {
-                byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(password ?? ""));
-                StringBuilder sb = new StringBuilder();
-                foreach (byte b in hash)
-                {
-                    sb.Append(b.ToString(upper ? "X2" : "x2"));
-                }
-                return sb.ToString();
-            }
+            string hash = Tiger.Global.MD5Helper.GetMD5HashFromByte(Encoding.UTF8.GetBytes(password ?? ""));
+            return upper ? hash.ToUpper() : hash;
         }
 
         /// <summary>
