@@ -274,11 +274,11 @@ namespace Tiger.App.Service.Utility
         }
 
         /// <summary>
-        /// 消息编码对应的提示
+        /// 消息编码对应的提示（消息表不在源码中，返回null）
         /// </summary>
         public static string GetMessageByCode(int code)
         {
-            return "ErrCode:" + code;
+            return null;
         }
 
         /// <summary>
