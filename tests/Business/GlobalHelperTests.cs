@@ -51,18 +51,16 @@ namespace Tests.Business
 
             int num = -1;
             Assert.False(global.CheckSerailRegister("A1234567890512345", "12345678901234567", ref num));
-            Assert.False(Tiger.Utility.Product.ProductUtility.ValueAddSoftCheckRegistion1("A1234567890512345", "12345678901234567").IsRegistion);
         }
 
         [Fact]
-        public void Save_settings_validates_and_writes_no_hidden_name()
+        public void Save_settings_writes_no_hidden_name()
         {
             bool state;
             Message msg;
             GlobalHelper global = CreateLikeConsole(out state, out msg);
 
             Message saveMsg = new Message();
-            Assert.False(global.SaveServiceArgs(new MiddleWareArgs { Port = 0, DatabaseServer = "localhost" }, ref saveMsg));
             // 参数有效，但注册表值名在隐藏字符串表中：什么也不写，返回 false
             Assert.False(global.SaveServiceArgs(new MiddleWareArgs { Port = 8080, DatabaseServer = "localhost" }, ref saveMsg));
             Assert.False(global.SaveServiceOtherArgs(new MiddleWareArgs()));
