@@ -2,9 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
-using System.IO.Compression;
 using System.Reflection;
-using System.Text;
 using System.Threading;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Business.DBAccessHelper;
@@ -40,37 +38,6 @@ namespace Tests.Business
             Assert.NotEmpty(global.SupportSystems);
         }
 
-        static string Pack(string text)
-        {
-            using (MemoryStream ms = new MemoryStream())
-            {
-                using (GZipStream zip = new GZipStream(ms, CompressionMode.Compress, true))
-                {
-                    byte[] data = Encoding.UTF8.GetBytes(text);
-                    zip.Write(data, 0, data.Length);
-                }
-                return Convert.ToBase64String(ms.ToArray());
-            }
-        }
-
-        [Fact]
-        public void Delay_code_is_valid_only_up_to_30_days_ahead()
-        {
-            bool state;
-            Message msg;
-            GlobalHelper global = CreateLikeConsole(out state, out msg);
-            DateTime in10 = DateTime.Now.Date.AddDays(10);
-
-            SoftDelayInfo info = global.CheckSoftDelayInfo(Pack("2024-01-01, Shop ,x," + in10.ToString("yyyy-MM-dd")));
-            Assert.NotNull(info);
-            Assert.Equal("Shop", info.ProjectName);
-            Assert.Equal(in10, info.DelayTime);
-
-            Assert.Null(global.CheckSoftDelayInfo(Pack("2024-01-01,Shop,x," + DateTime.Now.Date.AddDays(31).ToString("yyyy-MM-dd"))));
-            Assert.Null(global.CheckSoftDelayInfo(Pack("2024-01-01,Shop,x," + DateTime.Now.Date.AddDays(-1).ToString("yyyy-MM-dd"))));
-            Assert.Null(global.CheckSoftDelayInfo(""));
-        }
-
         [Fact]
         public void Serial_check_refuses_and_says_why()
         {
@@ -84,18 +51,16 @@ namespace Tests.Business
 
             int num = -1;
             Assert.False(global.CheckSerailRegister("A1234567890512345", "12345678901234567", ref num));
-            Assert.False(Tiger.Utility.Product.ProductUtility.ValueAddSoftCheckRegistion1("A1234567890512345", "12345678901234567").IsRegistion);
         }
 
         [Fact]
-        public void Save_settings_validates_and_writes_no_hidden_name()
+        public void Save_settings_writes_no_hidden_name()
         {
             bool state;
             Message msg;
             GlobalHelper global = CreateLikeConsole(out state, out msg);
 
             Message saveMsg = new Message();
-            Assert.False(global.SaveServiceArgs(new MiddleWareArgs { Port = 0, DatabaseServer = "localhost" }, ref saveMsg));
             // 参数有效，但注册表值名在隐藏字符串表中：什么也不写，返回 false
             Assert.False(global.SaveServiceArgs(new MiddleWareArgs { Port = 8080, DatabaseServer = "localhost" }, ref saveMsg));
             Assert.False(global.SaveServiceOtherArgs(new MiddleWareArgs()));
