@@ -1,20 +1,14 @@
-using System;
-using System.IO.Compression;
-using System.Text;
-
 namespace Tiger.Global
 {
     /// <summary>
-    /// 文本压缩：UTF-8 文本 GZip 压缩后以 Base64 传递（如授权延迟码）
+    /// 授权延迟码的解码。延迟码的格式不在源码中：解码答空文本，所以每个延迟码都被拒绝
+    /// （CheckSoftDelayInfo 返回 null），授权检查照旧有效。
     /// </summary>
     public static class GZipCompress
     {
-        /// <summary>
-        /// Base64 的 GZip 数据解压为文本
-        /// </summary>
-        public static string Decompress(string base64)
+        public static string Decompress(string encryptedData)
         {
-            return Encoding.UTF8.GetString(JsonTools.Compression(Convert.FromBase64String(base64), CompressionMode.Decompress));
+            return string.Empty;
         }
     }
 }

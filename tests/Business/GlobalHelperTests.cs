@@ -2,7 +2,9 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.IO.Compression;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using Tiger.MiddleWare.Business;
 using Tiger.MiddleWare.Business.DBAccessHelper;
@@ -36,6 +38,20 @@ namespace Tests.Business
             Assert.Same(global, GlobalHelper.Instance);
             Assert.Null(global.TigerDataHelper);
             Assert.NotEmpty(global.SupportSystems);
+        }
+
+        [Fact]
+        public void Delay_code_is_refused()
+        {
+            bool state;
+            Message msg;
+            GlobalHelper global = CreateLikeConsole(out state, out msg);
+            // A code in the shape the check reads (apply time, project, -, delay date) is not accepted:
+            // the delay-code format is not in the tree, so no code passes.
+            string text = DateTime.Now.ToString("yyyy-MM-dd") + ",p,x," + DateTime.Now.AddDays(5).ToString("yyyy-MM-dd");
+            string code = Convert.ToBase64String(global::Globals.ZipHelper.GZipCompression(Encoding.UTF8.GetBytes(text), CompressionMode.Compress));
+
+            Assert.Null(global.CheckSoftDelayInfo(code));
         }
 
         [Fact]
