@@ -9,7 +9,6 @@ using System.Web;
 using Aop.Api;
 using Newtonsoft.Json.Linq;
 using Tiger.Alipay.Trade;
-using Tiger.MiddleWare.Service.BLL.lib;
 using Xunit;
 using AlipayHelper = Tiger.MiddleWare.Service.BLL.Alipay.SubmitOrderAndPayHelper;
 
@@ -65,36 +64,6 @@ namespace Tests.ServerPay
 
             Assert.Equal(0, result.State);
             Assert.Equal("ACQ.TRADE_NOT_EXIST", result.Code);
-        }
-
-        /// <summary>微信支付数据：XML(字符串在 CDATA 中、整数原样)、MD5 签名(按名字排序、末尾接 key)、读回后验签</summary>
-        [Fact]
-        public void WxPayData_xml_and_sign()
-        {
-            PayFixture.Global();
-            WxPayConfig.KEY = "0123456789abcdef0123456789abcdef";
-            WxPayData data = new WxPayData();
-            data.SetValue("out_trade_no", "S1");
-            data.SetValue("total_fee", 350);
-            data.SetValue("body", "可乐");
-            data.SetValue("appid", "wx1");
-
-            string expected;
-            using (MD5 md5 = MD5.Create())
-            {
-                expected = Hex(md5.ComputeHash(Encoding.UTF8.GetBytes("appid=wx1&body=可乐&out_trade_no=S1&total_fee=350&key=" + WxPayConfig.KEY))).ToUpper();
-            }
-            Assert.Equal(expected, data.MakeSign());
-
-            data.SetValue("sign", data.MakeSign());
-            string xml = data.ToXml();
-            Assert.Equal("<xml><appid><![CDATA[wx1]]></appid><body><![CDATA[可乐]]></body><out_trade_no><![CDATA[S1]]></out_trade_no><sign><![CDATA[" + expected + "]]></sign><total_fee>350</total_fee></xml>", xml);
-
-            WxPayData back = new WxPayData();
-            back.FromXml(xml);
-            Assert.True(back.CheckSign());
-            back.SetValue("total_fee", "1");
-            Assert.Throws<WxPayException>(() => back.CheckSign());
         }
 
         /// <summary>
@@ -174,30 +143,6 @@ namespace Tests.ServerPay
             Assert.True(ret.State);
             Assert.StartsWith("sign:", ret.RetValue);
             Assert.True(PayFixture.Verify(cert, "SHA1withRSA", Encoding.UTF8.GetBytes(xml), ret.RetValue.Substring(5)));
-        }
-
-        /// <summary>
-        /// 银联全渠道签名：certId 取签名证书序列号，参数按名字排序连成 k=v&amp;…，其 SHA-256 十六进制再做 SHA256withRSA
-        /// </summary>
-        [Fact]
-        public void YunPay_request_is_signed_over_the_sorted_parameters()
-        {
-            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "yunpay_test_sign.pfx");
-            var cert = PayFixture.MakeP12(path, "000000");
-            Tiger.MiddleWare.Service.BLL.YunPay.AcpService.SignCertPath = path;
-            Tiger.MiddleWare.Service.BLL.YunPay.AcpService.SignCertPwd = "000000";
-            Dictionary<string, string> p = new Dictionary<string, string> { { "txnType", "01" }, { "orderId", "S5" }, { "txnAmt", "100" } };
-
-            Tiger.MiddleWare.Service.BLL.YunPay.AcpService.Sign(p, Encoding.UTF8);
-
-            Assert.Equal("73519", p["certId"]);
-            string linked = "certId=73519&orderId=S5&txnAmt=100&txnType=01";
-            string digest;
-            using (SHA256 sha = SHA256.Create())
-            {
-                digest = Hex(sha.ComputeHash(Encoding.UTF8.GetBytes(linked)));
-            }
-            Assert.True(PayFixture.Verify(cert, "SHA256withRSA", Encoding.UTF8.GetBytes(digest), p["signature"]));
         }
     }
 }

@@ -188,25 +188,7 @@ namespace Tiger.Utility
 
         public static byte[] GZip(byte[] data, CompressionMode mode)
         {
-            if (data == null) return null;
-            if (mode == CompressionMode.Compress)
-            {
-                using (MemoryStream ms = new MemoryStream())
-                {
-                    using (GZipStream gz = new GZipStream(ms, CompressionMode.Compress))
-                    {
-                        gz.Write(data, 0, data.Length);
-                    }
-                    return ms.ToArray();
-                }
-            }
-            using (MemoryStream input = new MemoryStream(data))
-            using (GZipStream gz = new GZipStream(input, CompressionMode.Decompress))
-            using (MemoryStream output = new MemoryStream())
-            {
-                gz.CopyTo(output);
-                return output.ToArray();
-            }
+            return data == null ? null : Globals.ZipHelper.GZipCompression(data, mode);
         }
     }
 }

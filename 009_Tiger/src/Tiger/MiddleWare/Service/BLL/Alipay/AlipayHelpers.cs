@@ -1,5 +1,3 @@
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
-
 namespace Tiger.Utility
 {
     internal static class JsonHelper

@@ -4,15 +4,15 @@ using Tiger.MiddleWare.Service;
 namespace Tiger.NewHandler
 {
     /// <summary>
-    /// 支付渠道共用：功能截止时间表、支付密钥配置、错误日志分类与各渠道的系统参数名(名字去掉 SO_ 前缀即参数名)。
+    /// 支付渠道共用：功能截止时间表、支付密钥配置、错误日志分类与各渠道的系统参数名(翼支付中间件地址两项与控制台所读的系统参数同名，其余为名字去掉 SO_ 前缀)。
     /// </summary>
     public static class GlobalHandler
     {
         /// <summary>功能 → 截止时间(文本)。没有登记截止时间的功能不受限制。</summary>
         public static Dictionary<string, string> Func_date = new Dictionary<string, string>();
 
-        public const string SO_MIDDLEWAREURL = "MIDDLEWAREURL";
-        public const string SO_BranchMIDDLEWAREURL = "BranchMIDDLEWAREURL";
+        public const string SO_MIDDLEWAREURL = "翼支付服务URL";
+        public const string SO_BranchMIDDLEWAREURL = "远程调用门店翼支付中间件服务URL";
         public const string SO_REVERSEORDER = "REVERSEORDER";
         public const string SO_Qrcode_Overdue_Date = "Qrcode_Overdue_Date";
         public const string SO_BestPayMerchantId = "BestPayMerchantId";
