@@ -144,11 +144,6 @@ namespace Aop.Api
         {
             return System.IO.Path.GetFileName(filePath);
         }
-
-        public byte[] GetContent()
-        {
-            return System.IO.File.ReadAllBytes(filePath);
-        }
     }
 }
 

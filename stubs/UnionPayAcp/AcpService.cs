@@ -81,7 +81,7 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
         }
 
         /// <summary>参数(除 signature)按名字排序连成 k=v&amp;...</summary>
-        public static string CreateLinkString(Dictionary<string, string> data)
+        private static string CreateLinkString(Dictionary<string, string> data)
         {
             return string.Join("&", data.Where(p => p.Key != "signature").OrderBy(p => p.Key, StringComparer.Ordinal).Select(p => p.Key + "=" + p.Value));
         }
