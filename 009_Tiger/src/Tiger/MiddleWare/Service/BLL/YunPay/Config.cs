@@ -1,4 +1,5 @@
 using System.Configuration;
+using Tiger.MiddleWare.Models.OpenToolInfo;
 
 namespace Tiger.MiddleWare.Service.BLL.YunPay
 {
@@ -21,19 +22,5 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
             _YunPaySettingInfo.BackTransUrl = ConfigurationManager.AppSettings["acpsdk.backTransUrl"] ?? "";
             _YunPaySettingInfo.SingleQueryUrl = ConfigurationManager.AppSettings["acpsdk.singleQueryUrl"] ?? "";
         }
-    }
-
-    /// <summary>
-    /// 银联全渠道(ACP)参数
-    /// </summary>
-    public class YunPaySettingInfo
-    {
-        public string MerId;
-        public string Version;
-        public string SignMethod;
-        public string Encoding;
-        public string AccessType;
-        public string BackTransUrl;
-        public string SingleQueryUrl;
     }
 }

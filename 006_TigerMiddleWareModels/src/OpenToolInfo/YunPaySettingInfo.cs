@@ -30,5 +30,15 @@ namespace Tiger.MiddleWare.Models.OpenToolInfo
 
         public string YunPayUrl { get; set; }
 
+        public string Version { get; set; }
+
+        public string SignMethod { get; set; }
+
+        public string Encoding { get; set; }
+
+        public string BackTransUrl { get; set; }
+
+        public string SingleQueryUrl { get; set; }
+
     }
 }
