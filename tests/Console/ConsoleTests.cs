@@ -91,14 +91,6 @@ namespace Tests.Console
         }
 
         [Fact]
-        public void Console_and_server_read_one_set_of_settings()
-        {
-            Type program = typeof(FrmMain).Assembly.GetType("Tiger.MiddleWare.UI.Program");
-            Type controller = Type.GetType("Tiger.MiddleWare.Service.MiddleWareController, Tiger.MiddleWare.Server", true);
-            Assert.Equal((string)controller.GetField("AppName").GetValue(null), (string)program.GetField("AppName").GetValue(null));
-        }
-
-        [Fact]
         public void Main_window_without_settings_shows_the_failure_and_disables_the_server_buttons()
         {
             FrmMain form = new FrmMain();

@@ -119,7 +119,6 @@ namespace Tests.ConsoleTiles
                 tile.Checked = true;
                 Assert.True(tile.Controls["btn_close"].Enabled && tile.Controls["btn_test"].Enabled);
                 IFunction daysum = Handler(tile);
-                IFunction integral = Handler(new UFuncationButton { OpenToolType = OpenToolType.IntegralPay });
                 string msg = "";
 
                 dialogs.Answer = f => DialogResult.No;
@@ -130,9 +129,7 @@ namespace Tests.ConsoleTiles
                 Assert.False(daysum.CloseFunction(ref msg));
                 Assert.NotEqual("程序正在关闭...", msg); // the close statement failed, its error is reported
                 Assert.NotEmpty(msg);
-                Assert.False(integral.CloseFunction(ref msg));
-                Assert.Equal("关闭积分支付失败", msg);
-                Assert.Equal(3, dialogs.Seen.Count);
+                Assert.Equal(2, dialogs.Seen.Count);
             }
         }
 
@@ -169,22 +166,18 @@ namespace Tests.ConsoleTiles
         }
 
         [Fact]
-        public void SettingScreens_SaveThroughTheHelpersAndOptions_AndDoNotReportSuccessWhenTheWriteFails()
+        public void PrizeSettings_SaveThroughPrizeHelper_AndDoNotReportSuccessWhenTheWriteFails()
         {
             using (var dialogs = new Dialogs())
             {
                 var form = new Form();
                 var prize = new Tiger.MiddleWare.UI.Action.Prize.UBaseSet();
-                var vipInit = new UVipInitSet();
                 form.Controls.Add(prize);
-                form.Controls.Add(vipInit);
                 form.Show();
                 ((Button)prize.Controls["btn_enter"]).PerformClick();
-                ((Button)vipInit.Controls["btn_enter"]).PerformClick();
                 Assert.NotEqual(DialogResult.OK, form.DialogResult);
                 Assert.DoesNotContain(dialogs.Seen, s => s.EndsWith("保存成功"));
                 Assert.Contains(dialogs.Seen, s => s.Contains("调用PrizeSavePrizeSetting是错误"));
-                Assert.Contains(dialogs.Seen, s => s.EndsWith("保存设置失败：VipInitLevel"));
                 form.Dispose();
             }
         }

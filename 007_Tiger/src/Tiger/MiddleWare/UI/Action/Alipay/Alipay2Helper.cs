@@ -30,14 +30,14 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         }
 
         /// <summary>
-        /// Returns "" both when the procedure returns null and when it throws, so callers cannot
-        /// tell "no version" from a failed read.
-        /// </summary>
-        /// <summary>
         /// 口碑版（第一版）支付宝设置的版本号
         /// </summary>
         public const string VERSION_1 = "1.0.0.0";
 
+        /// <summary>
+        /// Returns "" both when the procedure returns null and when it throws, so callers cannot
+        /// tell "no version" from a failed read.
+        /// </summary>
         public static string GetVersion()
         {
             string version;

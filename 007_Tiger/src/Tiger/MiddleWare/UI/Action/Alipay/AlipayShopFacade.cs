@@ -44,8 +44,6 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         public string msg { get; set; }
 
-        public string sub_code { get; set; }
-
         public string sub_msg { get; set; }
     }
 
