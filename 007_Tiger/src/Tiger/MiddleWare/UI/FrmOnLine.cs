@@ -13,7 +13,6 @@ namespace Tiger.MiddleWare.UI
     {
         private string url;
         private DataGridView dg_online;
-        private Button btn_refresh;
 
         /// <summary>
         /// url 为 "端口/服务路径"，如 "9008/MiddleWare/Service"
@@ -40,7 +39,6 @@ namespace Tiger.MiddleWare.UI
         private void InitializeComponent()
         {
             this.dg_online = new System.Windows.Forms.DataGridView();
-            this.btn_refresh = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dg_online)).BeginInit();
             this.SuspendLayout();
             // 
@@ -53,19 +51,10 @@ namespace Tiger.MiddleWare.UI
             this.dg_online.Name = "dg_online";
             this.dg_online.ReadOnly = true;
             // 
-            // btn_refresh
-            // 
-            this.btn_refresh.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.btn_refresh.Name = "btn_refresh";
-            this.btn_refresh.Size = new System.Drawing.Size(560, 30);
-            this.btn_refresh.Text = "刷新";
-            this.btn_refresh.Click += new System.EventHandler(this.LoadOnline);
-            // 
             // FrmOnLine
             // 
             this.ClientSize = new System.Drawing.Size(560, 360);
             this.Controls.Add(this.dg_online);
-            this.Controls.Add(this.btn_refresh);
             this.Name = "FrmOnLine";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
