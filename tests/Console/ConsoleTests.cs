@@ -31,55 +31,21 @@ namespace Tests.Console
         }
 
         /// <summary>
-        /// 执行 action，期间弹出的提示框被记下并关闭
+        /// 执行 action，期间弹出的提示框（“类型:正文”）被记下并关闭
         /// </summary>
         static List<string> WithBoxes(System.Action action)
         {
-            List<string> boxes = new List<string>();
-            Timer closer = new Timer { Interval = 50 };
-            closer.Tick += (s, e) =>
-            {
-                foreach (Form open in new List<Form>(ToList(Application.OpenForms)))
-                {
-                    if (open.GetType().Name == "MessageBoxForm")
-                    {
-                        // Mono 的提示框自己绘制正文，正文在其私有字段 msgbox_text 中
-                        FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                        boxes.Add(text != null ? (string)text.GetValue(open) : ToText(open));
-                        open.Close();
-                    }
-                }
-            };
-            closer.Start();
-            try
+            using (var dialogs = new Tests.ConsoleTiles.Dialogs())
             {
                 action();
+                return dialogs.Seen;
             }
-            finally
-            {
-                closer.Stop();
-            }
-            return boxes;
         }
 
         static void Pump(int milliseconds)
         {
             DateTime until = DateTime.Now.AddMilliseconds(milliseconds);
             while (DateTime.Now < until) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
-        }
-
-        internal static List<Form> ToList(FormCollection forms)
-        {
-            List<Form> list = new List<Form>();
-            foreach (Form f in forms) list.Add(f);
-            return list;
-        }
-
-        static string ToText(Control c)
-        {
-            string text = "";
-            foreach (Control child in c.Controls) text += child.Text + ToText(child);
-            return text;
         }
 
         static void CloseForm(FrmNewBase form)

@@ -65,7 +65,7 @@ namespace Tests.Console
                 MethodInfo enter = typeof(FrmSettingLock).GetMethod("btn_enter_Click", BindingFlags.Instance | BindingFlags.NonPublic);
                 Field<TextBox>(form, "tb_password").Text = "wrong";
                 List<string> boxes = WithBoxes(() => enter.Invoke(form, new object[] { form, System.EventArgs.Empty }));
-                Assert.Contains("访问密码不正确", boxes);
+                Assert.Contains(boxes, b => b.EndsWith("访问密码不正确"));
                 Assert.False(GlobalHelper.isOpenSetting);
                 Field<TextBox>(form, "tb_password").Text = "network";
                 enter.Invoke(form, new object[] { form, System.EventArgs.Empty });
