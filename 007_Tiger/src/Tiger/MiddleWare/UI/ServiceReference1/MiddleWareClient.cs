@@ -1,10 +1,6 @@
 namespace Tiger.MiddleWare.UI.ServiceReference1 {
     using Tiger.MiddleWare.Models;
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    public interface IMiddleWareChannel : Tiger.MiddleWare.UI.ServiceReference1.IMiddleWare, System.ServiceModel.IClientChannel {
-    }
-
     /// <summary>
     /// 服务端 IMiddleWare 的客户端代理，各操作直接转给通道
     /// </summary>
@@ -13,10 +9,6 @@ namespace Tiger.MiddleWare.UI.ServiceReference1 {
     public partial class MiddleWareClient : System.ServiceModel.ClientBase<Tiger.MiddleWare.UI.ServiceReference1.IMiddleWare>, Tiger.MiddleWare.UI.ServiceReference1.IMiddleWare {
 
         public MiddleWareClient() : base(new System.ServiceModel.BasicHttpBinding(), new System.ServiceModel.EndpointAddress("http://localhost/")) {
-        }
-
-        public MiddleWareClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) :
-                base(binding, remoteAddress) {
         }
 
         public W82RefundResult TigerPayRefundOrder(string trandNo, string sheetNo, decimal amount, string[] otherParameters) {
