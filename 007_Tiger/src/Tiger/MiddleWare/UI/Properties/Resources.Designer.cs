@@ -25,16 +25,6 @@ namespace Tiger.MiddleWare.UI.Properties {
             }
         }
 
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
-            get {
-                return resourceCulture;
-            }
-            set {
-                resourceCulture = value;
-            }
-        }
-
         internal static System.Drawing.Bitmap run_1 {
             get {
                 object obj = ResourceManager.GetObject("run_1", resourceCulture);
