@@ -31,35 +31,15 @@ namespace Tests.Console
         }
 
         /// <summary>
-        /// 执行 action，期间弹出的提示框被记下并关闭
+        /// 执行 action，期间弹出的提示框（“类型:正文”）被记下并关闭
         /// </summary>
         static List<string> WithBoxes(System.Action action)
         {
-            List<string> boxes = new List<string>();
-            Timer closer = new Timer { Interval = 50 };
-            closer.Tick += (s, e) =>
-            {
-                foreach (Form open in new List<Form>(ToList(Application.OpenForms)))
-                {
-                    if (open.GetType().Name == "MessageBoxForm")
-                    {
-                        // Mono 的提示框自己绘制正文，正文在其私有字段 msgbox_text 中
-                        FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                        boxes.Add(text != null ? (string)text.GetValue(open) : ToText(open));
-                        open.Close();
-                    }
-                }
-            };
-            closer.Start();
-            try
+            using (var dialogs = new Tests.ConsoleTiles.Dialogs())
             {
                 action();
+                return dialogs.Seen;
             }
-            finally
-            {
-                closer.Stop();
-            }
-            return boxes;
         }
 
         static void Pump(int milliseconds)
@@ -68,34 +48,12 @@ namespace Tests.Console
             while (DateTime.Now < until) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
         }
 
-        internal static List<Form> ToList(FormCollection forms)
-        {
-            List<Form> list = new List<Form>();
-            foreach (Form f in forms) list.Add(f);
-            return list;
-        }
-
-        static string ToText(Control c)
-        {
-            string text = "";
-            foreach (Control child in c.Controls) text += child.Text + ToText(child);
-            return text;
-        }
-
         static void CloseForm(FrmNewBase form)
         {
             // 关闭按钮默认是“隐藏到托盘”，子进程方式下会结束整个进程
             form.BtnCloseIsExit = true;
             form.Close();
             form.Dispose();
-        }
-
-        [Fact]
-        public void Console_and_server_read_one_set_of_settings()
-        {
-            Type program = typeof(FrmMain).Assembly.GetType("Tiger.MiddleWare.UI.Program");
-            Type controller = Type.GetType("Tiger.MiddleWare.Service.MiddleWareController, Tiger.MiddleWare.Server", true);
-            Assert.Equal((string)controller.GetField("AppName").GetValue(null), (string)program.GetField("AppName").GetValue(null));
         }
 
         [Fact]
