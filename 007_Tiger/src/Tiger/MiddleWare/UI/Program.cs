@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 
 namespace Tiger.MiddleWare.UI
@@ -16,14 +17,26 @@ namespace Tiger.MiddleWare.UI
         public static bool IsDoubleRun = Environment.OSVersion.Platform != PlatformID.Win32NT;
 
         /// <summary>
-        /// 应用程序的主入口点
+        /// 应用程序的主入口点，同一时间只运行一个实例
         /// </summary>
         [STAThread]
         static void Main()
         {
-            Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new FrmMain());
+            using (FileStream single = new FileStream(Path.Combine(Path.GetTempPath(), AppName + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
+            {
+                try
+                {
+                    single.Lock(0, 1);
+                }
+                catch (IOException)
+                {
+                    MessageBox.Show("程序已经在运行中！");
+                    return;
+                }
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
+                Application.Run(new FrmMain());
+            }
         }
     }
 }
