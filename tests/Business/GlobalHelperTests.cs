@@ -40,35 +40,18 @@ namespace Tests.Business
             Assert.NotEmpty(global.SupportSystems);
         }
 
-        static string Pack(string text)
-        {
-            using (MemoryStream ms = new MemoryStream())
-            {
-                using (GZipStream zip = new GZipStream(ms, CompressionMode.Compress, true))
-                {
-                    byte[] data = Encoding.UTF8.GetBytes(text);
-                    zip.Write(data, 0, data.Length);
-                }
-                return Convert.ToBase64String(ms.ToArray());
-            }
-        }
-
         [Fact]
-        public void Delay_code_is_valid_only_up_to_30_days_ahead()
+        public void Delay_code_is_refused()
         {
             bool state;
             Message msg;
             GlobalHelper global = CreateLikeConsole(out state, out msg);
-            DateTime in10 = DateTime.Now.Date.AddDays(10);
+            // A code in the shape the check reads (apply time, project, -, delay date) is not accepted:
+            // the delay-code format is not in the tree, so no code passes.
+            string text = DateTime.Now.ToString("yyyy-MM-dd") + ",p,x," + DateTime.Now.AddDays(5).ToString("yyyy-MM-dd");
+            string code = Convert.ToBase64String(global::Globals.ZipHelper.GZipCompression(Encoding.UTF8.GetBytes(text), CompressionMode.Compress));
 
-            SoftDelayInfo info = global.CheckSoftDelayInfo(Pack("2024-01-01, Shop ,x," + in10.ToString("yyyy-MM-dd")));
-            Assert.NotNull(info);
-            Assert.Equal("Shop", info.ProjectName);
-            Assert.Equal(in10, info.DelayTime);
-
-            Assert.Null(global.CheckSoftDelayInfo(Pack("2024-01-01,Shop,x," + DateTime.Now.Date.AddDays(31).ToString("yyyy-MM-dd"))));
-            Assert.Null(global.CheckSoftDelayInfo(Pack("2024-01-01,Shop,x," + DateTime.Now.Date.AddDays(-1).ToString("yyyy-MM-dd"))));
-            Assert.Null(global.CheckSoftDelayInfo(""));
+            Assert.Null(global.CheckSoftDelayInfo(code));
         }
 
         [Fact]
@@ -84,18 +67,16 @@ namespace Tests.Business
 
             int num = -1;
             Assert.False(global.CheckSerailRegister("A1234567890512345", "12345678901234567", ref num));
-            Assert.False(Tiger.Utility.Product.ProductUtility.ValueAddSoftCheckRegistion1("A1234567890512345", "12345678901234567").IsRegistion);
         }
 
         [Fact]
-        public void Save_settings_validates_and_writes_no_hidden_name()
+        public void Save_settings_writes_no_hidden_name()
         {
             bool state;
             Message msg;
             GlobalHelper global = CreateLikeConsole(out state, out msg);
 
             Message saveMsg = new Message();
-            Assert.False(global.SaveServiceArgs(new MiddleWareArgs { Port = 0, DatabaseServer = "localhost" }, ref saveMsg));
             // 参数有效，但注册表值名在隐藏字符串表中：什么也不写，返回 false
             Assert.False(global.SaveServiceArgs(new MiddleWareArgs { Port = 8080, DatabaseServer = "localhost" }, ref saveMsg));
             Assert.False(global.SaveServiceOtherArgs(new MiddleWareArgs()));

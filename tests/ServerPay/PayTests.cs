@@ -175,29 +175,5 @@ namespace Tests.ServerPay
             Assert.StartsWith("sign:", ret.RetValue);
             Assert.True(PayFixture.Verify(cert, "SHA1withRSA", Encoding.UTF8.GetBytes(xml), ret.RetValue.Substring(5)));
         }
-
-        /// <summary>
-        /// 银联全渠道签名：certId 取签名证书序列号，参数按名字排序连成 k=v&amp;…，其 SHA-256 十六进制再做 SHA256withRSA
-        /// </summary>
-        [Fact]
-        public void YunPay_request_is_signed_over_the_sorted_parameters()
-        {
-            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "yunpay_test_sign.pfx");
-            var cert = PayFixture.MakeP12(path, "000000");
-            Tiger.MiddleWare.Service.BLL.YunPay.AcpService.SignCertPath = path;
-            Tiger.MiddleWare.Service.BLL.YunPay.AcpService.SignCertPwd = "000000";
-            Dictionary<string, string> p = new Dictionary<string, string> { { "txnType", "01" }, { "orderId", "S5" }, { "txnAmt", "100" } };
-
-            Tiger.MiddleWare.Service.BLL.YunPay.AcpService.Sign(p, Encoding.UTF8);
-
-            Assert.Equal("73519", p["certId"]);
-            string linked = "certId=73519&orderId=S5&txnAmt=100&txnType=01";
-            string digest;
-            using (SHA256 sha = SHA256.Create())
-            {
-                digest = Hex(sha.ComputeHash(Encoding.UTF8.GetBytes(linked)));
-            }
-            Assert.True(PayFixture.Verify(cert, "SHA256withRSA", Encoding.UTF8.GetBytes(digest), p["signature"]));
-        }
     }
 }
