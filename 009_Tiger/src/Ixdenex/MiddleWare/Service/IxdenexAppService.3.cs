@@ -22,7 +22,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(UriTemplate = "AddOfflineDevice", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private string AddOfflineDevice(Stream stream)
+        public string AddOfflineDevice(Stream stream)
         {
             var jsonstr = string.Empty;
             var MsgType = string.Empty;
@@ -82,7 +82,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(UriTemplate = "DelOfflineDevice", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private string DelOfflineDevice(Stream stream)
+        public string DelOfflineDevice(Stream stream)
         {
             var jsonstr = string.Empty;
             var MsgType = string.Empty;
@@ -136,7 +136,7 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [WebInvoke(UriTemplate = "TigerAppUploadLog", Method = "POST", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private void TigerAppUploadLog(Stream stream)
+        public void TigerAppUploadLog(Stream stream)
         {
             string jsonstr = string.Empty;
             try

@@ -168,7 +168,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         [OperationContract]
         [WebInvoke(Method = "POST", UriTemplate = "CheckState", RequestFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare, ResponseFormat = WebMessageFormat.Json)]
-        private string CheckState(System.IO.Stream stream)
+        public string CheckState(System.IO.Stream stream)
         {
             string result = string.Empty;
             try
