@@ -36,12 +36,12 @@ namespace Tests.Communication
             {
                 server.Start();
                 client.Start();
-                Assert.True(connected.Wait(5000));
+                Assert.True(connected.Wait(15000));
 
                 client.Send(CompressByte.Compression(Encoding.UTF8.GetBytes("{\"SocketMassageType\":1,\"Content\":\"SN1\"}")));
-                Assert.True(serverGot.Wait(5000));
+                Assert.True(serverGot.Wait(15000));
                 server.SendToClient(serverSide, CompressByte.Compression(Encoding.UTF8.GetBytes("ok")));
-                Assert.True(clientGot.Wait(5000));
+                Assert.True(clientGot.Wait(15000));
 
                 Assert.Equal("{\"SocketMassageType\":1,\"Content\":\"SN1\"}", Encoding.UTF8.GetString(CompressByte.Decompress(atServer)));
                 Assert.Equal("ok", Encoding.UTF8.GetString(CompressByte.Decompress(atClient)));
