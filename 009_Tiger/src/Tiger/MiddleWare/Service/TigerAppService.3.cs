@@ -24,7 +24,7 @@ namespace Tiger.MiddleWare.Service
         [System.ServiceModel.Web.WebInvoke(Method = "POST", UriTemplate = "TigerAppQuery", RequestFormat = System.ServiceModel.Web.WebMessageFormat.Json, BodyStyle = System.ServiceModel.Web.WebMessageBodyStyle.Bare, ResponseFormat = System.ServiceModel.Web.WebMessageFormat.Json)]
         [System.ServiceModel.OperationContract]
 
-        private string TigerAppQuery(Stream stream)
+        public string TigerAppQuery(Stream stream)
         {
             string myresult = "";
             try
@@ -169,7 +169,7 @@ namespace Tiger.MiddleWare.Service
                                 myresultq = Tiger.MiddleWare.Service.BLL.Wechat.SubmitOrderAndPayHelper.Wechat1QueryOrder_Product(userid, posid, outtradeorder);
                             }
                             else
-                                myresultq = BLL.BLL.SubmitOrderAndPayHelper.Wechat1QueryOrder_Product(userid, posid, outtradeorder);
+                                myresultq = BLL.Wechat.SubmitOrderAndPayHelper.Wechat1QueryOrder_Product(userid, posid, outtradeorder);
                             break;
                         case "9501":
                             switch (selfpostype)
@@ -211,6 +211,22 @@ namespace Tiger.MiddleWare.Service
                 GlobalHelper._Global.SendMail("support@mail.example", "错误", "错误" + ex.ToString());
 
                 return Common.GetResult(Common.GetResult(false, "服务器错误，请联系系统员！"));
+            }
+        }
+
+        /// <summary>
+        /// App 查询接口的应答：Success/Message/Data 的 JSON（同 TigerAppPay），再以 Base64 返回
+        /// </summary>
+        private static class Common
+        {
+            public static string GetResult(bool success, string message, object data = null)
+            {
+                return Newtonsoft.Json.JsonConvert.SerializeObject(new { Success = success, Message = message, Data = data });
+            }
+
+            public static string GetResult(string jsonString)
+            {
+                return Convert.ToBase64String(Encoding.UTF8.GetBytes(jsonString));
             }
         }
     }

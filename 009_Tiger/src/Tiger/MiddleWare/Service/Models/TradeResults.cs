@@ -28,6 +28,7 @@ namespace Tiger.Alipay.Trade
         [DataMember] public string TradeNO;
         [DataMember] public string BuyerLogonID;
         [DataMember] public string ExtendParams;
+        public Tiger.MiddleWare.Service.AlipayTradeQueryResult trade_query_response_r;
     }
 
     /// <summary>退款结果</summary>

@@ -604,6 +604,14 @@ namespace Tiger.MiddleWare.Service.BLL.LeShua
             return Query(cashierNo, trade_no, sheetNo, 1);
         }
 
+        /// <summary>
+        /// 乐刷服务商转微信的查询（App 查询接口的形式：子商户门店、单号、金额）：按门店查单号，金额不参与查询
+        /// </summary>
+        public static Alipay.Trade.W82QueryResult Query(string branchNo, string sheetNo, decimal amount, int requestNumber = 1)
+        {
+            return Query(branchNo, "", sheetNo, requestNumber);
+        }
+
 
         /// <summary>
         /// 支付宝统一下单查询接口

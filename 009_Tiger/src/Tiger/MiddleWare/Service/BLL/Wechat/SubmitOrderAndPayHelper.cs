@@ -289,5 +289,30 @@ namespace Tiger.MiddleWare.Service.BLL.Wechat
             };
         }
 
+        /// <summary>
+        /// 微信一体化撤销单（App 查询接口的形式：门店、交易号、单号），应答写成查询结果
+        /// </summary>
+        public static W82QueryResult CancelOrder(object branchNo, object trandNo, object sheetNo)
+        {
+            W82CancelResult r = Tiger.MiddleWare.Service.BLL.business.MicroPay.Cancel((string)branchNo, (string)trandNo, (string)sheetNo, false);
+            return new W82QueryResult { State = r.State, Code = r.Code, Desc = r.Desc, TradeNO = r.TradeNO, BuyerLogonID = r.BuyerLogonID, ExtendParams = r.ExtendParams };
+        }
+
+        /// <summary>
+        /// 微信查询单（App 查询接口的形式：门店、交易号、单号），同门店一体化查询
+        /// </summary>
+        public static W82QueryResult Wechat2QueryOrder(object branchNo, object trandNo, object sheetNo)
+        {
+            return Wechat1QueryOrder(branchNo, trandNo, sheetNo, false);
+        }
+
+        /// <summary>
+        /// 微信一体化查询单（App 查询接口 orderid 9999 的形式），同门店一体化查询
+        /// </summary>
+        public static W82QueryResult Wechat1QueryOrder_Product(object branchNo, object trandNo, object sheetNo)
+        {
+            return Wechat1QueryOrder(branchNo, trandNo, sheetNo, false);
+        }
+
     }
 }
