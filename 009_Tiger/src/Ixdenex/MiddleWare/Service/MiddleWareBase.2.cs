@@ -53,7 +53,7 @@ namespace Tiger.MiddleWare.Service
                 result.Desc = "中台服务器有新版本可用，本次交易需要更新中台服务才能完成！";
                 return result;
             }
-            else if (!CheckRegister.UserRights)
+            else if (!CheckRegister.UserRights.HasRights())
             {
                 result = new W82OrderResult();
                 result.State = 99;

@@ -261,7 +261,7 @@ namespace Tiger.MiddleWare.Service
                 };
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 return new W82OrderResult()
                 {
@@ -319,7 +319,7 @@ namespace Tiger.MiddleWare.Service
                 };
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 return new W82QueryResult()
                 {
@@ -363,7 +363,7 @@ namespace Tiger.MiddleWare.Service
                 };
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 return new W82RefundResult()
                 {
@@ -408,7 +408,7 @@ namespace Tiger.MiddleWare.Service
                 };
             }
 
-            if (!CheckRegister.UserRights)
+            if (!CheckRegister.UserRights.HasRights())
             {
                 return new W82RefundResult()
                 {
