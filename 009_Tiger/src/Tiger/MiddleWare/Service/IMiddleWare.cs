@@ -142,6 +142,21 @@ namespace Tiger.MiddleWare.Interface
 
         [OperationContract]
         W82QueryResult Wechat1QueryOrder(string trandNo, string sheetNo);
+
+        [OperationContract]
+        byte[] GetOnline();
+
+        [OperationContract]
+        W82OrderResult BestPaySubmitOrderAndPay(string sheetNo, string subject, decimal amount, decimal attachAmount, string userBarcode, string cashierNo, string branchNo, string terminalID, string itemString);
+
+        [OperationContract]
+        W82QueryResult BestPayQueryOrder(string sheetNo);
+
+        [OperationContract]
+        W82RefundResult BestPayRefundOrder(string sheetNo, decimal orderAmount);
+
+        [OperationContract]
+        W82RefundResult BestPayReverseOrder(string sheetNo, decimal orderAmount);
     }
 }
 
