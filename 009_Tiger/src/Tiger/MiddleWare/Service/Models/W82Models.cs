@@ -436,7 +436,7 @@ namespace Tiger.MiddleWare.Models
     }
 
     /// <summary>乐钱包卡信息</summary>
-    [DataContract]
+    [DataContract(Namespace = "http://schemas.datacontract.org/2004/07/Tiger.Alipay.Trade")] // 控制台的客户端副本按此命名空间读取
     public class W82Cardinfo
     {
         [DataMember] public bool State;
