@@ -54,10 +54,10 @@ namespace Tiger.MiddleWare.Service.BLL
                         saveCardInfo.CardNo = vipReader.GetString(0).Trim();
                         if (!vipReader.IsDBNull(1)) saveCardInfo.CardName = vipReader.GetString(1).Trim();
                         if (!vipReader.IsDBNull(2)) saveCardInfo.Mobile = vipReader.GetString(2).Trim();
-                        if (!vipReader.IsDBNull(3)) saveCardInfo.StartDate = (decimal)vipReader.GetInt64(3);
-                        if (!vipReader.IsDBNull(4)) saveCardInfo.EndDate = (decimal)vipReader.GetInt64(4);
+                        if (!vipReader.IsDBNull(3)) saveCardInfo.StartDate = vipReader.GetDateTime(3);
+                        if (!vipReader.IsDBNull(4)) saveCardInfo.EndDate = vipReader.GetDateTime(4);
                         if (!vipReader.IsDBNull(5)) saveCardInfo.CardType = vipReader.GetString(5).Trim();
-                        if (!vipReader.IsDBNull(6)) saveCardInfo.Birthday = (decimal)vipReader.GetInt64(6);
+                        if (!vipReader.IsDBNull(6)) saveCardInfo.Birthday = vipReader.GetDateTime(6);
                         if (!vipReader.IsDBNull(7)) saveCardInfo.BirthdayYL = vipReader.GetString(7).Trim();
                         saveCardInfo.ResidualIntegral = vipReader.GetDecimal(8);
                         if (!vipReader.IsDBNull(10)) saveCardInfo.AccountNo = vipReader.GetString(10).Trim();
@@ -99,7 +99,7 @@ namespace Tiger.MiddleWare.Service.BLL
                         saveCardInfo.InitAmount = vipReader.GetDecimal(30);
                         saveCardInfo.PaidAmount = vipReader.GetDecimal(31);
                         if (!vipReader.IsDBNull(32)) saveCardInfo.AddAmount = vipReader.GetString(32).Trim();
-                        if (!vipReader.IsDBNull(33)) saveCardInfo.LastDate = (decimal)vipReader.GetInt64(33);
+                        if (!vipReader.IsDBNull(33)) saveCardInfo.LastDate = vipReader.GetDateTime(33);
                         if (!vipReader.IsDBNull(34)) saveCardInfo.PassWord = vipReader.GetString(34).Trim();
                         saveCardInfo.Num1 = vipReader.GetDecimal(35);
                         saveCardInfo.Num2 = vipReader.GetDecimal(36);
@@ -110,10 +110,10 @@ namespace Tiger.MiddleWare.Service.BLL
                         if (!vipReader.IsDBNull(41)) saveCardInfo.CreateShoptype = vipReader.GetString(41).Trim();
                         if (!vipReader.IsDBNull(42)) saveCardInfo.CreateBranch = vipReader.GetString(42).Trim();
                         if (!vipReader.IsDBNull(43)) saveCardInfo.CreateID = vipReader.GetString(43).Trim();
-                        if (!vipReader.IsDBNull(44)) saveCardInfo.CreateDate = (decimal)vipReader.GetInt64(44);
+                        if (!vipReader.IsDBNull(44)) saveCardInfo.CreateDate = vipReader.GetDateTime(44);
                         if (!vipReader.IsDBNull(45)) saveCardInfo.LastUpgrade = vipReader.GetString(45).Trim();
                         if (!vipReader.IsDBNull(46)) saveCardInfo.OperID = vipReader.GetString(46).Trim();
-                        if (!vipReader.IsDBNull(47)) saveCardInfo.OperDate = (decimal)vipReader.GetInt64(47);
+                        if (!vipReader.IsDBNull(47)) saveCardInfo.OperDate = vipReader.GetDateTime(47);
 
                         // Each card is added only after all of its fields are set, so a row that
                         // throws partway is never added.
@@ -164,7 +164,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 case ProductType.XinYiDa_Pro:
                 case ProductType.XinYiDa_Cloud:
                 case ProductType.DiKangRuoTe_Cloud:
-                    return XinYiDa_GetCardSaleFlowOf20150410(cardID,startDate,endDate);
+                    return GetSaveCardSaleFlow(cardID,startDate,endDate);
 
                 // These product types use the older query.
                 case ProductType.XinYiDa_Old:
@@ -173,7 +173,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 case ProductType.FuShiDa_Chain:
                 case ProductType.FuShiDa_Supermarket:
                 case ProductType.FuShiDa_Cloud:
-                    return XinYiDaOld_GetCardSaleFlowOf20150410(cardID, startDate, endDate);
+                    return GetVipAccountSaleFlow(cardID, startDate, endDate);
 
                 // For any other product type, an empty JSON object is returned, and no query is
                 // run.

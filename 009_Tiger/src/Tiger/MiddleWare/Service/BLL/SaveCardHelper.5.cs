@@ -1,5 +1,6 @@
 using System;
 using Tiger.MiddleWare.Models;
+using Tiger.Utility.Product;
 
 namespace Tiger.MiddleWare.Service.BLL
 {
@@ -161,12 +162,12 @@ namespace Tiger.MiddleWare.Service.BLL
         public static string GetSaveCardAddMoneyFlowOf20150410(string cardID, string startDate, string endDate)
         {
             var pt = GlobalHelper._Global._MiddleWareArgs.GetProductType();
-            // The product type decides which table is read. These codes read member accounts.
-            if (pt == 100 || pt == 31 || pt == 52 || pt == 11 || pt == 12 || pt == 15)
+            // The product type decides which table is read (the same two groups as GetSaveCardReplaceLog20150410). These read member accounts.
+            if (pt == ProductType.fc_product100 || pt == ProductType.fc_product31 || pt == ProductType.fc_product52 || pt == ProductType.fc_tkpos_zf || pt == ProductType.fc_tkpos_xl || pt == ProductType.fc_product15)
             {
                 return GetVipAccountSaleFlow(cardID, startDate, endDate);
             }
-            else if (pt == 65 || pt == 66 || (pt >= 1 && pt <= 4) || pt == 8 || pt == 9 || pt == 14)
+            else if (pt == ProductType.fc_product65 || pt == ProductType.fc_product66 || pt == ProductType.fc_fgdsj || pt == ProductType.fc_tkpos_xf_hyk || pt == ProductType.fc_tkpos_xf_cz || pt == ProductType.fc_tkpos_cllhzz || pt == ProductType.fc_product8 || pt == ProductType.fc_product9 || pt == ProductType.fc_product14)
             {
                 return GetSaveCardSaleFlow(cardID, startDate, endDate);
             }
