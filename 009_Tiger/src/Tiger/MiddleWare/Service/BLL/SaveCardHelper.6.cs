@@ -220,7 +220,7 @@ namespace Tiger.MiddleWare.Service.BLL
         }
         public static string GetSaveCardReplaceLog20150410(string startDate, string endDate)
         {
-            switch (GlobalHelper._Global._MiddleWareArgs.LoadingExchange(GlobalHelper._Global._MiddleWareArgs.GetKwh91Id()))
+            switch (GlobalHelper._Global._MiddleWareArgs.GetProductType())
             {
                 case ProductType.fc_fgdsj:
                 case ProductType.fc_tkpos_xf_hyk:
@@ -231,7 +231,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 case ProductType.fc_product14:
                 case ProductType.fc_product65:
                 case ProductType.fc_product66:
-                    return GetReplaceCardLog(startDate, endDate);
+                    return GetVipAccounReplaceLog(startDate, endDate);
                 case ProductType.fc_tkpos_zf:
                 case ProductType.fc_tkpos_xl:
                 case ProductType.fc_product15:
