@@ -10,6 +10,7 @@ using Tiger.Utility.Product;
 using Tiger.MiddleWare.Service;
 using System.Runtime.CompilerServices;
 using LitJson;
+using SaveCardBusiness = Tiger.MiddleWare.Service.BLL.SaveCardHelper;
 
 
 namespace Tiger.MiddleWare.Service.BLL
