@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.ServiceModel;
 using System.Text;
 using Newtonsoft.Json;
 using Tiger.MiddleWare.Service;
@@ -32,28 +33,46 @@ namespace Tests.Server
         }
 
         [Fact]
-        public void GetOnlineGivesTheConsoleUtf8JsonOfTheOnlineTerminals()
+        public void PosHostGivesOnlineTerminalsAsJsonAndRefusesOkPayQueriesWhenUnregistered()
         {
             GlobalHelper.ReCreateGlobalHelper();
             // 在线终端表（POS 经授权检查登记的终端）
             var users = (Dictionary<string, Tiger.MiddleWare.Models.OnlineInfo>)typeof(CheckRegister).GetField("UsersDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             DateTime end = new DateTime(2026, 12, 31, 8, 0, 0);
             users["001|01"] = new Tiger.MiddleWare.Models.OnlineInfo { BranchNo = "001", TerminalNo = "01", EndUserDate = end };
+            Uri pos = new Uri(string.Format("http://localhost:{0}/MiddleWare/Service", UpgradeServiceTests.FreePort()));
+            ServiceHost host = new ServiceHost(typeof(MiddleWareBase).Assembly.GetType("Tiger.MiddleWare.Service.SmsService.SmsSendService"), pos);
+            host.AddServiceEndpoint(typeof(Tiger.MiddleWare.Interface.IMiddleWare), new BasicHttpBinding() { TransferMode = TransferMode.Streamed }, pos);
+            host.Open();
             try
             {
-                MiddleWareBase svc = (MiddleWareBase)Activator.CreateInstance(typeof(MiddleWareBase).Assembly.GetType("Tiger.MiddleWare.Service.SmsService.SmsSendService"), true);
-                byte[] data = svc.GetOnline();
+                var factory = new ChannelFactory<Tiger.MiddleWare.Interface.IMiddleWare>(new BasicHttpBinding(), new EndpointAddress(pos));
+                var client = factory.CreateChannel();
                 // 与控制台 FrmOnLine 的读法相同
-                var list = JsonConvert.DeserializeObject<List<Tiger.MiddleWare.UI.OnlineInfo>>(Encoding.UTF8.GetString(data));
+                var list = JsonConvert.DeserializeObject<List<Tiger.MiddleWare.UI.OnlineInfo>>(Encoding.UTF8.GetString(client.GetOnline()));
                 var one = Assert.Single(list);
                 Assert.Equal("001", one.BranchNo);
                 Assert.Equal("01", one.TerminalNo);
                 Assert.Equal(end, one.EndUserDate);
+                // 未注册：OK 支付查询在授权检查处被拒绝
+                Assert.Equal(99, client.OKQueryOrder("S1", "T1").State);
+                factory.Close();
             }
             finally
             {
+                host.Close();
                 users.Remove("001|01");
             }
+        }
+
+        [Fact]
+        public void SaveCardTopUpIsRefusedByTheManagementRuleBeforeAnyWrite()
+        {
+            // 管理规则不予通过时，储值在写库之前返回（无数据库也不触及）
+            string json = SaveCardHelper.SaveCardPayAndResult("A1", "C1", "2026-12-01 10:00:00", "V1", "001", 10m, 0m, "", true);
+            var msg = JsonConvert.DeserializeObject<Tiger.MiddleWare.Models.W82NewRetMsg>(json);
+            Assert.False(msg.State);
+            Assert.Equal("由于管理规则限制,该会员无法办理储值", msg.Message);
         }
     }
 }

@@ -144,6 +144,9 @@ namespace Tiger.MiddleWare.Interface
         W82QueryResult Wechat1QueryOrder(string trandNo, string sheetNo);
 
         [OperationContract]
+        W82QueryResult OKQueryOrder(string sheetNo, string trandNo);
+
+        [OperationContract]
         byte[] GetOnline();
 
         [OperationContract]
