@@ -147,7 +147,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetDbHelper(object global)
         {
-            return ((GlobalHelper)global).GetDBHelper();
+            return ((Tiger.MiddleWare.Business.GlobalHelper)global).GetDBHelper();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -172,7 +172,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object WriteErrorLogToDatabase(object global, object title, object message)
         {
-            return ((GlobalHelper)global).WriterErrorLogToDataBase((string)title, (string)message);
+            return ((Tiger.MiddleWare.Business.GlobalHelper)global).WriterErrorLogToDataBase((string)title, (string)message);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -480,7 +480,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetSysOptionValue2(object global, object optionName, object client)
         {
-            return ((GlobalHelper)global).GetSysOptionValue((string)optionName, (string)client);
+            return ((Tiger.MiddleWare.Business.GlobalHelper)global).GetSysOptionValue((string)optionName, (string)client);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -531,7 +531,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static Tiger.Alipay.Trade.W82QueryResult QueryAlipayOrder(object orderNo)
         {
-            return BLL.Alipay.SubmitOrderAndPayHelper.QueryOrder(orderNo);
+            return BLL.Alipay.SubmitOrderAndPayHelper.QueryOrder((string)orderNo);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
