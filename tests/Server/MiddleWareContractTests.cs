@@ -74,5 +74,24 @@ namespace Tests.Server
             Assert.False(msg.State);
             Assert.Equal("由于管理规则限制,该会员无法办理储值", msg.Message);
         }
+            [Fact]
+        public void SaveCardFlowsAreReadByTheProductGroup()
+        {
+            // 充值流水按产品组选读储值卡表或会员账户表；无数据库时读取失败，答复“系统忙”；组外产品答复空串
+            GlobalHelper.ReCreateGlobalHelper();
+            var args = GlobalHelper._Global._MiddleWareArgs ?? (GlobalHelper._Global._MiddleWareArgs = new Tiger.MiddleWare.Models.MiddleWareArgs());
+            var saved = args.Product;
+            try
+            {
+                args.Product = new Tiger.Utility.Product.ProductInfo { ProductType = Tiger.Utility.Product.ProductType.fc_tkpos_xf_cz };
+                Assert.Contains("系统忙", SaveCardHelper.GetSaveCardAddMoneyFlowOf20150410("C1", "", ""));
+                args.Product = new Tiger.Utility.Product.ProductInfo { ProductType = Tiger.Utility.Product.ProductType.Tiger };
+                Assert.Equal("", SaveCardHelper.GetSaveCardAddMoneyFlowOf20150410("C1", "", ""));
+            }
+            finally
+            {
+                args.Product = saved;
+            }
+        }
     }
 }
