@@ -33,7 +33,7 @@ namespace Tests.Server
         }
 
         [Fact]
-        public void PosHostGivesOnlineTerminalsAsJsonAndRefusesOkPayQueriesWhenUnregistered()
+        public void PosHostGivesOnlineTerminalsAndRoutesPayRequests()
         {
             GlobalHelper.ReCreateGlobalHelper();
             // 在线终端表（POS 经授权检查登记的终端）
@@ -56,6 +56,11 @@ namespace Tests.Server
                 Assert.Equal(end, one.EndUserDate);
                 // 未注册：OK 支付查询在授权检查处被拒绝
                 Assert.Equal(99, client.OKQueryOrder("S1", "T1").State);
+                // 统一支付：交易号为空时拒绝；前缀 28（微信）交给微信网关处理（此处无网关：未支付）
+                Assert.Equal("请求参数non-null验证不通过", client.TigerPayQueryOrder("", "S1", null).Desc);
+                var refund = client.TigerPayRefundOrder("2800001", "S1", 1m, null);
+                Assert.Equal(-1, refund.State);
+                Assert.Equal("2800001", refund.TradeNO);
                 factory.Close();
             }
             finally

@@ -147,6 +147,15 @@ namespace Tiger.MiddleWare.Interface
         W82QueryResult OKQueryOrder(string sheetNo, string trandNo);
 
         [OperationContract]
+        W82QueryResult TigerPayQueryOrder(string trandNo, string sheetNo, string[] otherParameters);
+
+        [OperationContract]
+        W82RefundResult TigerPayRefundOrder(string trandNo, string sheetNo, decimal amount, string[] otherParameters);
+
+        [OperationContract]
+        W82QueryResult TigerPayQueryRefundOrder(string trandNo, string sheetNo, string[] otherParameters);
+
+        [OperationContract]
         byte[] GetOnline();
 
         [OperationContract]

@@ -58,55 +58,55 @@ namespace Tiger.MiddleWare.Service
                     switch (tradeHeader)
                     {
                          case "13":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.Alipay + "";
+                              tradeType = (int)PayPlatform.Alipay + "";
                               break;
                          case "18":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.WechatpayII + "";
+                              tradeType = (int)PayPlatform.WechatpayII + "";
                               break;
                          case "23":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.WechatpayIV + "";
+                              tradeType = (int)PayPlatform.WechatpayIV + "";
                               break;
                          case "28":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.Wechatpay + "";
+                              tradeType = (int)PayPlatform.Wechatpay + "";
                               break;
                          case "43":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.LeShua + "";
+                              tradeType = (int)PayPlatform.LeShua + "";
                               break;
                          case "48":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.ALipayIV + "";
+                              tradeType = (int)PayPlatform.ALipayIV + "";
                               break;
                          case "51":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.Yunduojifen + "";
+                              tradeType = (int)PayPlatform.Yunduojifen + "";
                               break;
                          case "56":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.UnionPayIV + "";
+                              tradeType = (int)PayPlatform.UnionPayIV + "";
                               break;
                          case "58":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.Wechatpay_vsPassage + "";
+                              tradeType = (int)PayPlatform.Wechatpay_vsPassage + "";
                               break;
                          case "66":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.WechatpayIII + "";
+                              tradeType = (int)PayPlatform.WechatpayIII + "";
                               break;
                          case "68":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.UnionPay_Wechatpay + "";
+                              tradeType = (int)PayPlatform.UnionPay_Wechatpay + "";
                               break;
                          case "76":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.QFPay + "";
+                              tradeType = (int)PayPlatform.QFPay + "";
                               break;
                          case "78":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.Wechatpay_QFPay + "";
+                              tradeType = (int)PayPlatform.Wechatpay_QFPay + "";
                               break;
                          case "88":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.RBPay + "";
+                              tradeType = (int)PayPlatform.RBPay + "";
                               break;
                          case "98":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.UnionPay_ALipay + "";
+                              tradeType = (int)PayPlatform.UnionPay_ALipay + "";
                               break;
                          case "99":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.ZSZPay + "";
+                              tradeType = (int)PayPlatform.ZSZPay + "";
                               break;
                          case "11":
-                              tradeType = (int)Tiger.MiddleWare.Business.EnumDefined.PayPlatform.UnionPay + "";
+                              tradeType = (int)PayPlatform.UnionPay + "";
                               break;
                     }
                }
@@ -170,7 +170,7 @@ namespace Tiger.MiddleWare.Service
                                                                Convert.ToInt32(tradeType),
                                                               ((String.Format("退款单号【{0}】", sheetNo))));
                }
-               else if (tradeType == (int)Tiger.MiddleWare.Service.Web.DataServices.EnumDefine.PayPlatform.QFPay + "")
+               else if (tradeType == (int)PayPlatform.QFPay + "")
                {
                     //微信
                     if (otherParameters != null && otherParameters.Length >= 3)
@@ -183,7 +183,7 @@ namespace Tiger.MiddleWare.Service
                                                                Convert.ToInt32(tradeType),
                                                               ((String.Format("退款单号【{0}】", sheetNo))));
                }
-               else if (tradeType == (int)Tiger.MiddleWare.Service.Web.DataServices.EnumDefine.PayPlatform.YeSoft + "")
+               else if (tradeType == (int)PayPlatform.YeSoft + "")
                {
                     //业盛
                     if (otherParameters != null && otherParameters.Length >= 3)
@@ -365,13 +365,11 @@ namespace Tiger.MiddleWare.Service
                if (otherParameters != null && otherParameters.Length >= 3 && tradeType == (int)PayPlatform.LeShua + "")
                {
                     //乐刷
-                    return Tiger.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.Refund(otherParameters[2], amount,
-                                                         string.Format("退款单号【{0}】", sheetNo),GetOperatorId(),GetOperatorName());
+                    return Tiger.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.RefundOrder(otherParameters[2], amount);
                }
                if (trandNo == ((int)PayPlatform.LeShua + "") && otherParameters != null && otherParameters.Length >= 3)
                {
-                    return Tiger.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.Refund(otherParameters[2], amount,
-                                                         string.Format("退款单号【{0}】", sheetNo));
+                    return Tiger.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.RefundOrder(otherParameters[2], amount);
                }
                if (tradeType == (int)PayPlatform.Yunduojifen + "")
                {
@@ -422,7 +420,7 @@ namespace Tiger.MiddleWare.Service
                                                                Convert.ToInt32(tradeType),
                                                               ((String.Format("退款单号【{0}】", sheetNo))), amount);
                }
-               else if (tradeType == (int)Tiger.MiddleWare.Service.Web.DataServices.EnumDefine.PayPlatform.QFPay + "")
+               else if (tradeType == (int)PayPlatform.QFPay + "")
                {
                     //微信
                     if (otherParameters != null && otherParameters.Length >= 3)
@@ -435,7 +433,7 @@ namespace Tiger.MiddleWare.Service
                                                                Convert.ToInt32(tradeType),
                                                               ((String.Format("退款单号【{0}】", sheetNo))), amount);
                }
-               else if (tradeType == (int)Tiger.MiddleWare.Service.Web.DataServices.EnumDefine.PayPlatform.YeSoft + "")
+               else if (tradeType == (int)PayPlatform.YeSoft + "")
                {
                     //业盛
                     if (otherParameters != null && otherParameters.Length >= 3)
@@ -508,11 +506,9 @@ namespace Tiger.MiddleWare.Service
                     //乐刷
                     if (otherParameters != null && otherParameters.Length >= 3)
                     {
-                         return Tiger.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.Refund(otherParameters[2], amount,
-                                                         string.Format("退款单号【{0}】", sheetNo));
+                         return Tiger.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.RefundOrder(otherParameters[2], amount);
                     }
-                    return Tiger.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.Refund(trandNo, amount,
-                                                         string.Format("退款单号【{0}】", sheetNo));
+                    return Tiger.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.RefundOrder(trandNo, amount);
                }
                else if (tradeType ==(int)PayPlatform.UnionPay + "")
                {
@@ -666,7 +662,7 @@ namespace Tiger.MiddleWare.Service
                     return AlipayRefundQueryHandler.Query(trandNo,
                                                                Convert.ToInt32(tradeType) + 50, sheetNo);
                }
-               else if (tradeType == (int)Tiger.MiddleWare.Service.Web.DataServices.EnumDefine.PayPlatform.QFPay + "")
+               else if (tradeType == (int)PayPlatform.QFPay + "")
                {
                     //微信
                     if (otherParameters != null && otherParameters.Length >= 3)
@@ -677,7 +673,7 @@ namespace Tiger.MiddleWare.Service
                     return AlipayRefundQueryHandler.Query(trandNo,
                                                                Convert.ToInt32(tradeType) + 50, sheetNo);
                }
-               else if (tradeType == (int)Tiger.MiddleWare.Service.Web.DataServices.EnumDefine.PayPlatform.YeSoft + "")
+               else if (tradeType == (int)PayPlatform.YeSoft + "")
                {
                     //业盛
                     if (otherParameters != null && otherParameters.Length >= 3)
@@ -881,7 +877,7 @@ namespace Tiger.MiddleWare.Service
                     paRetValue.Desc = desc;
                     return paRetValue;
                }
-               if (!BusinessComm.IsInRights(CheckRegister.UserRights))
+               if (!CheckRegister.UserRights.HasRights())
                {
                     paRetValue.State = 99;
                     paRetValue.Desc = "无权限开卡处理或者积分代码";
