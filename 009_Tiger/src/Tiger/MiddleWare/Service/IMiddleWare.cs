@@ -142,6 +142,33 @@ namespace Tiger.MiddleWare.Interface
 
         [OperationContract]
         W82QueryResult Wechat1QueryOrder(string trandNo, string sheetNo);
+
+        [OperationContract]
+        W82QueryResult OKQueryOrder(string sheetNo, string trandNo);
+
+        [OperationContract]
+        W82QueryResult TigerPayQueryOrder(string trandNo, string sheetNo, string[] otherParameters);
+
+        [OperationContract]
+        W82RefundResult TigerPayRefundOrder(string trandNo, string sheetNo, decimal amount, string[] otherParameters);
+
+        [OperationContract]
+        W82QueryResult TigerPayQueryRefundOrder(string trandNo, string sheetNo, string[] otherParameters);
+
+        [OperationContract]
+        byte[] GetOnline();
+
+        [OperationContract]
+        W82OrderResult BestPaySubmitOrderAndPay(string sheetNo, string subject, decimal amount, decimal attachAmount, string userBarcode, string cashierNo, string branchNo, string terminalID, string itemString);
+
+        [OperationContract]
+        W82QueryResult BestPayQueryOrder(string sheetNo);
+
+        [OperationContract]
+        W82RefundResult BestPayRefundOrder(string sheetNo, decimal orderAmount);
+
+        [OperationContract]
+        W82RefundResult BestPayReverseOrder(string sheetNo, decimal orderAmount);
     }
 }
 
