@@ -1074,6 +1074,71 @@ namespace Tiger.Global
                 return false;
             }
         }
+        /// <summary>  
+        /// HTTP接口加密测试  
+        /// </summary>  
+        public static bool HwjzfPostHttp(string url, string paramData, ref string message, ref string result, bool httpsTls)
+        {
+            try
+            {
+                // The request is never sent without the certificate file. In that case the method
+                // returns false with a fixed message instead of throwing.
+                if (!(System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "*.utopaytest.com.cer")))
+                {
+                    message = ("\u8BF7\u590D\u5236\u5B89\u5168mg\uFF08\u5982\u6709\u4E0B\u8F7D\u8BC1\u4E66\u4F7F\u7528\u5730\u5740\uFF0C\u4E0B\u8F7D\u5230\u6B64\u5904\uFF1A\u8BF7\u52FF\u6253\u5F00\uFF09");
+                    return false;
+                }
+                byte[] data = System.Text.Encoding.UTF8.GetBytes(paramData);
+                HttpWebRequest Request;
+                if (httpsTls)
+                {
+                    //开启安全套接字协议  
+                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                }
+                Request = (HttpWebRequest)HttpWebRequest.Create(url);
+                Request.Method = "POST";
+                // The certificate callback is assigned after the request object exists, but before any
+                // connection, which opens only at GetRequestStream.
+                ServicePointManager.ServerCertificateValidationCallback = CheckValidationResult;
+                X509Certificate cer509 = new X509Certificate(AppDomain.CurrentDomain.BaseDirectory + "*.utopaytest.com.cer");
+                Request.ClientCertificates.Add(cer509);
+                StreamReader aStreamReader;
+                Request.ContentLength = data.Length;
+                Request.ContentType = "application/x-www-form-urlencoded";
+                Stream newStream = Request.GetRequestStream();
+                newStream.Write(data, 0, data.Length);
+                newStream.Close();
+                // true enables byte-order-mark detection. Without a BOM the reader decodes as UTF-8.
+                aStreamReader = new StreamReader(((HttpWebResponse)Request.GetResponse()).GetResponseStream(), true);
+                const int bufferSize = 1024;
+                char[] buffer = new char[bufferSize];
+                // Starting at 1 guarantees the loop runs at least once. A read of 0 marks the end of
+                // the stream.
+                int charsRead = 1;
+                StringBuilder content = new StringBuilder();
+                while (charsRead > 0)
+                {
+                    charsRead = aStreamReader.Read(buffer, 0, bufferSize);
+                    if ((charsRead != 0))
+                    {
+                        content.Append(buffer, 0, charsRead);
+                        // result is rebuilt after each chunk. For an empty body no chunk arrives and
+                        // result keeps the caller's value. For example, 2500 characters arrive as 1024 +
+                        // 1024 + 452.
+                        result = content.ToString();
+                    }
+                }
+                Request.Abort();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                // Unlike most methods here, every failure becomes false plus the full exception text
+                // in message. Nothing is thrown.
+                message = ex.ToString();
+                return false;
+            }
+        }
         #region SSL验证
         /// <summary>
         /// This is the shared certificate rule for all methods here. It passes a server certificate

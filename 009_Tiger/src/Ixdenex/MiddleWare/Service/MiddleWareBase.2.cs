@@ -68,7 +68,7 @@ namespace Tiger.MiddleWare.Service
             }
             try
             {
-                result = NaHuaSuanSyncOrderHelper.NaHuaSuanSyncOrder( sheetNo, vipMobile, createTime, payTime, otherAmount, nahuasuanAmount, totalAmount, payAmount, itemString);                
+                result = BLL.NaHuaSuan.NaHuaSuanPayHelper.NaHuaSuanSyncOrder( sheetNo, vipMobile, createTime, payTime, otherAmount, nahuasuanAmount, totalAmount, payAmount, itemString);                
             }
             catch (Exception ex)
             {
@@ -89,7 +89,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns>返回null为成功，如果返回不为null，返回就是错误信息</returns>
         public virtual DCResult UploadClasses(ClassRequest request)
         {
-            return SupplierHelper.UploadClasses(request);
+            return JMDUploadDataHelper.UploadClasses(request);
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns>返回null为成功，如果返回不为null，返回就是错误信息</returns>
         public virtual DCResult UploadSuppliers(SupplierRequest request)
         {
-            return SupplierHelper.UploadSuppliers(request);
+            return JMDUploadDataHelper.UploadSuppliers(request);
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns>返回null为成功，如果返回不为null，返回就是错误信息</returns>
         public virtual DCResult UploadItems(ItemRequest request)
         {
-            return SupplierHelper.UploadItemArchives(request);
+            return JMDUploadDataHelper.UploadItems(request);
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns>返回null为成功，如果返回不为null，返回就是错误信息</returns>
         public virtual DCResult UploadJxcflows(JxcflowRequest request)
         {
-            return JxcflowHelper.UploadJxcflows(request);
+            return JMDUploadDataHelper.UploadJxcflows(request);
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns>返回null为成功，如果返回不为null，返回就是错误信息</returns>
         public virtual DCResult UploadUnapprovedJxcflows(JxcflowUnapproveRequest request)
         {
-            return JxcflowHelper.UploadJxcflows(request);
+            return JMDUploadDataHelper.UploadUnapprovedJxcflows(request);
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns>返回null为成功，如果返回不为null，返回就是错误信息</returns>
         public virtual DCResult UploadStock(StockRequest request)
         {
-            return JxcflowHelper.UploadStock(request);
+            return JMDUploadDataHelper.UploadStock(request);
         }
         #endregion
 
@@ -154,7 +154,7 @@ namespace Tiger.MiddleWare.Service
             W82NewRetMsg retMsg = new W82NewRetMsg();
             try
             {
-                var value = Coder.GetHMACMD5(content, key);
+                var value = BLL.UMPay.NormalSignUtil.HmacSign(content, key);
                 retMsg = new W82NewRetMsg();
                 retMsg.State = true;
                 retMsg.RetValue = value;
@@ -210,7 +210,7 @@ namespace Tiger.MiddleWare.Service
                 string html = "";
                 string jsonResult = "";
                 W82NewRetMsg hwgzfRetMsg = new W82NewRetMsg();
-                hwgzfRetMsg.State = Tiger.Global.HttpHelper.HwjzfPostHttp(url, parameters, ref html, ref jsonResult, GlobalHelper._Global._MiddleWareArgs);
+                hwgzfRetMsg.State = Tiger.Global.HttpHelper.HwjzfPostHttp(url, parameters, ref html, ref jsonResult, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 hwgzfRetMsg.Message = string.IsNullOrEmpty(html) ? "" : html;
                 hwgzfRetMsg.RetValue = ((string.IsNullOrEmpty(jsonResult) ? "" : jsonResult.Replace("[unreadable]", "")));
@@ -237,7 +237,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns></returns>
         public NoCashierStoreBindItemNoResultInfo NoCashierStoreEpcBindItemNo(string guid, string epc, string itemNo, int itemType, string[] parameters)
         {
-            return NoCashierStoreHelper.NoCashierStoreEpcBindItemNo(guid, epc, itemNo, itemType, parameters);
+            return NoCashierStoreHelper.NoCashierStoreEpcBindItemSubNo(guid, epc, itemNo, itemType, parameters);
         }
 
         /// <summary>
@@ -256,9 +256,9 @@ namespace Tiger.MiddleWare.Service
             {
                 string branchNo = "";
                 string posID = "";
-                NoCashierStorePayInfo payInfo = null;
+                NoCashierStorePayFlowInfo payInfo = null;
 
-                result = NoCashierStoreHelper.NoCashierStoreGetItemOrPay(guid, epcs, parameters, payType, out payInfo, out branchNo, out posID);
+                result = NoCashierStoreHelper.NoCashierStoreGetItemOrPay(guid, epcs, parameters, payType, ref payInfo, ref branchNo, ref posID);
                 W82PartialOrderResult payResult = new W82PartialOrderResult();
                 if (payType <= 0)
                 {
@@ -267,12 +267,12 @@ namespace Tiger.MiddleWare.Service
 
                 if (payType == 1)
                 {
-                    payResult = WeChatSubmitPartialOrder(payInfo.SheetNo, payInfo.Subject, payInfo.Amount, branchNo, posID, new string[] { payInfo.ItemString });
+                    payResult = Wechat1SubmitPartialOrdery(payInfo.PayFlowNo, payInfo.Subject, payInfo.Amount, branchNo, posID, new string[] { payInfo.ItemInfo });
                     payInfo.PayWay = "[unreadable-1]";
                 }
                 else if (payType == 2)
                 {
-                    payResult = Alipay2SubmitPartialOrder(payInfo.SheetNo, payInfo.Subject, payInfo.Amount, payInfo.UserBarcode, branchNo, posID, payInfo.ItemString);
+                    payResult = Alipay2SubmitPartialOrder(payInfo.PayFlowNo, payInfo.Subject, payInfo.Amount, payInfo.CashierNo, branchNo, posID, payInfo.ItemInfo);
                     payInfo.PayWay = "[unreadable-2]";
                 }
 
@@ -294,19 +294,19 @@ namespace Tiger.MiddleWare.Service
                                       "返回海鼎小票机 获取商品信息或支付：【state=" + result.State + "】，【msg=" + result.Message + "】\r\n" +
                                       "返回海鼎小票机 获取商品信息或支付：【Msg=Base64Str(" + (result.Msg ?? "") + ")】\r\n" +
                                       "返回海鼎小票机 获取商品信息或支付：【Title=Base64Str(" + (result.Title ?? "") + ")】  【TextLst=ArrayToS(" + (result.TextLst == null ? "" : string.Join(",", (from p in result.TextLst select Base64Encrypt(p)).Distinct().ToArray())) + ")】\r\n";
-                   int transId = payInfo == null ? 0 : payInfo.TransId;
-                   LogHelper.Instance.SaveRelationInfo(transId, contentText, (int)GlobalHelper.jxcObjtype.Communication_Tran);
+                   int transId = 0; // 无人值守的付款信息不带通信编号
+                   LogHelper.Instance.SaveRelationInfo(transId, contentText, (int)LogHelper.jxcObjtype.Communication_Tran);
 
                    //生成通信日志
                    List<int> transIdLst = new List<int>();
                    transIdLst.Add(transId);
-                   LogHelper.GenerateDrawerLog(0, branchNo, posID, GlobalHelper.MustUpDrawerLogRes, transIdLst, contentText);
+                   LogHelper.GenerateDrawerLog(0, branchNo, posID, LogHelper.MustUpDrawerLogRes, transIdLst, contentText);
                }).Start();
                 return result;
             }
             catch (Exception ex)
             {
-                LogHelper.AddLog(GlobalHelper._Global, "海鼎小票机 获取商品信息或支付【API=NoCashierStoreGetItemOrPay】", "错误：" + ex.ToString());
+                GlobalHelper.WriteLog(GlobalHelper._Global, "海鼎小票机 获取商品信息或支付【API=NoCashierStoreGetItemOrPay】", "错误：" + ex.ToString());
                 NoCashierStoreResultInfo failResult = new NoCashierStoreResultInfo();
                 failResult.State = false;
                 failResult.Message = "错误：" + ex.ToString();
@@ -323,7 +323,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns></returns>
         public NoCashierStorePayResultInfo NoCashierStoreGetPayState(string guid, string tradeNo, string[] parameters)
         {
-            return NoCashierStoreHelper.NoCashierStoreGetPayState(guid, tradeNo, parameters);
+            return NoCashierStoreHelper.ChectPayState(guid, tradeNo, parameters);
         }
 
         /// <summary>
@@ -348,7 +348,7 @@ namespace Tiger.MiddleWare.Service
         /// <returns></returns>
         public virtual W82RetMsg CheckItemWeight(string itemNo, decimal weight, string[] parameters)
         {
-            return CheckItemWeightHelper.CheckItemWeight(itemNo, weight, parameters);
+            return ItemInOutHelper.CheckItemWeight(itemNo, weight, parameters);
         }
 
         /// <summary>
@@ -379,14 +379,14 @@ return CreateCertImageHelper.CreateCertImage(parameters, content);
         {
             string msg = string.Empty;
             W82OrderResult result = new W82OrderResult();
-            if (!CheckAlipayWechatSheetNo(true, sheetNo, out sheetNo, out msg))
+            if (!CheckAlipayWechatSheetNo(true, sheetNo, ref sheetNo, ref msg))
             {
                 result = new W82OrderResult();
                 result.State = 0;
                 result.Desc = msg;
                 return result;
             }
-            if (!CheckAlipayWechatSheetNo(false, userBarcode, out userBarcode, out msg))
+            if (!CheckAlipayWechatSheetNo(false, userBarcode, ref userBarcode, ref msg))
             {
                 result = new W82OrderResult();
                 result.State = 0;
@@ -416,6 +416,13 @@ return CreateCertImageHelper.CreateCertImage(parameters, content);
             result.State = -1;
             result.Desc = (string)("请求乐刷支付出错1");
             return result;
+        }
+        /// <summary>
+        /// 日志中的文本按 UTF-8 转 Base64
+        /// </summary>
+        private static string Base64Encrypt(string text)
+        {
+            return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text ?? ""));
         }
     }
 }

@@ -169,6 +169,18 @@ namespace Tiger.MiddleWare.Interface
 
         [OperationContract]
         W82RefundResult BestPayReverseOrder(string sheetNo, decimal orderAmount);
+
+        [OperationContract]
+        W82OrderResult NaHuaSuanSyncOrder(string sheetNo, string vipMobile, string createTime, string payTime, decimal otherAmount, decimal nahuasuanAmount, decimal totalAmount, decimal payAmount, string itemString);
+
+        [OperationContract]
+        W82NewRetMsg GetHMACMD5(string key, string content);
+
+        [OperationContract]
+        string GetMiddleWareVersionNo();
+
+        [OperationContract]
+        W82OrderResult TigerPaySubmitOrderAndPay(string sheetNo, string subject, decimal amount, string userBarcode, string branchNo, string cashierNo, string terminalID, string itemString, string[] otherParameters);
     }
 }
 
