@@ -210,7 +210,7 @@ namespace Tiger.MiddleWare.Service
                 string html = "";
                 string jsonResult = "";
                 W82NewRetMsg hwgzfRetMsg = new W82NewRetMsg();
-                hwgzfRetMsg.State = Tiger.Global.HttpHelper.HwjzfPostHttp(url, parameters, ref html, ref jsonResult, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                hwgzfRetMsg.State = Tiger.App.Service.Utility.HttpHelper.HwjzfPostHttp(url, parameters, ref html, ref jsonResult, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 hwgzfRetMsg.Message = string.IsNullOrEmpty(html) ? "" : html;
                 hwgzfRetMsg.RetValue = ((string.IsNullOrEmpty(jsonResult) ? "" : jsonResult.Replace("[unreadable]", "")));
