@@ -1,57 +1,16 @@
-using System.Collections.Generic;
-using System.Data;
-using System.Linq;
-using Globals.Result;
-using Newtonsoft.Json;
-using Tiger.App.Service.InterFace;
-using Tiger.App.Service.Models;
-using Tiger.App.Service.Utility;
-
 namespace Tiger.App.Service.Request
 {
     /// <summary>
-    /// 批发订单查询（主表与明细）
+    /// 批发订单查询（主表与明细）：同批发销售单查询，表为 pos_batch_order_m/d
     /// </summary>
-    public class pos_batch_order_query_request : base_request, IRequest
+    public class pos_batch_order_query_request : pos_batch_sale_query_request
     {
-        public string sheet_no { get; set; }
-
-        public string branch_no { get; set; }
-
-        public string Execute()
+        protected override string Table
         {
-            return JsonConvert.SerializeObject(Order());
+            get { return "pos_batch_order"; }
         }
 
-        public TigerResult<List<PosBatchSale>> Order()
-        {
-            string where = " where sheet_no=@sheet_no";
-            List<IDbDataParameter> ps = new List<IDbDataParameter>();
-            ps.Add(Utility.Utility.CreateDbParameter("@sheet_no", sheet_no ?? ""));
-            if (!string.IsNullOrEmpty(branch_no))
-            {
-                where += " and branch_no=@branch_no";
-                ps.Add(Utility.Utility.CreateDbParameter("@branch_no", branch_no));
-            }
-            TigerResult<List<PosBatchSale>> masters = DataService.GetDataForSql<List<PosBatchSale>>(dbHelper, "select * from pos_batch_order_m" + where, ps.ToArray());
-            if (!masters.Result)
-            {
-                return masters;
-            }
-            TigerResult<List<PosBatchSaleDetail>> details = DataService.GetDataForSql<List<PosBatchSaleDetail>>(dbHelper, "select * from pos_batch_order_d where sheet_no=@sheet_no", Utility.Utility.CreateDbParameter("@sheet_no", sheet_no ?? ""));
-            if (!details.Result)
-            {
-                return new TigerResult<List<PosBatchSale>>(false, details.ErrMessage) { ErrKey = details.ErrKey };
-            }
-            foreach (PosBatchSale master in masters.Data)
-            {
-                master.details = details.Data.Where(d => d.sheet_no == master.sheet_no).ToArray();
-            }
-            masters.Total = Utility.Utility.GetTotal(1, 0, masters.Data.Count);
-            return masters;
-        }
-
-        public string RequestName()
+        public override string RequestName()
         {
             return "pos_batch_order_query_request";
         }

@@ -18,6 +18,14 @@ namespace Tiger.App.Service.Request
 
         public string branch_no { get; set; }
 
+        /// <summary>
+        /// 主表/明细表名前缀（表名为 前缀_m、前缀_d）
+        /// </summary>
+        protected virtual string Table
+        {
+            get { return "pos_batch_sale"; }
+        }
+
         public string Execute()
         {
             return JsonConvert.SerializeObject(Order());
@@ -33,12 +41,12 @@ namespace Tiger.App.Service.Request
                 where += " and branch_no=@branch_no";
                 ps.Add(Utility.Utility.CreateDbParameter("@branch_no", branch_no));
             }
-            TigerResult<List<PosBatchSale>> masters = DataService.GetDataForSql<List<PosBatchSale>>(dbHelper, "select * from pos_batch_sale_m" + where, ps.ToArray());
+            TigerResult<List<PosBatchSale>> masters = DataService.GetDataForSql<List<PosBatchSale>>(dbHelper, "select * from " + Table + "_m" + where, ps.ToArray());
             if (!masters.Result)
             {
                 return masters;
             }
-            TigerResult<List<PosBatchSaleDetail>> details = DataService.GetDataForSql<List<PosBatchSaleDetail>>(dbHelper, "select * from pos_batch_sale_d where sheet_no=@sheet_no", Utility.Utility.CreateDbParameter("@sheet_no", sheet_no ?? ""));
+            TigerResult<List<PosBatchSaleDetail>> details = DataService.GetDataForSql<List<PosBatchSaleDetail>>(dbHelper, "select * from " + Table + "_d where sheet_no=@sheet_no", Utility.Utility.CreateDbParameter("@sheet_no", sheet_no ?? ""));
             if (!details.Result)
             {
                 return new TigerResult<List<PosBatchSale>>(false, details.ErrMessage) { ErrKey = details.ErrKey };
@@ -51,7 +59,7 @@ namespace Tiger.App.Service.Request
             return masters;
         }
 
-        public string RequestName()
+        public virtual string RequestName()
         {
             return "pos_batch_sale_query_request";
         }
