@@ -55,6 +55,20 @@ namespace Tests.Business
         }
 
         [Fact]
+        public void Version_info_answers_the_parts_of_the_build_file_version()
+        {
+            bool state;
+            Message msg;
+            GlobalHelper global = CreateLikeConsole(out state, out msg);
+            // 服务部署时记下的版本（主版本号、五位行版本号、构建编号），取自程序集的文件版本
+            string version = typeof(GlobalHelper).Assembly.GetCustomAttribute<AssemblyFileVersionAttribute>().Version;
+            string[] parts = version.Split('.');
+
+            Assert.Matches("^" + parts[0] + "\\." + parts[1] + ".*" + parts[2] + ".*" + parts[3] + "$", global.GetVersionInfo());
+            Assert.Equal(5, parts[2].Length);
+        }
+
+        [Fact]
         public void Serial_check_refuses_and_says_why()
         {
             bool state;

@@ -54,6 +54,10 @@ namespace Tests.Server
                 W82RetMsg ret = client.PayOrTopUP("001", "01", "T1", "pw", "C1", "", 10m);
                 Assert.False(ret.State);
                 Assert.Equal("未注册", ret.Msg);
+                // 未注册：ICRM 储值卡支付在授权检查处被拒绝，宿主照常服务
+                ret = client.ICRMSaveCardPay("C1", "2026-12-13 10:00:00", "V1", "001", 10m, "pw", new string[0]);
+                Assert.False(ret.State);
+                Assert.True(client.ValidateDataBase());
                 factory.Close();
             }
             finally

@@ -59,6 +59,37 @@ namespace Tiger.MiddleWare.Service
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        private W82RetMsg ICRMSaveCardPay(string cardId, string payDate, string voucherNo, string cashierNo, decimal payAmt, string pwd)
+        {
+            W82RetMsg list = new W82RetMsg();
+            if (GlobalHelper.MustUpGrade)
+            {
+                if (!GlobalHelper.allow_noregedit_use)
+                {
+                    list.State = false;
+                    list.Msg = "未通过软件授权验证,请联系软件供应商!";
+                    return list;
+                }
+            }
+            else if (!CheckRegister.UserRights.HasRights())
+            {
+                //服务授权不合法；
+                if (!GlobalHelper.allow_noregedit_use)
+                {
+                    list.State = false;
+                    return list;
+                }
+            }
+            else if (GlobalHelper.StopRights)
+            {
+                list.State = false;
+                list.Msg = "云服务已经停止，请联系管理人员进行处理！";
+                return list;
+            }
+            return SaveIcrmPayment(cardId, payDate, voucherNo, cashierNo, payAmt, pwd);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual W82RetMsg EditSaveCardInfo(string columnsNames, string columnsValues, string cardID)
         {
             W82RetMsg list = new W82RetMsg();

@@ -28,7 +28,6 @@ namespace Tiger.MiddleWare.Service
         {
             try
             {
-                WebOperationContext.Current.OutgoingResponse.Headers.Add("", "");
                 WebOperationContext.Current.OutgoingResponse.ContentType = "";
                 return new MemoryStream((byte[])(GlobalHelper._Global.GetServerPackageData(packageGuid)));
             }
@@ -49,7 +48,6 @@ namespace Tiger.MiddleWare.Service
         {
             try
             {
-                WebOperationContext.Current.OutgoingResponse.Headers.Add("", "");
                 StreamReader br = new StreamReader(stream);
                 string jsonstring = br.ReadToEnd();
                 br.Close();
@@ -89,7 +87,6 @@ namespace Tiger.MiddleWare.Service
                 string userid = find(tobj, "userid");
                 string sheetstatus = find(tobj, "sheetstatus");
                 bool placnnocheck = Convert.ToBoolean(find(tobj, "placnnocheck"));
-                WebOperationContext.Current.OutgoingResponse.Headers.Add("", "");
                 new JSONArray(strsql);
                 result = Global.JsonSerialization(AppMessage.TigerAppSheetEdit(userid, sessionid, sheetguid, sheetstatus, packageguid, dcpguid, userpassword, placnnocheck, strsql));
             }
@@ -121,7 +118,6 @@ namespace Tiger.MiddleWare.Service
                 string sheetguid = find(tobj, "sheetguid");
                 bool placnnocheck = Convert.ToBoolean(find(tobj, "placnnocheck"));
                 string approvecomment = find(tobj, "approvecomment");
-                WebOperationContext.Current.OutgoingResponse.Headers.Add("", "");
                 result = Global.JsonSerialization(AppMessage.TigerAppSheetApprove(sessionid, sheetguid, placnnocheck, approvecomment));
             }
             catch (Exception e)
@@ -156,7 +152,6 @@ namespace Tiger.MiddleWare.Service
                 find(tobj, "sheetstatus");
                 string viewguid = find(tobj, "viewguid");
                 string viewid = find(tobj, "viewid");
-                WebOperationContext.Current.OutgoingResponse.Headers.Add("", "");
                 result = Global.JsonSerialization(AppMessage.TigerAppSheetQuery(sessionid, placnpagesize, dcpguid, userid,
                     viewguid, viewid));
             }
@@ -187,7 +182,6 @@ namespace Tiger.MiddleWare.Service
                 object tobj = JsonSerialization.ReadObject(tdsql);
                 string sessionid = find(tobj, "sessionid");
                 string sheetguid = find(tobj, "sheetguid");
-                WebOperationContext.Current.OutgoingResponse.Headers.Add("", "");
                 result = Global.JsonSerialization(AppMessage.TigerAppSheetDetailQuery(sessionid, sheetguid));
             }
             catch (Exception e)
@@ -220,7 +214,6 @@ namespace Tiger.MiddleWare.Service
                 string dcpguid = find(tobj, "dcpguid");
                 string viewguid = find(tobj, "viewguid").ToFreeString();
                 string viewid = find(tobj, "viewid").ToFreeString();
-                WebOperationContext.Current.OutgoingResponse.Headers.Add("", "");
                 result = Global.JsonSerialization(AppMessage.TigerAppSheetItemQuery(sessionid, dcpguid, viewguid, viewid, keyword));
             }
             catch (Exception e)
@@ -244,7 +237,6 @@ namespace Tiger.MiddleWare.Service
 
             try
             {
-                WebOperationContext.Current.OutgoingResponse.Headers.Add("", "");
                 StreamReader br = new StreamReader(stream);
                 var tdsql = br.ReadToEnd();
                 br.Close();
@@ -277,7 +269,6 @@ namespace Tiger.MiddleWare.Service
         {
             try
             {
-                WebOperationContext.Current.OutgoingResponse.Headers.Add("", "");
                 StreamReader br = new StreamReader(stream);
                 var tdsql = br.ReadToEnd();
                 br.Close();
