@@ -81,5 +81,24 @@ namespace Tests.Server
                 host.Close();
             }
         }
+
+        [Fact]
+        public void NonTigerMonitorDataIsServedAndRunsItsProcedure()
+        {
+            // 非讯宝数据接口（运营数据汇总，原只在未编入的 TigerAppService.10 中）：存储过程经 SqlClient 执行，这里没有数据库，答复其失败
+            Uri app;
+            ServiceHost host = OpenAppHost(out app);
+            try
+            {
+                WebClient client = new WebClient() { Encoding = System.Text.Encoding.UTF8 };
+                string reply = client.DownloadString(app + "/GetNoTigerMonitoerData?ip=1&mac=2026-12-01&markStr=2026-12-31");
+                Assert.Contains("\"State\":false", reply);
+                Assert.Contains("非讯宝数据接口 ：", reply);
+            }
+            finally
+            {
+                host.Close();
+            }
+        }
     }
 }

@@ -282,12 +282,6 @@ namespace Tiger.MiddleWare.Service
 
 
         [OperationContract]
-        public W82NewRetMsg GetNoTigerMonitoerData(string ip, string mac, string markStr)
-        {
-            return MonitoerHelper.GetNoTigerMonitoerData(ip, mac, markStr);
-        }
-
-        [OperationContract]
         public string test()
         {
             return "tiger http server success.";

@@ -7,6 +7,7 @@ using System.Data.SqlClient;
 using Newtonsoft.Json;
 using LitJson;
 using System.Security.Cryptography;
+using Tiger.MiddleWare.Models;
 using Tiger.MiddleWare.Models.MonitoerInfo;
 using Tiger.MiddleWare.Service.BLL.Monitoer;
 using System.Collections.Specialized;
@@ -259,6 +260,13 @@ namespace Tiger.MiddleWare.Service {
                 monitoerResult.setErrorMsg("系统异常,请联系技术人员");
                 return monitoerResult.toJson();
             }
+        }
+
+        [WebGet(UriTemplate = "/GetNoTigerMonitoerData?ip={ip}&mac={mac}&markStr={markStr}", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.Bare)]
+        [OperationContract]
+        public W82NewRetMsg GetNoTigerMonitoerData(string ip, string mac, string markStr)
+        {
+            return MonitoerHelper.GetNoTigerMonitoerData(ip, mac, markStr);
         }
     }
 }
