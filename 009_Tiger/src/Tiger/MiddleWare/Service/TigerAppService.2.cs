@@ -63,7 +63,7 @@ namespace Tiger.MiddleWare.Service
                 var buyerID = "";
                 var partyID = "";
                 decimal amountPayable = 0;
-                object obj = SqlHelpers.ExecuteScalar(GlobalHelper._Global.GolableConStr, "UP_CheckOrderExistsSelfPos", new SqlParameter("@TradeNo", productId));
+                object obj = Tiger.DataAccessEx.DbHelper.GetHelper(GlobalHelper._Global.GolableConStr).ExecuteScalar("UP_CheckOrderExistsSelfPos", new SqlParameter("@TradeNo", productId));
                 if (obj == null || (obj.ToString() == "1"))
                 {
                     return Convert.ToBase64String(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new
