@@ -108,11 +108,11 @@ namespace Tiger.MiddleWare.Service.BLL
             string _value = "";
             try
             {
-                string sql = string.Format(Tiger.MiddleWareResList.SQL204514_015);
-
                 // The object is created before the query runs, so smsSender is never null after
                 // this point, even if the read fails part way.
                 smsSender = new SmsSender();
+
+                string sql = string.Format(Tiger.MiddleWareResList.SQL204514_015);
 
                 // The product type picks which stored query is used. InsertSmsTerraceInfo and
                 // GetSmsTerraceInfo make the same choice.
