@@ -29,7 +29,7 @@ namespace Globals
         /// <summary>
         /// Packs every file under a folder into a new zip file; false when that fails.
         /// </summary>
-        public static bool ZipDirectory(string zipFile, string directory)
+        public static bool ZipDirectory(string directory, string zipFile)
         {
             try
             {

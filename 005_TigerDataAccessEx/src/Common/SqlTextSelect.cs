@@ -145,7 +145,7 @@ namespace Tiger.DataAccessEx.Common
                 for (int i = 0; i < m_Columns.Length; i++)
                 {
                     string s = m_Columns[i];
-                    if (this.m_DatabaseType == DatabaseType.SqlServer && m_PageSize <= 0 && !s.ToLower().Contains("order by") && s.Length < 20)
+                    if (this.m_DatabaseType == DatabaseType.SqlServer && m_PageSize <= 0 && s.ToLower().Contains("order by") && s.Length < 20)
                     {
                         int indexOf = s.IndexOf("order by");
                         s = s.Insert(indexOf + 1, "top 10000") + "";

@@ -16,7 +16,7 @@ namespace Tiger.App.Service.Request
             tb_name = "ba_cls";
             TigerResult<DownFile> fileData = new TigerResult<DownFile>();
             fileData.Result = true;
-            string path = "/backup/";
+            string path = tb_name;
 
             //是否存在临时备份文件
             DownFile lastFile = getLastFile(path);
@@ -70,13 +70,13 @@ namespace Tiger.App.Service.Request
                     int rows = result.Data.Rows.Count;
                     if (rows > 0)
                     {
-                        // Index row is the file name after the last slash, then the FRWCSJ values
+                        // Index row is the file name after the last backslash, then the FRWCSJ values
                         // of the page's first and last rows; an empty page adds no index row.
-                        ebaTable.Rows.Add(new object[] { jsonString.Substring(jsonString.LastIndexOf("/") + 1), result.Data.Rows[0]["FRWCSJ"], result.Data.Rows[rows - 1]["FRWCSJ"] });
+                        ebaTable.Rows.Add(new object[] { jsonString.Substring(jsonString.LastIndexOf("\\") + 1), result.Data.Rows[0]["FRWCSJ"], result.Data.Rows[rows - 1]["FRWCSJ"] });
                     }
                     // Folder holds the directory part of the last written file and is handed to
                     // zipjson.
-                    folder = jsonString.Substring(0, jsonString.LastIndexOf("/"));
+                    folder = jsonString.Substring(0, jsonString.LastIndexOf("\\"));
                     // Page count comes from each query's result, so the loop runs at least once
                     // and then follows the reported total.
                     ebaPageSum = result.Total.TotalPage;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Globals.Result;
 using Tiger.App.Service.Tool;
 using Tiger.DataAccessEx;
@@ -38,26 +39,60 @@ namespace Tiger.App.Service.Utility
         }
 
         /// <summary>
-        /// 分页查询：参数按位置交给SqlTextSelect(表, where, group, order, 主键, 列, 每页条数, 页码)，
-        /// Total为总条数/总页数/当前页；主键不是字符串时按无主键处理
+        /// 分页查询：调用方给出SQL的各段，位置不尽相同，按各段的形式取用：
+        /// sql为表名或select语句，whereClause为条件（可带where/and；为整条select或from...时代替sql；无比较式时为列清单），
+        /// columns与orderBy为列与排序（orderBy为空或*时两者对调），groupBy为主键（单个列名，否则无主键），
+        /// kind中的比较式为条件、带asc/desc的为排序。无排序（或只有asc/desc）时按主键排序；无主键时以行号为每页的键。
+        /// Total为同一from与where的总条数
         /// </summary>
         public static TigerResult<T> GetDataForSql<T>(DbHelper dbHelper, string sql, string whereClause, string columns, string orderBy, object groupBy, string[] kind, int pageSize, int page)
         {
             try
             {
-                List<DbParameter> pars;
-                string uniKey = groupBy as string;
-                string pageSql = new SqlTextSelect(DatabaseType.SqlServer, sql, whereClause, columns, orderBy, uniKey, kind, pageSize, page).ToString(out pars);
-                DataTable dt = dbHelper.ExecuteDataTable(pageSql, pars == null ? null : pars.ToArray());
-                TigerResult<T> result = new TigerResult<T>(ConvertTo<T>(dt));
-                int total = dt.Rows.Count;
-                if (pageSize > 0)
+                const RegexOptions I = RegexOptions.IgnoreCase | RegexOptions.Singleline;
+                const string compare = @"[=<>]|\s(like|in|exists)\s";
+                string where = (whereClause ?? "").Trim(), cols = (columns ?? "").Trim(), order = (orderBy ?? "").Trim(), key = ((groupBy as string) ?? "").Trim();
+                if (order == "" || order == "*")
                 {
-                    List<DbParameter> countPars;
-                    string allSql = new SqlTextSelect(DatabaseType.SqlServer, sql, whereClause, columns, "", uniKey, kind, 0, 1).ToString(out countPars);
-                    object count = dbHelper.ExecuteScalar("select count(1) from (" + allSql + ") t_count", countPars == null ? null : countPars.ToArray());
-                    total = Convert.ToInt32(count);
+                    order = cols;
+                    cols = (orderBy ?? "").Trim();
                 }
+                key = Regex.IsMatch(key, @"^[\w.\[\]]+$") ? key : "";
+                string text = Regex.IsMatch(where, @"^(select|from)\s", I) ? where : Regex.IsMatch(sql ?? "", @"^\s*select\s", I) ? sql : "from " + sql;
+                if (text == where || !Regex.IsMatch(where, compare, I))
+                {
+                    cols = cols == "" && text != where ? where : cols;
+                    where = "";
+                }
+                Match m = Regex.Match(text, @"^\s*(select\s+(?<c>.*?)\s+)?from\s+(?<t>.*?)(\s+where\s+(?<w>.*?))?\s*$", I);
+                List<string> conds = new List<string> { m.Groups["w"].Value, Regex.Replace(where, @"^(where|and)\s+", "", I) };
+                foreach (string k in kind ?? new string[0])
+                {
+                    if (Regex.IsMatch(k, compare, I)) conds.Add(k);
+                    else if (order == "" && Regex.IsMatch(k, @"\s(asc|desc)\s*$", I)) order = k;
+                }
+                string table = m.Groups["t"].Value, cond = string.Join(" and ", conds.FindAll(c => c.Trim() != "").ToArray());
+                cols = cols == "" || cols == "*" ? (m.Groups["c"].Success ? m.Groups["c"].Value : "*") : cols;
+                order = order == "" || Regex.IsMatch(order, "^(asc|desc)$", I) ? (key + " " + order).Trim() : order;
+                order = order == "" || Regex.IsMatch(order, @"^order\s+by\s", I) ? order : "order by " + order;
+                string countSql = Utility.GetCountSql(table, cond, order, pageSize);
+                if (key == "" && pageSize > 0)
+                {
+                    table = "(select row_number() over(" + (order == "" ? "order by (select 0)" : order) + ") row_key," + cols + " from " + table + (cond == "" ? "" : " where " + cond) + ") t";
+                    cols = "*";
+                    cond = "";
+                    order = "order by row_key";
+                    key = "row_key";
+                }
+                List<DbParameter> pars;
+                string pageSql = new SqlTextSelect(DatabaseType.SqlServer, table, cond, "", order, key, new string[] { cols }, pageSize, page).ToString(out pars);
+                DataTable dt = dbHelper.ExecuteDataTable(pageSql, pars.ToArray());
+                if (key == "row_key" && dt.Columns.Contains(key))
+                {
+                    dt.Columns.Remove(key);
+                }
+                TigerResult<T> result = new TigerResult<T>(ConvertTo<T>(dt));
+                int total = pageSize > 0 ? Convert.ToInt32(dbHelper.ExecuteScalar(countSql)) : dt.Rows.Count;
                 result.Total = Utility.GetTotal(page, pageSize, total);
                 return result;
             }
