@@ -1,7 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Tiger.MiddleWare.Models.OpenToolInfo;
 using Tiger.MiddleWare.UI;
+using Tiger.MiddleWare.UI.Action;
+using Tiger.MiddleWare.UI.Action.NHS;
 using Xunit;
 
 namespace Tests.Console
@@ -26,6 +30,47 @@ namespace Tests.Console
                 MethodInfo keyUp = typeof(FrmSvrSetting).GetMethod("FrmSvrSetting_KeyUp", BindingFlags.Instance | BindingFlags.NonPublic);
                 keyUp.Invoke(form, new object[] { form, new KeyEventArgs(Keys.F1) });
                 Assert.True(yunpay.Visible);
+            }
+            finally
+            {
+                CloseForm(form);
+            }
+        }
+
+        static bool Holds<T>(Control control)
+        {
+            return control is T || control.Controls.Cast<Control>().Any(Holds<T>);
+        }
+
+        [Fact]
+        public void Settings_form_places_the_NaHuaSuan_tile_among_the_pay_tiles_and_its_buttons_reach_NHSFunction()
+        {
+            FrmSvrSetting form = new FrmSvrSetting(false);
+            ShowAndPump(form);
+            try
+            {
+                Control pay = Field<Control>(form, "ubtn_alipay").Parent;
+                UFuncationButton tile = pay.Controls.OfType<UFuncationButton>().Single(t => t.OpenToolType == OpenToolType.NaHuaSuan);
+                Field<TabControl>(form, "tabControl1").SelectedTab = (TabPage)pay.Parent;
+                Pump(200);
+                Assert.True(tile.Visible);
+
+                using (var dialogs = new Tests.ConsoleTiles.Dialogs())
+                {
+                    bool nhsTab = false;
+                    dialogs.Answer = f =>
+                    {
+                        nhsTab |= f is FrmOpenOption && Holds<UNHSTab>(f);
+                        return DialogResult.No;
+                    };
+                    ((Button)tile.Controls["btn_open"]).PerformClick();
+                    tile.Checked = true; // close and test are offered while the function is on
+                    ((Button)tile.Controls["btn_close"]).PerformClick();
+                    ((Button)tile.Controls["btn_test"]).PerformClick();
+                    Assert.True(nhsTab);
+                    Assert.Contains("MessageBoxForm:是否关闭纳华算支付功能？", dialogs.Seen);
+                    Assert.Contains("FrmFunctionTest:" + tile.Title + "测试", dialogs.Seen);
+                }
             }
             finally
             {

@@ -183,6 +183,23 @@ namespace Tests.ConsoleTiles
         }
 
         [Fact]
+        public void AlipayPage_ShowsItsTexts_ForAnAddWithoutPid_AndASaveWithoutTheSystemUrl()
+        {
+            using (var dialogs = new Dialogs())
+            {
+                var form = new Form();
+                var page = new Tiger.MiddleWare.UI.Action.Alipay.UBaseSet2();
+                form.Controls.Add(page);
+                form.Show();
+                ((Button)page.Controls.Find("btn_add_pid", true)[0]).PerformClick();
+                ((Button)page.Controls["btn_enter"]).PerformClick(); // the system option cannot be read here
+                Assert.Contains("MessageBoxForm:请填写合作伙伴ID（PID）", dialogs.Seen);
+                Assert.Contains("MessageBoxForm:总店必须填写支付宝总店中间件地址", dialogs.Seen);
+                form.Dispose();
+            }
+        }
+
+        [Fact]
         public void BranchDownData_LoadsTheBranchesAndSavesTheFlagsThroughItsHelper()
         {
             using (var dialogs = new Dialogs())

@@ -1,13 +1,17 @@
+using System.Resources;
+
 namespace Tiger.Utility
 {
     /// <summary>
-    /// 提示文字（资源表）：表不在本树中，返回 null（保持隐藏，同 Wechat.UBaseSet 的 GetString(id)）
+    /// 提示文字：按名称读取文字表 ResourcerHelper.resx；表中没有的名称返回 null
     /// </summary>
     public static class ResourcerHelper
     {
+        static readonly ResourceManager Texts = new ResourceManager("Tiger.Utility.ResourcerHelper", typeof(ResourcerHelper).Assembly);
+
         public static string GetString(string name)
         {
-            return null;
+            return Texts.GetString(name);
         }
     }
 }

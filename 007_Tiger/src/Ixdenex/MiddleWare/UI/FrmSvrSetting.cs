@@ -67,6 +67,7 @@ namespace Tiger.MiddleWare.UI
         private Action.UFuncationButton ubtn_integralpay;
         private Action.UFuncationButton ubtn_umpay;
         private Action.UFuncationButton ubtn_okpay;
+        private Action.UFuncationButton ubtn_nahuasuan;
         private System.Windows.Forms.TabPage tab_otherSetting;
         private System.Windows.Forms.Button btn_other_save;
         private System.Windows.Forms.NumericUpDown num_check_service_time;

@@ -24,6 +24,11 @@ namespace Tiger.MiddleWare.UI
     {
         private ServiceController _service;
         /// <summary>
+        /// The server this console started; under Mono it runs as a "mono" process, which the
+        /// lookups by name below do not find.
+        /// </summary>
+        private System.Diagnostics.Process server;
+        /// <summary>
         /// This flag is written by timer1_Tick on the UI thread and read by the CheckServer
         /// background thread.
         /// </summary>
@@ -159,7 +164,7 @@ namespace Tiger.MiddleWare.UI
                 }
                 if (Program.IsDoubleRun)
                 {
-                    bool isExist = false;
+                    bool isExist = server != null && !server.HasExited;
                     // Only a server process whose executable path contains this base directory
                     // counts, so a copy installed elsewhere does not stop this one from starting.
                     // Reading MainModule can throw for processes of other users or bitness, so
@@ -198,6 +203,7 @@ namespace Tiger.MiddleWare.UI
                         myprocess.StartInfo.RedirectStandardInput = true;
                         myprocess.StartInfo.RedirectStandardError = true;
                         myprocess.Start();
+                        server = myprocess;
                     }
                 }
                 else
@@ -289,7 +295,8 @@ namespace Tiger.MiddleWare.UI
         }
 
         /// <summary>
-        /// In child-process mode, this kills every running process named after any
+        /// In child-process mode, this kills the server this console started and every running
+        /// process named after any
         /// Tiger.MiddleWare.Server.exe found under the base directory, as long as its path lies in
         /// this base directory. The console's own process is never killed.
         /// </summary>
@@ -299,6 +306,7 @@ namespace Tiger.MiddleWare.UI
             {
                 if (Program.IsDoubleRun)
                 {
+                    if (server != null && !server.HasExited) server.Kill();
                     if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory))
                     {
                         return;
@@ -376,6 +384,7 @@ namespace Tiger.MiddleWare.UI
                 bool b = false;
                 if (Program.IsDoubleRun)
                 {
+                    b = server != null && !server.HasExited;
                     foreach (System.Diagnostics.Process proc in System.Diagnostics.Process.GetProcessesByName("Tiger.MiddleWare.Server"))
                     {
                         try

@@ -47,6 +47,7 @@ namespace Tiger.MiddleWare.UI {
             this.ubtn_umpay = new Tiger.MiddleWare.UI.Action.UFuncationButton();
             this.ubtn_wechat = new Tiger.MiddleWare.UI.Action.UFuncationButton();
             this.ubtn_okpay = new Tiger.MiddleWare.UI.Action.UFuncationButton();
+            this.ubtn_nahuasuan = new Tiger.MiddleWare.UI.Action.UFuncationButton();
             this.tab_otherRegeditSetting = new System.Windows.Forms.TabPage();
             this.ubtn_invoice = new Tiger.MiddleWare.UI.Action.UFuncationButton();
             this.ubtn_omc = new Tiger.MiddleWare.UI.Action.UFuncationButton();
@@ -471,6 +472,7 @@ namespace Tiger.MiddleWare.UI {
             this.groupBox3.Controls.Add(this.ubtn_umpay);
             this.groupBox3.Controls.Add(this.ubtn_wechat);
             this.groupBox3.Controls.Add(this.ubtn_okpay);
+            this.groupBox3.Controls.Add(this.ubtn_nahuasuan);
             this.groupBox3.Dock = System.Windows.Forms.DockStyle.Top;
             this.groupBox3.Location = new System.Drawing.Point(3, 3);
             this.groupBox3.Name = "groupBox3";
@@ -546,6 +548,18 @@ namespace Tiger.MiddleWare.UI {
             this.ubtn_okpay.Size = new System.Drawing.Size(150, 150);
             this.ubtn_okpay.TabIndex = 18;
             this.ubtn_okpay.TabStop = false;
+            #endregion
+            #region 成员：ubtn_nahuasuan 设置
+            // ubtn_nahuasuan
+            this.ubtn_nahuasuan.Checked = false;
+            this.ubtn_nahuasuan.Description = "";
+            this.ubtn_nahuasuan.OpenToolType = Tiger.MiddleWare.Models.OpenToolInfo.OpenToolType.NaHuaSuan;
+            this.ubtn_nahuasuan.Location = new System.Drawing.Point(197, 169);
+            this.ubtn_nahuasuan.Name = "ubtn_nahuasuan";
+            this.ubtn_nahuasuan.Padding = new System.Windows.Forms.Padding(1);
+            this.ubtn_nahuasuan.Size = new System.Drawing.Size(150, 150);
+            this.ubtn_nahuasuan.TabIndex = 19;
+            this.ubtn_nahuasuan.TabStop = false;
             #endregion
             this.tab_otherRegeditSetting.BackColor = System.Drawing.SystemColors.Control;
             this.tab_otherRegeditSetting.Controls.Add(this.ubtn_invoice);
