@@ -15,11 +15,8 @@ namespace Tests.Server
         public void AppQueryOfAnUnknownOrderKindAnswersSuccessWithoutData()
         {
             // TigerAppQuery 读表单参数，orderid 不在所列之中时不查任何支付平台，应答 Success/Message/Data 的 JSON（Base64）
-            GlobalHelper.ReCreateGlobalHelper();
-            Uri app = new Uri(string.Format("http://localhost:{0}/MiddleWare/AppService", UpgradeServiceTests.FreePort()));
-            ServiceHost host = new ServiceHost(new TigerAppService(), app);
-            host.AddServiceEndpoint(typeof(TigerAppService), new WebHttpBinding() { TransferMode = TransferMode.Streamed, ContentTypeMapper = new RawContentTypeMapper() }, app).Behaviors.Add(new WebHttpBehavior() { DefaultBodyStyle = WebMessageBodyStyle.Wrapped });
-            host.Open();
+            Uri app;
+            ServiceHost host = AppServiceTests.OpenAppHost(out app);
             try
             {
                 WebClient client = new WebClient() { Encoding = Encoding.UTF8 };

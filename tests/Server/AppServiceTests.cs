@@ -11,7 +11,7 @@ namespace Tests.Server
     public class AppServiceTests
     {
         /// <summary>与 MiddleWareController 相同：先建全局对象（Open），再按 delopyWCF 建 App 宿主</summary>
-        static ServiceHost OpenAppHost(out Uri app)
+        internal static ServiceHost OpenAppHost(out Uri app)
         {
             GlobalHelper.ReCreateGlobalHelper();
             app = new Uri(string.Format("http://localhost:{0}/MiddleWare/AppService", UpgradeServiceTests.FreePort()));

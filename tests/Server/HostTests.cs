@@ -14,11 +14,9 @@ namespace Tests.Server
         [Fact]
         public void AppHostOpensAndHandsAppRequestsToTheClientService()
         {
-            // 与 MiddleWareController.delopyWCF 相同：单例实例、类本身为契约、WebHttp（多参数操作按 Wrapped，json 按原始流）
-            Uri app = new Uri(string.Format("http://localhost:{0}/MiddleWare/AppService", UpgradeServiceTests.FreePort()));
-            ServiceHost host = new ServiceHost(new TigerAppService(), app);
-            host.AddServiceEndpoint(typeof(TigerAppService), new WebHttpBinding() { TransferMode = TransferMode.Streamed, ContentTypeMapper = new RawContentTypeMapper() }, app).Behaviors.Add(new WebHttpBehavior() { DefaultBodyStyle = WebMessageBodyStyle.Wrapped });
-            host.Open();
+            // 与 MiddleWareController.delopyWCF 相同：单例实例、类本身为契约、WebHttp（多参数操作按 Wrapped，请求体按原始流）
+            Uri app;
+            ServiceHost host = AppServiceTests.OpenAppHost(out app);
             try
             {
                 WebClient client = new WebClient();
@@ -41,14 +39,8 @@ namespace Tests.Server
         public void PosHostServesTheContractAndRefusesPaymentsWhenUnregistered()
         {
             // 与 MiddleWareController.delopyWCF 相同：SmsSendService（即 MiddleWareService）以 IMiddleWare 契约、BasicHttp
-            Uri pos = new Uri(string.Format("http://localhost:{0}/MiddleWare/Service", UpgradeServiceTests.FreePort()));
-            ServiceHost host = new ServiceHost(typeof(TigerAppService).Assembly.GetType("Tiger.MiddleWare.Service.SmsService.SmsSendService"), pos);
-            host.AddServiceEndpoint(typeof(Tiger.MiddleWare.Interface.IMiddleWare), new BasicHttpBinding() { TransferMode = TransferMode.Streamed }, pos);
-            host.Open();
-            try
+            PosOperationsTests.Serve((client, pos) =>
             {
-                ChannelFactory<Tiger.MiddleWare.Interface.IMiddleWare> factory = new ChannelFactory<Tiger.MiddleWare.Interface.IMiddleWare>(new BasicHttpBinding(), new EndpointAddress(pos));
-                Tiger.MiddleWare.Interface.IMiddleWare client = factory.CreateChannel();
                 Assert.True(client.ValidateDataBase());
                 // 未注册：乐钱包充值在授权检查处被拒绝
                 W82RetMsg ret = client.PayOrTopUP("001", "01", "T1", "pw", "C1", "", 10m);
@@ -58,12 +50,7 @@ namespace Tests.Server
                 ret = client.ICRMSaveCardPay("C1", "2026-12-13 10:00:00", "V1", "001", 10m, "pw", new string[0]);
                 Assert.False(ret.State);
                 Assert.True(client.ValidateDataBase());
-                factory.Close();
-            }
-            finally
-            {
-                host.Close();
-            }
+            });
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Security.Cryptography;
-using System.ServiceModel;
 using System.Text;
 using Tiger.MiddleWare.Service;
 using Xunit;
@@ -15,23 +14,13 @@ namespace Tests.Server
         {
             // POS 经 SOAP 求 HMAC-MD5 签名：RetValue 为小写十六进制摘要
             GlobalHelper.ReCreateGlobalHelper();
-            Uri pos = new Uri(string.Format("http://localhost:{0}/MiddleWare/Service", UpgradeServiceTests.FreePort()));
-            ServiceHost host = new ServiceHost(typeof(MiddleWareBase).Assembly.GetType("Tiger.MiddleWare.Service.SmsService.SmsSendService"), pos);
-            host.AddServiceEndpoint(typeof(Tiger.MiddleWare.Interface.IMiddleWare), new BasicHttpBinding(), pos);
-            host.Open();
-            try
+            PosOperationsTests.Serve((client, pos) =>
             {
-                var factory = new ChannelFactory<Tiger.MiddleWare.Interface.IMiddleWare>(new BasicHttpBinding(), new EndpointAddress(pos));
-                var msg = factory.CreateChannel().GetHMACMD5("key1", "门店001金额10");
-                factory.Close();
+                var msg = client.GetHMACMD5("key1", "门店001金额10");
                 byte[] hash = new HMACMD5(Encoding.UTF8.GetBytes("key1")).ComputeHash(Encoding.UTF8.GetBytes("门店001金额10"));
                 Assert.True(msg.State);
                 Assert.Equal(string.Concat(hash.Select(b => b.ToString("x2"))), msg.RetValue);
-            }
-            finally
-            {
-                host.Close();
-            }
+            });
         }
     }
 }

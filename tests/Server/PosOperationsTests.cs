@@ -13,7 +13,7 @@ namespace Tests.Server
 {
     public class PosOperationsTests
     {
-        private static void Serve(Action<IMiddleWare, Uri> calls)
+        internal static void Serve(Action<IMiddleWare, Uri> calls)
         {
             // 与 MiddleWareController.delopyWCF 相同：SmsSendService 以 IMiddleWare 契约、BasicHttp 流式；元数据只在测试中打开
             Uri pos = new Uri(string.Format("http://localhost:{0}/MiddleWare/Service", UpgradeServiceTests.FreePort()));
