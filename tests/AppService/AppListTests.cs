@@ -5,6 +5,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -73,6 +74,12 @@ namespace Tests.AppService
         // the select with its where in the second place, the order with its keyword
         [InlineData("ta_pick_query", "\"branch_no\":\"B1\"", "\"TotalCount\":45,\"TotalPage\":3",
             "select top 20 * from (select row_number() over(ORDER BY retail_no,create_time DESC) row_key,* from ta_pick_site where ISNULL(spilt_flag,'')  = ''  AND is_end = '1' AND int_in_branch_no = 'B1' and item_branch=1) t order by row_key")]
+        // a grouped select: its where, then its GROUP BY/HAVING, numbered in the order of its grouped columns;
+        // the caller's columns are read from the numbered rows and the total counts the groups
+        [InlineData("select_item", "\"branch_no\":\"001\",\"class_no\":\"\",\"search\":\"I1\",\"page\":2", "\"TotalCount\":45,\"TotalPage\":3",
+            "select top 20 WH_NO,ITEMNO,OLD_ITEMNO,", "from (select row_number() over(order by A.ITEMNO, A.MEASURES, A.VIRTUAL_ITEM_MARK, A.TAX_TYPE, A.SPECIAL_PRICE_MARK, A.BRANCH_NO) row_key,'' AS WH_NO,",
+            "from POS_BARCODE A WITH (NOLOCK) where A.BRANCH_NO = '001' GROUP BY A.ITEMNO, A.MEASURES, A.VIRTUAL_ITEM_MARK, A.TAX_TYPE, A.SPECIAL_PRICE_MARK, A.BRANCH_NO Having (A.ITEMNO = 'I1' OR MIN(A.BARCODE) LIKE '%I1%')) t where row_key not in",
+            "select count(1) as total_count from (select row_number()")]
         // a select, then its column list in the where's place; ordered by its key
         [InlineData("down_ba_unit", "\"filters\":\"\"", "\"allow_updates\":true",
             "select top 10000 s.serial_no,s.corp_id,fc.corp_cd,s.location_id,l.location_cd,l.location_name from ba_unit_cn_qty s",
@@ -88,10 +95,88 @@ namespace Tests.AppService
                 Assert.True((bool)answer["Result"], answer.ToString());
                 Assert.Contains(total, answer.ToString(Formatting.None));
                 if (answer["Data"] is JArray data) Assert.Single(data);
-                foreach (string part in sql) Assert.Contains(part, db.All);
+                foreach (string part in sql) Assert.Contains(Regex.Replace(part, @"\s+", " "), Regex.Replace(db.All, @"\s+", " "));
                 string page = Assert.Single(db.Commands, c => c.StartsWith("select top"));
                 AssertOneSelect(page);
                 AssertOneSelect(Assert.Single(db.Commands, c => c.StartsWith("select count(1)")));
+            }
+            finally
+            {
+                Directory.Delete(Tiger.App.Service.Utility.Utility.getCurrentPath(serial, ""), true);
+            }
+        }
+
+        [Fact]
+        public void Item_query_selects_its_own_list_from_its_from_and_where_keyed_by_item_no()
+        {
+            AppServiceFixture.Service(out var db);
+            string serial = "S" + Guid.NewGuid().ToString("N");
+            try
+            {
+                var rows = Rows("item_no", "dept3");
+                rows.Columns.Add("promo_amt", typeof(decimal));
+                rows.Rows[0]["promo_amt"] = 9.5m;
+                var answer = Post("ba_item", serial, "\"item_no\":\"I1\",\"page\":2", db, rows, 45);
+
+                Assert.True((bool)answer["Result"], answer.ToString());
+                Assert.Equal(9.5m, (decimal)answer["Data"][0]["promo_amt"]);
+                Assert.Equal("dept3_1", (string)answer["Data"][0]["dept3"]);
+                string page = Assert.Single(db.Commands, c => c.StartsWith("select top"));
+                Assert.StartsWith("select top 20 item.item_no,item.plu_no,", page);
+                Assert.Contains("at03.attri_name as dept3,file_name,item.use_qty as qty from ba_item item left join ba_attri at03", page);
+                Assert.Contains("and item_no not in (select top 20 item_no from ba_item item", page);
+                Assert.EndsWith("order by item_no", page);
+                AssertOneSelect(page);
+                AssertOneSelect(Assert.Single(db.Commands, c => c.StartsWith("select count(1)")));
+            }
+            finally
+            {
+                Directory.Delete(Tiger.App.Service.Utility.Utility.getCurrentPath(serial, ""), true);
+            }
+        }
+
+        private static List<string> Packed(string serial, string folder, JObject answer)
+        {
+            Assert.True((bool)answer["Result"], answer.ToString());
+            Assert.True((bool)answer["Data"]["allow_updates"], answer.ToString());
+            string zip = Tiger.App.Service.Utility.Utility.getCurrentPath(serial, "WRITE_KEY_PLACEHOLDER" + folder) + "\\" + (string)answer["Data"]["filename"];
+            using (var archive = ZipFile.OpenRead(zip))
+                return archive.Entries.Select(e => new StreamReader(e.Open()).ReadToEnd()).ToList();
+        }
+
+        [Fact]
+        public void Class_item_download_packs_each_class_page_the_database_returns()
+        {
+            AppServiceFixture.Service(out var db);
+            string serial = "S" + Guid.NewGuid().ToString("N");
+            try
+            {
+                db.Tables["cls_item_save"] = Rows("item_no", "item_name");
+                var answer = Post("down_cls_item", serial, "\"branch_no\":\"B1\"", db, Rows("class_name"), 1);
+
+                Assert.Equal("DownLoad\\B1\\check\\", (string)answer["Data"]["key"]);
+                Assert.Contains("_B1_cls_item_save 'class_name_1';'class_name_1';", db.Commands);
+                var pages = Packed(serial, "\\DownLoad\\B1", answer);
+                Assert.Contains(pages, p => p.Contains("\"item_name\":\"item_name_1\""));
+                Assert.Contains(pages, p => p.Contains("class_name_1"));
+            }
+            finally
+            {
+                Directory.Delete(Tiger.App.Service.Utility.Utility.getCurrentPath(serial, ""), true);
+            }
+        }
+
+        [Fact]
+        public void Supplier_download_packs_the_suppliers_the_database_returns()
+        {
+            AppServiceFixture.Service(out var db);
+            string serial = "S" + Guid.NewGuid().ToString("N");
+            try
+            {
+                db.Tables["from ba_sup"] = Rows("sup_no", "sup_name");
+                var answer = Post("down_ba_sup", serial, "\"version\":\"\"", db, new DataTable(), 0);
+
+                Assert.Equal("{\"text\":\"sup_name_1\",\"value\":\"sup_no_1\"}", Assert.Single(Packed(serial, "", answer)).Trim('[', ']'));
             }
             finally
             {

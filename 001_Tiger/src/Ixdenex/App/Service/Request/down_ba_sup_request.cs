@@ -74,10 +74,8 @@ namespace Tiger.App.Service.Request
                     }
                     string param = "";
 
-                    // Only the part of msg before its last "_ok" is passed on. If msg lacks "_ok",
-                    // LastIndexOf returns -1 and Substring throws, which the catch turns into a
-                    // "reqerror" result.
-                    param = msg.Substring(0, msg.LastIndexOf("_ok"));
+                    // The folder of the written file is what gets packed.
+                    param = msg.Substring(0, msg.LastIndexOf("\\"));
 
                     UpdateResult.Data = zipjson(param, tag, tb_name);
 

@@ -31,11 +31,11 @@ namespace Tiger.App.Service.InterFace
         public string param { get; set; }
 
         /// <summary>
-        /// 下载文件目录
+        /// 下载文件目录（客户端目录下的文件夹键）
         /// </summary>
         public static string DownLoad_Folder
         {
-            get { return Utility.Utility.getCurrentPath("", "DownLoad") + "\\"; }
+            get { return "DownLoad\\"; }
         }
     }
 }

@@ -28,6 +28,8 @@ namespace Tiger.App.Service.Request
             int page = 1, pagesize = 10, totalpage = 10;
             string datapath = "";//数据文件名  
             string part_name = "";
+            // The folder is listed by getLastFile before any page is written to it, so it is made first.
+            Utility.Utility.getCurrentPath(serial_no, writekey + "\\" + fileFolder);
             // An existing package is returned as is and nothing is rebuilt.
             dfis = getLastFile(fileFolder);
             if (dfis != null)

@@ -40,10 +40,12 @@ namespace Tiger.App.Service.Utility
 
         /// <summary>
         /// 分页查询：调用方给出SQL的各段，位置不尽相同，按各段的形式取用：
-        /// sql为表名或select语句，whereClause为条件（可带where/and；为整条select或from...时代替sql；无比较式时为列清单），
-        /// columns与orderBy为列与排序（orderBy为空或*时两者对调），groupBy为主键（单个列名，否则无主键），
-        /// kind中的比较式为条件、带asc/desc的为排序。无排序（或只有asc/desc）时按主键排序；无主键时以行号为每页的键。
-        /// Total为同一from与where的总条数
+        /// sql为表名或select语句（或只有select列清单），whereClause为条件（可带where/and；为整条select或from...时代替sql或接在列清单后；
+        /// 无比较式时为列清单；为group by...时是分组，无排序时按分组的列排序），
+        /// columns与orderBy为列与排序（orderBy为空或*时两者对调；为insert等语句时不是排序），groupBy为主键（单个列名，否则无主键），
+        /// kind中的比较式为条件、带asc/desc的为排序。无排序（或只有asc/desc）时按主键排序；无主键或分组时以行号为每页的键，
+        /// 行号取select自身的列清单，columns为外层所取的列。
+        /// Total为同一from与where的总条数（分组时为组数）
         /// </summary>
         public static TigerResult<T> GetDataForSql<T>(DbHelper dbHelper, string sql, string whereClause, string columns, string orderBy, object groupBy, string[] kind, int pageSize, int page)
         {
@@ -52,34 +54,48 @@ namespace Tiger.App.Service.Utility
                 const RegexOptions I = RegexOptions.IgnoreCase | RegexOptions.Singleline;
                 const string compare = @"[=<>]|\s(like|in|exists)\s";
                 string where = (whereClause ?? "").Trim(), cols = (columns ?? "").Trim(), order = (orderBy ?? "").Trim(), key = ((groupBy as string) ?? "").Trim();
+                order = Regex.IsMatch(order, @"^(insert|update|delete)\s", I) ? "" : order;
+                Match grouped = Regex.Match(where, @"^group\s+by\s+(?<g>.*?)(\s+having\s.*)?$", I);
+                string group = grouped.Success ? " " + where : "";
+                if (grouped.Success)
+                {
+                    where = "";
+                    order = order == "" ? grouped.Groups["g"].Value : order;
+                }
                 if (order == "" || order == "*")
                 {
+                    string swap = order;
                     order = cols;
-                    cols = (orderBy ?? "").Trim();
+                    cols = swap;
                 }
                 key = Regex.IsMatch(key, @"^[\w.\[\]]+$") ? key : "";
-                string text = Regex.IsMatch(where, @"^(select|from)\s", I) ? where : Regex.IsMatch(sql ?? "", @"^\s*select\s", I) ? sql : "from " + sql;
-                if (text == where || !Regex.IsMatch(where, compare, I))
+                bool select = Regex.IsMatch(sql ?? "", @"^\s*select\s", I), whole = Regex.IsMatch(where, @"^(select|from)\s", I);
+                string text = whole ? (select && where.StartsWith("from", StringComparison.OrdinalIgnoreCase) && TopLevel(" " + sql, "from", 0) < 0 ? sql + " " + where : where) : select ? sql : "from " + sql;
+                if (whole || !Regex.IsMatch(where, compare, I))
                 {
-                    cols = cols == "" && text != where ? where : cols;
+                    cols = cols == "" && !whole ? where : cols;
                     where = "";
                 }
-                Match m = Regex.Match(text, @"^\s*(select\s+(?<c>.*?)\s+)?from\s+(?<t>.*?)(\s+where\s+(?<w>.*?))?\s*$", I);
-                List<string> conds = new List<string> { m.Groups["w"].Value, Regex.Replace(where, @"^(where|and)\s+", "", I) };
+                text = " " + text + " ";
+                int from = TopLevel(text, "from", 0), at = TopLevel(text, "where", from);
+                Match head = Regex.Match(text.Substring(0, from), @"^\s*select\s+(?<c>.*?)\s*$", I);
+                List<string> conds = new List<string> { at < 0 ? "" : text.Substring(at + 6).Trim(), Regex.Replace(where, @"^(where|and)\s+", "", I) };
                 foreach (string k in kind ?? new string[0])
                 {
                     if (Regex.IsMatch(k, compare, I)) conds.Add(k);
                     else if (order == "" && Regex.IsMatch(k, @"\s(asc|desc)\s*$", I)) order = k;
                 }
-                string table = m.Groups["t"].Value, cond = string.Join(" and ", conds.FindAll(c => c.Trim() != "").ToArray());
-                cols = cols == "" || cols == "*" ? (m.Groups["c"].Success ? m.Groups["c"].Value : "*") : cols;
+                string table = (at < 0 ? text.Substring(from + 5) : text.Substring(from + 5, at - from - 5)).Trim(), cond = string.Join(" and ", conds.FindAll(c => c.Trim() != "").ToArray());
+                cols = cols == "" || cols == "*" ? (head.Success ? head.Groups["c"].Value : "*") : cols;
                 order = order == "" || Regex.IsMatch(order, "^(asc|desc)$", I) ? (key + " " + order).Trim() : order;
                 order = order == "" || Regex.IsMatch(order, @"^order\s+by\s", I) ? order : "order by " + order;
                 string countSql = Utility.GetCountSql(table, cond, order, pageSize);
-                if (key == "" && pageSize > 0)
+                if ((key == "" && pageSize > 0) || group != "")
                 {
-                    table = "(select row_number() over(" + (order == "" ? "order by (select 0)" : order) + ") row_key," + cols + " from " + table + (cond == "" ? "" : " where " + cond) + ") t";
-                    cols = "*";
+                    string list = head.Success ? head.Groups["c"].Value : cols;
+                    table = "(select row_number() over(" + (order == "" ? "order by (select 0)" : order) + ") row_key," + list + " from " + table + (cond == "" ? "" : " where " + cond) + group + ") t";
+                    countSql = group == "" ? countSql : Utility.GetCountSql(table, "", order, pageSize);
+                    cols = cols == list ? "*" : cols;
                     cond = "";
                     order = "order by row_key";
                     key = "row_key";
@@ -101,6 +117,26 @@ namespace Tiger.App.Service.Utility
                 Logs.Error("GetDataForSql", sql + "," + ex.Message);
                 return new TigerResult<T>(false, "Err_DataBase", ex.Message);
             }
+        }
+
+        /// <summary>
+        /// text中位于括号与引号之外、前后为空白的关键字的位置（关键字前的空白处），从start起找，无则-1
+        /// </summary>
+        private static int TopLevel(string text, string keyword, int start)
+        {
+            Regex word = new Regex(@"\G\s" + keyword + @"\s", RegexOptions.IgnoreCase);
+            int depth = 0;
+            bool quoted = false;
+            for (int i = Math.Max(start, 0); i < text.Length; i++)
+            {
+                quoted = text[i] == '\'' ? !quoted : quoted;
+                depth += quoted ? 0 : text[i] == '(' ? 1 : text[i] == ')' ? -1 : 0;
+                if (!quoted && depth == 0 && word.IsMatch(text, i))
+                {
+                    return i;
+                }
+            }
+            return -1;
         }
 
         public static TigerResult<int> ExecuteNonQuery(DbHelper dbHelper, string sql, params IDbDataParameter[] parameters)

@@ -63,14 +63,14 @@ namespace Tiger.App.Service.Utility
         }
 
         /// <summary>
-        /// 写入一页数据文件 key-page.json，首页时key加上时间戳；返回文件全名
+        /// 写入一页数据文件 key-page.json（path文件夹下），首页时key（带文件夹时只取其名）加上时间戳；返回文件全名
         /// </summary>
         public static string WriteData(string serial_no, string writekey, string path, string json, int page, ref string key)
         {
             string dir = getCurrentPath(serial_no, writekey);
             if (!string.IsNullOrEmpty(path))
             {
-                dir += "\\" + path;
+                dir += "\\" + path.TrimEnd('\\', '/');
             }
             if (!Directory.Exists(dir))
             {
@@ -78,7 +78,7 @@ namespace Tiger.App.Service.Utility
             }
             if (page <= 1)
             {
-                key = key + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
+                key = key.Substring(key.LastIndexOf('\\') + 1) + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
             }
             string file = dir + "\\" + key + "-" + page + ".json";
             File.WriteAllText(file, json ?? "", Encoding.UTF8);
