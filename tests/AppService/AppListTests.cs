@@ -193,18 +193,12 @@ namespace Tests.AppService
             {
                 var answer = Post("down_ba_cls", serial, "\"version\":\"\"", db, Rows("cls_no", "cls_name", "FRWCSJ"), 1);
 
-                Assert.True((bool)answer["Result"], answer.ToString());
-                Assert.True((bool)answer["Data"]["allow_updates"]);
+                var pages = Packed(serial, "", answer);
                 Assert.Equal("ba_cls", (string)answer["Data"]["key"]);
                 Assert.Contains("select top 10000 rowid, * from ba_cls where deleted=0 order by FRWCSJ asc", db.Commands);
                 Assert.Contains("select count(1) as total_count from ba_cls where deleted=0", db.Commands);
-                string zip = Tiger.App.Service.Utility.Utility.getCurrentPath(serial, "WRITE_KEY_PLACEHOLDER") + "\\" + (string)answer["Data"]["filename"];
-                using (var archive = ZipFile.OpenRead(zip))
-                {
-                    var pages = archive.Entries.Select(e => new StreamReader(e.Open()).ReadToEnd()).ToList();
-                    Assert.Contains(pages, p => p.Contains("\"cls_name\":\"cls_name_1\""));
-                    Assert.Contains(pages, p => p.Contains("FRWCSJ_1"));
-                }
+                Assert.Contains(pages, p => p.Contains("\"cls_name\":\"cls_name_1\""));
+                Assert.Contains(pages, p => p.Contains("FRWCSJ_1"));
             }
             finally
             {
