@@ -29,6 +29,21 @@ namespace Tests.AppService
             return JObject.Parse(new TigerAppService().AppExecute(new MemoryStream(Encoding.UTF8.GetBytes(body))));
         }
 
+        /// <summary>Runs the test as a new client of the recording database, then removes the client's folder.</summary>
+        private static void AsNewClient(Action<RecordingDbHelper, string> test)
+        {
+            AppServiceFixture.Service(out var db);
+            string serial = "S" + Guid.NewGuid().ToString("N");
+            try
+            {
+                test(db, serial);
+            }
+            finally
+            {
+                Directory.Delete(Tiger.App.Service.Utility.Utility.getCurrentPath(serial, ""), true);
+            }
+        }
+
         private static DataTable Rows(params string[] columns)
         {
             var table = new DataTable();
@@ -86,9 +101,7 @@ namespace Tests.AppService
             "ba_unit u ON b.unit_id = u.unit_id order by last_modified")]
         public void Paged_list_sends_one_select_and_answers_its_rows_with_the_total(string opeType, string fields, string total, params string[] sql)
         {
-            AppServiceFixture.Service(out var db);
-            string serial = "S" + Guid.NewGuid().ToString("N");
-            try
+            AsNewClient((db, serial) =>
             {
                 var answer = Post(opeType, serial, fields, db, Rows("item_no", "sheet_no", "branch_no", "approve_date", "last_modified"), 45);
 
@@ -99,19 +112,13 @@ namespace Tests.AppService
                 string page = Assert.Single(db.Commands, c => c.StartsWith("select top"));
                 AssertOneSelect(page);
                 AssertOneSelect(Assert.Single(db.Commands, c => c.StartsWith("select count(1)")));
-            }
-            finally
-            {
-                Directory.Delete(Tiger.App.Service.Utility.Utility.getCurrentPath(serial, ""), true);
-            }
+            });
         }
 
         [Fact]
         public void Item_query_selects_its_own_list_from_its_from_and_where_keyed_by_item_no()
         {
-            AppServiceFixture.Service(out var db);
-            string serial = "S" + Guid.NewGuid().ToString("N");
-            try
+            AsNewClient((db, serial) =>
             {
                 var rows = Rows("item_no", "dept3");
                 rows.Columns.Add("promo_amt", typeof(decimal));
@@ -128,11 +135,7 @@ namespace Tests.AppService
                 Assert.EndsWith("order by item_no", page);
                 AssertOneSelect(page);
                 AssertOneSelect(Assert.Single(db.Commands, c => c.StartsWith("select count(1)")));
-            }
-            finally
-            {
-                Directory.Delete(Tiger.App.Service.Utility.Utility.getCurrentPath(serial, ""), true);
-            }
+            });
         }
 
         private static List<string> Packed(string serial, string folder, JObject answer)
@@ -147,9 +150,7 @@ namespace Tests.AppService
         [Fact]
         public void Class_item_download_packs_each_class_page_the_database_returns()
         {
-            AppServiceFixture.Service(out var db);
-            string serial = "S" + Guid.NewGuid().ToString("N");
-            try
+            AsNewClient((db, serial) =>
             {
                 db.Tables["cls_item_save"] = Rows("item_no", "item_name");
                 var answer = Post("down_cls_item", serial, "\"branch_no\":\"B1\"", db, Rows("class_name"), 1);
@@ -159,37 +160,25 @@ namespace Tests.AppService
                 var pages = Packed(serial, "\\DownLoad\\B1", answer);
                 Assert.Contains(pages, p => p.Contains("\"item_name\":\"item_name_1\""));
                 Assert.Contains(pages, p => p.Contains("class_name_1"));
-            }
-            finally
-            {
-                Directory.Delete(Tiger.App.Service.Utility.Utility.getCurrentPath(serial, ""), true);
-            }
+            });
         }
 
         [Fact]
         public void Supplier_download_packs_the_suppliers_the_database_returns()
         {
-            AppServiceFixture.Service(out var db);
-            string serial = "S" + Guid.NewGuid().ToString("N");
-            try
+            AsNewClient((db, serial) =>
             {
                 db.Tables["from ba_sup"] = Rows("sup_no", "sup_name");
                 var answer = Post("down_ba_sup", serial, "\"version\":\"\"", db, new DataTable(), 0);
 
                 Assert.Equal("{\"text\":\"sup_name_1\",\"value\":\"sup_no_1\"}", Assert.Single(Packed(serial, "", answer)).Trim('[', ']'));
-            }
-            finally
-            {
-                Directory.Delete(Tiger.App.Service.Utility.Utility.getCurrentPath(serial, ""), true);
-            }
+            });
         }
 
         [Fact]
         public void Class_download_packs_the_classes_the_database_returns()
         {
-            AppServiceFixture.Service(out var db);
-            string serial = "S" + Guid.NewGuid().ToString("N");
-            try
+            AsNewClient((db, serial) =>
             {
                 var answer = Post("down_ba_cls", serial, "\"version\":\"\"", db, Rows("cls_no", "cls_name", "FRWCSJ"), 1);
 
@@ -199,11 +188,7 @@ namespace Tests.AppService
                 Assert.Contains("select count(1) as total_count from ba_cls where deleted=0", db.Commands);
                 Assert.Contains(pages, p => p.Contains("\"cls_name\":\"cls_name_1\""));
                 Assert.Contains(pages, p => p.Contains("FRWCSJ_1"));
-            }
-            finally
-            {
-                Directory.Delete(Tiger.App.Service.Utility.Utility.getCurrentPath(serial, ""), true);
-            }
+            });
         }
     }
 }
