@@ -23,7 +23,7 @@ namespace Tiger.App.Service.Request
             string sql;
             if (!string.IsNullOrEmpty(search))
             {
-                sql_where = string.Format(" where cust_name like '%{0}%' and mobile like '%{0}%' and card_id like '%{0}%' ", search.Replace("'", "''"));
+                sql_where = string.Format(" where (cust_name like '%{0}%' or mobile like '%{0}%' or card_id like '%{0}%') ", search.Replace("'", "''"));
             }
             else
             {
@@ -32,7 +32,7 @@ namespace Tiger.App.Service.Request
 
             if (!string.IsNullOrEmpty(cust_no))
             {
-                sql_where += string.Format(" where cust_no ='{0}'", cust_no.Replace("'", "''"));
+                sql_where += string.Format((sql_where == "" ? " where" : " and") + " cust_no ='{0}'", cust_no.Replace("'", "''"));
             }
 
 
