@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using Globals;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Tiger.App.Service.InterFace;
 using Tiger.App.Service.Models;
 
@@ -60,9 +62,8 @@ namespace Tiger.App.Service.Request
                         var result = requestData.ConverGroup(dataA.Data);
                         //写入本地数据
                         string json = JsonConvert.SerializeObject(result);
-                        // This blanks every "null" text in the JSON, including any inside string
-                        // values, not only JSON null literals.
-                        json = json.Replace("null", "\"\"");
+                        // This blanks every JSON null literal, leaving string values untouched.
+                        json = BlankNulls(json);
                         msg = Utility.Utility.WriteData(serial_no, writekey, tb_name, json, 1, ref tag);
                     }
                     else
@@ -105,6 +106,24 @@ namespace Tiger.App.Service.Request
         public string RequestName()
         {
             return "down_ba_sup_request";
+        }
+
+        internal static string BlankNulls(string json)
+        {
+            JToken root = JsonConvert.DeserializeObject<JToken>(json, new JsonSerializerSettings
+            {
+                DateParseHandling = DateParseHandling.None,
+                FloatParseHandling = FloatParseHandling.Decimal
+            });
+            if (root == null || root.Type == JTokenType.Null)
+                return "\"\"";
+            JContainer container = root as JContainer;
+            if (container != null)
+            {
+                foreach (JToken t in container.Descendants().Where(d => d.Type == JTokenType.Null).ToList())
+                    t.Replace(new JValue(""));
+            }
+            return root.ToString(Formatting.None);
         }
     }
 }
