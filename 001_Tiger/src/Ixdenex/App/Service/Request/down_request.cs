@@ -45,7 +45,7 @@ namespace Tiger.App.Service.Request
                 temp = temp.Replace(".json", "");
                 temp = temp.Replace("\\", "");
 
-                if (!long.TryParse(temp, out l))
+                if (!long.TryParse(temp.TrimStart('_'), out l))
                 {
                     continue;
                 }
