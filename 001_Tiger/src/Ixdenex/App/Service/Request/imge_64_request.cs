@@ -37,9 +37,9 @@ namespace Tiger.App.Service.Request
                 now = DateTime.Now;
                 ret = type + now.ToString("yyyyMMdd") + filename.Substring(dot);
             }
-            // With cdir set, the caller's filename is used as is and any existing file of that
+            // With cdir and a filename set, the caller's filename is used as is and any existing file of that
             // name is replaced, so the dated name above is discarded.
-            if (!string.IsNullOrEmpty(cdir))
+            if (!string.IsNullOrEmpty(cdir) && !string.IsNullOrEmpty(filename))
             {
                 string existing = Path.Combine(path, filename);
                 if (!IsUnder(path, existing))
