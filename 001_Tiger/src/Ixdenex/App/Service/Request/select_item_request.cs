@@ -56,7 +56,7 @@ namespace Tiger.App.Service.Request
         /// <param name="itemNoList">商品编号列表</param>
         private Globals.Result.TigerResult<List<BaItem>> Items(string class_no, List<string> itemNoList)
         {
-            class_no = class_no.Trim();
+            class_no = class_no?.Trim();
             List<BaItem> lBaItem = new List<BaItem>();
 
             StringBuilder sbWhere = new StringBuilder();
@@ -173,18 +173,22 @@ GROUP BY
             {
                 sqlGroup += $" Having (A.ITEMNO = '{SqlText(search)}' OR MIN(A.BARCODE) LIKE '%{SqlText(search)}%')";
             }
+            else
+            {
+                sqlGroup += " HAVING 1 = 1";
+            }
 
 
             if (!string.IsNullOrEmpty(sup_no)) //供应商编号
             {
-                sqlGroup += $" AND PURCHASE_SUP_NO = '{SqlText(sup_no)}' ";
+                sqlGroup += $" AND MIN(A.PURCHASE_SUP_NO) = '{SqlText(sup_no)}' ";
             }
 
             if (!string.IsNullOrEmpty(start_date) && !string.IsNullOrEmpty(end_date))  // 获取最近进货商品编号
             {
                 if (itemNoList.Count > 0)
                 {
-                    string temp = @"AND (A.ITEMNO = '{0}')";
+                    string temp = @"(A.ITEMNO = '{0}')";
                     List<string> sqlwheres = new List<string>();
 
                     foreach (var item in itemNoList)
@@ -213,7 +217,7 @@ GROUP BY
                 }
                 else
                 {
-                    sqlGroup += $@" AND SUBSTRING(A.CLASS_NO, 1, {class_no.Length}) = '{SqlText(class_no)}'";
+                    sqlGroup += $@" AND SUBSTRING(MIN(A.CLASS_NO), 1, {class_no.Length}) = '{SqlText(class_no)}'";
                 }
             }
             
@@ -319,8 +323,8 @@ GROUP BY
 			}
 			else if (freshType18 == "price")
 			{
-				realAmount = first * 1.0m / amtRate * realQty;
 				realQty = second * 1.0m / unit;
+				realAmount = first * 1.0m / amtRate * realQty;
 			}
 			else if (freshType18 == "qty")
 			{
