@@ -41,6 +41,12 @@ namespace Tiger.App.Service.Request
             var viewResult = DataService.GetDataForSql<System.Data.DataTable>(dbHelper, strSql);
             if (viewResult.Result)
             {
+                if (viewResult.Data.Rows.Count == 0)
+                {
+                    TigerResult<string> noneResult = new TigerResult<string>(false, "没找到对应的命令!");
+                    noneResult.ErrKey = "CMD_SERVER";
+                    return JsonConvert.SerializeObject(noneResult);
+                }
                 if (viewResult.Data.Rows[0]["result"].ToString() == "false")
                 {
                     return JsonConvert.SerializeObject(new TigerResult<string>(false, viewResult.Data.Rows[0]["info"].ToString()));
