@@ -173,8 +173,8 @@ namespace Tiger.App.Service.Request
                             LEFT JOIN dbo.ta_pick_site MD WITH(NOLOCK) ON D.voucher_no= MD.voucher_no AND M.sheet_no = MD.sheet_no AND D.item_no = MD.item_no
                             LEFT JOIN ta_pick_site_master MTK WITH(NOLOCK) ON MTK.voucher_no = MD.voucher_no AND MTK.sheet_no = MD.sheet_no
                             LEFT JOIN (
-								SELECT COUNT(DISTINCT int_in_branch_no) FROM ta_pick_item WITH(NOLOCK) WHERE is_submit_flag = 0
-							)IXB
+								SELECT COUNT(DISTINCT int_in_branch_no) item_branch FROM ta_pick_item WITH(NOLOCK) WHERE is_submit_flag = 0
+							)IXB ON 1 = 1
                             WHERE M.sheet_no IN ({0})
                             ";
             sql = string.Format(sql, sheet_nos);
