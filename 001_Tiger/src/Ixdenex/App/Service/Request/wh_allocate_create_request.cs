@@ -92,11 +92,11 @@ namespace Tiger.App.Service.Request
 
         private string addDetail(all_detail detail, int line_no)
         {
-            // Placeholders take only the first ten arguments: @wa_in_price gets wa_price, @wa_qty
-            // gets wa_price*qty, @wa_amt gets wa_out_price*qty and @in_amt gets wa_in_price. With
-            // qty 3 and wa_price 2.5, @wa_qty is 7.5. The last two arguments are never used.
+            // Placeholders take only the first ten arguments: @wa_in_price gets wa_in_price, @wa_qty
+            // gets qty, @wa_amt gets wa_out_price*qty and @in_amt gets wa_in_price. With
+            // qty 3, @wa_qty is 3. The last two arguments are never used.
             return string.Format(@"exec proc_wh_allocate_create_detail @line_no={0},@item_no='{1}',@unit_no='{2}',@qty={3},@wa_out_price={4},@wa_in_price={5},@wa_qty={6},@wa_amt={7},@sale_price={8},@in_amt={9};",
-                line_no, SqlText(detail.item_no), SqlText(detail.unit_no), detail.qty, detail.wa_out_price, detail.wa_price, detail.wa_price * detail.qty, detail.wa_out_price * detail.qty, detail.sale_price, detail.wa_in_price, detail.wa_out_price, detail.wa_in_price);
+                line_no, SqlText(detail.item_no), SqlText(detail.unit_no), detail.qty, detail.wa_out_price, detail.wa_in_price, detail.qty, detail.wa_out_price * detail.qty, detail.sale_price, detail.wa_in_price, detail.wa_out_price, detail.wa_in_price);
         }
 
         private static string SqlText(string value)
