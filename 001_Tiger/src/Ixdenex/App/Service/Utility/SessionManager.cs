@@ -78,6 +78,8 @@ namespace Tiger.App.Service.Utility
         public VerifyType VerifySession(string identity)
         {
             AddOrUpdateSession(identity, false);
+            lock (lockobj)
+            {
             if (sessionDic.ContainsKey(identity))
             {
 
@@ -98,6 +100,7 @@ namespace Tiger.App.Service.Utility
             {
                 return VerifyType.Failed;
             }
+            }
             return VerifyType.Failed;
         }
         #endregion
@@ -112,6 +115,8 @@ namespace Tiger.App.Service.Utility
         {
 
             AppSession session = null;
+            lock (lockobj)
+            {
             if (sessionDic.ContainsKey(identity))
             {
                 sessionDic.TryGetValue(identity, out session);
@@ -133,6 +138,7 @@ namespace Tiger.App.Service.Utility
                 session = session_new;
                 sessionDic[identity] = session;
 
+            }
             }
             return session;
         }
