@@ -22,11 +22,14 @@ namespace Tiger.App.Service.Request
 
         public static SizeMap GetSizeMap(string serial_no, string tag_name)
         {
-            if (_sizeMap.ContainsKey(serial_no) && _sizeMap[serial_no].ContainsKey(tag_name))
+            lock (_obj)
             {
-                return _sizeMap[serial_no][tag_name];
+                if (_sizeMap.ContainsKey(serial_no) && _sizeMap[serial_no].ContainsKey(tag_name))
+                {
+                    return _sizeMap[serial_no][tag_name];
+                }
+                return null;
             }
-            return null;
         }
 
         static PrintTemplateSizeMap()
