@@ -43,7 +43,7 @@ namespace Tiger.App.Service.Request
                     }
                 }
                
-                strSql = @"exec bytiger_py_sheet_master " + "'" + SqlText(sheet_type.ToString()) + "'" + "," + "'" + SqlText(branch_no) + "'" + "," + "'" + SqlText(search.Trim()) + "'" + "," + "'" + SqlText(string.IsNullOrEmpty(approve_flag) ? "" : approve_flag) + "'" + "," + page + "," + pageSize + "," + "'" + SqlText(oper_id) + "'" + "," + "'" + bigen_date.ToString() + "'" + "," + "'" + end_date.ToString() + "'" + "," + "0";
+                strSql = @"exec bytiger_py_sheet_master " + "'" + SqlText(sheet_type.ToString()) + "'" + "," + "'" + SqlText(branch_no) + "'" + "," + "'" + SqlText(string.IsNullOrEmpty(search) ? "" : search.Trim()) + "'" + "," + "'" + SqlText(string.IsNullOrEmpty(approve_flag) ? "" : approve_flag) + "'" + "," + page + "," + pageSize + "," + "'" + SqlText(oper_id) + "'" + "," + "'" + bigen_date.ToString() + "'" + "," + "'" + end_date.ToString() + "'" + "," + "0";
 
                 Logs.Debug("query_order_master", strSql);
                 result_query_sheet = DataService.ExecuteDataSet(dbHelper, strSql, null);
