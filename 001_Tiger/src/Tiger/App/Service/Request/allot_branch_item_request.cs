@@ -87,6 +87,7 @@ left join customer as cus on cus.no = a.cstm_no where 1=1 ";
                 var items = "";
                 foreach(AllotBranchItem item in lists)
                 {
+                    if (item.item_no == null) continue;
                     if (items != "") items += ",";
                     items += string.Format("'{0}'", item.item_no.Trim().Replace("'", "''"));
                 }
@@ -95,7 +96,7 @@ left join customer as cus on cus.no = a.cstm_no where 1=1 ";
                     List<AllotOut> items11 = GetDetail(items); 
                     foreach (AllotBranchItem item in lists)
                     {
-                        item.detail = items11.Where(a => a.item_no.Trim() == item.item_no.Trim() && a.branch_no.Trim() == item.branch_no.Trim()).ToArray();
+                        item.detail = items11.Where(a => item.item_no != null && a.item_no.Trim() == item.item_no.Trim() && a.branch_no.Trim() == item.branch_no.Trim()).ToArray();
                     }
                 }
 
