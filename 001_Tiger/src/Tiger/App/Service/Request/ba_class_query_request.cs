@@ -18,18 +18,18 @@ namespace Tiger.App.Service.Request
 
         public string Execute()
         {
-            // A null class_no throws here; an empty one lists the top level, whose codes are two
+            // A null or empty class_no lists the top level, whose codes are two
             // characters long.
-            class_no = class_no.Trim();
+            class_no = (class_no ?? "").Trim();
 
 
             var required = 2;
             var pSql = ""; 
             if (!string.IsNullOrEmpty(class_no))
             {
-                // Only the second format argument is used; {0} takes the escaped code, so the
+                // Only the second format argument is used; {1} takes the escaped code, so the
                 // filter is a prefix match such as '01%'.
-                pSql = string.Format(@" and invms_productclass.classcode like '{0}%'", class_no.Length, class_no.Replace("'", "''"));
+                pSql = string.Format(@" and invms_productclass.classcode like '{1}%'", class_no.Length, class_no.Replace("'", "''"));
                 // Each level adds two characters, so code "01" asks for cls_length 4 and returns
                 // only its direct children.
                 required = class_no.Length + 2;
