@@ -70,9 +70,9 @@ namespace Tiger.App.Service.Request
                 {
                     var class_no_str = row["class_no"].ToString();
                     // grade is counted in two-character levels, so grade 2 keeps the first 4
-                    // characters; a class_no shorter than grade * 2, or a negative grade, makes
-                    // Substring throw.
-                    var cls_no = class_no_str.Substring(0, grade * 2);
+                    // characters; a class_no shorter than grade * 2 is kept whole, and a negative
+                    // grade makes Substring throw.
+                    var cls_no = class_no_str.Substring(0, Math.Min(grade * 2, class_no_str.Length));
                     string class_no = string.Format(cls_format, cls_no.Replace("'", "''"));
                     if (!list.Contains(class_no))
                     {
