@@ -126,9 +126,9 @@ namespace Tiger.App.Service.Request
                 return JsonConvert.SerializeObject(result);
             }
 
-            // The statement's first result table is expected to carry a row with RetNo and RetMsg
-            // columns; RetNo "-1" signals a failure whose text is in RetMsg.
-            string RetNo = result.Data.Tables[0].Rows[0]["RetNo"].ToString();
+            // When the statement returns a first result table with a row, that row carries RetNo and
+            // RetMsg columns; RetNo "-1" signals a failure whose text is in RetMsg.
+            string RetNo = (result.Data.Tables.Count > 0 && result.Data.Tables[0].Rows.Count > 0) ? result.Data.Tables[0].Rows[0]["RetNo"].ToString() : "";
             if (RetNo == "-1")
             {
                 return JsonConvert.SerializeObject(new Globals.Result.TigerResult<string>(false, result.Data.Tables[0].Rows[0]["RetMsg"].ToString()));
