@@ -83,7 +83,10 @@ namespace Tiger.App.Service.Request
                         {
                             tresult.Result = true;
                         }
-                        tresult.Data.Insert(0, new BaEnum() { value = "", text = "全部" });
+                        if (!tresult.Data.Any(x => x.text == "全部"))
+                        {
+                            tresult.Data.Insert(0, new BaEnum() { value = "", text = "全部" });
+                        }
                         int index = 0;
                         foreach (var a in tresult.Data)
                         {
