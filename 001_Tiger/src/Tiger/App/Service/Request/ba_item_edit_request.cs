@@ -205,7 +205,7 @@ namespace Tiger.App.Service.Request
             }
 
             if (branch_no != "00" && string.IsNullOrEmpty(obj.sale_price) == false)
-                EditbranchSalePriceSql(obj.item_no, branch_no, obj.sale_price);// 门店调价单的同步门店商品表
+                branch_sql += "\r\n" + EditbranchSalePriceSql(Escape(obj.item_no), Escape(branch_no), Escape(obj.sale_price));// 门店调价单的同步门店商品表
 
             return sql + "\r\n" + branch_sql + "\r\n";
         }
@@ -242,7 +242,7 @@ namespace Tiger.App.Service.Request
 
         private string EditbranchSalePriceSql(string item_no,string branch_no,string new_px)
         {
-            return string.Format(@" update ba_item_branch_sale_px set new_px={2},comal_modified_time=getdate() where item_no='{0}' and branch_no='{1}' and ( (select verify_flag from ba_item_sale_px_note where note_no=ba_item_branch_sale_px.note_no)='N') and use_flag='Y'", item_no, branch_no, new_px);
+            return string.Format(@" update ba_item_branch_sale_px set new_px='{2}',comal_modified_time=getdate() where item_no='{0}' and branch_no='{1}' and ( (select verify_flag from ba_item_sale_px_note where note_no=ba_item_branch_sale_px.note_no)='N') and use_flag='Y'", item_no, branch_no, new_px);
         }
 
         public string RequestName()
