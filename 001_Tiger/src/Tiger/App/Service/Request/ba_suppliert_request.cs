@@ -40,7 +40,7 @@ namespace Tiger.App.Service.Request
                 var result = DataService.GetDataForSql<System.Data.DataTable>(dbHelper, commandText);
                 if (result.Result)
                 {
-                    if (result.Data.Rows[0]["spcode"].ToString() == "0")
+                    if (result.Data.Rows.Count == 0 || result.Data.Rows[0]["spcode"].ToString() == "0")
                     {
                         return JsonConvert.SerializeObject(new Globals.Result.TigerResult<string>(""));
                     }
