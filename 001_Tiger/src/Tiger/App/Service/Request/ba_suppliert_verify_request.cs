@@ -30,10 +30,10 @@ namespace Tiger.App.Service.Request
             sup_name = sup_name.Trim();
             sup_no = sup_no.Trim();
             // Quotes are doubled so a name like O'Brien stays inside the string literal.
-            sql = string.Format("select count(*) as rowcount from invms_suppliercert where suppliercode='{0}' and suppliercertname ='{1}'"
+            sql = string.Format("select count(*) as rowcount from invms_suppliercert where suppliercode='{0}' and suppliercertname ='{1}' having count(*) > 0"
                                 , sup_no.Replace("'", "''"), sup_name.Replace("'", "''"));
-            // The count query returns one row even when nothing matches, so a successful call
-            // always yields a list.
+            // The count query returns no row when nothing matches, so a successful call
+            // yields an empty list for an unregistered supplier.
             sup_info = DataService.GetDataForSql<List<supplicert_info>>(dbHelper, sql);
             if (sup_info.Result) { 
                 if (sup_info.Data == null)
