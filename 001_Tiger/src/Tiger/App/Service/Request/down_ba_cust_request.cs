@@ -65,7 +65,7 @@ namespace Tiger.App.Service.Request
                     }
                     string memo = JsonConvert.SerializeObject(dt.Data);
                     // Backslashes are turned into forward slashes before the page is written.
-                    memo = memo.Replace("\\", "/");
+                    memo = memo.Replace("\\\\", "/");
                     #region 编辑数据
                     string filelist = Utility.Utility.WriteData(serial_no, writekey, "", memo, page, ref text);
                     #endregion
