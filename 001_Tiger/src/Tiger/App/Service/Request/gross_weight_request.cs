@@ -29,7 +29,8 @@ namespace Tiger.App.Service.Request
             {
                 foreach (DataRow dr in dt.Rows) 
                 {
-                    double.TryParse(dr["GrossWeight"].ToString(),out grossBeight);
+                    double rowWeight;
+                    if (double.TryParse(dr["GrossWeight"].ToString(), out rowWeight)) grossBeight = rowWeight;
                 }
             }
             return JsonConvert.SerializeObject(new TigerResult<object>(grossBeight));
