@@ -55,7 +55,7 @@ namespace Tiger.App.Service.Request
                     // GetFiles order wins.
                     if (name.EndsWith(".jpg") || name.EndsWith(".png") || name.EndsWith(".gif") || name.EndsWith(".jpeg") || name.EndsWith(".bmp"))
                     {
-                        filename = name.Substring(name.LastIndexOf("/") + 1);
+                        filename = Path.GetFileName(name);
                         break;
                     }
                 }
