@@ -237,9 +237,9 @@ select type as ele_type,min_x as x,min_y as y,max_x-min_x as width,max_y-min_y a
                 PrintTemplateSizeMap.AddOrUpdate(serial_no, tag_name, new SizeMap { Height = Convert.ToInt32(sss[1]) / 10, Width = Convert.ToInt32(sss[0]) / 10 });
 
                 //51  52 53为点线面，不支持该功能
-                while (ds_result.Data.Tables[1].Select("ele_type in (51,52,53) and tag_name='" + tag_name + "'").Count() > 0)
+                while (ds_result.Data.Tables[1].Select("ele_type in (51,52,53)").Count() > 0)
                 {
-                    ds_result.Data.Tables[1].Select("ele_type in (51,52,53) and tag_name='" + tag_name + "'")[0].Delete();
+                    ds_result.Data.Tables[1].Select("ele_type in (51,52,53)")[0].Delete();
 
                 }
                 ds_result.Data.Tables[1].AcceptChanges();                
