@@ -138,22 +138,22 @@ namespace Tiger.App.Service.Request
                     String st = r[NamesCollection.human_object_privilege_cls_no].ToString();
                     if (st.Length == 2) {
                         if (cmpns != "") { 
-                            cmpns = cmpns + "," + st;
+                            cmpns = cmpns + ",'" + st + "'";
                         }
                         else
                         {
-                            cmpns = "ex_orgm_id in (" + st;
+                            cmpns = "exec_orgm_id in ('" + st + "'";
                         }
                     }
                     else if (st.Length == 4)
                     {
                         if (branchs != "")
                         {
-                            branchs = branchs + "," + st;
+                            branchs = branchs + ",'" + st + "'";
                         }
                         else
                         {
-                            branchs = "branch_id in (" + st;
+                            branchs = "branch_id in ('" + st + "'";
                         }
                     }
                 }
