@@ -151,7 +151,14 @@ namespace Tiger.App.Service.Request
                             case 3://等待用户支付
                                 System.Threading.Thread thr = new System.Threading.Thread(() =>
                                 {
-                                    PayTradeQuery(Parameter, PayResult.TradeNo, PayResult.PayType.ToString());
+                                    try
+                                    {
+                                        PayTradeQuery(Parameter, PayResult.TradeNo, PayResult.PayType.ToString());
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        Tool.Logs.Error("PayTradeQuery", ex.ToString());
+                                    }
                                 });
                                 thr.Start();
                                 break;
