@@ -58,7 +58,7 @@ namespace Tiger.App.Service.Request
                 FileInfo finfo = new FileInfo(files[0]);
                 // The file is moved only when every order is saved. A failed file stays in place
                 // and can be sent again.
-                finfo.MoveTo(path + @"\" + finfo.Name.Replace(@"_LastData\", @"_CachedData\"));
+                finfo.MoveTo(path + @"\" + finfo.Name.Replace(@"_LastData", @"_CachedData"));
             }
             return JsonConvert.SerializeObject(res);
         }
