@@ -61,7 +61,7 @@ namespace Tiger.App.Service.Request
             string sql = string.Format("select COUNT(*) from ShipReport where Rid ={0}", rid);
             TigerResult<object> _result = DataService.ExecuteScalar(_helper, sql);
           
-            if (_result.Result && _result.Data != null&&_result.Data.ToString()=="0")
+            if (_result.Result && _result.Data != null&&_result.Data.ToString()!="0")
             {
                 return true;
             }
