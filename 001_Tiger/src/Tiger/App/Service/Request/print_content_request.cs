@@ -67,7 +67,10 @@ namespace Tiger.App.Service.Request
             print_type = print_type.Trim();
             if (print_type == "chy_order")
             {
-                reportPrint.Items = GetReportTemplate(1, page_size.Value).Panels;
+                ReportTemplate template = GetReportTemplate(1, page_size.Value);
+                if (template == null)
+                    return JsonConvert.SerializeObject(new TigerResult<string>(false, "没有查询到打印模板"));
+                reportPrint.Items = template.Panels;
                 po_purOrder_query_request request = new po_purOrder_query_request();
                 request.uuid = this.uuid;
                 request.serial_no = this.serial_no;
@@ -98,7 +101,10 @@ namespace Tiger.App.Service.Request
             }
             else if (print_type == "pos_order")
             {
-                reportPrint.Items = GetReportTemplate(2, page_size.Value).Panels;
+                ReportTemplate template = GetReportTemplate(2, page_size.Value);
+                if (template == null)
+                    return JsonConvert.SerializeObject(new TigerResult<string>(false, "没有查询到打印模板"));
+                reportPrint.Items = template.Panels;
                 //POS单
                 pos_sale_query_request request = new pos_sale_query_request();
                 request.uuid = this.uuid;
@@ -127,7 +133,10 @@ namespace Tiger.App.Service.Request
             }
             else if (print_type == "bat_sale_order")
             {
-                reportPrint.Items = GetReportTemplate(4, page_size.Value).Panels;
+                ReportTemplate template = GetReportTemplate(4, page_size.Value);
+                if (template == null)
+                    return JsonConvert.SerializeObject(new TigerResult<string>(false, "没有查询到打印模板"));
+                reportPrint.Items = template.Panels;
                 pos_batch_sale_query_request request = new pos_batch_sale_query_request();
                 request.uuid = this.uuid;
                 request.branch_no = this.branch_no;
@@ -166,7 +175,10 @@ namespace Tiger.App.Service.Request
             {
                 // Batch orders reuse template 4 and the same data keys as batch sales, so one
                 // layout serves both.
-                reportPrint.Items = GetReportTemplate(4, page_size.Value).Panels;
+                ReportTemplate template = GetReportTemplate(4, page_size.Value);
+                if (template == null)
+                    return JsonConvert.SerializeObject(new TigerResult<string>(false, "没有查询到打印模板"));
+                reportPrint.Items = template.Panels;
                 pos_batch_order_query_request request = new pos_batch_order_query_request();
                 request.uuid = this.uuid;
                 request.branch_no = this.branch_no;
@@ -199,7 +211,10 @@ namespace Tiger.App.Service.Request
             }
             else if (print_type == "wh_out_order")
             {
-                reportPrint.Items = GetReportTemplate(5, page_size.Value).Panels;
+                ReportTemplate template = GetReportTemplate(5, page_size.Value);
+                if (template == null)
+                    return JsonConvert.SerializeObject(new TigerResult<string>(false, "没有查询到打印模板"));
+                reportPrint.Items = template.Panels;
                 wh_inout_query_request request = new wh_inout_query_request();
                 request.uuid = this.uuid;
                 request.branch_no = this.branch_no;
@@ -229,7 +244,10 @@ namespace Tiger.App.Service.Request
             }
             else if (print_type == "wh_in_order")
             {
-                reportPrint.Items = GetReportTemplate(6, page_size.Value).Panels;
+                ReportTemplate template = GetReportTemplate(6, page_size.Value);
+                if (template == null)
+                    return JsonConvert.SerializeObject(new TigerResult<string>(false, "没有查询到打印模板"));
+                reportPrint.Items = template.Panels;
                 wh_inout_query_request request = new wh_inout_query_request();
                 request.uuid = this.uuid;
                 // Inbound prints filter by the IO sheet type; the outbound branch sets no sheet
@@ -305,6 +323,8 @@ namespace Tiger.App.Service.Request
             string sql= string.Format("select * from chy_report_m where template={0} and tenant_id='{1}' and charindex('{2}',';'+page_size+';')>0",Template, tenant, page_size );
             //查询单据打印模板
             TigerResult<ReportTemplate> dt = DataService.GetDataForSql<ReportTemplate>(ConnectionSetting.OnlineSourceDB, sql);
+            if (!dt.Result || dt.Data == null)
+                return null;
 
             // The layout is stored base64-encoded; it is decoded to JSON text and then
             // deserialized into the panel list the report printer walks.
