@@ -83,7 +83,7 @@ namespace Tiger.App.Service.Request
                         GetFreshItemPrice(fressSetting, search, true, ref realQty, ref realPrice, ref realAmount, ref requiredRefreshPrice);
                         search = fressFlag;
 
-                        if (realQty == -1 && realAmount > 0)
+                        if (realQty == -1 && realAmount > 0 && stk_pkg != 0)
                         {
                             realQty = realAmount / stk_pkg;
                             sqlFreshSale = string.Format("WithPrice{0}", realQty);
