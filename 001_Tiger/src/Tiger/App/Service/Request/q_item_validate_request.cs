@@ -34,15 +34,15 @@ namespace Tiger.App.Service.Request
                     message = "该货号已存在";
                 }
                 var result = DataService.ExecuteScalar(dbHelper, sql, new SqlParameter[] { Utility.Utility.CreateDbParameter("@item_no", item_no) });
-                // A null scalar means no approved row matched, yet it is reported as a failure
-                // with "未查询到数据".
-                if (result == null)
+                // A null scalar means no approved row matched, so the item number is free and it
+                // succeeds.
+                if (result.Data == null)
                 {
-                    return JsonConvert.SerializeObject(new TigerResult<string>(false, "未查询到数据"));
+                    return JsonConvert.SerializeObject(new TigerResult<string>(""));
                 }
                 // The result "1" means the approved item number already exists, so it fails with
                 // the duplicate message.
-                if (result.ToString() == "1")
+                if (result.Data.ToString() == "1")
                 {
                     return JsonConvert.SerializeObject(new TigerResult<string>(false, message));
                 }
