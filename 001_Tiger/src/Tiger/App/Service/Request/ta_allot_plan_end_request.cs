@@ -41,10 +41,10 @@ namespace Tiger.App.Service.Request
                     compel = "0";
                 }
 
-                if (is_end == "1" && compel == "0")
+                if ((is_end == "1" && compel == "0") || is_end == "0")
                 {
 
-                    sql = string.Format(@"update ta_allot_plan set is_end='1', modi_id='{1}', modi_time=GETDATE() where sheet_no='{0}'", escapeSql(sheet_no), escapeSql(oper_id));
+                    sql = string.Format(@"update ta_allot_plan set is_end='{2}', modi_id='{1}', modi_time=GETDATE() where sheet_no='{0}'", escapeSql(sheet_no), escapeSql(oper_id), is_end);
 
                 }
                 return Newtonsoft.Json.JsonConvert.SerializeObject(DataService.ExecuteNonQuery(dbHelper, sql));
