@@ -176,9 +176,9 @@ namespace Tiger.App.Service.Request
             class_no = class_no.Trim();
             System.Data.DataTable resultData = Tiger.App.Service.Utility.Utility.GetPickGroup(dbHelper, serial_no);
             int cout = class_no.Length;
-            while (cout > 0)
+            while (cout >= 0)
             {
-                string parent_id = class_no.Substring(0, cout - 1);
+                string parent_id = class_no.Substring(0, cout);
                 cout--;
                 System.Data.DataRow[] serial_nos_ = resultData.Select(zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(266872) + serial_no + zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(583676) + parent_id + zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(266978));
                 if (serial_nos_.Length != 0)
