@@ -51,9 +51,9 @@ namespace Tiger.App.Service.Request
             {
                 QuerySQL = Globals.g.g.Get("taph107");
             }
-            route_no_list = route_no_list.Replace("null", "");
-            branch_no_list = branch_no_list.Replace("null", "");
-            pick_gp_list = pick_gp_list.Replace("null", "");
+            route_no_list = route_no_list?.Replace("null", "");
+            branch_no_list = branch_no_list?.Replace("null", "");
+            pick_gp_list = pick_gp_list?.Replace("null", "");
             try
             {
                 Logs.Debug(QuerySQL, @" input==>sheet_no=" + sheet_no + @" route_no_list=" + route_no_list + @" branch_no_list=" + branch_no_list + @" pick_gp_list=" + pick_gp_list + @" oper_id=" + oper_id);
