@@ -20,7 +20,7 @@ namespace Tiger.App.Service.Request
 
         public string Execute()
         {
-            string sql = "select uuid from register where serial_no='{0}'";
+            string sql = "select uuid, points from register where serial_no='{0}'";
             sql = string.Format(sql, SqlText(this.serial_no), SqlText(targetUuid));
 
             var result = DataService.GetDataForSql<DataTable>(ConnectionSetting.OnlineSourceDB, sql);
