@@ -26,7 +26,7 @@ namespace Tiger.App.Service.Request
         {
             string sql = "";
             var parameters = new List<SqlParameter>();
-            sql = @"insert into [clock]([oper_id],[address],[longitude],[latitude],[remark],[reg_date],[reg_time])values(@oper_id,@address,@longitude,@latitude,@remark,@reg_date,@reg_time);";
+            sql = @"insert into [clock]([oper_id],[address],[longitude],[latitude],[remark],[reg_date],[reg_time])values(@oper_id,@address,@longitude,@latitude,@remark,@reg_date,@reg_time);select SCOPE_IDENTITY();";
 
             parameters.Add(Utility.Utility.CreateDbParameter("oper_id", this.oper_id));
             parameters.Add(Utility.Utility.CreateDbParameter("address", this.address));
