@@ -195,7 +195,7 @@ namespace Tiger.App.Service.Request
             string sql = @"select wait_purch_qty=Max(wait_purch_qty) from erp_pur_item_view where item_no=@item_no";
             var value = DataService.ExecuteScalar(dbHelper, sql, new SqlParameter[] { new SqlParameter("@item_no", itemno ?? "") });
             // Max over no matching rows yields a database null, which falls back to 0.
-            if (value.Result && value.Data != null)
+            if (value.Result && value.Data != null && !(value.Data is DBNull))
                 return (decimal)value.Data;
             else
                 return 0.0m;
@@ -211,7 +211,7 @@ namespace Tiger.App.Service.Request
             // The alias reads wait_purch_qty, but the value returned is Max(already_purch_qty).
             string sql = @"select wait_purch_qty=Max(already_purch_qty) from erp_pur_item_view where item_no=@item_no";
             var value = DataService.ExecuteScalar(dbHelper, sql, new SqlParameter[] { new SqlParameter("@item_no", itemno ?? "") });
-            if (value.Result && value.Data != null)
+            if (value.Result && value.Data != null && !(value.Data is DBNull))
                 return (decimal)value.Data;
             else
                 return 0.0m;
