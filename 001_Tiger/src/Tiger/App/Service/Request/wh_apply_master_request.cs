@@ -109,7 +109,7 @@ namespace Tiger.App.Service.Request
             {
                 return new List<WhApplyDetail>();
             }
-            string sql = string.Format("select * from wh_apply_detail where flow_id IN ({0}) AND output_b='{1}'", QuoteList(flow_ids), Escape(branch_no));
+            string sql = string.Format("select * from wh_apply_detail where flow_id IN ({0}) AND output_b='{1}'", QuoteList(flow_ids), Escape(string.IsNullOrEmpty(branch_no) ? "1900" : branch_no));
             TigerResult<List<WhApplyDetail>> result = Tiger.App.Service.Utility.DataService.GetDataForSql<List<WhApplyDetail>>(dbHelper, sql);
             if(result.Result == true)
             {
