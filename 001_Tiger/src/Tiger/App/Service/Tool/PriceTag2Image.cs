@@ -198,7 +198,7 @@ namespace Tiger.App.Service.Tool
                         string barcode = getMemberValue(_ele).ToString() + _ele.text;
                         if (!string.IsNullOrEmpty(barcode))
                         {
-                            // An unknown or empty barcode_format falls back to CODE128.
+                            // An unknown or empty barcode_format falls back to EAN-13 for 13 characters, else CODE128.
                             Image img = CreateBarcode(barcode, size.Width, size.Height, BaFormat(_ele.barcode_format, barcode.Length));
                             g.DrawImage(img, AnalysisPoint(_ele.position));
                         }
@@ -538,16 +538,16 @@ namespace Tiger.App.Service.Tool
                 // ">," prints only the fractional part. For example, 3.75 with 2 decimals gives
                 // 0.75 * 100 = 75, producing ".75". The field width is one more than the absolute
                 // width to leave room for the dot.
-                double _decimal = Convert.ToDouble(value);
-                _decimal -= (int)Convert.ToDouble(value);
+                decimal _decimal = Math.Abs(Convert.ToDecimal(value));
+                _decimal -= Math.Truncate(_decimal);
                 int digits = Convert.ToInt32(Regex.Match(format, "DECIMALS_PATTERN").Value);
                 for (int i = 1; i <= digits; i++)
                 {
-                    _decimal = _decimal * 10d;
+                    _decimal = _decimal * 10m;
                 }
-                _decimal = Convert.ToInt32(_decimal);
+                _decimal = (int)_decimal;
                 width = Convert.ToInt32(Regex.Match(format, "WIDTH_PATTERN").Value);
-                text = "." + _decimal.ToString().PadRight(digits, '0');
+                text = "." + _decimal.ToString().PadLeft(digits, '0');
                 width = Math.Abs(width) + 1;
             }
             else if (format.Substring(0, 2) == "TEXT_PREFIX")
@@ -624,7 +624,7 @@ namespace Tiger.App.Service.Tool
         {
             BarcodeWriter bw = new BarcodeWriter();
             // 设置条形码格式
-            bw.Format = code.Length == 13 ? ZXing.BarcodeFormat.EAN_13 : ZXing.BarcodeFormat.CODE_128;
+            bw.Format = ToZxingFormat(barformat);
             ZXing.Common.EncodingOptions op = new ZXing.Common.EncodingOptions
             {
                 Width = width,
@@ -635,6 +635,19 @@ namespace Tiger.App.Service.Tool
 
             bw.Options = op;
             return bw.Write(code);
+        }
+
+        private static ZXing.BarcodeFormat ToZxingFormat(TYPE barformat)
+        {
+            switch (barformat)
+            {
+                case TYPE.CODE39: return ZXing.BarcodeFormat.CODE_39;
+                case TYPE.EAN13: return ZXing.BarcodeFormat.EAN_13;
+                case TYPE.EAN8: return ZXing.BarcodeFormat.EAN_8;
+                case TYPE.UPCA: return ZXing.BarcodeFormat.UPC_A;
+                case TYPE.UPCE: return ZXing.BarcodeFormat.UPC_E;
+                default: return ZXing.BarcodeFormat.CODE_128;
+            }
         }
 
         private TYPE BaFormat(string format, int len)
@@ -664,7 +677,7 @@ namespace Tiger.App.Service.Tool
                 return TYPE.UPCE;
             }
 
-            return TYPE.CODE128;
+            return len == 13 ? TYPE.EAN13 : TYPE.CODE128;
         }
     }
 }
