@@ -316,7 +316,8 @@ begin
 		  from cc_data 
 			  where f = @ls_date and id_d = 'HOLIDAY' and shop in (0,@shop);
 		else
-            select  convert(int,left(@ls_date,6)) 
+		begin
+            select  @li_paydate = convert(int,left(@ls_date,6)) 
 		                      from uf_getbusidate(@shop,@as_item_no) as t
           select @li_paydate=convert(int,left(@ls_date,6));
           select @ls_paydate = f,@li_paydate = 0
@@ -324,6 +325,7 @@ begin
           where m=@li_paydate and 
                 id_d = 'HOLIDAY' and 
                 shop in (0,@shop);
+		end
       select @ld_paydate = dateadd(day,1,@ld_paydate);
     end;
     
