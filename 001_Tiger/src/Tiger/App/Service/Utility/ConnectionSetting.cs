@@ -55,15 +55,20 @@ namespace Tiger.App.Service.Utility
 
             string serial_no_psd = conAgrs.serial_no;
 
-            // Read outside the lock, so a reader can race a concurrent Add on the same Dictionary;
-            // only creation below is serialized.
-            if (dbChannelContainer.ContainsKey(serial_no_psd))
+            // The lookup is taken under the lock so it cannot race a concurrent Add on the same
+            // Dictionary; the checks below run outside it.
+            DBChannelContainer cachedContainer = null;
+            lock (sync_obj)
+            {
+                dbChannelContainer.TryGetValue(serial_no_psd, out cachedContainer);
+            }
+            if (cachedContainer != null)
             {
                 // A cached channel is checked on every call; each check runs only while its
                 // CheckDic flag is false, so a database that failed a check is retried on the next
                 // request.
-                DoCheckAndUpdateDB(dbChannelContainer[serial_no_psd]);
-                return dbChannelContainer[serial_no_psd].Channel;
+                DoCheckAndUpdateDB(cachedContainer);
+                return cachedContainer.Channel;
             }
 
             // The lock guards only creation; two serials still wait on the same lock while one
