@@ -181,7 +181,9 @@ namespace Tiger.App.Service.Utility
                 // The ping timeout is 10 ms, so a service is marked reachable only if it replies
                 // within that time.
                 int timeout = 10;
-                PingReply reply = ping.Send((serivce as TigerPayServiceInfo).ServiceAddress.Split(':')[0], timeout, buffer, pingOptions);
+                string address = (serivce as TigerPayServiceInfo).ServiceAddress;
+                if (address.Contains("://")) address = address.Substring(address.IndexOf("://") + 3);
+                PingReply reply = ping.Send(address.Split(':', '/')[0], timeout, buffer, pingOptions);
                 switch (reply.Status)
                 {
                     case IPStatus.Success:
