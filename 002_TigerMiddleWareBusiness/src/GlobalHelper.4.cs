@@ -122,6 +122,7 @@ namespace Tiger.MiddleWare.Business
         {
             StringBuilder sb = null;
             IDbTransaction tran = null;
+            IDbConnection conn = null;
             W82RetMsg msg = default(W82RetMsg);
             List<IDbDataParameter> parameters = null;
             int index = 0;
@@ -180,6 +181,7 @@ else
                 // All upserts run as one command inside one transaction, so on an exception the
                 // commit is skipped and the failure is returned with the exception text.
                 tran = GetDBHelper().GetTransaction();
+                conn = tran.Connection;
                 GetDBHelper().ExecuteNonQuery(tran, sb.ToString(), parameters.ToArray());
                 tran.Commit();
                 msg = new W82RetMsg()
@@ -195,6 +197,17 @@ else
                     State = false,
                     Msg = "保存失败：" + ex.ToString(),
                 };
+                if (tran != null)
+                {
+                    try { tran.Rollback(); } catch { }
+                }
+            }
+            finally
+            {
+                if (tran != null)
+                    tran.Dispose();
+                if (conn != null)
+                    conn.Dispose();
             }
             return msg;
         }
@@ -252,6 +265,11 @@ else
                     State = false,
                     Msg = "读取失败:" + ex.ToString(),
                 };
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
             }
             return msg;
         }
