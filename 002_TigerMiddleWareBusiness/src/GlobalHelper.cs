@@ -189,7 +189,10 @@ namespace Tiger.MiddleWare.Business
                 SetLogGuid(log, Guid.NewGuid().ToString((string)GetStringResource(480)));
                 // Entries are only added to the shared static list; the export thread started by
                 // the constructor reads from it.
-                pay_logs.Add(log);
+                lock (locker)
+                {
+                    pay_logs.Add(log);
+                }
             }
         }
         /// <summary>
