@@ -26,6 +26,11 @@ namespace Tiger.Global
                 // newFile is assigned before any file work, so the caller gets the target path
                 // through the ref even if a later step throws.
                 newFile = FileHelper.ConcatStrings(FileHelper.GetBaseDirectory(FileHelper.GetCurrentDomain()), newName);
+                if (FileHelper.AreStringsEqual(fullName, newFile))
+                {
+                    message = FileHelper.LookupMessage(114);
+                    return true;
+                }
                 if (FileHelper.FileExists(newFile))
                 {
                     // The target must be removed first because FileMode.CreateNew below throws if
