@@ -861,7 +861,7 @@ namespace Tiger.Global
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(new Uri(postUrl));
                 request.Method = "POST";
                 // 设置 MIME类型
-                request.ContentType = "application/x-www-url-encoded";
+                request.ContentType = "application/x-www-form-urlencoded";
                 // 设置Post 数据的长度
                 request.ContentLength = bytes.Length;
                 Stream newStream = request.GetRequestStream();
