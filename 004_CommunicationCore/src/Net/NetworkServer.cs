@@ -100,6 +100,7 @@ namespace Communication.Core.Net
                 NetSocket.Bind(endPoint);
                 // Backlog of 500 pending connections before the OS refuses new ones.
                 NetSocket.Listen(500);
+                this.OnChangeState(SocketState.Listening);
                 // The listener is passed as state so the callback can tell whether it is still the
                 // current NetSocket.
                 NetSocket.BeginAccept(AcceptCallback, NetSocket);
