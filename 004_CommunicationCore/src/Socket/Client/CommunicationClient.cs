@@ -279,8 +279,8 @@ namespace Communication.Core.Socket.Client
                 // socket is gone or disconnected.
                 if (NetSocket == null || NetSocket.Connected == false) return;
                 int readByteCount = NetSocket.EndReceive(ar); //接收字节数
-                // A zero-byte read raises no Received event, but the session is still refreshed
-                // and a new receive is posted.
+                // A zero-byte read means the server closed the connection: the state becomes
+                // Closed, Disconnected is reported and no further receive is posted.
                 if (readByteCount > 0) //如果服务器发来数据
                 {
                     //通知客户端
@@ -289,6 +289,12 @@ namespace Communication.Core.Socket.Client
                     // posted below.
                     System.Array.Copy(Buffer, byteResponse, readByteCount);
                     OnReceived(NetSocket, byteResponse);
+                }
+                else
+                {
+                    OnDisconnected(NetSocket, DisconnectCase.Other);
+                    SocketState = SocketState.Closed;
+                    return;
                 }
                 if (EnableExpireVerify)
                 {
@@ -402,10 +408,17 @@ namespace Communication.Core.Socket.Client
                 SocketState = SocketState.Closed;
                 OnStoped(NetSocket);
                 if (NetSocket == null) return;
-                NetSocket.Shutdown(SocketShutdown.Both);
-                // The field is cleared only if Shutdown succeeds. If Shutdown throws, the old
-                // socket stays and Start will try to reuse it.
-                NetSocket = null;
+                try
+                {
+                    NetSocket.Shutdown(SocketShutdown.Both);
+                }
+                finally
+                {
+                    // The socket is closed and the field cleared even if Shutdown throws, so
+                    // Start always connects on a fresh socket.
+                    NetSocket.Close();
+                    NetSocket = null;
+                }
             }
             catch (Exception ex)
             {
