@@ -164,6 +164,10 @@ namespace Communication.Core.Socket.Server
             {
                 return;
             }
+            if (this.NetSocket == null)
+            {
+                this.NetSocket = new Socket(this.Address.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+            }
             // Shared address use with ReuseAddress must be set before Bind to have any effect on
             // the bind.
             this.NetSocket.ExclusiveAddressUse = false;
@@ -192,13 +196,11 @@ namespace Communication.Core.Socket.Server
                 return;
             }
             this.IsRunning = false;
-            Dictionary<string, SocketAbsorberManager> dics = null;
             try
             {
-                dics = SocketAbsorberDic;
-                // Locks on the dictionary itself, which is neither obj nor refObj, so this does
-                // not exclude the expiry sweep or RefreshSession.
-                Monitor.Enter(dics);
+                // Takes obj, the lock that the expiry sweep and the session removal hold, so no
+                // session is removed while the sockets are closed here.
+                Monitor.Enter(obj);
                 foreach (SocketAbsorberManager deadAbsorber in SocketAbsorberDic.Values)
                 {
                     this.DoStop(deadAbsorber.CurrentSocket);
@@ -206,7 +208,7 @@ namespace Communication.Core.Socket.Server
             }
             finally
             {
-                Monitor.Exit(dics);
+                Monitor.Exit(obj);
             }
             if (this._timer != null)
             {
@@ -214,9 +216,13 @@ namespace Communication.Core.Socket.Server
             }
             this.NetSocket.Close();
             // NetSocket is null from here on, so OnStoped receives null, and Start after Stop
-            // needs NetSocket to be set again first.
+            // makes a new listening socket.
             this.NetSocket = null;
-            SocketAbsorberDic.Clear();
+            lock (obj)
+            {
+                SocketAbsorberDic.Clear();
+                this._currentClientCount = 0;
+            }
             this.OnStoped(this.NetSocket);
         }
 
@@ -229,6 +235,19 @@ namespace Communication.Core.Socket.Server
             socket.Close();
         }
 
+        private void RemoveSession(Socket socket)
+        {
+            lock (obj)
+            {
+                this._currentClientCount--;
+                string key = SocketAbsorberDic.FirstOrDefault(p => p.Value.CurrentSocket == socket).Key;
+                if (key != null)
+                {
+                    SocketAbsorberDic.Remove(key);
+                }
+            }
+        }
+
         private void HandleAcceptClientCallback(IAsyncResult ar)
         {
             if (!this.IsRunning)
@@ -236,7 +255,17 @@ namespace Communication.Core.Socket.Server
                 return;
             }
             Socket netSocket = (Socket)ar.AsyncState;
-            Socket clientSocket = netSocket.EndAccept(ar);
+            Socket clientSocket;
+            try
+            {
+                clientSocket = netSocket.EndAccept(ar);
+            }
+            catch (Exception exception)
+            {
+                this.OnErrored(null, exception.ToString());
+                if (netSocket == this.NetSocket) netSocket.BeginAccept(new AsyncCallback(this.HandleAcceptClientCallback), netSocket);
+                return;
+            }
             // A client past the limit is still accepted at the socket level, then reported and
             // closed, and accepting goes on so later clients are not blocked.
             if (this._currentClientCount >= this._maxClientCount)
@@ -251,19 +280,27 @@ namespace Communication.Core.Socket.Server
                 CurrentSocket = clientSocket
             };
             deadAbsorber.LastRefreshDateTime = DateTime.Now;
-            // The count rises even when an existing key is replaced below, so a reconnect from the
-            // same address counts twice until one of the two receives ends.
-            this._currentClientCount++;
             string remoteAddress = this.GetRemoteAddress(clientSocket.RemoteEndPoint);
             // Sessions are keyed by remote address; a second connection from the same address
             // replaces the first entry, and no new heartbeat timer is made for it.
-            if (SocketAbsorberDic.ContainsKey(remoteAddress))
+            bool isNewKey;
+            lock (obj)
             {
-                SocketAbsorberDic[remoteAddress] = deadAbsorber;
+                // The count rises even when an existing key is replaced below, so a reconnect from the
+                // same address counts twice until one of the two receives ends.
+                this._currentClientCount++;
+                isNewKey = !SocketAbsorberDic.ContainsKey(remoteAddress);
+                if (isNewKey)
+                {
+                    SocketAbsorberDic.Add(remoteAddress, deadAbsorber);
+                }
+                else
+                {
+                    SocketAbsorberDic[remoteAddress] = deadAbsorber;
+                }
             }
-            else
+            if (isNewKey)
             {
-                SocketAbsorberDic.Add(remoteAddress, deadAbsorber);
                 if (this.keepAlive)
                 {
                     // One heartbeat timer per newly keyed client; it sends a compressed JSON
@@ -302,7 +339,8 @@ namespace Communication.Core.Socket.Server
                 }
             }
             this.OnConnected(clientSocket);
-            clientSocket.BeginReceive(Buffer, 0, BufferSize, SocketFlags.None, new AsyncCallback(this.HandleDataReceiveCallback), clientSocket);
+            byte[] receiveBuffer = new byte[BufferSize];
+            clientSocket.BeginReceive(receiveBuffer, 0, BufferSize, SocketFlags.None, new AsyncCallback(this.HandleDataReceiveCallback), Tuple.Create(clientSocket, receiveBuffer));
             netSocket.BeginAccept(new AsyncCallback(this.HandleAcceptClientCallback), netSocket);
         }
 
@@ -312,32 +350,32 @@ namespace Communication.Core.Socket.Server
             {
                 return;
             }
-            Socket netSocket = ar.AsyncState as Socket;
+            Tuple<Socket, byte[]> state = (Tuple<Socket, byte[]>)ar.AsyncState;
+            Socket netSocket = state.Item1;
+            byte[] receiveBuffer = state.Item2;
             try
             {
                 int length = netSocket.EndReceive(ar);
                 // A zero-byte read means the client shut down its side of the connection.
                 if (length == 0)
                 {
-                    this._currentClientCount--;
-                    SocketAbsorberDic.Remove(this.GetRemoteAddress(netSocket.RemoteEndPoint));
+                    this.RemoveSession(netSocket);
                     this.OnDisconnected(netSocket, ClientCloseState.ClientClose);
                     this.DoStop(netSocket);
                 }
                 else
                 {
                     byte[] buf = new byte[length];
-                    // Buffer is shared by all clients, so the received bytes are copied out before
-                    // the next receive is started.
-                    Array.Copy(Buffer, buf, length);
+                    // The received bytes are copied out of this client's buffer before the next
+                    // receive is started.
+                    Array.Copy(receiveBuffer, buf, length);
                     this.OnReceived(netSocket, buf);
-                    netSocket.BeginReceive(Buffer, 0, BufferSize, SocketFlags.None, new AsyncCallback(this.HandleDataReceiveCallback), netSocket);
+                    netSocket.BeginReceive(receiveBuffer, 0, BufferSize, SocketFlags.None, new AsyncCallback(this.HandleDataReceiveCallback), state);
                 }
             }
             catch (Exception exception)
             {
-                this._currentClientCount--;
-                SocketAbsorberDic.Remove(this.GetRemoteAddress(netSocket.RemoteEndPoint));
+                this.RemoveSession(netSocket);
                 this.OnDisconnected(netSocket, ClientCloseState.ReceiveError);
                 this.OnErrored(netSocket, exception.ToString());
                 this.DoStop(netSocket);
@@ -373,7 +411,17 @@ namespace Communication.Core.Socket.Server
         private void HandleSendDataCallback(IAsyncResult ar)
         {
             Socket netSocket = ar.AsyncState as Socket;
-            int length = netSocket.EndSend(ar);
+            int length;
+            try
+            {
+                length = netSocket.EndSend(ar);
+            }
+            catch (Exception exception)
+            {
+                this.OnSended(netSocket, SendState.Failed);
+                this.OnErrored(netSocket, exception.ToString());
+                return;
+            }
             this.OnSended(netSocket, SendState.Success);
         }
 
