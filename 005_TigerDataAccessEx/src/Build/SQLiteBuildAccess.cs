@@ -211,7 +211,7 @@ namespace Tiger.DataAccessEx.Build
 		/// </summary>
 		public void RenameField(string tableName, string oldField, string newField)
 		{
-			const string SQL = @"alter table {0} change column {1} {2}";
+			const string SQL = @"alter table {0} rename column {1} to {2}";
 			var sql = string.Format(SQL, tableName, oldField, newField);
 			if (Connection.State != System.Data.ConnectionState.Open) Connection.Open();
 			using (var command = new SQLiteCommand(sql, Connection))
