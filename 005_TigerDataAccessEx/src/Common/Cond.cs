@@ -93,7 +93,7 @@ namespace Tiger.DataAccessEx.Common
             }
             // Wildcards go into the parameter value, not the query text; a null query value
             // concatenates as empty, so Like with null becomes "%%".
-            dbParam = DbTools.CreateDbParameter(m_DatabaseType, strDbParamName, "@", string.Concat(valuePrefix, m_queryValue, valueSuffix));
+            dbParam = DbTools.CreateDbParameter(m_DatabaseType, strDbParamName, "@", (valuePrefix == null && valueSuffix == null) ? (m_queryValue ?? DBNull.Value) : string.Concat(valuePrefix, m_queryValue, valueSuffix));
             return sbCond.ToString();
         }
         internal string ToString2()
