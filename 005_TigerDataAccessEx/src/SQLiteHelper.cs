@@ -43,7 +43,10 @@ namespace Tiger.DataAccessEx
         public override void CommitTransaction()
         {
             if (this.m_Trans != null)
+            {
                 ((SQLiteTransaction)this.m_Trans).Commit();
+                this.m_Trans = null;
+            }
         }
 
         #region ==Execute==
@@ -94,6 +97,7 @@ namespace Tiger.DataAccessEx
 
         public override int ExecuteProcedureNonQuery(string storedProcedureName, params object[] parameterValues)
         {
+            if (((SQLiteConnection)this.m_Conn).State != ConnectionState.Open) ((SQLiteConnection)this.m_Conn).Open();
             SQLiteCommand cmd = new SQLiteCommand(storedProcedureName, (SQLiteConnection)this.m_Conn);
             if (this.m_Trans != null)
                 cmd.Transaction = (SQLiteTransaction)this.m_Trans;
@@ -105,9 +109,10 @@ namespace Tiger.DataAccessEx
                 string[] strs = new string[parameterValues.Length];
                 for (int i = 0; i < parameterValues.Length; i++)
                 {
-                    // Each value is only stringified for the log. A null element throws here,
-                    // before the procedure runs.
+                    // Each value is stringified for the log and bound to the command in order.
+                    // A null element throws here, before the procedure runs.
                     strs[i] = parameterValues[i].ToString();
+                    cmd.Parameters.AddWithValue(null, parameterValues[i]);
                 }
                 paramStr = string.Join(",", strs);
             }
@@ -189,6 +194,7 @@ namespace Tiger.DataAccessEx
                 for (int i = 0; i < parameterValues.Length; i++)
                 {
                     strs[i] = parameterValues[i].ToString();
+                    cmd.Parameters.AddWithValue(null, parameterValues[i]);
                 }
                 paramStr = string.Join(",", strs);
             }
@@ -205,7 +211,10 @@ namespace Tiger.DataAccessEx
         public override void RollbackTransaction()
         {
             if (this.m_Trans != null)
+            {
                 ((SQLiteTransaction)this.m_Trans).Rollback();
+                this.m_Trans = null;
+            }
         }
 
         public override void UpdateTable(DataTable dt, string tableName)
