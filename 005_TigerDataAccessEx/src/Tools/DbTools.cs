@@ -113,9 +113,9 @@ namespace Tiger.DataAccessEx.Tools
             }
             catch (Exception ex)
             {
-                // Errors are logged and swallowed; the caller gets whatever columns and rows were
-                // filled before the failure.
+                // Errors are logged and then passed on to the caller.
                 LogUtils.Error(MethodInfo.GetCurrentMethod().DeclaringType, "", ex);
+                throw;
             }
             finally
             {
