@@ -36,7 +36,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 // The query window runs from yesterday to tomorrow by local date, and only the
                 // first page of at most 20 orders is requested.
                 request.BizContent = "{" +
-                        "\"apply_id\":" + applyID +
+                        "\"apply_id\":\"" + applyID + "\"," +
                         "\"start_time\":\"" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + "\"," +
                         "\"end_time\":\"" + DateTime.Now.AddDays(1).ToString("yyyy-MM-dd") + "\"," +
                         "  \"page_no\":\"1\"," +
@@ -133,7 +133,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 AlipayOfflineMarketApplyorderBatchqueryRequest request = new AlipayOfflineMarketApplyorderBatchqueryRequest();
                 request.BizContent = "{" +
                         "\"apply_type\":\"" + mode + "\"," +
-                        "\"state\":" + type + "\"," +
+                        "\"state\":\"" + type + "\"," +
                         "\"start_time\":\"" + startDate + "\"," +
                         "\"end_time\":\"" + endDate + "\"," +
                         "  \"page_no\":\"" + page + "\"," +
