@@ -239,10 +239,11 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 al.address = response.Address;
                 al.audit_images = response.AuditImages;
                 al.auth_letter = response.AuthLetter;
-                // This throws when AvgPrice is null, empty or not a number. It parses with the
-                // current culture, so "12.50" reads as 12.50 only where '.' is the decimal
-                // separator.
-                al.avg_price = decimal.Parse(response.AvgPrice);
+                // A null or empty AvgPrice leaves avg_price unset; other text that is not a number
+                // throws. It parses with the current culture, so "12.50" reads as 12.50 only where
+                // '.' is the decimal separator.
+                if (!string.IsNullOrEmpty(response.AvgPrice))
+                    al.avg_price = decimal.Parse(response.AvgPrice);
                 // The platform marks flags with "T". Any other value, including "F" or null,
                 // becomes false. The same rule applies to the other flags below.
                 al.box = response.Box == "T";
@@ -327,8 +328,9 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             // 设置支付宝请求
             IAopClient client = new DefaultAopClient(url, appId, privateKey, format, version, signType, alipayPublicKey, Charset);
 
-            // Only the first item whose id is not null is sent, and the method returns its message
-            // at once. The other items are not sent.
+            // Every item whose id is not null is sent in turn. The method returns at once on the
+            // first error, so later items are then not sent.
+            String msg = null;
             foreach (var item in alipayShopInfos)
             {
                 //修改服务窗
@@ -346,7 +348,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                     // 调用方法返回对象
                     AlipayOfflineMarketShopModifyResponse response = client.Execute(request);
 
-                    // Both branches return Msg, so the caller cannot tell success from failure by
+                    // Both branches give back Msg, so the caller cannot tell success from failure by
                     // the returned text alone.
                     if (response.IsError)
                     {
@@ -354,13 +356,13 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                     }
                     else
                     {
-                        return response.Msg;
+                        msg = response.Msg;
                     }
                 }
             }
-            // This is reached only when the list is empty or no item has a non-null id. In that
-            // case no request is made.
-            return null;
+            // This returns the last message, or null when the list is empty or no item has a
+            // non-null id. In that case no request is made.
+            return msg;
         }
 
         /// <summary>
