@@ -75,6 +75,7 @@ namespace Tiger.MiddleWare.UI.Action.BestPay
             {
                 // message receives the error logger's return value.
                 message = GlobalHelper._Global.WriterErrorLogToDataBase("BestPayHelper.cs", "开启中间件服务时..." + ex.ToString());
+                RollbackQuietly(tran);
                 return false;
             }
         }
@@ -421,6 +422,7 @@ namespace Tiger.MiddleWare.UI.Action.BestPay
             {
                 message = GlobalHelper._Global.WriterErrorLogToDataBase("BestPayHelper.cs",
                                                                         "设置参数信息..." + ex.ToString());
+                RollbackQuietly(tran);
                 return false;
             }
         }
@@ -459,6 +461,27 @@ namespace Tiger.MiddleWare.UI.Action.BestPay
             }
             return str;
 
+        }
+
+        private static void RollbackQuietly(IDbTransaction tran)
+        {
+            if (tran == null)
+            {
+                return;
+            }
+            IDbConnection conn = tran.Connection;
+            try
+            {
+                tran.Rollback();
+            }
+            catch (Exception)
+            {
+            }
+            tran.Dispose();
+            if (conn != null)
+            {
+                conn.Dispose();
+            }
         }
 
         private static string EscapeSql(object value)
