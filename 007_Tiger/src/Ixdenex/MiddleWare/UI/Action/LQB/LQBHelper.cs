@@ -169,6 +169,7 @@ public  bool SaveLQBSetting(LQBSettingInfo lqb, ref string message) {
                 // save.
                 sb.Append("delete from t_syoption where optioncode='LQBSetting';");
                 sb.Append("delete from t_opentool where opencode=2005;");
+                sb.Append("delete from t_lqb_settingquery;");
                 // The open-tool id is derived from t_syoption's max optionid, not t_opentool's.
                 sb.Append("insert into t_opentool select MAX(optionid)+1,'零钱包','中间件','2005','零钱包','','' from t_syoption;");
                 // New option ids are max(optionid) plus an offset; the offsets +8, +10 and +12 are
@@ -189,7 +190,7 @@ public  bool SaveLQBSetting(LQBSettingInfo lqb, ref string message) {
                 // The branch address option is only written when branch terminals are enabled, so
                 // reading it back yields the empty default otherwise.
                 if (lqb.IsOpenBranch) {
-                    sb.Append(string.Format("insert into t_syoption select max(optionid)+10,'BranchMiddleWareUrl','零钱包|下级终端地址','{0}' as optionvalue,'',1,'零钱包','LQBSetting' from t_syoption;", SqlText(lqb.BranchMiddleWareUrl)));
+                    sb.Append(string.Format("insert into t_syoption select max(optionid)+10,'LQBBranchMiddleWareUrl','零钱包|下级终端地址','{0}' as optionvalue,'',1,'零钱包','LQBSetting' from t_syoption;", SqlText(lqb.BranchMiddleWareUrl)));
                 }
                 sqls.Add(string.Format("update t_lqb_setting set AllowRepeatReward={0}", lqb.AllowRepeatReward ? 1 : 0));
                 sb.Append("insert into t_syoption select max(optionid)+12,'LQBRewardSaveDay','零钱包|轿箱保留天数','15' as optionvalue,'',1,'零钱包','LQBSetting' from t_syoption;");
@@ -206,8 +207,8 @@ public  bool SaveLQBSetting(LQBSettingInfo lqb, ref string message) {
                     case Tiger.Utility.Product.ProductType.芹菜烟酒:
                     case Tiger.Utility.Product.ProductType.B站HG商超全能版:
                         // Each template insert takes max(settingId)+1 at execution time, so they
-                        // must run one by one, in order; these inserts are not preceded by a
-                        // delete, so repeated saves add another set.
+                        // must run one by one, in order; the earlier rows are deleted at the
+                        // start of the batch, so repeated saves replace the set.
                         sqls.Add("insert into t_lqb_settingquery select max(settingId)+1,'加钱','<gather><gatherBranchNo>branchno</gatherBranchNo><gatherCusName></gatherCusName><callbackUrl>middlewareurl</callbackUrl><gatherSaleNo>saleno</gatherSaleNo><channel>端口</channel><gatherOutTradeNo>校验码</gatherOutTradeNo><gatherMoney>金额</gatherMoney><gatherType>1</gatherType><sign></sign></gather>','middlewareurl/gather/2',1,1 from t_lqb_settingquery");
                         sqls.Add("insert into t_lqb_settingquery select max(settingId)+1,'付钱','<gather><gatherBranchNo>branchno</gatherBranchNo><gatherCusName></gatherCusName><callbackUrl>middlewareurl</callbackUrl><gatherSaleNo>saleno</gatherSaleNo><channel>端口</channel><gatherOutTradeNo>校验码</gatherOutTradeNo><gatherMoney>金额</gatherMoney><gatherType>2</gatherType><sign></sign></gather>','middlewareurl/gather/2',1,0 from t_lqb_settingquery");
                         sqls.Add("insert into t_lqb_settingquery select max(settingId)+1,'状态查询','<gatherQuery><gatherCode>校验码</gatherCode></gatherQuery>','middlewareurl/query/0',1,7 from t_lqb_settingquery");
