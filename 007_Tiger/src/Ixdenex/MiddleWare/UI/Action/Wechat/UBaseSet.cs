@@ -271,6 +271,9 @@ namespace Tiger.MiddleWare.UI.Action.Wechat
             if (this.dg_mchs.SelectedCells == null || this.dg_mchs.SelectedCells.Count <= 0 || MessageBox.Show(GetString(40094) + (this.dg_mchs.SelectedCells[0].RowIndex + 1) + GetString(40112), GetString(12394), MessageBoxButtons.YesNo) != DialogResult.Yes)
                 return;
             this.dg_mchs.Rows.RemoveAt(this.dg_mchs.SelectedCells[0].RowIndex);
+            this.tb_appid.Text = "";
+            this.tb_mch1_id.Text = "";
+            this.tb_mch2_id.Text = "";
         }
 
         private void dg_mchs_CellMouseClick(
