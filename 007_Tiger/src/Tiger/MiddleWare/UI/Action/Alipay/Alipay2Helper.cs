@@ -104,6 +104,31 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             return value == null ? null : value.Replace("'", "''");
         }
 
+        /// <summary>
+        /// Rolls back and disposes a transaction that was not committed, and closes its
+        /// connection. Null is ignored.
+        /// </summary>
+        private static void RollbackQuietly(IDbTransaction trans)
+        {
+            if (trans == null)
+            {
+                return;
+            }
+            IDbConnection conn = trans.Connection;
+            try
+            {
+                trans.Rollback();
+            }
+            catch (Exception)
+            {
+            }
+            trans.Dispose();
+            if (conn != null)
+            {
+                conn.Dispose();
+            }
+        }
+
         #region 自主网约车经纪人功能
         /// <summary>
         /// 获取分支列表
@@ -199,6 +224,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             catch (Exception e)
             {
                 message = "开通网约车发生错误：" + e.ToString();
+                RollbackQuietly(trans);
                 return false;
             }
         }
@@ -325,7 +351,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 }
                 else if(ProductType.Dictionary == prodType)
                 {
-                    sb.Append("DEF_BRANCH_IS_OPEN\n");
+                    sb.Append("\tPROC_SETTING_BRANCH_ISOPEN '0'\n");
                 }
                 else
                 {
@@ -355,6 +381,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         /// <returns></returns>
         public bool SaveAlipaySetting(AlipaySettingInfo alipay, ref string message)
         {
+            IDbTransaction trans = null;
             try
             {
                 StringBuilder sb = new StringBuilder();
@@ -363,7 +390,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 // Keep each branch's dialect when adding statements.
                 if (ProductType.Guide == prodType)
                 {
-                    sb.Append("DECLARE V_COUNT NUMBER; ");
+                    sb.Append("DECLARE @V_COUNT INT; ");
                     sb.Append("BEGIN ");
                     // Every save also forces SYSTEM_MODE to 'we', whatever it held before.
                     sb.Append("UPDATE TG_SysOption SET VALUE='we',modifytime=GETDATE() WHERE  [Key]='SYSTEM_MODE';\n");    //设置微易模式
@@ -457,7 +484,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
                 // All settings for the chosen product are sent as one batch and committed
                 // together.
-                IDbTransaction trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, sb.ToString(), null);
                 trans.Commit();
                 return true;
@@ -465,6 +492,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             catch (Exception e)
             {
                 message = "修改分支网上约车配置发生错误：" + e.ToString();
+                RollbackQuietly(trans);
                 return false;
             }
         }
