@@ -27,11 +27,11 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 // matches the device.
                 if (productType == ProductType.QianDao)
                 {
-                    strSql = @"SELECT TOP 1 * FROM FormData_TB WHERE GateCode = {GateCode} AND ChannelCode ='00' AND ProId = {DVCenter}";
+                    strSql = @"SELECT * FROM FormData_TB WHERE GateCode = {GateCode} AND ChannelCode ='00' AND ProId = {DVCenter}";
                 }
                 else
                 {
-                    strSql = @"SELECT TOP 1 * FROM FormData_TB WHERE GateCode = {GateCode} AND ChannelCode ='00' AND DeviceId = {DeviceId} AND ProId = {DVCenter}";
+                    strSql = @"SELECT * FROM FormData_TB WHERE GateCode = {GateCode} AND ChannelCode ='00' AND DeviceId = {DeviceId} AND ProId = {DVCenter}";
                 }
 
                 // The Weixin config values are defaults. Matching rows with codes 780132082 or
@@ -108,7 +108,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 if (productType == ProductType.QianDao)
                 {
                     sbSql.AppendLine("DELETE FROM FormData_TB WHERE DeviceId={DeviceId} AND ChannelCode='00'");
-                    sbSql.AppendLine(string.Format("DELETE FROM FormData_TB WHERE DeviceId={DeviceId} AND DisableFlag=" + 1 + " AND ChannelCode='10'"));
+                    sbSql.AppendLine("DELETE FROM FormData_TB WHERE DeviceId={DeviceId} AND DisableFlag=" + 1 + " AND ChannelCode='10'");
                     sbSql.AppendLine("DELETE FROM FormData_TB WHERE ChannelCode='10'");
                     sbSql.AppendLine("DELETE FROM FormData_TB WHERE ProId in ('77618473','909079218','067836402','669805151','949996331','552898911','780132082','96211670','532348180')");
                     sbSql.AppendLine("DELETE FROM FormData_TB WHERE ChannelCode='05'");
