@@ -44,7 +44,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay {
                 // The request is sent with the app auth token held in _AlipayInfo, not a token
                 // passed in by the caller. This differs from the two query methods.
                 Aop.Api.Response.AlipayOfflineMarketShopModifyResponse response = AlipayClient.Execute(request, null, _AlipayInfo.AppAuthToken);
-                if (response.Msg.Contains("门店重复")) {
+                if (!response.IsError || response.Msg.Contains("门店重复")) {
                     message = response.ApplyId + response.Body;
                 } else {
                     message = "绑定支付宝门店失败：\r\n" + response.Msg + " - " + response.SubMsg + "  - " + response.Body;
@@ -74,7 +74,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay {
                     + "    \"page_size\":\"200\"" +
                     "  }";
                 Aop.Api.Response.AlipayOfflineMarketShopBatchqueryResponse response = AlipayClient.Execute(request, null, token);
-                if (!response.Msg.Contains("没有找到符合条件的门店")) {
+                if (response.IsError) {
                     message = "获取支付宝门店失败：\r\n" + response.Msg + " - " + response.SubMsg + "  - " + response.Body;
                     return false;
                 }
@@ -106,7 +106,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay {
                 "\"shop_id\":\"" + shopID + "\"" +
                  "  }";
                 Aop.Api.Response.AlipayOfflineMarketShopQuerydetailResponse response = AlipayClient.Execute(request, null, token);
-                if (!response.Msg.Contains("没有找到符合条件的门店")) {
+                if (response.IsError) {
                     message = "获取支付宝门店失败：\r\n" + response.Msg + " - " + response.SubMsg + "  - " + response.Body;
                     return false;
                 }
