@@ -141,6 +141,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         public bool BranchOpenAlipay(string url, ref string message)
         {
             IDbTransaction trans = null;
+            IDbConnection conn = null;
             try
             {
                 StringBuilder _sql = new StringBuilder();
@@ -185,16 +186,26 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 // transaction, so either all are committed or, on an exception before Commit, none
                 // are.
                 trans = GlobalHelper._Global._SqlDBHepler.BeginTransaction();
+                conn = trans.Connection;
                 GlobalHelper._Global._SqlDBHepler.ExecuteNonQuery(trans, _sql.ToString(), _params);
                 trans.Commit();
                 return true;
             }
             catch (Exception e)
             {
+                if (trans != null)
+                {
+                    try { trans.Rollback(); } catch { }
+                }
                 // On failure the full exception text is returned to the caller instead of being
                 // logged.
                 message = "开通支付宝操作数据库异常:" + e.ToString();
                 return false;
+            }
+            finally
+            {
+                trans?.Dispose();
+                conn?.Dispose();
             }
         }
         /// <summary>
