@@ -68,7 +68,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 //地图事件设置函数：
                 str.Append("function setMapEvent(){");
                 // This only warns; setMapEvent carries on without canvas support.
-                str.Append("if (!document.createElement('canvas').getContext) alert('您的浏览器不支持使用HTML5来绘制地图')");
+                str.Append("if (!document.createElement('canvas').getContext) alert('您的浏览器不支持使用HTML5来绘制地图');");
                 //判断浏览区是否支持canvas
                 str.Append("map.enableDragging();");
                 //启用地图拖拽事件，默认启用(可不写)
