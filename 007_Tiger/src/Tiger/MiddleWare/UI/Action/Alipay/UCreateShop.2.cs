@@ -151,10 +151,10 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 }
                 if (alipayHelper.QueryBranchState(ref queriedShopID, branchAlipayFlow[cmb_store_id.SelectedValue.ToString()], ref Error))
                 {
-                    // While the ShopID field is still empty, this sleeps 1,200,000 ms (20 minutes)
+                    // While the queried shop ID is still empty, this sleeps 1,200,000 ms (20 minutes)
                     // and calls itself again. That blocks the calling thread, and each retry adds
                     // a stack frame.
-                    if (string.IsNullOrEmpty(ShopID))
+                    if (string.IsNullOrEmpty(queriedShopID))
                     {
                         Thread.Sleep(1200000);//睡眠20分钟之后去查询支付宝门店ID
                         GetShopID();
