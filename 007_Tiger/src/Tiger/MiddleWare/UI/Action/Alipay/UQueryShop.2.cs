@@ -77,7 +77,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             {
                 // Only the first record's error_response reaches the status strip; errors on later
                 // records are collected per item below.
-                if (alipayShops.Count > 0 && alipayShops[0].ErrorInfo.error_response != null)
+                if (alipayShops.Count > 0 && alipayShops[0].ErrorInfo != null && alipayShops[0].ErrorInfo.error_response != null)
                 {
                     StatusStrip(alipayShops[0].ErrorInfo.error_response.sub_msg);
                 }
@@ -371,6 +371,11 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         /// </summary>
         private void listView1_SelectedIndexChanged(object sender, EventArgs e)
         {
+            ListView.SelectedIndexCollection c = listView1.SelectedIndices;
+            if (c.Count == 1)
+            {
+                ShowShopInfo((AlipayShop)listView1.Items[c[0]].Tag);
+            }
             Editshow(false);
         }
 
