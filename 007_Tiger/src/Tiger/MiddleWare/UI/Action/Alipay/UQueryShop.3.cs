@@ -14,11 +14,13 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
     {
         private List<AlipayShopInfo> _list;
         private Thread t_Refresh;
+        private static readonly object _helperLock = new object();
 
         private void AutoRefresh()
         {
             // Sync runs on its own thread so the endless loop never blocks the UI thread.
             t_Refresh = new Thread(new ThreadStart(Refresh));
+            t_Refresh.IsBackground = true;
             t_Refresh.Start();
         }
 
@@ -38,6 +40,8 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 // again.
                 if (_AlipaySetting.Count > 0)
                 {
+                    try
+                    {
                     var url = AlipayHelper.ReCreatePublicUrl();
                     var sVerify = AlipayHelper.AlipyReturnVerify(url);
 
@@ -47,16 +51,14 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                     sVerify = sVerify.Replace("&amp;", "&");
                     url = url + sVerify;
 
-                    try
-                    {
                         MiddleWareArgs _MiddleWareArgs = new MiddleWareArgs();
 
-                        lock (GlobalHelper.tigerDataHelper)
+                        lock (_helperLock)
                         {
-                            GlobalHelper.tigerDataHelper = null;
+                            var oldHelper = GlobalHelper.tigerDataHelper;
 
                             GlobalHelper.tigerDataHelper = new TigerDataHelper(
-                                _MiddleWareArgs.HttpsTls ? GlobalHelper.wcfService : GlobalHelper.tigerDataHelper.TigerDataService,
+                                _MiddleWareArgs.HttpsTls || oldHelper == null ? GlobalHelper.wcfService : oldHelper.TigerDataService,
                                 _MiddleWareArgs.HttpsTls, GlobalHelper.SSLThumbprint);
                         }
 
@@ -90,7 +92,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 if (GlobalHelper.TigerDataHelper == null)
                 {
                     GlobalHelper.tigerDataHelper = new TigerDataHelper(
-                        _MiddleWareArgs.HttpsTls ? GlobalHelper.wcfService : GlobalHelper.tigerDataHelper.TigerDataService,
+                        _MiddleWareArgs.HttpsTls || GlobalHelper.tigerDataHelper == null ? GlobalHelper.wcfService : GlobalHelper.tigerDataHelper.TigerDataService,
                         _MiddleWareArgs.HttpsTls, GlobalHelper.SSLThumbprint);
                 }
 
@@ -116,7 +118,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 if (GlobalHelper.TigerDataHelper == null)
                 {
                     GlobalHelper.tigerDataHelper = new TigerDataHelper(
-                        _MiddleWareArgs.HttpsTls ? GlobalHelper.wcfService : GlobalHelper.tigerDataHelper.TigerDataService,
+                        _MiddleWareArgs.HttpsTls || GlobalHelper.tigerDataHelper == null ? GlobalHelper.wcfService : GlobalHelper.tigerDataHelper.TigerDataService,
                         _MiddleWareArgs.HttpsTls, GlobalHelper.SSLThumbprint);
                 }
 
@@ -146,9 +148,9 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             lstAlipayPID.DisplayMember = "text";
             lstAlipayPID.ValueMember = "value";
 
-            // This assumes at least one entry in _AlipayHelper, because only the first entry's
-            // Token is used.
-            isv_uid_text.Text = AlipayHelper._AlipayHelper[0].Token;
+            // Only the first entry's Token in _AlipayHelper is used; with no entries the field is
+            // left empty.
+            isv_uid_text.Text = AlipayHelper._AlipayHelper.Count > 0 ? AlipayHelper._AlipayHelper[0].Token : "";
 
             lstAlipayShop.SelectedIndices.Clear();
             txtBrandName.Text = "";
@@ -266,6 +268,8 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         {
 
             // A shop must be selected. Its row index maps straight into _list.
+            if (lstAlipayShop.SelectedIndices.Count <= 0)
+                return;
             var Shop = _list[lstAlipayShop.SelectedIndices[0]];
 
             string AlipayId = lstAlipayPID.SelectedValue.ToString();
@@ -287,6 +291,8 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         private void lblAuthLetter_Click(object sender, EventArgs e)
         {
+            if (lstAlipayShop.SelectedIndices.Count <= 0)
+                return;
             var Shop = _list[lstAlipayShop.SelectedIndices[0]];
 
             string AlipayId = lstAlipayPID.SelectedValue.ToString();
