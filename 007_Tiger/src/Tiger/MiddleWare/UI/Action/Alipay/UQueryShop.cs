@@ -21,6 +21,8 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         }
 
         #region 初始化数据
+        private string _pageInfoFormat;
+
         /// <summary>
         /// 绑定数据
         /// </summary>
@@ -38,9 +40,10 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                     this.listView1.Items.Add(item);
                 }
             }
-            // Formats the label's current text, so that text must still hold the {0} and {1}
+            // Formats the label's text as it was at the first bind, which must hold the {0} and {1}
             // placeholders for the page numbers to appear.
-            lb_pageinfo.Text = string.Format(lb_pageinfo.Text, CurrentPage, SumPage);
+            if (_pageInfoFormat == null) _pageInfoFormat = lb_pageinfo.Text;
+            lb_pageinfo.Text = string.Format(_pageInfoFormat, CurrentPage, SumPage);
         }
         #endregion
 
@@ -129,6 +132,11 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
             // Editing needs a platform store different from the current one. The new link uses the
             // combo's selected value, not the text box.
+            if (this.cmb_store_id.SelectedValue == null)
+            {
+                Comm.AddLogMessge("请选择关联门店");
+                return;
+            }
             if (this.tb_store_id.Text == this.cmb_store_id.SelectedValue.ToString())
             {
                 Comm.AddLogMessge("支付宝平台门店编号与关联门店相同");
