@@ -31,6 +31,8 @@ namespace Tiger.MiddleWare.UI.Action.Invoice
                 // Replaces the designer's item list with a single key/name pair, so SelectedValue
                 // returns the key string used as invoice_type.
                 cmb_invoice_type.DataSource = new[] { new { key = "数电票", name = "数电票" } };
+                cmb_invoice_type.DisplayMember = "name";
+                cmb_invoice_type.ValueMember = "key";
                 // 数据库地址
                 database = "";
                 // On a read failure the constructor returns early: the grid stays empty and
@@ -99,7 +101,7 @@ namespace Tiger.MiddleWare.UI.Action.Invoice
             {
                 return;
             }
-            // Remembered so that the next add copies this file; it is never cleared after an add.
+            // Remembered so that the next add copies this file; it is cleared after that copy.
             select_cert_path = dialog.FileName;
             tb_cert_path.Text = dialog.FileName;
         }
@@ -149,6 +151,7 @@ namespace Tiger.MiddleWare.UI.Action.Invoice
                     }
                     data.cert_file_path = cert_path;
                     data.cert_file_pwd = tb_cert_pwd.Text;
+                    select_cert_path = "";
                 }
                 else
                 {
@@ -180,8 +183,12 @@ namespace Tiger.MiddleWare.UI.Action.Invoice
             {
                 // Column 0 is bound to branch_no, so the clicked row's first cell is used as the
                 // key to find the entry in configs. Find returns null when no entry matches, and
-                // select_data is read without a check.
-                Invoice_config_data select_data = configs.Find(item => item.branch_no == dg_mchs.Rows[dg_mchs.SelectedCells[0].RowIndex].Cells[0].Value.ToString());
+                // then nothing is loaded.
+                Invoice_config_data select_data = configs.Find(item => item.branch_no == Convert.ToString(dg_mchs.Rows[dg_mchs.SelectedCells[0].RowIndex].Cells[0].Value));
+                if (select_data == null)
+                {
+                    return;
+                }
                 tb_head_no.Text = select_data.invoice_head_no;
                 tb_head_name.Text = select_data.invoice_head_name;
                 tb_org_code.Text = select_data.invoice_org_code;
