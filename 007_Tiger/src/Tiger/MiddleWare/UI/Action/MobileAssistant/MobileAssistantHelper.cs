@@ -54,8 +54,8 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
                 // still reports success. Other editions only clear the flag.
                 if (currentProduct == ProductType.T5)
                 {
-                    strSql.Append("UPDATE DD_SysOption SET ChgTime=NOW(),SysValue='N' where OptionCode='useMobileAssistant';" +
-                                  "UPDATE DD_SysOption SET ChgTime=NOW(),SysValue='0' where OptionCode='useMobileAssistantWhoCalls';");
+                    strSql.Append("UPDATE SysOption SET ChgTime=NOW(),SysValue='N' where OptionCode='useMobileAssistant';" +
+                                  "UPDATE SysOption SET ChgTime=NOW(),SysValue='0' where OptionCode='useMobileAssistantWhoCalls';");
                 }
                 else if (currentProduct == ProductType.MT50)
                 {
@@ -64,7 +64,7 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
                 }
                 else
                 {
-                    strSql.Append("update sysoption set SysValue='N' where OptionCode = 'useMobileAssistant';");
+                    strSql.Append("update DD_SysOption set SysValue='N' where OptionCode = 'useMobileAssistant';");
                 }
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(strSql.ToString(), null);
                 message = "手机助手已关闭！";
@@ -129,6 +129,8 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
         // 保存分析设定
         public bool SaveAnalysisSetting(TigerMobileAssistantInfo supplier, ref string message)
         {
+            IDbTransaction dbTransaction = null;
+            IDbConnection connection = null;
             try
             {
                 StringBuilder strSql = new StringBuilder();
@@ -160,7 +162,8 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
                 }
                 // Commit comes after the message is set. If Commit throws, the catch block
                 // overwrites the message and returns false.
-                IDbTransaction dbTransaction = (IDbTransaction)(GlobalHelper._Global.GetDBHelper().GetTransaction());
+                dbTransaction = (IDbTransaction)(GlobalHelper._Global.GetDBHelper().GetTransaction());
+                connection = dbTransaction.Connection;
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(dbTransaction, strSql.ToString(), null);
                 message = "保存手机助手信息成功！";
                 dbTransaction.Commit();
@@ -170,8 +173,23 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
             }
             catch (Exception e)
             {
+                if (dbTransaction != null)
+                {
+                    try { dbTransaction.Rollback(); } catch { }
+                }
                 message = GlobalHelper._Global.WriterErrorLogToDataBase("OpenSupplierTool.DatabaseHelper.GetDatabaseMobileAssistantInfo", "保存手机助手信息时出错！" + "\r\n" + e.ToString());
                 return false;
+            }
+            finally
+            {
+                if (dbTransaction != null)
+                {
+                    dbTransaction.Dispose();
+                }
+                if (connection != null)
+                {
+                    connection.Dispose();
+                }
             }
         }
 
