@@ -95,7 +95,7 @@ namespace Tiger.MiddleWare.UI.Action.NHS
                     sb.Append(string.Format("C_Shop_tool_conf where ToolType=" + 5 + " and WareHouseType=6;"));
                     sb.Append("update C_System_OpenTool set IsOpen=0");
                     sb.Append(" where ToolType=5");
-                    sb.Append(" and ObjectType=6;");
+                    sb.Append(" and WareHouseType=6;");
                     sb.Append("delete from ");
                     sb.Append(string.Format("C_Branch_tool_conf where ToolType=" + 5 + " and WareHouseType=6;"));
                     sb.Append("delete from ");
