@@ -21,9 +21,9 @@ namespace Tiger.MiddleWare.UI.Action.NHS
             try
             {
                 cmb_encoder.DataSource = Encoding.GetEncodings();
-                this.cmb_encoder.DisplayMember = "HeaderName";
+                this.cmb_encoder.DisplayMember = "Name";
                 this.cmb_encoder.ValueMember = "CodePage";
-                this.cmb_encoder.SelectedValue = "61224";
+                this.cmb_encoder.SelectedValue = 61224;
                 NaHuaSuanSettingInfo info;
                 if (NaHuaSuanHelper._NaHuaSuanHelper.GetDatabaseSettingInfo(out info, ref mesg))
                 {
@@ -31,7 +31,7 @@ namespace Tiger.MiddleWare.UI.Action.NHS
                     {
                         this.cb_OpenBranch.Checked = info.IsOpenBranch;
                         this.tb_MiddleWareUrl.Text = info.MiddleWareUrl;
-                        this.cmb_encoder.SelectedValue = info.Encoding.HeaderName;
+                        this.cmb_encoder.SelectedValue = info.Encoding.CodePage;
                         this.tb_shopKey.Text = info.ShopKey;
                         this.tb_key.Text = info.Key;
                         this.tb_mch_id.Text = info.MerchantId;
@@ -108,7 +108,7 @@ namespace Tiger.MiddleWare.UI.Action.NHS
                     MiddleWareUrl = string.Concat(openBranchMarchineUrl, ";"), 
                     IsOpenBranch = cb_OpenBranch.Checked,
                     Version = "4.0.0.1",
-                    Encoding = Encoding.GetEncoding(this.cmb_encoder.SelectedValue.ToString()),
+                    Encoding = Encoding.GetEncoding(Convert.ToInt32(this.cmb_encoder.SelectedValue)),
                     Key = this.tb_key.Text,
                     MerchantId = this.tb_mch_id.Text,
                     MainUrl = this.tb_submitUrl.Text,
