@@ -38,6 +38,7 @@ namespace Tiger.MiddleWare.UI.Action.OkPay
         public bool BranchOpen(string url, ref string message)
         {
             IDbTransaction transaction = null;
+            IDbConnection connection = null;
             try
             {
                 //实例化SQL语句字符串
@@ -49,6 +50,7 @@ namespace Tiger.MiddleWare.UI.Action.OkPay
                 strSql.Append(string.Format("insert into sys_option(OptionName,OptionValue,OptionType) values('HYFY_BranchMiddleWareUrl','{0}'," + 10 + ");", EscapeSql(url)));
 
                 transaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                connection = transaction.Connection;
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(transaction, strSql.ToString(), null);
                 transaction.Commit();
                 return true;
@@ -58,6 +60,11 @@ namespace Tiger.MiddleWare.UI.Action.OkPay
                 // The returned error text becomes the message shown to the caller.
                 message = GlobalHelper._Global.WriterErrorLogToDataBase("102008001", "快易通开通分公司异常：" + exception.ToString());
                 return false;
+            }
+            finally
+            {
+                if (transaction != null) transaction.Dispose();
+                if (connection != null) connection.Dispose();
             }
         }
 
@@ -206,6 +213,7 @@ namespace Tiger.MiddleWare.UI.Action.OkPay
         {
             StringBuilder strSql = null;
             IDbTransaction transaction = null;
+            IDbConnection connection = null;
 
             try
             {
@@ -282,6 +290,7 @@ namespace Tiger.MiddleWare.UI.Action.OkPay
                 strSql.Append(";");
 
                 transaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                connection = transaction.Connection;
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(transaction, strSql.ToString(), null);//执行SQL
                 // If Commit throws, the catch block replaces this success message with the error
                 // message.
@@ -294,6 +303,11 @@ namespace Tiger.MiddleWare.UI.Action.OkPay
             {
                 message = GlobalHelper._Global.WriterErrorLogToDataBase("102008003", "保存快易通设置异常：" + exception.ToString());
                 return false;
+            }
+            finally
+            {
+                if (transaction != null) transaction.Dispose();
+                if (connection != null) connection.Dispose();
             }
         }
 
