@@ -138,9 +138,13 @@ namespace Tiger.MiddleWare.UI.Action.Prize
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sqlTransaction, sbSql.ToString());
 
                 // BranchOpen opens and commits its own transaction. If it fails, this method
-                // returns without committing or rolling back sqlTransaction.
+                // rolls back sqlTransaction, closes its connection and returns.
                 if (branch_open && !BranchOpen(ref message))
                 {
+                    IDbConnection connection = sqlTransaction.Connection;
+                    sqlTransaction.Rollback();
+                    sqlTransaction.Dispose();
+                    connection.Dispose();
                     return false;
                 }
 
