@@ -46,9 +46,8 @@ namespace Tiger.MiddleWare.UI.Action.SupplierQuery
         }
 
         /// <summary>
-        /// For the Tiger edition nothing is deleted and true is returned. Only the
-        /// 'SupplierQueryUrl' row is removed, even though non-Pos editions save under
-        /// 'FXSupplierQueryUrl'.
+        /// For the Tiger edition nothing is deleted and true is returned. Pos removes the
+        /// 'SupplierQueryUrl' row; other editions remove the 'FXSupplierQueryUrl' row.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CloseSupplierQuery(ref string message)
@@ -68,7 +67,7 @@ namespace Tiger.MiddleWare.UI.Action.SupplierQuery
                 }
                 else
                 {
-                    stringBuilder.Append("DELETE FROM Sys_Options WHERE Option_Name ='SupplierQueryUrl'\r\n");
+                    stringBuilder.Append("DELETE FROM Sys_Options WHERE Option_Name ='FXSupplierQueryUrl'\r\n");
                 }
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(stringBuilder.ToString(), null);
                 message = "删除成功";
@@ -102,13 +101,13 @@ namespace Tiger.MiddleWare.UI.Action.SupplierQuery
                 {
                     text = "select * from Sys_Options where Option_Name ='FXSupplierQueryUrl'";
                 }
-                // Rows are filtered again by name, so for non-Pos editions the
-                // 'FXSupplierQueryUrl' row selected above never fills supplier.
+                // Rows are filtered again by name; either option name selected above fills
+                // supplier.
                 foreach (object obj in GlobalHelper._Global.GetDBHelper().ExecuteDataSet(text, null).Tables[0].Rows)
                 {
                     DataRow dataRow = (DataRow)obj;
                     string text2 = dataRow["Option_Name"].ToString().Trim();
-                    if (text2 == "SupplierQueryUrl")
+                    if (text2 == "SupplierQueryUrl" || text2 == "FXSupplierQueryUrl")
                     {
                         string text3 = dataRow["Option_Value"].ToString().Trim();
                         supplier.SupplierQueryUrl = (text3.Contains("^") ? text3.Split(new char[]
@@ -140,6 +139,7 @@ namespace Tiger.MiddleWare.UI.Action.SupplierQuery
         public bool SaveAnalysisSetting(TigerSupplierQueryInfo supplier, ref string message)
         {
             IDbTransaction transaction = null;
+            IDbConnection connection = null;
             try
             {
                 StringBuilder stringBuilder = new StringBuilder();
@@ -169,6 +169,7 @@ namespace Tiger.MiddleWare.UI.Action.SupplierQuery
                 // Delete and insert run in one transaction, so a failed insert leaves the old rows
                 // in place.
                 transaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                connection = transaction.Connection;
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(transaction, stringBuilder.ToString(), null);
                 message = "未成功保存销售毛利分析设置!";
                 transaction.Commit();
@@ -178,8 +179,29 @@ namespace Tiger.MiddleWare.UI.Action.SupplierQuery
             }
             catch (Exception ex)
             {
+                if (transaction != null)
+                {
+                    try
+                    {
+                        transaction.Rollback();
+                    }
+                    catch
+                    {
+                    }
+                }
                 message = GlobalHelper._Global.WriterErrorLogToDataBase("供应商商家", "SaveAnalysisSetting" + ex.ToString());
                 return false;
+            }
+            finally
+            {
+                if (transaction != null)
+                {
+                    transaction.Dispose();
+                }
+                if (connection != null)
+                {
+                    connection.Dispose();
+                }
             }
         }
 
