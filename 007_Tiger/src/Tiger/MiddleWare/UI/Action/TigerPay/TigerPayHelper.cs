@@ -321,7 +321,7 @@ namespace Tiger.MiddleWare.UI.Action.TigerPay
                         // 'O''Brien'.
                         sql_sb.AppendLine("set").AppendFormat(" ls_mchid='{0}',", SqlText(tigerpay.ls_mchid));
                         sql_sb.AppendFormat(" fy_mchid='{0}',", SqlText(tigerpay.fy_mchid));
-                        foreach (string key in tigerpay.ls_branch_machs.Keys)
+                        foreach (string key in (tigerpay.ls_branch_machs ?? new Dictionary<string, string>()).Keys)
                         {
                             // Each per-branch entry is written as a column named by its key, so
                             // the keys must match real column names.
@@ -344,7 +344,7 @@ namespace Tiger.MiddleWare.UI.Action.TigerPay
                         // Inverse of the load rule: true is stored as "" and false as "1".
                         sql_sb.AppendFormat(" upload_item_no='{0}',", (tigerpay.nouploaditem == true) ? "" : "1");
                         sql_sb.AppendFormat(" first_pay='{0}'", SqlText(tigerpay.first_pay));
-                        sql_sb.AppendLine("where seller_branchno='wt_config.branch_no'");
+                        sql_sb.AppendLine("where seller_branchno=wt_config.branch_no");
                         break;
                     case Product.ProductType.branch_lvgc:
                         // Marker comment at the head of the batch naming the product line; the
@@ -355,7 +355,7 @@ namespace Tiger.MiddleWare.UI.Action.TigerPay
                         // comma-separated, with the last one carrying no trailing comma.
                         sql_sb.AppendLine("createHardTigerPaySetting").AppendFormat(" @fy_mchid='{0}',", SqlText(tigerpay.fy_mchid));
                         sql_sb.AppendFormat(" @ls_mchid='{0}',", SqlText(tigerpay.ls_mchid));
-                        foreach (string key in tigerpay.ls_branch_machs.Keys)
+                        foreach (string key in (tigerpay.ls_branch_machs ?? new Dictionary<string, string>()).Keys)
                         {
                             sql_sb.AppendFormat("@{0}='{1}',", key, SqlText(tigerpay.ls_branch_machs[key]));
                         }
