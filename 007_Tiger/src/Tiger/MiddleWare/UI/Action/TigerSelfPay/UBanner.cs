@@ -125,8 +125,9 @@ namespace Tiger.MiddleWare.UI.Action.TigerSelfPay
         private Image byteArrayToImage(byte[] Bytes)
         {
             using (System.IO.MemoryStream stream = new System.IO.MemoryStream(Bytes))
+            using (System.Drawing.Image img = System.Drawing.Image.FromStream(stream))
             {
-                return System.Drawing.Image.FromStream(stream);
+                return new Bitmap(img);
             }
         }
         private void UBanner_Load(object sender, EventArgs e)
