@@ -68,9 +68,9 @@ namespace Tiger.MiddleWare.UI.Action.TigerSelfPay {
         /// showing a cached copy.
         /// </summary>
         private void btn_desc_Click(object sender, EventArgs e) {
-            Control uBanner = this.CheckControl("pnlbase",null);
+            WebBrowser uBanner = this.CheckControl("pnlbase",null) as WebBrowser;
             if (uBanner != null) {
-                (uBanner as WebBrowser).Url = new Uri("http://description.lannedor.cn/manual.html?" + Guid.NewGuid());
+                uBanner.Url = new Uri("http://description.lannedor.cn/manual.html?" + Guid.NewGuid());
             }
            
         }
