@@ -158,7 +158,7 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
                             tb_all_returnCode.Text = info.RefundOrderCode;
                             // The stored encoding is matched by its header name against the Value
                             // entries of the list.
-                            cmb_all_encoder.SelectedValue = info.Encoding.HeaderName;
+                            cmb_all_encoder.SelectedValue = info.Encoding.HeaderName.ToUpperInvariant();
 
                             tabControl1.SelectedTab = tabPage2;
                             break;
@@ -179,7 +179,7 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
                             tb_queryCode.Text = info.QueryOrderCode;
                             tb_returnCode.Text = info.RefundOrderCode;
 
-                            cmb_encoder.SelectedValue = info.Encoding.HeaderName;
+                            cmb_encoder.SelectedValue = info.Encoding.HeaderName.ToUpperInvariant();
                             tabControl1.SelectedTab = tabPage1;
                             break;
                     }
