@@ -110,11 +110,21 @@ namespace Tiger.MiddleWare.UI.Action.Wechat
 
                 // The statements are sent as one batch inside the transaction. If the call throws,
                 // Commit is skipped and control goes to the catch.
-                IDbTransaction tran = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction();
+                using (IDbTransaction tran = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction())
+                using (tran.Connection)
+                {
+                    try
+                    {
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran, sql.ToString(), null);
 
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran, sql.ToString(), null);
-
-                tran.Commit();
+                        tran.Commit();
+                    }
+                    catch
+                    {
+                        try { tran.Rollback(); } catch { }
+                        throw;
+                    }
+                }
 
                 return true;
             }
@@ -589,15 +599,25 @@ namespace Tiger.MiddleWare.UI.Action.Wechat
                 }
                 
                 // Every statement from the chosen branch goes in one batch inside one transaction.
-                IDbTransaction tran = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction();
+                using (IDbTransaction tran = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction())
+                using (tran.Connection)
+                {
+                    try
+                    {
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran, sql.ToString(), null);
 
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran, sql.ToString(), null);
+                        // The success text is set before Commit. If Commit throws, the catch replaces it
+                        // with the logged error message.
+                        message = "保存成功";
 
-                // The success text is set before Commit. If Commit throws, the catch replaces it
-                // with the logged error message.
-                message = "保存成功";
-
-                tran.Commit();
+                        tran.Commit();
+                    }
+                    catch
+                    {
+                        try { tran.Rollback(); } catch { }
+                        throw;
+                    }
+                }
 
                 return true;
             }
