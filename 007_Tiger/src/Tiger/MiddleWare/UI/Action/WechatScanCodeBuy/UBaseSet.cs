@@ -120,11 +120,10 @@ namespace Tiger.MiddleWare.UI.Action.WechatScanCodeBuy
                         // check, so it matches the grid row. For example, the third grid row
                         // reports 3 even if row two was skipped.
                         num++;
-                        // Calling ToString on Value throws if a cell holds null; the outer catch
-                        // then reports the whole save as failed. Rows with any blank coordinate or
+                        // A cell holding null reads as blank here. Rows with any blank coordinate or
                         // area are skipped rather than saved, though they still count toward the
                         // row number.
-                        if ((row.Cells["lon"].Value.ToString() == "") || (row.Cells["lat"].Value.ToString() == "") || (row.Cells["area"].Value.ToString() == ""))
+                        if ((Convert.ToString(row.Cells["lon"].Value) == "") || (Convert.ToString(row.Cells["lat"].Value) == "") || (Convert.ToString(row.Cells["area"].Value) == ""))
                         {
                             continue;
                         }
