@@ -267,9 +267,9 @@ namespace Tiger.MiddleWare.UI.Action.YunPay
                             YunPay.IsOpenBranch = row["OPTIONVALUE"].ToString().Trim() == "1";
                             break;
                         case MiddleWareMessage.SerYunPayUrl:
-                            // YunPayUrl keeps the SerPay suffix that SaveYunPaySetting appends, so
-                            // it comes back with the suffix included.
-                            YunPay.YunPayUrl = row["OPTIONVALUE"].ToString().Trim();
+                            // YunPayUrl has the SerPay suffix that SaveYunPaySetting appends
+                            // removed, so it comes back as the base address.
+                            YunPay.YunPayUrl = row["OPTIONVALUE"].ToString().Trim().Replace(MiddleWareMessage.SerPay, "");
                             break;
                         default:
                             break;
