@@ -130,6 +130,8 @@ namespace Tiger.MiddleWare.UI
                                 // Invoke waits until the delegate has run on the UI thread, so the
                                 // captured loop variable i still holds this iteration's value when
                                 // it is read.
+                                try
+                                {
                                 this.Invoke(new MethodInvoker(delegate()
                                 {
                                     if (i == 0)
@@ -142,6 +144,11 @@ namespace Tiger.MiddleWare.UI
                                     this.Location = new Point(_showXPoint, nowYPoint);
                                     this.Refresh();
                                 }));
+                                }
+                                catch (InvalidOperationException)
+                                {
+                                    break;
+                                }
                             }
                         }
                     }
@@ -154,6 +161,8 @@ namespace Tiger.MiddleWare.UI
                             Thread.Sleep(_showKeepCloseTimeUnit);
                             if (this.IsHandleCreated)
                             {
+                                try
+                                {
                                 this.Invoke(new MethodInvoker(delegate()
                                 {
                                     // Opacity rises linearly with the step. For example, with 4
@@ -168,6 +177,11 @@ namespace Tiger.MiddleWare.UI
                                     this.Opacity = changeOpcation;
                                     this.Refresh();
                                 }));
+                                }
+                                catch (InvalidOperationException)
+                                {
+                                    break;
+                                }
                             }
                         }
                     }
@@ -181,7 +195,7 @@ namespace Tiger.MiddleWare.UI
                         // The closing thread polls this flag, which the opening thread sets only
                         // on its last step. The keep time therefore counts from the end of the
                         // opening animation, not from the Show call.
-                        while (!this._isOpened)
+                        while (!this._isOpened && !this.IsDisposed)
                         {
                             Thread.Sleep(_showKeepCloseTimeUnit);
                         }
@@ -200,6 +214,8 @@ namespace Tiger.MiddleWare.UI
                                 Thread.Sleep(_showKeepCloseTimeUnit);
                                 if (this.IsHandleCreated)
                                 {
+                                    try
+                                    {
                                     this.Invoke(new MethodInvoker(delegate()
                                     {
                                         if (i == reduceHeight)
@@ -211,6 +227,11 @@ namespace Tiger.MiddleWare.UI
                                         this.Location = new Point(this._showXPoint, nowYPoint);
                                         this.Refresh();
                                     }));
+                                    }
+                                    catch (InvalidOperationException)
+                                    {
+                                        break;
+                                    }
                                 }
                             }
                         }
@@ -223,6 +244,8 @@ namespace Tiger.MiddleWare.UI
                                 Thread.Sleep(_showKeepCloseTimeUnit);
                                 if (this.IsHandleCreated)
                                 {
+                                    try
+                                    {
                                     this.Invoke(new MethodInvoker(delegate()
                                     {
                                         // Mirror of the fade-in. i counts down, so opacity falls
@@ -238,10 +261,16 @@ namespace Tiger.MiddleWare.UI
                                         this.Opacity = changeOpcation;
                                         this.Refresh();
                                     }));
+                                    }
+                                    catch (InvalidOperationException)
+                                    {
+                                        break;
+                                    }
                                 }
                             }
                         }
                     });
+                    t2.IsBackground = true;
                     t2.Start();
                 }
             }
