@@ -114,7 +114,7 @@ namespace Tiger.MiddleWare.UI
                 FileStream fileStream;
                 if (File.Exists(fileDir))
                 {
-                    fileStream = new FileStream(fileDir, FileMode.Open);
+                    fileStream = new FileStream(fileDir, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 }
                 else
                 {
@@ -142,7 +142,7 @@ namespace Tiger.MiddleWare.UI
             {
                 string tresult = ex.ToString();
 
-                return tresult;
+                return "";
             }
         }
 
