@@ -281,12 +281,19 @@ namespace Tiger.MiddleWare.UI
 
 		private void notifyIcon1_Click(object sender, EventArgs e)
 		{
-			this.ShowNotify(null);
+			MouseEventArgs me = e as MouseEventArgs;
+			if (me != null && me.Button == MouseButtons.Left)
+			{
+				this.HideNotify();
+			}
 		}
 
 		private void notifyIcon1_MouseClick(object sender, MouseEventArgs e)
 		{
-			this.ShowNotify(null);
+			if (e.Button == MouseButtons.Left)
+			{
+				this.HideNotify();
+			}
 		}
 
 		private void notifyIcon1_MouseDoubleClick(object sender, MouseEventArgs e)
