@@ -123,9 +123,9 @@ namespace Tiger.MiddleWare.UI
                         break;
                     case Tiger.MiddleWare.Models.PackageType.Link:
                         {
-                            if (info.Extension != ".exe")
+                            if (info.Extension != ".plist")
                             {
-                                MessageBox.Show("请上传 .exe 文件!");
+                                MessageBox.Show("请上传 .plist 文件!");
                                 return;
                             }
 
