@@ -122,7 +122,7 @@ namespace Tiger.MiddleWare.WinService
            }
            catch (Exception exe)
            {
-
+               throw;
            }
 		}
 
