@@ -42,6 +42,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                     refundResult.Desc = "退款参数异常";
                     refundResult.TradeNO = (string)alypayTradeNo;
                     refundResult.BuyerLogonID = "";
+                    return refundResult;
                 }
 
                 sb = new StringBuilder();
