@@ -108,7 +108,7 @@ namespace Tiger.MiddleWare.Service.BLL.Communication
                 System.Net.HttpWebResponse httpWebResponse = (System.Net.HttpWebResponse)(webRequest.GetResponse());
                 // The response's declared charset picks the decoder, so the server's encoding
                 // decides how the reply is read.
-                Encoding dataEncode = Encoding.GetEncoding(httpWebResponse.CharacterSet);
+                Encoding dataEncode = string.IsNullOrEmpty(httpWebResponse.CharacterSet) ? Encoding.UTF8 : Encoding.GetEncoding(httpWebResponse.CharacterSet);
                 var result=HttpWebRequestHelper.GetResponseAsString(httpWebResponse, dataEncode);
                 if (httpWebResponse != null) httpWebResponse.Close();
                 if (webRequest != null) webRequest.Abort();
