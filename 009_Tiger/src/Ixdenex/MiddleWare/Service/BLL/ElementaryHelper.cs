@@ -215,11 +215,11 @@ namespace Tiger.MiddleWare.Service.BLL
                         // other value means one counter per calendar day, keyed by sheet_date.
                         if (defSheetType.ToString().TrimStr() == "1")
                         {
-                            countValue = GlobalHelper._Global.DatabaseCollection["default"].ExecuteScalar(transaction, "select count from co_sale_sheet_sheet_count where type_no = 'CO_SALE_SHEET'", null);
+                            countValue = GlobalHelper._Global.DatabaseCollection["default"].ExecuteScalar(transaction, "select count from co_sale_sheet_sheet_count with (updlock, holdlock) where type_no = 'CO_SALE_SHEET'", null);
                         }
                         else
                         {
-                            countValue = GlobalHelper._Global.DatabaseCollection["default"].ExecuteScalar(transaction, "select count from co_sale_sheet_sheet_count where sheet_date = '" + DateTime.Now.ToString("yyyy-MM-dd") + "'", null);
+                            countValue = GlobalHelper._Global.DatabaseCollection["default"].ExecuteScalar(transaction, "select count from co_sale_sheet_sheet_count with (updlock, holdlock) where sheet_date = '" + DateTime.Now.ToString("yyyy-MM-dd") + "'", null);
                         }
 
                         if (countValue != null)
@@ -394,9 +394,8 @@ namespace Tiger.MiddleWare.Service.BLL
                     GlobalHelper._Global.LogCollection["default"].Error("ElementaryHelper", "InsertBaseSaleSheetInfo  错误原因：" + ex.ToString());
 
                     retMsg.State = false;
-                    // The returned message carries the full exception text along with the log
-                    // entry.
-                    retMsg.Msg = "执行时出现问题：" + ex.ToString();
+                    // The full exception text goes only to the log entry.
+                    retMsg.Msg = "执行时出现问题";
                     if (transaction != null)
                     {
                         transaction.Rollback();
