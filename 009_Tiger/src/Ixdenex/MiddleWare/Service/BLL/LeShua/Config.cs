@@ -76,7 +76,7 @@ namespace Tiger.MiddleWare.Service.BLL.LeShua
                     // their SQL string literals.
                     string company = (GlobalHelper._Global._MiddleWareArgs.Company ?? "").Replace("'", "''");
                     string terminalId = (GlobalHelper._Global._MiddleWareArgs.TerminalID ?? "").Replace("'", "''");
-                    select = "select a.branch,b.last_info as mch_id from b_branch_leshua_cfg a inner join b_branch_ext b on a.branch = b.branch where a.company in ('" + company + "','hzhx') and a.terminal_id = '" + terminalId + "' and a.used_state = '1' and b.ext_key = 'leshua_mch_id'";
+                    select = "select a.branch,b.last_info as mch_id from b_branch_leshua_cfg a inner join b_branch_ext b on a.company = b.company and a.branch = b.branch where a.company in ('" + company + "','hzhx') and a.terminal_id = '" + terminalId + "' and a.used_state = '1' and b.ext_key = 'leshua_mch_id'";
                 }
 
                 //清空
