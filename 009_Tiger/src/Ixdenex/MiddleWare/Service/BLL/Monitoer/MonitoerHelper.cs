@@ -1265,7 +1265,7 @@ namespace Tiger.MiddleWare.Service.BLL.Monitoer
                                 dictData.Add(fieldInfo, int.Parse(dr[fieldInfo].ToString()));
                             }
                         }
-                        else if (dictFiledName[fieldInfo] == typeof(UInt64).Name)
+                        else if (dictFiledName[fieldInfo] == typeof(Int64).Name)
                         {
                             if (dr[fieldInfo] is DBNull)
                             {
