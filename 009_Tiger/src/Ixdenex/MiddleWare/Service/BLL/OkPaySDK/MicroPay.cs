@@ -101,8 +101,8 @@ namespace Tiger.MiddleWare.Service.BLL.OkPaySDK
             else
             {
                 // Only the first 20 characters of the sheet number are sent as cashierNo, and a
-                // shorter sheetNo throws here, outside the try below.
-                para.cashierNo = sheetNo.Substring(0, 20);
+                // shorter sheetNo is sent whole.
+                para.cashierNo = sheetNo.Length > 20 ? sheetNo.Substring(0, 20) : sheetNo;
             }
 
             para.clientNo = PayConfig.clientNo;
