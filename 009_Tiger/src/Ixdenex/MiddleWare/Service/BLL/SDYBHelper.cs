@@ -20,8 +20,8 @@ namespace Tiger.MiddleWare.Service.BLL
         /// <summary>
         /// The static constructor runs once, on first use of the type, so msg_id is stamped once
         /// from the local clock to the second. For example, first use at 14:05:09 gives "SDYB"
-        /// followed by the 14 digits yyyyMMddHHmmss, and every later request in the process carries
-        /// that same value.
+        /// followed by the 14 digits yyyyMMddHHmmss, and each request overwrites it on its own copy
+        /// with the time that request is sent.
         /// </summary>
         static SDYBHelper()
         {
@@ -67,17 +67,17 @@ namespace Tiger.MiddleWare.Service.BLL
             try
             {
                 body["api_code"] = "6180J";
+                body["msg_id"] = "SDYB" + DateTime.Now.ToString("yyyyMMddHHmmss");
 
                 var pars = new Dictionary<string, string>();
                 pars.Add("idn_no", idn_no);
                 pars.Add("card_no", card_no);
-                // pub_pars is static and shared, so writing msg_body here changes it for every
-                // later call on any thread until another method overwrites it.
-                pub_pars["msg_body"] = new { input = pars };
+                // msg_body is written on the copy body, so the shared pub_pars stays untouched.
+                body["msg_body"] = new { input = pars };
 
-                // The request body is the serialised pars dictionary alone, carrying only idn_no
-                // and card_no.
-                json = HttpHelper.SDYBPostWebRequest("/api.htm?m=drawing", JsonTools.JavaObjectToJson(pars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                // The request body is the serialised envelope, carrying idn_no and card_no inside
+                // msg_body.
+                json = HttpHelper.SDYBPostWebRequest("/api.htm?m=drawing", JsonTools.JavaObjectToJson(body), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 var hashtable = JsonTools.JavaJsonToObject<Dictionary<string, object>>(json);
                 // A reply that is not JSON, or has no resp_code key, is raised as an exception
@@ -120,6 +120,7 @@ namespace Tiger.MiddleWare.Service.BLL
             try
             {
                 body["api_code"] = "6120J";
+                body["msg_id"] = "SDYB" + DateTime.Now.ToString("yyyyMMddHHmmss");
 
                 var pars = new Dictionary<string, string>();
                 // pos_no and ipaddr identify this till by its network card address and local IP.
@@ -128,11 +129,10 @@ namespace Tiger.MiddleWare.Service.BLL
                 pars.Add("ipaddr", OtherHelper.getip());
                 pars.Add("cashier_no", cashier_no);
 
-                pub_pars["msg_body"] = new { input = pars };
+                body["msg_body"] = new { input = pars };
 
-                // Unlike the other calls, sign-in posts the whole pub_pars envelope, including the
-                // msg_body written just above.
-                json = HttpHelper.SDYBPostWebRequest("/api.htm?m=sign", JsonTools.JavaObjectToJson(pub_pars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                // Sign-in posts the whole envelope, including the msg_body written just above.
+                json = HttpHelper.SDYBPostWebRequest("/api.htm?m=sign", JsonTools.JavaObjectToJson(body), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 var hashtable = JsonTools.JavaJsonToObject<Dictionary<string, object>>(json);
                 if (hashtable != null && hashtable.ContainsKey("resp_code"))
@@ -172,15 +172,16 @@ namespace Tiger.MiddleWare.Service.BLL
             try
             {
                 body["api_code"] = "6130J";
+                body["msg_id"] = "SDYB" + DateTime.Now.ToString("yyyyMMddHHmmss");
 
                 var pars = new Dictionary<string, string>();
                 pars.Add("sign_no", sign_no);
                 pars.Add("cashier_no", cashier_no);
 
-                pub_pars["msg_body"] = new { input = pars };
+                body["msg_body"] = new { input = pars };
 
-                // Sign-out sends only sign_no and cashier_no, taken from the arguments.
-                json = HttpHelper.SDYBPostWebRequest("/api.htm?m=drawing", JsonTools.JavaObjectToJson(pars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                // Sign-out sends the envelope with sign_no and cashier_no, taken from the arguments.
+                json = HttpHelper.SDYBPostWebRequest("/api.htm?m=drawing", JsonTools.JavaObjectToJson(body), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 var hashtable = JsonTools.JavaJsonToObject<Dictionary<string, object>>(json);
                 if (hashtable != null && hashtable.ContainsKey("resp_code"))
@@ -256,15 +257,16 @@ namespace Tiger.MiddleWare.Service.BLL
 
                 var body = new Dictionary<string, object>(pub_pars);
                 body["api_code"] = "3161";
+                body["msg_id"] = "SDYB" + DateTime.Now.ToString("yyyyMMddHHmmss");
 
-                pub_pars["msg_body"] = new
+                body["msg_body"] = new
                 {
                     data=pars
                 };
 
                 // The reply string is handed straight to GetRemindResult, which parses it and
                 // produces the return value.
-                return GetRemindResult(HttpHelper.SDYBPostWebRequest("/api.htm?m=drawing", JsonTools.JavaObjectToJson(pars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls));
+                return GetRemindResult(HttpHelper.SDYBPostWebRequest("/api.htm?m=drawing", JsonTools.JavaObjectToJson(body), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls));
             }
             catch (Exception ex)
             {
@@ -367,13 +369,14 @@ namespace Tiger.MiddleWare.Service.BLL
 
                 var body = new Dictionary<string, object>(pub_pars);
                 body["api_code"] = "3162";
+                body["msg_id"] = "SDYB" + DateTime.Now.ToString("yyyyMMddHHmmss");
 
-                pub_pars["msg_body"] = new
+                body["msg_body"] = new
                 {
                     data = pars
                 };
 
-                return GetRemindResult(HttpHelper.SDYBPostWebRequest("/api.htm?m=drawing", JsonTools.JavaObjectToJson(pars), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls));
+                return GetRemindResult(HttpHelper.SDYBPostWebRequest("/api.htm?m=drawing", JsonTools.JavaObjectToJson(body), Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls));
 
             }
             catch (Exception ex)
