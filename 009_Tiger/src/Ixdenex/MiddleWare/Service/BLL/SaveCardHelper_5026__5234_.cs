@@ -204,11 +204,11 @@ namespace Tiger.MiddleWare.Service.BLL
                         flow.CardID = (string)cardID;
                         flow.FlowNo = row["FlowNo"].ToString();
                         // Reads by ordinal against the select order FlowNo=0, SaleDate=1,
-                        // SaleAmount=2, Type=3, BranchNo=4. Ordinal 3 is read as a decimal, and
-                        // ordinal 4 as a string.
+                        // SaleAmount=2, Type=3, BranchNo=4. Ordinal 2 is read as a decimal, and
+                        // Type as a string.
                         flow.SaleDate = row.GetDateTime(1);
-                        flow.SaleAmount = row.GetDecimal(3);
-                        flow.Type = row.GetString(4);
+                        flow.SaleAmount = row.GetDecimal(2);
+                        flow.Type = row["Type"].ToString();
                         flow.BranchNo = row["BranchNo"].ToString();
                         flows.Add(flow);
                     }
