@@ -114,7 +114,7 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
                 //判断是否为客户端的都可支付页面
                 else if (url.IndexOf('.') == -1)
                 {
-                    filename = Path.Combine(_webroot, Path.Combine(url.Substring(1), _defaultpage));
+                    filename = Path.Combine(_webroot, Path.Combine(url.Split('?')[0].Substring(1), _defaultpage));
                 }
                 //默认处理
                 else
@@ -131,7 +131,7 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
                         filename = string.Concat(_webroot, "\\", url.Substring(1));
                     }
                 }
-                string extension = Path.GetExtension(filename).Substring(1);
+                string extension = Path.GetExtension(filename).TrimStart('.');
                 byte[] resultBytes = null;
                 //验证文件存在
                 if (!IsUnderWebRoot(filename) || !File.Exists(filename))
