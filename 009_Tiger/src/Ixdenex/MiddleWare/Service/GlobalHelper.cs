@@ -205,7 +205,7 @@ namespace Tiger.MiddleWare.Service
             {
                 _GlobalState = false;
 
-                _GlobalMsg.Append(_Global.WriterErrorLogToDataBase("ReCreateGlobalHelper", "配置中间件系统异常：" + ex.ToString()));
+                _GlobalMsg.Append(_Global != null ? _Global.WriterErrorLogToDataBase("ReCreateGlobalHelper", "配置中间件系统异常：" + ex.ToString()) : "配置中间件系统异常：" + ex.ToString());
             }
         }
     }
