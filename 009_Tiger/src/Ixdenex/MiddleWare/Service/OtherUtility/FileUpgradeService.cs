@@ -270,7 +270,15 @@ namespace Tiger.MiddleWare.Service.OtherUtility
                 {
                     continue;
                 }
-                cache.Initialize();
+                try
+                {
+                    cache.Initialize();
+                }
+                catch
+                {
+                    // A file that cannot be fetched or written stays uninitialized and is
+                    // tried again when a request for it arrives.
+                }
             }
         }
 
