@@ -34,6 +34,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay {
                 if (!isRun) {
                     result.State = -1;
                     result.Desc = (string)isRunErrMessage;
+                    return result;
                 }
                 #endregion
                 #region 商品明细
