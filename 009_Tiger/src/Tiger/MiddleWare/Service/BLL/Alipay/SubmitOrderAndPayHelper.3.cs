@@ -257,8 +257,8 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                     }
                 }
 
-                // The cancel is always sent after polling, whatever the last status was, and it
-                // uses the order number taken from the last query response.
+                // The cancel is sent after polling unless the last query shows the trade paid or
+                // finished, and it uses the order number taken from the last query response.
                 StringBuilder builder = new StringBuilder();
                 builder.Append("{");
                 builder.Append($"\"out_trade_no\":\"{response.OutTradeNo}\"");
@@ -266,7 +266,12 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 biz_content = builder.ToString();
                 // The cancel response is not examined; the caller receives the query response
                 // instead.
-                Cancel(biz_content, branchNo);
+                if (!(string.Compare(response.Code, "10000", false) == 0
+                    && (response.TradeStatus == "TRADE_SUCCESS"
+                        || response.TradeStatus == "TRADE_FINISHED")))
+                {
+                    Cancel(biz_content, branchNo);
+                }
 
                 return response;
             }
