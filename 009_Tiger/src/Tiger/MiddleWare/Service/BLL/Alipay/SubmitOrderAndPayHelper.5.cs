@@ -40,7 +40,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay {
                 }
                 sb.Append($"refundMoney=\"{amt}\"");
                 response = TradeRefund(sb.ToString(), code);
-                GlobalHelper._Global.WriteLog($"退款单号:{sheetNo} 返回:", response.Body);
+                GlobalHelper._Global.WriteLog($"退款单号:{sheetNo} 返回:", response?.Body);
                 if (response == null) {
                     var emptyResult = new W82RefundResult();
                     emptyResult.Code = "-1";
