@@ -46,9 +46,9 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 {
                     dict.Add("out_request_no", (string)re_sheet_no);
                 }
-                // amount.ToString() follows the current culture, so a culture with a comma decimal
-                // separator sends "12,50" rather than "12.50".
-                dict.Add("refund_amount", amount.ToString());
+                // amount is formatted with the invariant culture, so the decimal separator is
+                // always a point, e.g. "12.50".
+                dict.Add("refund_amount", amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 AlipayTradeRefundResponse response = Refund(JsonConvert.SerializeObject(dict), branch_no);
                 GlobalHelper._Global.WriteLog("退款单号[" + sheet_no + "]返回结果", JsonConvert.SerializeObject(response));
 
