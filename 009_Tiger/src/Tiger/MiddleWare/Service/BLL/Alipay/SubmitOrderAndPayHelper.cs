@@ -246,6 +246,8 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 }
                 #endregion
 
+                if (bizContent[bizContent.Length - 1] == ',')
+                    bizContent.Length--;
                 bizContent.Append("}");
 
                 //进行下单任务
