@@ -459,19 +459,25 @@ namespace Tiger.MiddleWare.Service.BLL.BastPay
                 if (!string.IsNullOrEmpty(_BastPaySettingInfo.LedgerDetail))
                 {
                     string[] ledgerInfoArr = _BastPaySettingInfo.LedgerDetail.Split('|');//分账信息
+                    int cumPercent = 0;
+                    int allocated = 0;
                     for (int i = 0; i < ledgerInfoArr.Length; i++)
                     {
                         // Each configured entry is "payee:percent". The percent is parsed as an
-                        // int and applied to the fen amount, so with "A:70|B:30" and amount 1001
-                        // the result is "A:700.70|B:300.30". Fractions are kept, and nothing
+                        // int and the running total of percents is applied to the fen amount and
+                        // rounded down, so with "A:70|B:30" and amount 1001 the result is
+                        // "A:700|B:301". Shares are whole fen, and nothing
                         // checks that the percents add to 100. An entry without a colon or with a
                         // non-integer percent throws, and the catch below then drops the whole
                         // detail.
                         string[] tmpInfoArr = ledgerInfoArr[i].Split(':');
+                        cumPercent += int.Parse(tmpInfoArr[1]);
+                        int share = (int)Math.Floor(cumPercent * amount / 100) - allocated;
+                        allocated += share;
                         if (postLedgerData.Length == 0)
-                            postLedgerData.Append(tmpInfoArr[0] + ":" + int.Parse(tmpInfoArr[1]) * amount / 100);
+                            postLedgerData.Append(tmpInfoArr[0] + ":" + share);
                         else
-                            postLedgerData.Append("|" + tmpInfoArr[0] + ":" + int.Parse(tmpInfoArr[1]) * amount / 100);
+                            postLedgerData.Append("|" + tmpInfoArr[0] + ":" + share);
                     }
                 }
                 ledgerDetail = postLedgerData.ToString();
