@@ -38,7 +38,7 @@ namespace Tiger.MiddleWare.Service.BLL
                     else if (property.PropertyType == typeof(System.Decimal))//属性是否为decimal类型
                         property.SetValue(obj, Decimal.Parse(string.IsNullOrEmpty(((DataRow)dr)[property.Name].ToString()) ? "0" : ((DataRow)dr)[property.Name].ToString()), null);//赋值
                     else if (property.PropertyType == typeof(System.Boolean))//属性是否为boolean类型
-                        property.SetValue(obj, (((DataRow)dr)[property.Name].ToString().Trim() == "0" ? false : true), null);//赋值
+                        property.SetValue(obj, ((((DataRow)dr)[property.Name].ToString().Trim() == "0" || string.Equals(((DataRow)dr)[property.Name].ToString().Trim(), "False", StringComparison.OrdinalIgnoreCase)) ? false : true), null);//赋值
                     //字符串类型去掉首尾空格
                     else if (property.PropertyType == typeof(System.String))
                         property.SetValue(obj, ((DataRow)dr)[property.Name].ToString().Trim(), null);//赋值
@@ -83,9 +83,9 @@ namespace Tiger.MiddleWare.Service.BLL
                     else if (property.PropertyType == typeof(System.Boolean))//属性是否为boolean类型
                     {
                         if (((System.Data.IDataRecord)idr)[property.Name] is System.DBNull) continue;
-                        // Any value other than "0" after trimming maps to true, so "1", "True" and
-                        // "False" all give true.
-                        property.SetValue(obj, (((System.Data.IDataRecord)idr)[property.Name].ToString().Trim() == "0" ? false : true), null);//赋值
+                        // After trimming, "0" and "False" map to false; any other value maps to
+                        // true.
+                        property.SetValue(obj, ((((System.Data.IDataRecord)idr)[property.Name].ToString().Trim() == "0" || string.Equals(((System.Data.IDataRecord)idr)[property.Name].ToString().Trim(), "False", StringComparison.OrdinalIgnoreCase)) ? false : true), null);//赋值
                     }
                     //字符串类型去掉首尾空格
                     else if (property.PropertyType == typeof(System.String))
