@@ -142,7 +142,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 // the parameter name.
                 var propInfo= type.GetProperty(colName);
                 var colValue = propInfo.GetValue(newSupInfo,null);
-                strSql += " " + colName.Trim() + " = @" + colName.Trim();
+                strSql += (i > 0 ? "," : "") + " " + colName.Trim() + " = @" + colName.Trim();
                 // A bool property is sent as the text "1" or "0". Convert.ToBoolean parses the
                 // "True"/"False" that ToString produces.
                 if (propInfo.PropertyType == typeof(bool))
@@ -297,7 +297,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 var colName = cols[i];
                 var propInfo = type.GetProperty(colName);
                 var colValue = propInfo.GetValue(newItemInfo, null);
-                strSql += " " + colName.Trim() + " = @" + colName.Trim();
+                strSql += (i > 0 ? "," : "") + " " + colName.Trim() + " = @" + colName.Trim();
                 if (propInfo.PropertyType == typeof(bool))
                 {
                     // Bool properties are stored as "1"/"0" text.
