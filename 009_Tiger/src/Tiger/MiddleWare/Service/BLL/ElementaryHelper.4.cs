@@ -223,7 +223,7 @@ namespace Tiger.MiddleWare.Service.BLL
             }
             if (!endDate.IsEmpty())
             {
-                sql += " Where LastUpdateCenterDate > @LastUpdateCenterDate";
+                sql += (where.IsEmpty() ? " Where" : " And") + " LastUpdateCenterDate > @LastUpdateCenterDate";
                 sqlParams.Add(new SqlParameter("@LastUpdateCenterDate", endDate));
             }
             List<W82PublicVipInfo> list = new List<W82PublicVipInfo> { };
