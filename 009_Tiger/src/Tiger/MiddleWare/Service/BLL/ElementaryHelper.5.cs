@@ -161,6 +161,7 @@ namespace Tiger.MiddleWare.Service.BLL
                             W82CoSaleSheet item = new W82CoSaleSheet();
                             foreach (DataRow dr in masterDs.Tables[0].Rows)
                             {
+                                item = new W82CoSaleSheet();
                                 W82CoSaleSheetMaster objMaster = new W82CoSaleSheetMaster();
                                 objMaster = (W82CoSaleSheetMaster)FillDataReader(objMaster, dr);
                                 // A master row without a sheet number stops the loop. Rows already
@@ -277,6 +278,7 @@ namespace Tiger.MiddleWare.Service.BLL
                             W82CoSaleSheet item = new W82CoSaleSheet();
                             foreach (DataRow dr in masterDs.Tables[0].Rows)
                             {
+                                item = new W82CoSaleSheet();
                                 W82CoSaleSheetMaster objMaster = new W82CoSaleSheetMaster();
                                 objMaster = (W82CoSaleSheetMaster)FillDataReader(objMaster, dr);
                                 // A master row with no sheet number ends the loop early. Rows
