@@ -28,15 +28,27 @@ namespace Tiger.MiddleWare.Service.BLL.FuYou
             // ToByteArrayUnsigned drops the sign byte that a signed big-endian encoding would add,
             // which the .NET XML format does not accept. Element order follows the RSAKeyValue
             // layout; D goes last.
+            int modLen = key.Modulus.ToByteArrayUnsigned().Length;
+            int halfLen = (modLen + 1) / 2;
             return String.Format("<RSAKeyValue><Modulus>{0}</Modulus><Exponent>{1}</Exponent><P>{2}</P><Q>{3}</Q><DP>{4}</DP><DQ>{5}</DQ><InverseQ>{6}</InverseQ><D>{7}</D></RSAKeyValue>",
                                   Convert.ToBase64String(key.Modulus.ToByteArrayUnsigned()),
                                   Convert.ToBase64String(key.PublicExponent.ToByteArrayUnsigned()),
-                                  Convert.ToBase64String(key.P.ToByteArrayUnsigned()),
-                                  Convert.ToBase64String(key.Q.ToByteArrayUnsigned()),
-                                  Convert.ToBase64String(key.DP.ToByteArrayUnsigned()),
-                                  Convert.ToBase64String(key.DQ.ToByteArrayUnsigned()),
-                                  Convert.ToBase64String(key.QInv.ToByteArrayUnsigned()),
-                                  Convert.ToBase64String(key.Exponent.ToByteArrayUnsigned()));
+                                  Convert.ToBase64String(ToFixedLength(key.P, halfLen)),
+                                  Convert.ToBase64String(ToFixedLength(key.Q, halfLen)),
+                                  Convert.ToBase64String(ToFixedLength(key.DP, halfLen)),
+                                  Convert.ToBase64String(ToFixedLength(key.DQ, halfLen)),
+                                  Convert.ToBase64String(ToFixedLength(key.QInv, halfLen)),
+                                  Convert.ToBase64String(ToFixedLength(key.Exponent, modLen)));
+        }
+
+        private static byte[] ToFixedLength(Org.BouncyCastle.Math.BigInteger value, int length)
+        {
+            byte[] bytes = value.ToByteArrayUnsigned();
+            if (bytes.Length >= length)
+                return bytes;
+            byte[] padded = new byte[length];
+            Buffer.BlockCopy(bytes, 0, padded, length - bytes.Length, bytes.Length);
+            return padded;
         }
 
         /// <summary>
