@@ -274,7 +274,7 @@ namespace Tiger.MiddleWare.Service.BLL.FuYou
                     W82OrderResult ret = new W82OrderResult
                     {
                         TradeNO = resp_dic.ContainsKey(FuYouStrings.TradeNoKey) ? resp_dic[FuYouStrings.TradeNoKey].ToString() : "",
-                        Code = resp_dic.ContainsKey(FuYouStrings.TradeNoKey) ? resp_dic[FuYouStrings.TradeNoKey].ToString() : "",
+                        Code = resp_dic.ContainsKey(FuYouStrings.ResultCodeKey) ? resp_dic[FuYouStrings.ResultCodeKey].ToString() : "",
 
                         Desc = GetErrorDescribe(resp_dic[FuYouStrings.ResultCodeKey].ToString()) + (resp_dic.ContainsKey(FuYouStrings.ResultMessageKey) ? resp_dic[FuYouStrings.ResultMessageKey].ToString() : ""),
 
@@ -437,7 +437,7 @@ namespace Tiger.MiddleWare.Service.BLL.FuYou
                     W82OrderResult ret = new W82OrderResult
                     {
                         TradeNO = resp_dic.ContainsKey(FuYouStrings.TradeNoKey) ? resp_dic[FuYouStrings.TradeNoKey].ToString() : "",
-                        Code = resp_dic.ContainsKey(FuYouStrings.TradeNoKey) ? resp_dic[FuYouStrings.TradeNoKey].ToString() : "",
+                        Code = resp_dic.ContainsKey(FuYouStrings.ResultCodeKey) ? resp_dic[FuYouStrings.ResultCodeKey].ToString() : "",
 
                         Desc = GetErrorDescribe(resp_dic[FuYouStrings.ResultCodeKey].ToString()) + (resp_dic.ContainsKey(FuYouStrings.ResultMessageKey) ? resp_dic[FuYouStrings.ResultMessageKey].ToString() : ""),
 
