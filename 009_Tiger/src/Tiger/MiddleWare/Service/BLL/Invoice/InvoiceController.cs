@@ -180,11 +180,13 @@ namespace Tiger.MiddleWare.Service.BLL.Invoice
                 process.StartInfo.CreateNoWindow = true;
 
                 process.Start();
+                process.BeginErrorReadLine();
                 process.StandardInput.AutoFlush = true;
-                // Only the first line of standard output is read, and it must start with "OK"
+                // Only the first line of standard output is used, and it must start with "OK"
                 // followed by the result JSON. WaitForExit comes after the read. Reading first
                 // keeps the tool from blocking on a full output pipe.
                 string json = (string)process.StandardOutput.ReadLine();
+                process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 process.Close();
                 // Requiring more than two characters means Substring(2) always has some JSON to
