@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Tiger.MiddleWare.Models;
 using System.Data;
+using System.Collections.Generic;
 using Tiger.NewHandler;
 using TigerData.Client.Model;
 using Tiger.Utility;
@@ -25,10 +26,11 @@ namespace Tiger.MiddleWare.Service.BLL
                 // table later are not seen until one of these conditions triggers a reload.
                 if (ListItems.Count == 0 || ListItems.Count < itemIndex)
                 {
-                    // The list is cleared before the query runs. If the query or the read fails
-                    // part way, the list is left empty or partly filled, and the next call reloads
-                    // it only if it is still empty or shorter than itemIndex.
+                    // The list is cleared before the query runs. Rows are collected separately and
+                    // added only after the read completes, so if the query or the read fails part
+                    // way, the list is left empty and the next call reloads it.
                     ListItems.Clear();
+                    List<W82ItemInfo> loadedItems = new List<W82ItemInfo>();
 
                     // The connection and the reader are disposed by their using blocks, even when
                     // an exception leaves the loop early.
@@ -242,10 +244,11 @@ namespace Tiger.MiddleWare.Service.BLL
                                 // Items are appended in the order the reader returns them. The
                                 // query has no ORDER BY, so the page boundaries depend on the
                                 // database's row order.
-                                ListItems.Add(item);
+                                loadedItems.Add(item);
                             }
                         }
                     }
+                    ListItems.AddRange(loadedItems);
                 }
 
                 // Pages hold at most 1000 items starting at itemIndex. For example, with 3200
