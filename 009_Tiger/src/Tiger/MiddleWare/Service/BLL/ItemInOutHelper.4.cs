@@ -257,7 +257,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 // doubled.
                 if (!string.IsNullOrEmpty(operDate))
                 {
-                    sql1 = sql1 + string.Format(" and oper_date>='{0}'", operDate.Replace("'", "''"));
+                    sql1 = sql1 + string.Format(" where oper_date>='{0}'", operDate.Replace("'", "''"));
                 }
 
                 DataSet reobj = SSMSProvider.GetInstance().ExecuteDataSet(GlobalHelper._Global, sql1, null);
@@ -341,7 +341,7 @@ namespace Tiger.MiddleWare.Service.BLL
 
         /// <summary>
         /// Writes every dd_member column of each row as one comma-separated line into the existing
-        /// file at DataPath.
+        /// file fileName under DataPath.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         static void GetVipCardInfo()
@@ -354,7 +354,7 @@ namespace Tiger.MiddleWare.Service.BLL
                     IDataReader reader = SSMSProvider.GetInstance().ExecuteReader(GlobalHelper._Global, connection, "select * from dd_member", null);
                     // FileMode.Open throws when the file is missing; the exception is caught and
                     // logged below.
-                    FileStream dbfFile = new FileStream(DataPath, FileMode.Open);
+                    FileStream dbfFile = new FileStream(Path.Combine(DataPath, fileName), FileMode.Open);
                     StreamWriter objStreamWriter = new StreamWriter(dbfFile);
                     string values = "";
 
