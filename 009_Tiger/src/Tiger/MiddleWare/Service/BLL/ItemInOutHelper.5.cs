@@ -29,9 +29,9 @@ namespace Tiger.MiddleWare.Service.BLL
                     IDataReader idr = GlobalHelper._Global.ExecuteReader(oconn, "Select * from [U3001].[dbo].[Crm_Account]", null);
                     string s = "";
                     int i = 0;
-                    // FileMode.Open requires the file to exist already; the write starts at the
-                    // beginning of the file, so a shorter export can leave older text after it.
-                    fs = new FileStream(DataPath, FileMode.Open);
+                    // FileMode.Truncate requires the file to exist already; its old content is
+                    // cleared before the new export is written.
+                    fs = new FileStream(DataPath, FileMode.Truncate);
                     sw = new StreamWriter(fs);
                     while (idr.Read())
                     {
@@ -197,9 +197,12 @@ namespace Tiger.MiddleWare.Service.BLL
         public static W82RetMsg CheckItemWeight(string itemNo, decimal weight, string[] parameters)
         {
             W82RetMsg retmsg = new W82RetMsg();
+            IDbTransaction trans = null;
+            IDbConnection transConn = null;
             try
             {
-                IDbTransaction trans = GlobalHelper._Global.BeginTransaction();
+                trans = GlobalHelper._Global.BeginTransaction();
+                transConn = trans.Connection;
                 //当前设置的公差
                 decimal currtolerance = decimal.Parse(GlobalHelper._Global.GetLicenseInfo("9003", "0"));
                 decimal checkweight = weight;
@@ -268,6 +271,17 @@ namespace Tiger.MiddleWare.Service.BLL
                 // State is left at its default here, and the message carries the full exception
                 // text.
                 retmsg.Msg = "更新出错" + ex.ToString();
+            }
+            finally
+            {
+                if (trans != null)
+                {
+                    trans.Dispose();
+                }
+                if (transConn != null)
+                {
+                    transConn.Dispose();
+                }
             }
             return retmsg;
         }
