@@ -573,12 +573,13 @@ namespace Tiger.MiddleWare.Service.BLL
 
                 // A duplicate number still returns State true, so callers cannot tell "already
                 // exists" from "added" by State alone; only Msg differs. The transaction is
-                // neither committed nor rolled back on this path.
+                // rolled back on this path.
                 if (state != null && !string.IsNullOrEmpty(state.ToString()))
                 {
                     ret.State = true;
                     ret.Msg = string.Format("编号{0}已存在供应商", supInfo.sup_no.Trim());
                     GlobalHelper._Global.WriterErrorLogToDataBase("PELVORAPortHelper.InsertSupInfo", string.Format("编号{0}已存在供应商", supInfo.sup_no.Trim()));
+                    trans.Rollback();
 
                 }
                 else
