@@ -85,7 +85,9 @@ namespace Tiger.MiddleWare.Service.BLL
                 {
                     // The transaction comes from the DB helper, not from conn, which is never
                     // opened here.
-                    IDbTransaction tran = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                    using (IDbTransaction tran = GlobalHelper._Global.GetDBHelper().GetTransaction())
+                    using (IDbConnection tranConn = tran.Connection)
+                    {
                     SqlParameter ReturnCode = new SqlParameter();
                     ReturnCode.ParameterName = "@ReturnCode";
                     ReturnCode.SqlDbType = System.Data.SqlDbType.Int;
@@ -130,6 +132,7 @@ namespace Tiger.MiddleWare.Service.BLL
                     // Msg is filled on both commit and rollback, so callers get the procedure's
                     // reason for a rejected insert.
                     ret.Msg = ReturnMsg.Value.ToString().Trim();
+                    }
 
                 }
                 return ret;
