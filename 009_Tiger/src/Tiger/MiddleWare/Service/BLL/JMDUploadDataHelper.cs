@@ -20,6 +20,7 @@ namespace Tiger.MiddleWare.Service.BLL
         /// <returns></returns>
         public static DCResult UploadClasses(ClassRequest request)
         {
+            IDbTransaction trans = null;
             //认证
             DCResultCode authen = AuthenCheck(request.Auth);
             if (authen != DCResultCode.Success)
@@ -53,7 +54,7 @@ namespace Tiger.MiddleWare.Service.BLL
 
                 AffiliateClass[] temp = request.ItemClasses;
 
-                IDbTransaction trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
 
                 for (int i = 0; i < temp.Length; i++)
                 {
@@ -71,6 +72,7 @@ namespace Tiger.MiddleWare.Service.BLL
             }
             catch (Exception Err)
             {
+                ReleaseTransaction(trans);
                 GlobalHelper._Global.WriterErrorLogToDataBase("UploadTestHelper", "JMDUploadDataHelper" + Err.ToString());
                 return GetResult(DCResultCode.BadDb);
             }
@@ -83,6 +85,7 @@ namespace Tiger.MiddleWare.Service.BLL
         /// <returns></returns>
         public static DCResult UploadSuppliers(SupplierRequest request)
         {
+            IDbTransaction trans = null;
             //认证
             DCResultCode authen = AuthenCheck(request.Auth);
             if (authen != DCResultCode.Success)
@@ -117,7 +120,7 @@ namespace Tiger.MiddleWare.Service.BLL
 
                 AffiliateSupplier[] temp = request.Suppliers;
 
-                IDbTransaction trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
 
                 for (int i = 0; i < temp.Length; i++)
                 {
@@ -135,6 +138,7 @@ namespace Tiger.MiddleWare.Service.BLL
             }
             catch (Exception Err)
             {
+                ReleaseTransaction(trans);
                 GlobalHelper._Global.WriterErrorLogToDataBase("UploadSuppliers", "JMDUploadDataHelper" + Err.ToString());
                 return GetResult(DCResultCode.BadDb);
             }
@@ -147,6 +151,7 @@ namespace Tiger.MiddleWare.Service.BLL
         /// <returns></returns>
         public static DCResult UploadItems(ItemRequest request)
         {
+            IDbTransaction trans = null;
             //认证
             DCResultCode authen = AuthenCheck(request.Auth);
             if (authen != DCResultCode.Success)
@@ -197,7 +202,7 @@ namespace Tiger.MiddleWare.Service.BLL
 
                 AffiliateItem[] temp = request.Items;
 
-                IDbTransaction trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
 
                 for (int i = 0; i < temp.Length; i++)
                 {
@@ -222,6 +227,7 @@ namespace Tiger.MiddleWare.Service.BLL
             }
             catch (Exception Err)
             {
+                ReleaseTransaction(trans);
                 GlobalHelper._Global.WriterErrorLogToDataBase("UploadItems", "JMDUploadDataHelper" + Err.ToString());
                 return GetResult(DCResultCode.BadDb);
             }
@@ -234,6 +240,7 @@ namespace Tiger.MiddleWare.Service.BLL
         /// <returns></returns>
         public static DCResult UploadJxcflows(JxcflowRequest request)
         {
+            IDbTransaction trans = null;
             //认证
             DCResultCode authen = AuthenCheck(request.Auth);
             if (authen != DCResultCode.Success)
@@ -289,7 +296,7 @@ namespace Tiger.MiddleWare.Service.BLL
 
                 JxcFlow[] temp = request.JxcFlows;
 
-                IDbTransaction trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
 
                 for (int i = 0; i < temp.Length; i++)
                 {
@@ -318,6 +325,7 @@ namespace Tiger.MiddleWare.Service.BLL
             }
             catch (Exception Err)
             {
+                ReleaseTransaction(trans);
                 GlobalHelper._Global.WriterErrorLogToDataBase("UploadJxcflows", "JMDUploadDataHelper" + Err.ToString());
                 return GetResult(DCResultCode.BadDb);
             }
@@ -330,6 +338,7 @@ namespace Tiger.MiddleWare.Service.BLL
         /// <returns></returns>
         public static DCResult UploadUnapprovedJxcflows(JxcflowUnapproveRequest request)
         {
+            IDbTransaction trans = null;
             //认证
             DCResultCode authen = AuthenCheck(request.Auth);
             if (authen != DCResultCode.Success)
@@ -385,7 +394,7 @@ namespace Tiger.MiddleWare.Service.BLL
 
                 UnapprovedJxcFlow[] temp = request.UnapprovedJxcFlows;
 
-                IDbTransaction trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
 
                 for (int i = 0; i < temp.Length; i++)
                 {
@@ -414,6 +423,7 @@ namespace Tiger.MiddleWare.Service.BLL
             }
             catch (Exception Err)
             {
+                ReleaseTransaction(trans);
                 GlobalHelper._Global.WriterErrorLogToDataBase("UploadUnapprovedJxcflows", "JMDUploadDataHelper" + Err.ToString());
                 return GetResult(DCResultCode.BadDb);
             }
@@ -426,6 +436,7 @@ namespace Tiger.MiddleWare.Service.BLL
         /// <returns></returns>
         public static DCResult UploadStock(StockRequest request)
         {
+            IDbTransaction trans = null;
             //认证
             DCResultCode authen = AuthenCheck(request.Auth);
             if (authen != DCResultCode.Success)
@@ -461,7 +472,7 @@ namespace Tiger.MiddleWare.Service.BLL
 
                 pt_affiliate_stock[] temp = request.Stocks;
 
-                IDbTransaction trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
 
                 for (int i = 0; i < temp.Length; i++)
                 {
@@ -480,8 +491,29 @@ namespace Tiger.MiddleWare.Service.BLL
             }
             catch (Exception Err)
             {
+                ReleaseTransaction(trans);
                 GlobalHelper._Global.WriterErrorLogToDataBase("UploadStock", "JMDUploadDataHelper" + Err.ToString());
                 return GetResult(DCResultCode.BadDb);
+            }
+        }
+
+        private static void ReleaseTransaction(IDbTransaction trans)
+        {
+            if (trans == null)
+            {
+                return;
+            }
+            IDbConnection conn = trans.Connection;
+            try
+            {
+                trans.Dispose();
+            }
+            finally
+            {
+                if (conn != null)
+                {
+                    conn.Dispose();
+                }
             }
         }
 
