@@ -417,6 +417,7 @@ namespace Tiger.MiddleWare.Service.BLL.LeShua
                     }
                     Sign += key + "=" + sParaTemp[key];
                 }
+                Sign += "&sign=" + MD5Helper.GetMD5HashFromByte(Encoding.UTF8.GetBytes(Sign + "&key=" + GlobalHandler.GetPayConfig().leshua_key)).ToUpper();
 
                 #region 模拟提交
                 string sHtmlText = "";
@@ -1321,11 +1322,10 @@ namespace Tiger.MiddleWare.Service.BLL.LeShua
                             var status = content_dic["result_code"].ToString();
                             switch (status)
                             {
-                                // In this overload "0" and "25" map to 1, the same as 50002 and
-                                // 26, and not to 2 as in the branch-based refund.
+                                // As in the branch-based refund, "0" and "25" map to 2.
                                 case "0":
                                 case "25":
-                                    result.State = 1;
+                                    result.State = 2;
                                     break;
                                 case "50002":
                                 case "26":
