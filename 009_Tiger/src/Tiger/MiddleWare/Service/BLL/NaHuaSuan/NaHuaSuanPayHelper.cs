@@ -38,7 +38,7 @@ namespace Tiger.MiddleWare.Service.BLL.NaHuaSuan
 
                 _object.MainUrl = GlobalHelper._Global.GetSysOptionValue("NaHuaSuanMainUrl", "");
 
-                _object.Encoding = System.Text.Encoding.GetEncoding(GlobalHelper._Global.GetSysOptionValue("ServerParamEncoding", "EncodingUTF"));
+                _object.Encoding = System.Text.Encoding.GetEncoding(GlobalHelper._Global.GetSysOptionValue("ServerParamEncoding", "UTF-8"));
 
                 _NaHuaSuanSettingInfo = _object;
             }
@@ -90,8 +90,8 @@ namespace Tiger.MiddleWare.Service.BLL.NaHuaSuan
 
                 StringBuilder sb = new StringBuilder();
 
-                sb.Append("&paypal=" + userBarcode);
                 sb.Append("service={0}&target=barcodePay");
+                sb.Append("&paypal=" + userBarcode);
                 sb.Append("&body=" + (string.IsNullOrEmpty((string)itemString) ? "Null" : itemString));
                 sb.Append("&merchantId=" + _NaHuaSuanSettingInfo.MerchantId);
                 sb.Append("&cashNo=" + cashierNo);
@@ -438,8 +438,8 @@ namespace Tiger.MiddleWare.Service.BLL.NaHuaSuan
                 var _id = Guid.NewGuid();
                 _refundId = _id.ToString().Replace("-", "");
 
-                sb.Append("merchantId=" + _NaHuaSuanSettingInfo.MerchantId);
                 sb.Append("service={0}&target=refund");
+                sb.Append("&merchantId=" + _NaHuaSuanSettingInfo.MerchantId);
                 sb.Append("&body=");
                 sb.Append("&outTradeNo=" + sheetNo);
                 sb.Append("&refundReqId=" + _refundId);
