@@ -263,14 +263,24 @@ namespace Tiger.MiddleWare.Service.BLL
                      new SqlParameter(Resource1._24196, dr[Resource1._95262].ToString().Trim()),
                      new SqlParameter(Resource1._95376, 1));
 
-                    decimal p = decimal.Parse(dr[Resource1._654418].ToString());
-                    decimal oldp = decimal.Parse(dr[Resource1._654418].ToString());
+                    decimal p;
+                    decimal oldp;
+                    try
+                    {
+                    p = decimal.Parse(dr[Resource1._654418].ToString());
+                    oldp = decimal.Parse(dr[Resource1._654418].ToString());
                     while (sqlRdr.Read())
                     {
                         p = decimal.Parse(sqlRdr[Resource1._95398].ToString());
 
                         oldp = decimal.Parse(sqlRdr[Resource1._95424].ToString());
 
+                    }
+                    }
+                    finally
+                    {
+                        sqlRdr.Close();
+                        sqlRdr.Dispose();
                     }
                     payInfo.Amount = payInfo.Amount + p;
 
@@ -384,8 +394,7 @@ namespace Tiger.MiddleWare.Service.BLL
 
                     var s = a.Split('\t');
                     sb.Append(string.Format(Resource1._96132,
-                                 i, s[0], s[3], a.ToArray()[4
-                   ]));
+                                 i, s[0], s[3], s[4]));
 
                     i++;
                     if (j >= list.Length - 1)
@@ -394,7 +403,10 @@ namespace Tiger.MiddleWare.Service.BLL
                         sb.Append(Resource1._681158);
 
                         tran = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                        IDbConnection conn = tran.Connection;
 
+                        try
+                        {
                         GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(tran,
                             sb.ToString(),
                             new
@@ -422,6 +434,17 @@ namespace Tiger.MiddleWare.Service.BLL
                             );
 
                         tran.Commit();
+                        }
+                        catch
+                        {
+                            tran.Rollback();
+                            throw;
+                        }
+                        finally
+                        {
+                            tran.Dispose();
+                            conn.Dispose();
+                        }
                     }
                 }
             }
