@@ -50,9 +50,9 @@ namespace Tiger.MiddleWare.Service.BLL
                             // Columns that are NULL are skipped, so those model fields keep their
                             // default values.
                             if (!dr.IsDBNull(1))
-                                model.card_name = Convert.ToString(dr.GetValue(1));
+                                model.branch_no = Convert.ToString(dr.GetValue(1));
                             if (!dr.IsDBNull(2))
-                                model.branch_no = Convert.ToString(dr.GetValue(2));
+                                model.card_name = Convert.ToString(dr.GetValue(2));
                             if (!dr.IsDBNull(3))
                                 model.oper_date = dr.GetDateTime(3).ToString("yyyy-MM-dd HH:mm:ss");
                             if (!dr.IsDBNull(4))
@@ -62,9 +62,9 @@ namespace Tiger.MiddleWare.Service.BLL
                             if (!dr.IsDBNull(6))
                                 model.pay_amt = dr.GetDecimal(6);
                             if (!dr.IsDBNull(7))
-                                model.old_card_amt = Convert.ToDecimal(dr.GetValue(7));
+                                model.new_card_amt = Convert.ToDecimal(dr.GetValue(7));
                             if (!dr.IsDBNull(8))
-                                model.new_card_amt = Convert.ToDecimal(dr.GetValue(8));
+                                model.old_card_amt = Convert.ToDecimal(dr.GetValue(8));
                             list.Add(model);
                         }
                         dr.Close();
@@ -126,19 +126,17 @@ namespace Tiger.MiddleWare.Service.BLL
                             if (!dr.IsDBNull(1))
                                 model.card_name = Convert.ToString(dr.GetValue(1));
                             if (!dr.IsDBNull(2))
-                                model.branch_no = Convert.ToString(dr.GetValue(2));
+                                model.oper_date = dr.GetDateTime(2).ToString("yyyy-MM-dd HH:mm:ss");
                             if (!dr.IsDBNull(3))
-                                model.oper_date = dr.GetDateTime(3).ToString("yyyy-MM-dd HH:mm:ss");
+                                model.oper_id = Convert.ToString(dr.GetValue(3));
                             if (!dr.IsDBNull(4))
-                                model.flow_no = (string)dr.GetValue(4);
+                                model.flow_no = Convert.ToString(dr.GetValue(4));
                             if (!dr.IsDBNull(5))
-                                model.oper_id = (string)dr.GetValue(5);
+                                model.pay_amt = dr.GetDecimal(5);
                             if (!dr.IsDBNull(6))
-                                model.pay_amt = dr.GetDecimal(6);
+                                model.old_card_amt = dr.GetDecimal(6);
                             if (!dr.IsDBNull(7))
-                                model.old_card_amt = dr.GetDecimal(7);
-                            if (!dr.IsDBNull(8))
-                                model.new_card_amt = dr.GetDecimal(8);
+                                model.new_card_amt = dr.GetDecimal(7);
                             list.Add(model);
                         }
                         dr.Close();
