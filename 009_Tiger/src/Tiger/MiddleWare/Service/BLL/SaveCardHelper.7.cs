@@ -71,7 +71,7 @@ namespace Tiger.MiddleWare.Service.BLL
                         {
                             replaceCardLog=new W82ReplaceCardLog();
                             if (!dr.IsDBNull(0))
-                                replaceCardLog.oper_date = dr.GetDateTime(0).ToString(@"yyyy-MM-dd hh:mm:ss");
+                                replaceCardLog.oper_date = dr.GetDateTime(0).ToString(@"yyyy-MM-dd HH:mm:ss");
                             // new_card_ID is read with no null check, so a NULL in that column
                             // throws and the whole query returns the failure envelope.
                             replaceCardLog.new_card_ID = dr.GetString(2).Trim();   //新卡
