@@ -52,7 +52,7 @@ namespace Tiger.MiddleWare.Service.BLL
                         return prizeNo;
                     }
 
-                    return 1;
+                    return 0;
                 }
             }
             catch (Exception e)
