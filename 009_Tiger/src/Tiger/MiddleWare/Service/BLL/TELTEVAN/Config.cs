@@ -18,6 +18,8 @@ namespace Tiger.MiddleWare.Service.BLL.TELTEVAN
             PayUrl = "https://pay.example/";
             MchID = "";
             MchKey = "MCH_KEY_PLACEHOLDER";
+            PosID = "";
+            BranchNo = "";
 
             try
             {
@@ -33,9 +35,6 @@ namespace Tiger.MiddleWare.Service.BLL.TELTEVAN
                     GlobalHelper._Global.WriterErrorLogToDataBase("Config警告", "CCB密钥获取失败");
                 }
 
-                MchID = "";
-                PosID = "";
-                BranchNo = "";
                 // Reached only when no lookup threw.
                 ConfigState = true;
             }
