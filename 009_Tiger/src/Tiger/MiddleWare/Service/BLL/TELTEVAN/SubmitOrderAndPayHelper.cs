@@ -73,7 +73,7 @@ namespace Tiger.MiddleWare.Service.BLL.TELTEVAN
 
                 // The query string carries only the identifiers and the signature; order and
                 // amount reach the gateway only through what was signed.
-                string param = "?mchId=" + Config.MchID + "posId=" + Config.PosID + "branchId=" + Config.BranchNo + "&sign=" + Sign.MakeSign(sb.ToString(), Config.MchKey);
+                string param = "?mchId=" + Config.MchID + "&posId=" + Config.PosID + "&branchId=" + Config.BranchNo + "&sign=" + Sign.MakeSign(sb.ToString(), Config.MchKey);
                 string url = Config.PayUrl + param;
                 string resultJson = "";
                 // The body is empty; the response text comes back through resultJson, which stays
@@ -185,7 +185,7 @@ namespace Tiger.MiddleWare.Service.BLL.TELTEVAN
                 sb.Append("qrType=" + (tradeNo.Contains("markerC") ? "qrTypeC" : "qrTypeB"));
                 sb.Append("queryParamEnd");
 
-                string param = "?mchId=" + Config.MchID + "posId=" + Config.PosID + "branchId=" + Config.BranchNo + "&sign=" + Sign.MakeSign(sb.ToString(), Config.MchKey);
+                string param = "?mchId=" + Config.MchID + "&posId=" + Config.PosID + "&branchId=" + Config.BranchNo + "&sign=" + Sign.MakeSign(sb.ToString(), Config.MchKey);
                 string url = Config.PayUrl + param;
                 string resultJson = "";
                 Tiger.Global.HttpHelper.PostWebRequest(url, "", Encoding.UTF8, ref resultJson, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
@@ -273,7 +273,7 @@ namespace Tiger.MiddleWare.Service.BLL.TELTEVAN
                 // The refund signature has no closing marker, unlike the pay and query strings.
                 sb.Append("qrType=" + (tradeNo.Contains("markerC") ? "qrTypeC" : "qrTypeB"));
 
-                string param = "?mchId=" + Config.MchID + "posId=" + Config.PosID + "branchId=" + Config.BranchNo + "&sign=" + Sign.MakeSign(sb.ToString(), Config.MchKey);
+                string param = "?mchId=" + Config.MchID + "&posId=" + Config.PosID + "&branchId=" + Config.BranchNo + "&sign=" + Sign.MakeSign(sb.ToString(), Config.MchKey);
                 string url = Config.PayUrl + param;
                 string resultJson = "";
                 Tiger.Global.HttpHelper.PostWebRequest(url, "", Encoding.UTF8, ref resultJson, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
