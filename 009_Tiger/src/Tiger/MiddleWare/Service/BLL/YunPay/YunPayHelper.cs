@@ -51,8 +51,8 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
         private static void GetOtherISVShopState()
         {
             // Sends the configured merchant number to the list check and reads back a
-            // ';'-separated list of entries. The merchant is allowed to trade only when its entry
-            // contains the character '1'.
+            // ';'-separated list of entries. The merchant is allowed to trade only when its entry,
+            // apart from the merchant number, contains the character '1'.
             try
             {
                 //调接口查询门店名单
@@ -73,7 +73,7 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
                             //判断是否是该门店
                             if (item.Contains(Config._YunPaySettingInfo.MerId))
                             {
-                                AllowPayState = item.Contains("1");
+                                AllowPayState = item.Replace(Config._YunPaySettingInfo.MerId, "").Contains("1");
                                 if (!AllowPayState)
                                 {
                                     AllowPayStateMsg = "与商家对接中，暂停交易";
@@ -269,7 +269,7 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
                     Thread.Sleep(3000);
                     isWaited = true;
                 }
-                if (AllowPayState == false && isWaited == false)
+                if (AllowPayState == false)
                 {
                     ret.State = -1;
                     ret.Desc = AllowPayStateMsg;
