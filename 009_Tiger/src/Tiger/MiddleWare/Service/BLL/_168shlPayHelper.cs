@@ -278,9 +278,9 @@ namespace Tiger.MiddleWare.Service.BLL
                         return result;
                     }
                 }
-                // amt is appended with the current culture's decimal formatting. order_no and
+                // amt is appended with invariant-culture decimal formatting. order_no and
                 // barcode are escaped.
-                _result = Tiger.Global.HttpHelper._168GetHttp(_168url + "/v3/pay/boss?mode=3&barcode=" + QueryValue(barcode) + "&pay_money=" + amt + "&order_no=" + QueryValue(order_no), authCode, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                _result = Tiger.Global.HttpHelper._168GetHttp(_168url + "/v3/pay/boss?mode=3&barcode=" + QueryValue(barcode) + "&pay_money=" + amt.ToString(System.Globalization.CultureInfo.InvariantCulture) + "&order_no=" + QueryValue(order_no), authCode, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                 if (!string.IsNullOrEmpty(_result))
                 {
                     result = Tiger.Global.JsonTools.JavaJsonToObject<_168Result_vippay_info>(_result);
