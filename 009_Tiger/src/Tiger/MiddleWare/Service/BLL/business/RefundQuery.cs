@@ -98,7 +98,7 @@ namespace Tiger.MiddleWare.Service.BLL.business
                             result.State = 0;
                             // Unrecognised codes keep the raw err_code in Desc, after
                             // refund_status.
-                            result.Desc = wxPayData.GetValue("refund_status").ToString() + "err_code:" + wxPayData.GetValue("err_code").ToString();
+                            result.Desc = (wxPayData.GetValue("refund_status") == null ? "" : wxPayData.GetValue("refund_status").ToString()) + "err_code:" + err_code;
                             break;
                     }
                 }
