@@ -648,8 +648,8 @@ namespace Tiger.MiddleWare.Service
                          return AlipayRefundQueryHandler.Query(otherParameters[2],
                                                                Convert.ToInt32(tradeType) + 50, sheetNo);
                     }
-                    return AlipayRefundQueryHandler.Query(sheetNo,
-                                                               Convert.ToInt32(tradeType) + 50, trandNo);
+                    return AlipayRefundQueryHandler.Query(trandNo,
+                                                               Convert.ToInt32(tradeType) + 50, sheetNo);
                }
                else if (tradeType == (int)PayPlatform.Wechatpay + "")
                {
