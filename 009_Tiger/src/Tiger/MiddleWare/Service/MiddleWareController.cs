@@ -273,7 +273,7 @@ namespace Tiger.MiddleWare.Service
                     this.UpgradedHost.Open();
                     GlobalHelper._Global.WriterErrorLogToDataBase("Tiger.MiddleWare.Service.MiddleWareController.delopyWCF_010", "报文线程已开启");
 
-                    GlobalHelper._Global.WaitingServiceDependsRun(TimeSpan.FromSeconds(180).Milliseconds);
+                    GlobalHelper._Global.WaitingServiceDependsRun((int)TimeSpan.FromSeconds(180).TotalMilliseconds);
                 }
                 catch (Exception exc)
                 {
@@ -467,7 +467,7 @@ namespace Tiger.MiddleWare.Service
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void Close()
         {
-            if (this.dbThread != null && this.dbThread.ThreadState == System.Threading.ThreadState.Running)
+            if (this.dbThread != null && this.dbThread.IsAlive)
             {
                 this.dbThread.Abort();
             }
@@ -509,7 +509,7 @@ namespace Tiger.MiddleWare.Service
 
             // The hosts are closed only when they are Opened. A host in any other state is left as
             // it is.
-            if (this.svrHost.State == CommunicationState.Opened)
+            if (this.svrHost != null && this.svrHost.State == CommunicationState.Opened)
             {
                 this.svrHost.Close();
                 if (this.StateChanged != null)
@@ -517,11 +517,11 @@ namespace Tiger.MiddleWare.Service
                     this.StateChanged(this, new EventArgs());
                 }
             }
-            if (this.AppsvrHost.State == CommunicationState.Opened)
+            if (this.AppsvrHost != null && this.AppsvrHost.State == CommunicationState.Opened)
             {
                 this.AppsvrHost.Close();
             }
-            if (this.UpgradedHost.State == CommunicationState.Opened)
+            if (this.UpgradedHost != null && this.UpgradedHost.State == CommunicationState.Opened)
             {
                 this.UpgradedHost.Close();
             }
