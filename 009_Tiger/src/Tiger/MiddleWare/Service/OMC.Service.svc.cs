@@ -264,18 +264,18 @@ namespace Tiger.MiddleWare.Service
                     break;
 
                 case "03": // 上周
-                    DateTime thisMonday = today.AddDays(-(int)today.DayOfWeek + 1);
+                    DateTime thisMonday = today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
                     range = new DateRange(thisMonday.AddDays(-7), thisMonday.AddDays(-1));
                     break;
 
                 case "04": // 上个月
                     DateTime thisMonthEndDay = new DateTime(today.Year, today.Month, 1).AddDays(-1);
-                    range = new DateRange(thisMonthEndDay.AddDays(1 - thisMonthEndDay.Day).AddMonths(-1), thisMonthEndDay);
+                    range = new DateRange(thisMonthEndDay.AddDays(1 - thisMonthEndDay.Day), thisMonthEndDay);
                     break;
 
                 case "05": // 本周
-                    DateTime LastSunday = today.AddDays(-(int)today.DayOfWeek + 0);
-                    range = new DateRange(LastSunday.AddDays(-6), LastSunday);
+                    DateTime LastSunday = today.AddDays(-(((int)today.DayOfWeek + 6) % 7) - 1);
+                    range = new DateRange(LastSunday.AddDays(1), today);
                     break;
 
                 case "06": // 近一月
