@@ -159,7 +159,7 @@ namespace Tiger.MiddleWare.Service.Sms.KLT
             {
                 string post = "http://sms.example/msg/send?action=GETSENDSMSSTATUS&account=" + SendSmsHelper.smsSender.SenderAccount.Trim() + "&pswd=" + MD5_Encrypt(SendSmsHelper.smsSender.SenderPassWord.Trim(), 32);
                 msg = SendMessage(post);
-                errorCode = msg.Trim().Substring(0, 3);
+                errorCode = msg.Trim().Length < 3 ? msg.Trim() : msg.Trim().Substring(0, 3);
             }
 
             switch (errorCode)
@@ -195,7 +195,7 @@ namespace Tiger.MiddleWare.Service.Sms.KLT
             {
                 string post = "http://sms.example/msg/send?action=GETBALANCE&account=" + SendSmsHelper.smsSender.SenderAccount.Trim() + "&pswd=" + MD5_Encrypt(SendSmsHelper.smsSender.SenderPassWord.Trim(), 32);
                 msg = SendMessage(post);
-                errorCode = msg.Trim().Substring(0, 3);
+                errorCode = msg.Trim().Length < 3 ? msg.Trim() : msg.Trim().Substring(0, 3);
             }
 
             switch (errorCode)
@@ -236,7 +236,7 @@ namespace Tiger.MiddleWare.Service.Sms.KLT
             {
                 string post = "http://sms.example/msg/send?action=CheckAccountSend&account=" + SendSmsHelper.smsSender.SenderAccount.Trim() + "&pswd=" + MD5_Encrypt(SendSmsHelper.smsSender.SenderPassWord.Trim(), 32);
                 msg = SendMessage(post);
-                errorCode = msg.Trim().Substring(0, 3);
+                errorCode = msg.Trim().Length < 3 ? msg.Trim() : msg.Trim().Substring(0, 3);
             }
 
             switch (errorCode)
