@@ -93,7 +93,7 @@ namespace Tiger.MiddleWare.Service.Sms.QF
                 strData.AppendFormat("&time={0}", string.IsNullOrEmpty(dateTime) ? "" : dateTime);
                 strData.AppendFormat("", new object[0]);
                 strData.AppendFormat("?number={0}", mobile);
-                strData.AppendFormat("&contents={0}", data);
+                strData.AppendFormat("&contents={0}", Uri.EscapeDataString(data));
                 strData.AppendFormat("", msgId);
                 strData.Append("");
                 strData.Append("");
@@ -363,8 +363,8 @@ namespace Tiger.MiddleWare.Service.Sms.QF
                 {
                     XmlNode xn = (XmlNode)ienum.Current;
                     DataRow row = dtResult.NewRow();
-                    row["mobile"] = xn.SelectSingleNode("//number").InnerText.ToString();
-                    row["statustext"] = xn.SelectSingleNode("//statustext").InnerText.ToString();
+                    row["mobile"] = xn.SelectSingleNode(".//number").InnerText.ToString();
+                    row["statustext"] = xn.SelectSingleNode(".//statustext").InnerText.ToString();
                     row[""] = xn.SelectSingleNode("").InnerText.ToString();
                     dtResult.Rows.Add(row);
                 }
@@ -405,8 +405,8 @@ namespace Tiger.MiddleWare.Service.Sms.QF
                 {
                     XmlNode xn = (XmlNode)ienum.Current;
                     DataRow row = dtResult.NewRow();
-                    row["mobile"] = xn.SelectSingleNode("//number").InnerText.ToString();
-                    row["statustext"] = xn.SelectSingleNode("//statustext").InnerText.ToString();
+                    row["mobile"] = xn.SelectSingleNode(".//number").InnerText.ToString();
+                    row["statustext"] = xn.SelectSingleNode(".//statustext").InnerText.ToString();
                     row[""] = xn.SelectSingleNode("").InnerText.ToString();
                     dtResult.Rows.Add(row);
                 }
