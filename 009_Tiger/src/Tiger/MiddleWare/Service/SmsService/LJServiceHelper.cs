@@ -424,12 +424,11 @@ namespace Tiger.MiddleWare.Service.SmsService
             {
                 object obj_PWD = string.Concat("userid=", EncodeValue(userID), "&userpart=", EncodeValue(userWriteID));
 
-                // The token is appended directly to the configured CheckDKey value, and the '?'
-                // query is added after it, so the stored CheckDKey row decides how the final
-                // address parses.
-                string str_api = _Service.ManUrl + _Service.CheckDKey + "&token=" + EncodeValue(token);
+                // The token is sent in the '?' query together with the other parameters, after
+                // the configured CheckDKey path.
+                string str_api = _Service.ManUrl + _Service.CheckDKey;
 
-                retStatus = PostHttp(str_api + "?" + obj_PWD);
+                retStatus = PostHttp(str_api + "?" + obj_PWD + "&token=" + EncodeValue(token));
 
                 if (string.IsNullOrEmpty(retStatus))
                 {
