@@ -410,8 +410,8 @@ namespace Tiger.MiddleWare.Service
         [OperationContract]
         public Result New45000031(string method, string url, string body, string contentType)
         {
-            var res = new Result(TigerCore.Status.OK, "ok");
             string guid = Guid.NewGuid().ToString();
+            var res = new Result(TigerCore.Status.OK, guid);
 
             ThreadStart process = () =>
             {
