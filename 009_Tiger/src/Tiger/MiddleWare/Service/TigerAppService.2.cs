@@ -153,7 +153,7 @@ namespace Tiger.MiddleWare.Service
                                 pidString = "13684";
                                 notifyUrl = "Zhihuichengy";
                                 posTypeString = "智慧城支付";
-                                tradeNo = tradeNo.Replace("322", "");
+                                tradeNo = tradeNo.Remove(tradeNo.IndexOf("322"), 3);
                                 extraCode = tradeNo.Split(',')[0];
                                 tradeNo = tradeNo.Split(',')[1];
                             }
