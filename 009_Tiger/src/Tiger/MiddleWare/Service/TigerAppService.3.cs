@@ -27,6 +27,7 @@ namespace Tiger.MiddleWare.Service
         public string TigerAppQuery(Stream stream)
         {
             string myresult = "";
+            bool switchedTest = false;
             try
             {
                 StreamReader streamreader = new StreamReader(stream);
@@ -100,7 +101,11 @@ namespace Tiger.MiddleWare.Service
                 {
                     orderid = "9501";
                     posid = "202";
-                    SQLHelper.IsTest = true;
+                    if (!SQLHelper.IsTest)
+                    {
+                        SQLHelper.IsTest = true;
+                        switchedTest = true;
+                    }
                 }
 
                 money = formVariables["money"] as string;
@@ -211,6 +216,13 @@ namespace Tiger.MiddleWare.Service
                 GlobalHelper._Global.SendMail("support@mail.example", "错误", "错误" + ex.ToString());
 
                 return Common.GetResult(Common.GetResult(false, "服务器错误，请联系系统员！"));
+            }
+            finally
+            {
+                if (switchedTest)
+                {
+                    SQLHelper.IsTest = false;
+                }
             }
         }
 
