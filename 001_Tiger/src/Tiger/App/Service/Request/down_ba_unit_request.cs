@@ -98,9 +98,8 @@ namespace Tiger.App.Service.Request
                         return JsonConvert.SerializeObject(data_select);
 
                     string select_json = JsonConvert.SerializeObject(data_select.Data);
-                    // Every "null" substring in the JSON becomes an empty string, including ones
-                    // inside text values, so a unit name containing "null" is altered too.
-                    select_json = select_json.Replace("null", "\"\"");
+                    // Every JSON null becomes an empty string; text values are left as they are.
+                    select_json = down_ba_sup_request.BlankNulls(select_json);
                     string txt = Tiger.App.Service.Utility.Utility.WriteData(serial_no, writekey, this.serial_no, select_json, i, ref key_temp);
 
                     int row_count = data_select.Data.Rows.Count;
