@@ -86,6 +86,9 @@ namespace Tests.AppService
         // a select with joins, a where with the keyword, the count SQL in the key's place
         [InlineData("ba_cust", "\"cust_no\":\"C1\"", "\"TotalCount\":45,\"TotalPage\":3",
             "select top 20 * from (select row_number() over(order by (select 0)) row_key,card_id,cust_no,cust_name,mobile,startdate,contr_level,areas_name,phone,address,discount_value,score,money,deposit from ba_cust a LEFT JOIN ba_areas b  ON a.areas_code = b.areas_Code where cust_no ='C1') t order by row_key")]
+        // a search and a customer number go into one where
+        [InlineData("ba_cust", "\"search\":\"A\",\"cust_no\":\"C1\"", "\"TotalCount\":45,\"TotalPage\":3",
+            "where (cust_name like '%A%' or mobile like '%A%' or card_id like '%A%') and cust_no ='C1') t order by row_key")]
         // the select with its where in the second place, the order with its keyword
         [InlineData("ta_pick_query", "\"branch_no\":\"B1\"", "\"TotalCount\":45,\"TotalPage\":3",
             "select top 20 * from (select row_number() over(ORDER BY retail_no,create_time DESC) row_key,* from ta_pick_site where ISNULL(spilt_flag,'')  = ''  AND is_end = '1' AND int_in_branch_no = 'B1' and item_branch=1) t order by row_key")]

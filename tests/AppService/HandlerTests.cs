@@ -75,6 +75,21 @@ namespace Tests.AppService
         }
 
         [Fact]
+        public void Allocation_detail_sends_its_quantity_and_in_price()
+        {
+            string data = "{\\\"branch_no\\\":\\\"B1\\\",\\\"branch_no_in\\\":\\\"B2\\\",\\\"details\\\":[{\\\"item_no\\\":\\\"I1\\\",\\\"qty\\\":3,\\\"wa_out_price\\\":2,\\\"wa_in_price\\\":1.5,\\\"wa_price\\\":2.5}]}";
+            Call("wh_allocate_create", "\"jsondata\":\"" + data + "\"", out var db);
+            Assert.Contains(db.Commands, c => c.Contains("@qty=3,@wa_out_price=2,@wa_in_price=1.5,@wa_qty=3,@wa_amt=6,"));
+        }
+
+        [Fact]
+        public void Branch_item_edit_also_updates_the_pending_sale_price_rows()
+        {
+            Call("ba_item_edit", "\"branch_no\":\"B1\",\"content\":\"{\\\"item_no\\\":\\\"I1\\\",\\\"sale_price\\\":\\\"9.5\\\"}\"", out var db);
+            Assert.Contains(db.Commands, c => c.Contains("update ba_item_branch_sale_px set new_px='9.5',comal_modified_time=getdate() where item_no='I1' and branch_no='B1'"));
+        }
+
+        [Fact]
         public void Clock_in_saves_the_operator_as_a_parameter()
         {
             var answer = Call("user_clock", "\"address\":\"Main st\",\"longitude\":\"1\",\"latitude\":\"2\"", out var db);
