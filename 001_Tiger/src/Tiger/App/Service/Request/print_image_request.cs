@@ -129,7 +129,7 @@ namespace Tiger.App.Service.Request
                     {
                         // Only the bare name is kept because the path is rebuilt and checked again
                         // below.
-                        this.filename = f.Substring(f.LastIndexOf(@"\") + 1);
+                        this.filename = Path.GetFileName(f);
                         break;
                     }
                 }
