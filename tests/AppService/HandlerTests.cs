@@ -90,6 +90,34 @@ namespace Tests.AppService
         }
 
         [Fact]
+        public void Pos_sale_file_is_moved_to_its_cached_name_once_saved()
+        {
+            string dir = Tiger.App.Service.Utility.Utility.getCurrentPath("S1", "temp") + "data";
+            Directory.CreateDirectory(dir);
+            string order = "[{\"branch_no\":\"B1\",\"terminal\":\"T2\",\"sale_no\":\"s1\",\"total_amt\":6," +
+                "\"details\":[{\"item_no\":\"I1\",\"price\":2,\"order_qty\":3}],\"payment\":{\"pay_way\":\"WX\",\"amount\":6,\"trade_no\":\"W1\"}}]";
+            File.WriteAllText(dir + "\\p1_LastData.json", order);
+            File.Delete(dir + "\\p1_CachedData.json");
+            var answer = Call("pos_sale_entry", "\"filename\":\"p1_LastData.json\"", out var db);
+            Assert.True((bool)answer["Result"], answer.ToString());
+            Assert.False(File.Exists(dir + "\\p1_LastData.json"));
+            Assert.True(File.Exists(dir + "\\p1_CachedData.json"));
+        }
+
+        [Fact]
+        public void Item_number_check_refuses_an_approved_number()
+        {
+            var service = AppServiceFixture.Service(out var db);
+            var found = new System.Data.DataTable();
+            found.Columns.Add("x", typeof(int));
+            found.Rows.Add(1);
+            db.Tables["from tbitem"] = found;
+            string json = "{\"serial_no\":\"S1\",\"oper_id\":\"u1\",\"uuid\":\"" + AppServiceFixture.LoggedIn() + "\",\"aciton\":\"query\",\"item_no\":\"I1\"}";
+            var answer = JObject.Parse(service.Get("q_item_validate", json));
+            Assert.False((bool)answer["Result"]);
+        }
+
+        [Fact]
         public void Clock_in_saves_the_operator_as_a_parameter()
         {
             var answer = Call("user_clock", "\"address\":\"Main st\",\"longitude\":\"1\",\"latitude\":\"2\"", out var db);
