@@ -141,6 +141,22 @@ namespace Tests.AppService
             });
         }
 
+        [Fact]
+        public void Apply_item_without_purchases_counts_zero_purchased()
+        {
+            AsNewClient((db, serial) =>
+            {
+                var none = new DataTable();
+                none.Columns.Add("wait_purch_qty", typeof(decimal));
+                none.Rows.Add(DBNull.Value);
+                db.Tables["erp_pur_item_view"] = none;
+                var answer = Post("wh_apply_item", serial, "\"approve\":\"true\"", db, Rows("item_no", "approve_date"), 1);
+
+                Assert.True((bool)answer["Result"], answer.ToString());
+                Assert.Equal(0m, (decimal)answer["Data"][0]["wait_purch_qty"]);
+            });
+        }
+
         private static List<string> Packed(string serial, string folder, JObject answer)
         {
             Assert.True((bool)answer["Result"], answer.ToString());
