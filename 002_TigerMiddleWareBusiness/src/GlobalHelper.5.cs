@@ -19,7 +19,8 @@ namespace Tiger.MiddleWare.Business
                 {
                     // Takes a snapshot so the write works on a fixed set while other threads keep
                     // adding to pay_logs.
-                    List<PayLog> ls_pay_logs = pay_logs.FindAll(a => true).ToList();
+                    List<PayLog> ls_pay_logs;
+                    lock (locker) ls_pay_logs = pay_logs.FindAll(a => true).ToList();
                     if (ls_pay_logs.Count > 0)
                     {
                         string new_path = AppDomain.CurrentDomain.BaseDirectory + "\\pay_log";
@@ -47,7 +48,7 @@ namespace Tiger.MiddleWare.Business
                         }
                         // Removes by guid rather than clearing, so entries added during the write
                         // stay for the next pass.
-                        pay_logs.RemoveAll(a => ls_pay_logs.Exists(o => o.guid == a.guid));
+                        lock (locker) pay_logs.RemoveAll(a => ls_pay_logs.Exists(o => o.guid == a.guid));
                     }
                 }
                 catch (Exception ex)
