@@ -53,5 +53,53 @@ namespace Tests.Communication
             }
             Assert.Equal(SocketState.Closed, client.SocketState);
         }
+
+        [Fact]
+        public void ClientReportsDisconnectWhenServerCloses()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            CommunicationClient client = new CommunicationClient(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+            var disconnected = new ManualResetEventSlim();
+            client.Disconnected += (s, e) => disconnected.Set();
+            try
+            {
+                client.Start();
+                listener.AcceptSocket().Close();
+                Assert.True(disconnected.Wait(15000));
+                Assert.Equal(SocketState.Closed, client.SocketState);
+            }
+            finally
+            {
+                client.Stop();
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void ServerAcceptsClientsAgainAfterRestart()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+
+            CommunicationServer server = new CommunicationServer(IPAddress.Loopback, port);
+            var serverConnected = new ManualResetEventSlim();
+            server.Connected += (s, e) => serverConnected.Set();
+            CommunicationClient client = new CommunicationClient(IPAddress.Loopback, port);
+            try
+            {
+                server.Start();
+                server.ReStart();
+                client.Start();
+                Assert.True(serverConnected.Wait(15000));
+            }
+            finally
+            {
+                client.Stop();
+                server.Stop();
+            }
+        }
     }
 }
