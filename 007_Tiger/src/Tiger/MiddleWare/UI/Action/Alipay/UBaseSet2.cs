@@ -332,6 +332,8 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 if (res == DialogResult.Yes)
                 {
                     dg_mchs.Rows.RemoveAt(dg_mchs.SelectedCells[0].RowIndex);
+                    tb_PID.Text = "";
+                    tb_token.Text = "";
                 }
             }
         }
