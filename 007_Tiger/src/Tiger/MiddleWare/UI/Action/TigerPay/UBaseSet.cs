@@ -355,6 +355,7 @@ namespace Tiger.MiddleWare.UI.Action.TigerPay
                 return;
             }
             this.dg_mchs.Rows.RemoveAt(this.dg_mchs.SelectedCells[0].RowIndex);
+            this.tb_ls_mchid.Text = "";
 
         }
 
