@@ -199,6 +199,54 @@ namespace Tests.ConsoleTiles
             }
         }
 
+        /// <summary>The console's Alipay helper with the gateway stand-in as its client, built without the database.</summary>
+        static object AlipayHelper(out Type type)
+        {
+            type = typeof(FrmOpenOption).Assembly.GetType("Tiger.MiddleWare.UI.Action.Alipay.AlipayHelper");
+            object helper = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+            type.GetField("AlipayClient", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(helper, new Aop.Api.DefaultAopClient("http://localhost/", "app", "", "json", "1.0", "RSA2", "", "utf-8"));
+            type.GetField("_AlipayInfo").SetValue(helper, new Tiger.MiddleWare.Models.OpenToolInfo.AlipaySettingInfo());
+            return helper;
+        }
+
+        [Fact]
+        public void AlipayBranchStateQuery_SendsTheApplyIdInAValidBody()
+        {
+            Type type;
+            object helper = AlipayHelper(out type);
+            string body = null;
+            Aop.Api.DefaultAopClient.Answer = (p, r) => { body = p["biz_content"]; Aop.Api.DefaultAopClient.NotPaid(p, r); };
+            try
+            {
+                object[] args = { "", "2017120100077000000001", "" };
+                Assert.False((bool)type.GetMethod("QueryBranchState", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(helper, args));
+                var json = Newtonsoft.Json.Linq.JObject.Parse(body);
+                Assert.Equal("2017120100077000000001", (string)json["apply_id"]);
+                Assert.Equal("20", (string)json["page_size"]);
+            }
+            finally
+            {
+                Aop.Api.DefaultAopClient.Answer = Aop.Api.DefaultAopClient.NotPaid;
+            }
+        }
+
+        [Fact]
+        public void AlipayShopBinding_ReportsSuccess_WhenTheGatewayAccepts()
+        {
+            Type type;
+            object helper = AlipayHelper(out type);
+            Aop.Api.DefaultAopClient.Answer = (p, r) => { r.Code = "10000"; r.Msg = "Success"; r.Body = "{}"; };
+            try
+            {
+                object[] args = { "2017120100077000000002", "01", "" };
+                Assert.True((bool)type.GetMethod("EditAlipayShopStoreID", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(helper, args));
+            }
+            finally
+            {
+                Aop.Api.DefaultAopClient.Answer = Aop.Api.DefaultAopClient.NotPaid;
+            }
+        }
+
         [Fact]
         public void BranchDownData_LoadsTheBranchesAndSavesTheFlagsThroughItsHelper()
         {
