@@ -248,6 +248,22 @@ namespace Tests.ConsoleTiles
         }
 
         [Fact]
+        public void ScanCodeBuyPage_ShowsTheLoadedBranchesInItsNamedColumns()
+        {
+            using (var dialogs = new Dialogs())
+            {
+                var form = new Form();
+                var page = new Tiger.MiddleWare.UI.Action.WechatScanCodeBuy.UBaseSet();
+                form.Controls.Add(page);
+                form.Show();
+                var grid = (DataGridView)page.Controls.Find("dataGridView1", true)[0];
+                grid.DataSource = new System.Collections.Generic.List<ScanCodeBuyBranchInfo> { new ScanCodeBuyBranchInfo { BranchNo = "01", PositionLon = "120.1", PositionLat = "30.2", ViewArea = "500" } };
+                Assert.Equal("01,120.1,30.2,500", string.Join(",", new[] { "branch_no", "lon", "lat", "area" }.Select(c => grid.Rows[0].Cells[c].Value)));
+                form.Dispose();
+            }
+        }
+
+        [Fact]
         public void BranchDownData_LoadsTheBranchesAndSavesTheFlagsThroughItsHelper()
         {
             using (var dialogs = new Dialogs())
