@@ -44,8 +44,12 @@ namespace Tiger.MiddleWare.UI.Action.NHS
                 sb.Append("update C_Shop_tool_conf set BizContent=");
                 sb.Append(string.Format("'{0}' where BizName='BranchMiddleWareUrl' and ToolType=" + 5 + " and WareHouseType=6", EscapeSql(url)));
                 trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, sb.ToString(), null);
-                trans.Commit();
+                using (trans.Connection)
+                using (trans)
+                {
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, sb.ToString(), null);
+                    trans.Commit();
+                }
                 return true;
             }
             catch (Exception e)
@@ -290,9 +294,13 @@ namespace Tiger.MiddleWare.UI.Action.NHS
                 // All statements run in one batch in one transaction, so the settings and the tool
                 // registration commit together.
                 trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, sb.ToString(), null);
-                message = "保存成功!";
-                trans.Commit();
+                using (trans.Connection)
+                using (trans)
+                {
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, sb.ToString(), null);
+                    message = "保存成功!";
+                    trans.Commit();
+                }
                 return true;
             }
             catch (Exception ex)
