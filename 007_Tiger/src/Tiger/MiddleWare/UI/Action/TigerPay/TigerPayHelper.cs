@@ -77,8 +77,12 @@ namespace Tiger.MiddleWare.UI.Action.TigerPay
                 }
 
                 IDbTransaction trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, sql_sb.ToString());
-                trans.Commit();
+                using (trans.Connection)
+                using (trans)
+                {
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, sql_sb.ToString());
+                    trans.Commit();
+                }
                 return true;
             }
             catch (Exception exc)
@@ -405,11 +409,15 @@ namespace Tiger.MiddleWare.UI.Action.TigerPay
                 }
 
                 IDbTransaction trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, sql_sb.ToString());
-                // Set before Commit. If Commit throws, the catch replaces this text with the
-                // logged error, so a success message never goes with a false return.
-                message = "保存成功";
-                trans.Commit();
+                using (trans.Connection)
+                using (trans)
+                {
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, sql_sb.ToString());
+                    // Set before Commit. If Commit throws, the catch replaces this text with the
+                    // logged error, so a success message never goes with a false return.
+                    message = "保存成功";
+                    trans.Commit();
+                }
 
                 return true;
             }
