@@ -106,8 +106,12 @@ namespace Tiger.MiddleWare.UI.Action.YunPay
                 // Both UPDATE statements run as one batch in one transaction and are committed
                 // together.
                 trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, strSql.ToString(), null);
-                trans.Commit();
+                using (trans.Connection)
+                using (trans)
+                {
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, strSql.ToString(), null);
+                    trans.Commit();
+                }
 
                 return true;
             }
@@ -451,11 +455,15 @@ namespace Tiger.MiddleWare.UI.Action.YunPay
                 // transaction. An UPDATE whose option row does not exist changes nothing and
                 // raises no error, so missing rows are silently skipped.
                 trans = GlobalHelper._Global.GetDBHelper().GetTransaction();
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, strSql.ToString(), null);
-                // The success message is set before Commit. If Commit throws, the catch block
-                // replaces it with the logged error text.
-                message = "保存银联配置成功！";
-                trans.Commit();
+                using (trans.Connection)
+                using (trans)
+                {
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, strSql.ToString(), null);
+                    // The success message is set before Commit. If Commit throws, the catch block
+                    // replaces it with the logged error text.
+                    message = "保存银联配置成功！";
+                    trans.Commit();
+                }
                 return true;
             }
             catch (Exception ex)
