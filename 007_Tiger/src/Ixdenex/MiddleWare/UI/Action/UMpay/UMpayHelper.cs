@@ -52,8 +52,12 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
                 // The statement runs on this transaction, so it only takes effect once Commit
                 // succeeds.
                 IDbTransaction dbTransaction = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction();
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(dbTransaction, insertSqlBuilder.ToString(), null);
-                dbTransaction.Commit();
+                using (dbTransaction.Connection)
+                using (dbTransaction)
+                {
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(dbTransaction, insertSqlBuilder.ToString(), null);
+                    dbTransaction.Commit();
+                }
                 #endregion
                 return true;
             }
@@ -341,11 +345,15 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
                 // All settings go through one statement on one transaction, so a failure before
                 // Commit leaves no partial save from this statement.
                 IDbTransaction dbTransaction = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction();
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(dbTransaction, stringBuilder.ToString(), null);
-                // Cleared before Commit. If Commit throws, the catch overwrites message with the
-                // error text.
-                message = "";
-                dbTransaction.Commit();
+                using (dbTransaction.Connection)
+                using (dbTransaction)
+                {
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(dbTransaction, stringBuilder.ToString(), null);
+                    // Cleared before Commit. If Commit throws, the catch overwrites message with the
+                    // error text.
+                    message = "";
+                    dbTransaction.Commit();
+                }
                 result = true;
             }
             catch (Exception ex)
