@@ -548,7 +548,7 @@ namespace Tiger.MiddleWare.Service.BLL.Communication
 
                 response = (System.Net.HttpWebResponse)request.GetResponse();
 
-                System.Text.Encoding dataEncode = System.Text.Encoding.GetEncoding(response.CharacterSet);
+                System.Text.Encoding dataEncode = string.IsNullOrEmpty(response.CharacterSet) ? System.Text.Encoding.UTF8 : System.Text.Encoding.GetEncoding(response.CharacterSet);
                 using (Stream responseStream = response.GetResponseStream())
                 {
                     streamReader = new System.IO.StreamReader(responseStream, dataEncode);
