@@ -27,9 +27,9 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay {
                 if (!string.IsNullOrEmpty(sheet) && sheet.Length > 2) {
                     code = sheet.Substring(0, 2);
                 }
-                // decimal.ToString() uses the current culture, so the decimal separator follows
-                // the thread's culture settings.
-                string amt = amount.ToString();
+                // amount is formatted with the invariant culture, so the decimal separator is
+                // always a point, e.g. "12.50".
+                string amt = amount.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 StringBuilder sb = new StringBuilder();
                 // The request body is a run of key="value" pairs separated by spaces. sheetNo is
                 // always written, even when it is empty.
