@@ -58,7 +58,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 // ToString on a null refund sheet number throws here, and the catch below turns
                 // that into State 0.
                 sb.Append(" TigerRefundSheetNo : " + ixdenexRefundSheetNo.ToString() + " ");
-                sb.Append(" Amount : " + amount.ToString() + " ");
+                sb.Append(" Amount : " + amount.ToString(System.Globalization.CultureInfo.InvariantCulture) + " ");
 
                 strAppId = ALiPayHelper.strAlipayCurrentAppID;
                 // The merchant app ID comes from the first two characters of the pay sheet number,
