@@ -69,5 +69,13 @@ namespace Tests.Server
             Assert.Equal((HttpStatusCode)203, Get("omc_1240.html", "/b", out body));
             Assert.Equal("license数量不够，请注册", body);
         }
+
+        [Fact]
+        public void ServesThePageOfAnAddressWithAQueryString()
+        {
+            string body;
+            Assert.Equal(HttpStatusCode.OK, Get("omc_execute.html", "/a?key=omc1", out body));
+            Assert.Equal("execute page", body);
+        }
     }
 }
