@@ -21,6 +21,21 @@ namespace Tests.ServerBll
             public string OperId { get; set; }
         }
 
+        public class Flag
+        {
+            public bool Used { get; set; }
+        }
+
+        [Fact]
+        public void SetValReadsAStoredFalseFlagAsFalse()
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("Used", typeof(bool));
+            table.Rows.Add(false);
+
+            Assert.False(((Flag)CreateSqlHelper.SetVal(new Flag { Used = true }, table.Rows[0])).Used);
+        }
+
         [Fact]
         public void BuildsInsertUpdateAndSelectFromMarks()
         {
