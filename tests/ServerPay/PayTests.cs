@@ -56,6 +56,28 @@ namespace Tests.ServerPay
             }
         }
 
+        /// <summary>支付宝退款：金额以小数点写入 refund_amount，与当前区域设置无关</summary>
+        [Fact]
+        public void Alipay_refund_amount_is_sent_with_a_decimal_point()
+        {
+            PayFixture.Global();
+            IDictionary<string, string> sent = null;
+            DefaultAopClient.Answer = (p, r) => { sent = p; DefaultAopClient.NotPaid(p, r); };
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                AlipayHelper.ReFundOrder("01", "S20240501003", "", "R20240501003", 12.5m);
+
+                Assert.Equal("12.5", (string)JObject.Parse(sent["biz_content"])["refund_amount"]);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                DefaultAopClient.Answer = DefaultAopClient.NotPaid;
+            }
+        }
+
         /// <summary>查询一笔网关不认识的单：未付款(0)，代码取网关的子代码</summary>
         [Fact]
         public void Alipay_query_of_an_unknown_trade_is_unpaid()
