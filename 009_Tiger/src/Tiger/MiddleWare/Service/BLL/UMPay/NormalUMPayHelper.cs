@@ -208,7 +208,7 @@ namespace Tiger.MiddleWare.Service.BLL.UMPay
                 Dictionary<string, object> parms = new Dictionary<string, object>();
 
                 parms.Add("merchant_id", Config._UMPaySettingInfo.MerchantId);
-                parms.Add("req_no", time.ToString("yyyyMMdd"));
+                parms.Add("req_no", time.ToString("yyyyMMddHHmmssfff"));
 
                 parms.Add("Version", "3.3");
                 parms.Add("service_id", Config._UMPaySettingInfo.QueryOrderCode);
@@ -222,13 +222,14 @@ namespace Tiger.MiddleWare.Service.BLL.UMPay
                 string ReultHtml = "";
                 if (Tiger.Global.HttpHelper.PostWebRequest(Config._UMPaySettingInfo.MainUrl, GetParmStr(parms), Config._UMPaySettingInfo.Encoding, ref ResultStr, ref  ReultHtml, GlobalHelper._Global._MiddleWareArgs.HttpsTls))
                 {
+                    string rawHtml = ReultHtml;
                     ReultHtml = HttpUtility.UrlDecode(ReultHtml);
-                    string[] ResultList = ReultHtml.Split('&');
+                    string[] ResultList = rawHtml.Split('&');
                     Dictionary<string, string> Result = new Dictionary<string, string>();
                     for (int i = 0; i < ResultList.Length; i++)
                     {
                         string keyStr = ResultList[i];
-                        Result.Add(keyStr.Split('=')[0], keyStr.Split('=')[1]);
+                        Result.Add(HttpUtility.UrlDecode(keyStr.Split('=')[0]), HttpUtility.UrlDecode(keyStr.Split('=')[1]));
                     }
 
                     if (Result.ContainsKey("res_code"))
@@ -313,13 +314,14 @@ namespace Tiger.MiddleWare.Service.BLL.UMPay
                 string ReultHtml = "";
                 if (Tiger.Global.HttpHelper.PostWebRequest(Config._UMPaySettingInfo.MainUrl, GetParmStr(parms), Config._UMPaySettingInfo.Encoding, ref ResultStr, ref  ReultHtml, GlobalHelper._Global._MiddleWareArgs.HttpsTls))
                 {
+                    string rawHtml = ReultHtml;
                     ReultHtml = HttpUtility.UrlDecode(ReultHtml);
-                    string[] ResultList = ReultHtml.Split('&');
+                    string[] ResultList = rawHtml.Split('&');
                     Dictionary<string, string> Result = new Dictionary<string, string>();
                     for (int i = 0; i < ResultList.Length; i++)
                     {
                         string keyStr = ResultList[i];
-                        Result.Add(keyStr.Split('=')[0], keyStr.Split('=')[1]);
+                        Result.Add(HttpUtility.UrlDecode(keyStr.Split('=')[0]), HttpUtility.UrlDecode(keyStr.Split('=')[1]));
                     }
 
                     if (Result.ContainsKey("res_code"))
