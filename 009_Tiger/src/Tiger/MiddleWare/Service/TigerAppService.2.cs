@@ -162,7 +162,7 @@ namespace Tiger.MiddleWare.Service
                                 pidString = "10076";
                                 notifyUrl = "AlipayFace";
                                 posTypeString = "支付宝刷脸支付";
-                                tradeNo = tradeNo.Replace("520", "");
+                                tradeNo = tradeNo.Remove(tradeNo.IndexOf("520"), 3);
                             }
                             else if (tradeNo != "TESTPAY")
                             {
