@@ -146,6 +146,28 @@ namespace Tests.ServerPay
         }
 
         /// <summary>
+        /// 联动优势付款：应答先按 & 与 = 拆开再逐项解码，res_msg 里编码的 & 不拆坏应答，付款成功照报成功
+        /// </summary>
+        [Fact]
+        public void UMPay_pay_answer_is_split_before_it_is_decoded()
+        {
+            PayFixture.Global();
+            string url;
+            Task<string> asked = PayFixture.AnswerOnce("res_code=0000&res_msg=" + HttpUtility.UrlEncode("成功&已付"), out url);
+            var settings = Tiger.MiddleWare.Service.BLL.UMPay.Config._UMPaySettingInfo;
+            settings.MainUrl = url;
+            settings.MerchantId = "M100";
+            settings.DataKey = "datakey";
+            settings.SubmitOrderPayCode = "pay_order";
+
+            W82OrderResult result = Tiger.MiddleWare.Service.BLL.UMPay.NormalUMPayHelper.SubmitOrderAndPay("S5", "商品", 1m, 0m, "134567890123456789", "01", "001", "T1", "");
+
+            Assert.True(asked.Wait(20000));
+            Assert.Equal(1, result.State);
+            Assert.Equal("成功&已付", result.Desc);
+        }
+
+        /// <summary>
         /// 建行(TELTEVAN)付款：签名是把付款字段串用商户密钥倒数第 30 位起的 8 位做 DES 加密，
         /// 非字母数字字符按 1252 编码转义，随地址提交；网关的其它应答是未付款
         /// </summary>
