@@ -71,6 +71,17 @@ namespace Tests.Server
         }
 
         [Fact]
+        public void AlipayRefundQueryAsksForTheTradeNumberGiven()
+        {
+            // 统一支付退款查询：前缀 13（支付宝）交给网关查的是交易号，单号只作说明（此处无网关：未支付）
+            GlobalHelper.ReCreateGlobalHelper();
+            var pos = (MiddleWareBase)Activator.CreateInstance(typeof(MiddleWareBase).Assembly.GetType("Tiger.MiddleWare.Service.SmsService.SmsSendService"));
+            var ret = pos.TigerPayQueryRefundOrder("1300001", "S1", null);
+            Assert.Equal(-1, ret.State);
+            Assert.Equal("1300001", ret.TradeNO);
+        }
+
+        [Fact]
         public void SaveCardTopUpIsRefusedByTheManagementRuleBeforeAnyWrite()
         {
             // 管理规则不予通过时，储值在写库之前返回（无数据库也不触及）
