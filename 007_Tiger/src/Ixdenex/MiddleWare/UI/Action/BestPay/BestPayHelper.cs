@@ -463,7 +463,7 @@ namespace Tiger.MiddleWare.UI.Action.BestPay
 
         }
 
-        private static void RollbackQuietly(IDbTransaction tran)
+        internal static void RollbackQuietly(IDbTransaction tran)
         {
             if (tran == null)
             {

@@ -69,6 +69,7 @@ namespace Tiger.MiddleWare.UI.Action.BestPay
             catch (Exception ex)
             {
                 message = GlobalHelper._Global.WriterErrorLogToDataBase("Initialize", "分支初始化失败" + ex.ToString());
+                BestPayHelper.RollbackQuietly((IDbTransaction)dbtran);
                 return false;
             }
         }
@@ -324,6 +325,7 @@ END";
             catch (System.Exception ex)
             {
                 message = GlobalHelper._Global.WriterErrorLogToDataBase("Initialize", "连锁版存储过程存值错误" + ex.ToString());
+                BestPayHelper.RollbackQuietly((IDbTransaction)dbtran);
                 return false;
             }
 
