@@ -54,16 +54,19 @@ public bool BranchOpenLQB(List<string> sqls, string url, ref string message) {
                 var defaultBranchNo = branchNo == null ? "" : branchNo.ToString();
                 sqls.Add(string.Format("update t_lqb_setting set BranchNo='{0}'", SqlText(defaultBranchNo)));
                 var transaction = (GlobalHelper._Global.GetDBHelper() as DbExecutor).GetTransaction();
-                // Each statement is prefixed with "set @currid:=3;", and every literal
-                // "middlewareurl" becomes "@middlewareurl", so the template placeholders resolve
-                // against a session variable rather than the literal text; a placeholder spelled
-                // differently is left alone.
-                foreach (var sql in sqls) {
-                    (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteNonQuery(transaction, string.Format("set @currid:=" + 3 + ";{0}", sql.Replace("middlewareurl", "@middlewareurl")), null);
+                using (transaction.Connection)
+                using (transaction) {
+                    // Each statement is prefixed with "set @currid:=3;", and every literal
+                    // "middlewareurl" becomes "@middlewareurl", so the template placeholders resolve
+                    // against a session variable rather than the literal text; a placeholder spelled
+                    // differently is left alone.
+                    foreach (var sql in sqls) {
+                        (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteNonQuery(transaction, string.Format("set @currid:=" + 3 + ";{0}", sql.Replace("middlewareurl", "@middlewareurl")), null);
+                    }
+                    // Nothing commits unless every statement succeeded; on an exception the method
+                    // returns false with the message prefixed for the branch-terminal step.
+                    transaction.Commit();
                 }
-                // Nothing commits unless every statement succeeded; on an exception the method
-                // returns false with the message prefixed for the branch-terminal step.
-                transaction.Commit();
                 return true;
             } catch (Exception ex) {
                 message = "下级终端设置失败:" + ex.ToString();
@@ -226,14 +229,17 @@ public  bool SaveLQBSetting(LQBSettingInfo lqb, ref string message) {
                         break;
                 }
                 var transaction = (GlobalHelper._Global.GetDBHelper() as DbExecutor).GetTransaction();
-                (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteNonQuery(transaction, sb.ToString(), null);
-                foreach (var sql in sqls) {
-                    (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteNonQuery(transaction, sql, null);
+                using (transaction.Connection)
+                using (transaction) {
+                    (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteNonQuery(transaction, sb.ToString(), null);
+                    foreach (var sql in sqls) {
+                        (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteNonQuery(transaction, sql, null);
+                    }
+                    // The success message is set before commit; if the branch step then fails, it is
+                    // replaced by the branch error text.
+                    message = "零钱宝配置存储成功！";
+                    transaction.Commit();
                 }
-                // The success message is set before commit; if the branch step then fails, it is
-                // replaced by the branch error text.
-                message = "零钱宝配置存储成功！";
-                transaction.Commit();
                 if (lqb.IsOpenBranch) {
                     // This reuses the same list, so the t_lqb_setting updates and template inserts
                     // run a second time, now with the url substitution applied.
