@@ -226,14 +226,18 @@ namespace Tiger.MiddleWare.UI.Action.DaysumBak
                 // The transaction is opened only after the whole batch has been built, so a
                 // failure while formatting never opens one.
                 dt = GlobalHelper._Global.GetDBHelper().GetTransaction();
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(dt, sb.ToString());
-                // The cached settings are replaced before Commit runs, so they hold the new values
-                // even if Commit then throws.
-                this.BakData = bakData;
-                message = "保存成功";
-                // Commit comes last; if the batch throws, execution jumps to the catch and Commit
-                // is never reached.
-                dt.Commit();
+                using (dt.Connection)
+                using (dt)
+                {
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(dt, sb.ToString());
+                    // The cached settings are replaced before Commit runs, so they hold the new values
+                    // even if Commit then throws.
+                    this.BakData = bakData;
+                    message = "保存成功";
+                    // Commit comes last; if the batch throws, execution jumps to the catch and Commit
+                    // is never reached.
+                    dt.Commit();
+                }
                 return true;
             }
             catch (Exception error)
