@@ -137,8 +137,12 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 // All three statements run as one batch inside one transaction, so the commit
                 // applies them together.
                 tran = GlobalHelper._Global._SimpleHelper.BeginTransaction();
-                GlobalHelper._Global._SimpleHelper.ExecSql(tran, strSql.ToString(), null);
-                tran.Commit();
+                using (tran.Connection)
+                using (tran)
+                {
+                    GlobalHelper._Global._SimpleHelper.ExecSql(tran, strSql.ToString(), null);
+                    tran.Commit();
+                }
 
                 return true;
             }
