@@ -709,11 +709,15 @@ namespace Tiger.MiddleWare.Service.Service.BLL
                 // checked. A null result is still reported as a failure after the commit.
                 tran = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction();
 
-                obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar(tran, sql, new SqlParameter[]{new SqlParameter(DALSql.CardID, cardID),
-                                                                                             new SqlParameter("@CustID", custID),
-                                                                                             new SqlParameter("@FlowNO", flowNo),
-                                                                                             new SqlParameter("@CashAmount", integral)});
-                tran.Commit();
+                using (tran.Connection)
+                using (tran)
+                {
+                    obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar(tran, sql, new SqlParameter[]{new SqlParameter(DALSql.CardID, cardID),
+                                                                                                 new SqlParameter("@CustID", custID),
+                                                                                                 new SqlParameter("@FlowNO", flowNo),
+                                                                                                 new SqlParameter("@CashAmount", integral)});
+                    tran.Commit();
+                }
 
                 if (obj == null)
                 {
