@@ -48,9 +48,13 @@ namespace Tiger.MiddleWare.UI.Action.Prize
                 GlobalHelper._Global.SetSysOptionValue("PrizeSystemOpen", "0");
 
                 IDbTransaction sqlTransaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sqlTransaction, sbSql.ToString());
+                using (sqlTransaction.Connection)
+                using (sqlTransaction)
+                {
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sqlTransaction, sbSql.ToString());
 
-                sqlTransaction.Commit();
+                    sqlTransaction.Commit();
+                }
 
                 message = Global.Prize_Close_Success;
                 return true;
@@ -135,21 +139,25 @@ namespace Tiger.MiddleWare.UI.Action.Prize
                 GlobalHelper._Global.SetSysOptionValue("PrizeSystemOpen", "1");
 
                 IDbTransaction sqlTransaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
-                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sqlTransaction, sbSql.ToString());
-
-                // BranchOpen opens and commits its own transaction. If it fails, this method
-                // rolls back sqlTransaction, closes its connection and returns.
-                if (branch_open && !BranchOpen(ref message))
+                using (sqlTransaction.Connection)
+                using (sqlTransaction)
                 {
-                    IDbConnection connection = sqlTransaction.Connection;
-                    sqlTransaction.Rollback();
-                    sqlTransaction.Dispose();
-                    connection.Dispose();
-                    return false;
-                }
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sqlTransaction, sbSql.ToString());
 
-                message = "保存成功";
-                sqlTransaction.Commit();
+                    // BranchOpen opens and commits its own transaction. If it fails, this method
+                    // rolls back sqlTransaction, closes its connection and returns.
+                    if (branch_open && !BranchOpen(ref message))
+                    {
+                        IDbConnection connection = sqlTransaction.Connection;
+                        sqlTransaction.Rollback();
+                        sqlTransaction.Dispose();
+                        connection.Dispose();
+                        return false;
+                    }
+
+                    message = "保存成功";
+                    sqlTransaction.Commit();
+                }
 
                 flag = true;
 
@@ -175,15 +183,18 @@ namespace Tiger.MiddleWare.UI.Action.Prize
                 listSql.Add(string.Format("COUNT_BRANCH"));
 
                 IDbTransaction sqlTransaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
-
-                foreach (string str in listSql)
+                using (sqlTransaction.Connection)
+                using (sqlTransaction)
                 {
-                    // Writes the literal value COUNT_BRANCH into option ID 24, the same row that
-                    // ClosePrize clears. The &gt; replacement has no effect on this value.
-                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sqlTransaction, string.Format("UPDATE TB_SystemOption SET Value = '{0}' WHERE ID = " + 24 + ";", str.Replace("&gt;", ">")));
-                }
+                    foreach (string str in listSql)
+                    {
+                        // Writes the literal value COUNT_BRANCH into option ID 24, the same row that
+                        // ClosePrize clears. The &gt; replacement has no effect on this value.
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sqlTransaction, string.Format("UPDATE TB_SystemOption SET Value = '{0}' WHERE ID = " + 24 + ";", str.Replace("&gt;", ">")));
+                    }
 
-                sqlTransaction.Commit();
+                    sqlTransaction.Commit();
+                }
 
                 return true;
 
