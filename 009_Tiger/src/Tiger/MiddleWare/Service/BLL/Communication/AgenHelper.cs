@@ -394,6 +394,8 @@ namespace Tiger.MiddleWare.Service.BLL.Communication
 
             if (name == null) return;
 
+            IDbTransaction transaction = null;
+            IDbConnection connection = null;
             try
             {
                 var sqlParameterList = new List<System.Data.SqlClient.SqlParameter>();
@@ -408,10 +410,10 @@ namespace Tiger.MiddleWare.Service.BLL.Communication
                 var sql_parameters = new Tiger.MobileReport.ClientModels.SqlParameterBase[sql_param_count];
 
 
-                IDbTransaction transaction = null;
                 if (name.Request.DisableTransaction != null && !name.Request.DisableTransaction.Value)
                 {
                     transaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
+                    connection = transaction.Connection;
                 }
                 if (name.Request.ExecutionType != null && name.Request.ExecutionType == MobileReport.ClientModels.ExecutionType.DataSet)
                 {
@@ -475,6 +477,11 @@ namespace Tiger.MiddleWare.Service.BLL.Communication
                 name.Response = new MobileReport.ClientModels.ActionResultBase();
                 name.Response.ResultState = false;
                 name.Response.Message = e.Message;
+            }
+            finally
+            {
+                if (transaction != null) transaction.Dispose();
+                if (connection != null) connection.Dispose();
             }
 
             PutTaskResult(name, "", 1);
