@@ -104,31 +104,6 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             return value == null ? null : value.Replace("'", "''");
         }
 
-        /// <summary>
-        /// Rolls back and disposes a transaction that was not committed, and closes its
-        /// connection. Null is ignored.
-        /// </summary>
-        private static void RollbackQuietly(IDbTransaction trans)
-        {
-            if (trans == null)
-            {
-                return;
-            }
-            IDbConnection conn = trans.Connection;
-            try
-            {
-                trans.Rollback();
-            }
-            catch (Exception)
-            {
-            }
-            trans.Dispose();
-            if (conn != null)
-            {
-                conn.Dispose();
-            }
-        }
-
         #region 自主网约车经纪人功能
         /// <summary>
         /// 获取分支列表
@@ -224,7 +199,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             catch (Exception e)
             {
                 message = "开通网约车发生错误：" + e.ToString();
-                RollbackQuietly(trans);
+                BestPay.BestPayHelper.RollbackQuietly(trans);
                 return false;
             }
         }
@@ -492,7 +467,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             catch (Exception e)
             {
                 message = "修改分支网上约车配置发生错误：" + e.ToString();
-                RollbackQuietly(trans);
+                BestPay.BestPayHelper.RollbackQuietly(trans);
                 return false;
             }
         }
