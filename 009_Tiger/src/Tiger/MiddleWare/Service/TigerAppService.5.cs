@@ -217,7 +217,7 @@ namespace Tiger.MiddleWare.Service
                     sqlText = "select a.店号, a.店名 from dbo.基本配置表 a inner join tiger_java.dbo.java_用户 j on j.登录号码 = a.店名 where j.登录号码 = @loginNumber and j.密码 = @password";
                     if (string.IsNullOrEmpty(password))
                     {
-                        sqlText = "select a.店号, a.店名 from dbo.基本配置表 a inner join tiger_java.dbo.java_用户 j on j.登录号码 = a.店名 where j.登录号码 = @password";
+                        sqlText = "select a.店号, a.店名 from dbo.基本配置表 a inner join tiger_java.dbo.java_用户 j on j.登录号码 = a.店名 where j.登录号码 = @loginNumber";
                     }
                 }
 
@@ -226,10 +226,12 @@ namespace Tiger.MiddleWare.Service
                     new SqlParameter("@loginNumber", (object)loginNumber ?? string.Empty),
                     new SqlParameter("@password", (object)password ?? string.Empty)
                 };
-                IDataReader reader = GlobalHelper._Global.DbHelper.ExecuteReader(sqlText, parameters);
-                while (reader.Read())
+                using (IDataReader reader = GlobalHelper._Global.DbHelper.ExecuteReader(sqlText, parameters))
                 {
-                    resultValue = JsonConvert.SerializeObject(new { State = true, Message = "", Data = new { ShopNo = reader["店号"].ToString().Trim(), ShopName = reader["店名"].ToString().Trim() } });
+                    while (reader.Read())
+                    {
+                        resultValue = JsonConvert.SerializeObject(new { State = true, Message = "", Data = new { ShopNo = reader["店号"].ToString().Trim(), ShopName = reader["店名"].ToString().Trim() } });
+                    }
                 }
                 if (string.IsNullOrEmpty(resultValue))
                 {
