@@ -280,6 +280,14 @@ namespace Tiger.MiddleWare.Service
             LogUtil.DebugDebugInfo(System.Environment.StackTrace, "monitoer");
             try
             {
+                if (UserCache.GetUserCache(identity) == null)//运维账号不存在
+                {
+                    MonitoerInfo.MonitoerResult denied = new MonitoerInfo.MonitoerResult();
+                    denied.success = false;
+                    denied.code = -1;
+                    denied.msg = "用户信息错误，请联系客服";
+                    return denied.ToJson();
+                }
                 oper_id = string.IsNullOrEmpty(oper_id) ? "" : oper_id;
                 DateRange calcTimePeriod = CalcDateRnage(date_period);
                 //连接目标数据库获取结果集并返回
