@@ -28,6 +28,7 @@ namespace Tests.Server
                 // OMC 报表只答复 OMC 网页服务器已验证的会话
                 string report = new WebClient().DownloadString(app + "/get_omc_guest_total?type=1&date_period=01&branch_no=&branch_list=&identity=nobody");
                 Assert.Contains("用户信息错误", report);
+                Assert.Contains("用户信息错误", new WebClient().DownloadString(app + "/get_omc_sale_amt_total?type=1&date_period=01&branch_no=&branch_list=&identity=nobody&oper_id="));
             }
             finally
             {
