@@ -85,7 +85,7 @@ namespace Tests.Server
         [Fact]
         public void NonTigerMonitorDataIsServedAndRunsItsProcedure()
         {
-            // 非讯宝数据接口（运营数据汇总，原只在未编入的 TigerAppService.10 中）：存储过程经 SqlClient 执行，这里没有数据库，答复其失败
+            // 非讯宝数据接口（运营数据汇总，原只在未编入的 TigerAppService.Monitor 中）：存储过程经 SqlClient 执行，这里没有数据库，答复其失败
             Uri app;
             ServiceHost host = OpenAppHost(out app);
             try

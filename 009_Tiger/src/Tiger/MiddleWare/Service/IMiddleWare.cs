@@ -6,7 +6,7 @@ namespace Tiger.MiddleWare.Interface
 {
     /// <summary>
     /// POS 客户端的 SOAP 服务契约：MiddleWareBase 各部分的公开操作（控制台的客户端副本 ServiceReference1.IMiddleWare 中的在前），
-    /// 加上控制器调用的数据库检查与升级。授权检查后代为办理的无检查方法（MiddleWareBase.8 的优易付电子钱包、OK 支付、吧啦宝、
+    /// 加上控制器调用的数据库检查与升级。授权检查后代为办理的无检查方法（MiddleWareBase.PartnerServices 的优易付电子钱包、OK 支付、吧啦宝、
     /// 纳华各方法）与以 object 收上传请求的 Upload* 重载（见 README）不在契约上。重载以 Name 区分。名称与命名空间取默认值，动作仍为 http://tempuri.org/IMiddleWare/&lt;操作&gt;。
     /// </summary>
     [ServiceContract]

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Tiger.MiddleWare.UI.Action.Alipay
 {
     /// <summary>
-    /// 门店查询页的控件声明（UQueryShop.2 的 InitializeComponent 创建它们）
+    /// 门店查询页的控件声明（UQueryShop.Page 的 InitializeComponent 创建它们）
     /// </summary>
     public partial class UQueryShop
     {

@@ -4,7 +4,7 @@ using Tiger.MiddleWare.Models;
 namespace Tiger.MiddleWare.Service
 {
     /// <summary>
-    /// MiddleWareBase.7 调用、而源码中没有的帮助方法：文本内容与身份证图片的来源不在源码中，
+    /// MiddleWareBase.YunPayAndPartners 调用、而源码中没有的帮助方法：文本内容与身份证图片的来源不在源码中，
     /// 它们按调用方处理失败的方式答复失败。
     /// </summary>
     public abstract partial class MiddleWareBase : IMiddleWare

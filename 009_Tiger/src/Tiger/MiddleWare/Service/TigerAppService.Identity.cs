@@ -3,7 +3,7 @@ namespace Tiger.MiddleWare.Service
     public partial class TigerAppService
     {
         /// <summary>
-        /// OMC 报表的运维身份检查：OMC 网页服务器已验证的会话（同 TigerAppService.8 的 UserCache 检查）
+        /// OMC 报表的运维身份检查：OMC 网页服务器已验证的会话（同 TigerAppService.OmcReports 的 UserCache 检查）
         /// </summary>
         public static bool CheckIdentify(string identity)
         {

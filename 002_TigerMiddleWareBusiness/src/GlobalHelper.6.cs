@@ -1,6 +1,0 @@
-namespace Tiger.MiddleWare.Business
-{
-    public partial class GlobalHelper
-    {
-    }
-}

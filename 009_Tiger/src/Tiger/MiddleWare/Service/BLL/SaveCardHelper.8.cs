@@ -1,6 +1,0 @@
-namespace Tiger.MiddleWare.Service.BLL
-{
-    public partial class SaveCardHelper
-    {
-    }
-}
