@@ -154,7 +154,7 @@ namespace Tiger.MiddleWare.Business
             sbSql.Append(GetStringResource(2582));
             sbSql.Append(GetStringResource(2662));
             sbSql.Append(string.Concat(GetStringResource(2762), databaseName, GetStringResource(2824)));
-            DataSet ds = (DataSet)new MSSQLHandler().ExecuteDataSet(sbSql.ToString(), new IDbDataParameter[] { });
+            DataSet ds = new MSSQLHandler().ExecuteDataSet(sbSql.ToString(), new IDbDataParameter[] { });
             if (ds.Tables[0].Rows.Count > 0 && int.Parse(ds.Tables[0].Rows[0][0].ToString()) != 0)
             {
                 AppendMessage(msg, string.Concat(GetStringResource(2830), databaseName, GetStringResource(2918)));
@@ -276,7 +276,7 @@ namespace Tiger.MiddleWare.Business
             try
             {
                 script = (string)GetStringResource(4864);
-                ds = (DataSet)GetDBHelper().ExecuteDataSet(script, new IDbDataParameter[] { GetDBHelper().CreateParameter((string)GetStringResource(3398), systemID) });
+                ds = GetDBHelper().ExecuteDataSet(script, new IDbDataParameter[] { GetDBHelper().CreateParameter((string)GetStringResource(3398), systemID) });
                 if (ds.Tables[0].Rows.Count == 0)
                 {
                     returnValue = defaultValue;

@@ -79,7 +79,7 @@ namespace Tiger.MiddleWare.Business
             _Message = new Message();
             // Only products flagged as supported are kept; ReLoadServiceArgs matches the registry
             // product code against this array, so it must be filled before that call.
-            _supportSystems = ((IEnumerable<Tiger.Utility.Product.ProductInfo>)LoadAllProducts()).Where(product => product.IsSupprotSystem).ToArray();
+            _supportSystems = LoadAllProducts().Where(product => product.IsSupprotSystem).ToArray();
             // The dependent service's name is a hidden string: a null name is not added (a
             // Dictionary cannot hold a null key), so no dependency is waited for.
             _serviceDepends = new Dictionary<string,string>();
@@ -106,7 +106,7 @@ namespace Tiger.MiddleWare.Business
                     return;
 
                 //向MiddleWareArgs写入当前数据库环境的连接参数
-                state = SetSqlConnection((string)GetArgsDatabaseServer(_MiddleWareArgs), (string)GetProductDatabaseName(GetArgsProduct(_MiddleWareArgs)), (string)GetArgsDatabaseUid(_MiddleWareArgs), (string)GetArgsDatabasePassword(_MiddleWareArgs), 40, ref message, isLockDatabase);
+                state = SetSqlConnection(GetArgsDatabaseServer(_MiddleWareArgs), GetProductDatabaseName(GetArgsProduct(_MiddleWareArgs)), GetArgsDatabaseUid(_MiddleWareArgs), GetArgsDatabasePassword(_MiddleWareArgs), 40, ref message, isLockDatabase);
                 if (!state)
                     return;
 

@@ -182,7 +182,7 @@ namespace Tiger.MiddleWare.Business
                 {
                     retMsg = new W82NewRetMsg();
                     retMsg.State = true;
-                    retMsg.RetValue = (string)(resultInfo.Result);
+                    retMsg.RetValue = resultInfo.Result;
                     retMsg.Message = resultInfo.Message;
                     return retMsg;
                 }
@@ -215,7 +215,7 @@ namespace Tiger.MiddleWare.Business
                 {
                     retMsg = new W82NewRetMsg();
                     retMsg.State = true;
-                    retMsg.RetValue = (string)(resultInfo.Result);
+                    retMsg.RetValue = resultInfo.Result;
                     retMsg.Message = resultInfo.Message;
                     return retMsg;
                 }
@@ -283,7 +283,7 @@ namespace Tiger.MiddleWare.Business
                 {
                     retMsg = new W82NewRetMsg();
                     retMsg.State = true;
-                    retMsg.RetValue = (string)(resultInfo.Result);
+                    retMsg.RetValue = resultInfo.Result;
                     retMsg.Message = resultInfo.Message;
                     return retMsg;
                 }

@@ -60,7 +60,7 @@ namespace Tiger.Global
                     QRCode qrCode = new QRCode(qr);
                     // The BMP bytes and the returned bmp come from the same bitmap. The caller
                     // owns bmp and must dispose it.
-                    bMap = (Bitmap)qrCode.GetGraphic(5,Color.Black,Color.White,null,15,6,false);
+                    bMap = qrCode.GetGraphic(5, Color.Black, Color.White, null, 15, 6, false);
                     ms = new MemoryStream();
                     bMap.Save(ms, ImageFormat.Bmp);
                     byt = ms.ToArray();
@@ -138,7 +138,7 @@ namespace Tiger.Global
                 QRCodeGenerator qrGenerator = new QRCodeGenerator();//生成二维码对象
                 QRCodeData qr = qrGenerator.CreateQrCode(val, QRCodeGenerator.ECCLevel.L);
                 QRCode qrCode = new QRCode(qr);
-                return (Bitmap)qrCode.GetGraphic(5, Color.Black, Color.White, null, 15, 6, false);
+                return qrCode.GetGraphic(5, Color.Black, Color.White, null, 15, 6, false);
                 
             }
             catch (Exception ex)

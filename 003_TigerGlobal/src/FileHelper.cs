@@ -119,7 +119,7 @@ namespace Tiger.Global
                 System.Drawing.Imaging.EncoderParameters encoderParams = new System.Drawing.Imaging.EncoderParameters();
                 long[] quality = new long[]
                 {
-                (long)flag
+                flag
                 };
                 System.Drawing.Imaging.EncoderParameter encoderParam = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, quality);
                 encoderParams.Param[0] = encoderParam;

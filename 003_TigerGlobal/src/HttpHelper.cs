@@ -99,7 +99,7 @@ namespace Tiger.Global
                 {
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 }
-                ServicePointManager.ServerCertificateValidationCallback = (RemoteCertificateValidationCallback)CheckValidationResult;
+                ServicePointManager.ServerCertificateValidationCallback = CheckValidationResult;
 
                 // A fresh container per call means no cookies carry over between calls. Cookies
                 // set during redirects are still kept within this one call.
@@ -266,7 +266,7 @@ namespace Tiger.Global
                 {
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 }
-                ServicePointManager.ServerCertificateValidationCallback = (RemoteCertificateValidationCallback)CheckValidationResult;
+                ServicePointManager.ServerCertificateValidationCallback = CheckValidationResult;
 
                 CookieContainer cookie = new CookieContainer();
                 request = WebRequest.Create(formUrl) as HttpWebRequest;
@@ -329,7 +329,7 @@ namespace Tiger.Global
                 {
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 }
-                ServicePointManager.ServerCertificateValidationCallback = (RemoteCertificateValidationCallback)CheckValidationResult;
+                ServicePointManager.ServerCertificateValidationCallback = CheckValidationResult;
 
                 CookieContainer cookie = new CookieContainer();
                 request = WebRequest.Create(formUrl) as HttpWebRequest;

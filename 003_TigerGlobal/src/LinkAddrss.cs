@@ -71,7 +71,7 @@ namespace Tiger.Global
 
         private static string GetMessage(int id)
         {
-            return (string)zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
+            return zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Tiger.DataAccessEx
 
         public override DataTable ExecuteDataTable(string sqlText)
         {
-            return ExecuteDataTable(sqlText, (IDbDataParameter[])null);
+            return ExecuteDataTable(sqlText, null);
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace Tiger.DataAccessEx
 
         public override int ExecuteNonQuery(string sqlText)
         {
-            return ExecuteNonQuery(sqlText, (IDbDataParameter[])null);
+            return ExecuteNonQuery(sqlText, null);
         }
 
         public override int ExecuteNonQuery(string sqlText, params IDbDataParameter[] sqlParams)
@@ -267,7 +267,7 @@ namespace Tiger.DataAccessEx
         /// <returns></returns>
         public override DbDataReader ExecuteReader(string sqlText)
         {
-            return ExecuteReader(sqlText, (IDbDataParameter[])null);
+            return ExecuteReader(sqlText, null);
         }
 
         /// <summary>
@@ -329,7 +329,7 @@ namespace Tiger.DataAccessEx
         /// <returns></returns>
         public override object ExecuteScalar(string sqlText)
         {
-            return ExecuteScalar(sqlText, (IDbDataParameter[])null);
+            return ExecuteScalar(sqlText, null);
         }
 
         /// <summary>

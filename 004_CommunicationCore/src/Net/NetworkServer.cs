@@ -210,7 +210,7 @@ namespace Communication.Core.Net
             try
             {
                 Socket Listener = (Socket)ar.AsyncState;
-                Socket client = (Socket)Listener.EndAccept(ar);
+                Socket client = Listener.EndAccept(ar);
 
                 string Addr = ((IPEndPoint)client.RemoteEndPoint).Address.ToString();
                 // Indexer rather than Add, so a second connection from the same address replaces
@@ -230,7 +230,7 @@ namespace Communication.Core.Net
                     }
 
                     if (this.connectionRequested != null)
-                        this.connectionRequested((object)this, new NetworkSockConnectionRequestEventArgs(client));
+                        this.connectionRequested(this, new NetworkSockConnectionRequestEventArgs(client));
                 }
 
                 // Re-arming only while Listening keeps exactly one pending accept; otherwise the

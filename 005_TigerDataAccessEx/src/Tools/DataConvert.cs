@@ -214,7 +214,7 @@ namespace Tiger.DataAccessEx.Tools
             if (importedCol.Count == 0) return;
             foreach (var item in importedCol)
             {
-                ((DataTable)dt).Columns[item.Value].ColumnName = item.Key;
+                dt.Columns[item.Value].ColumnName = item.Key;
             }
         }
         /// <summary>
@@ -252,20 +252,20 @@ namespace Tiger.DataAccessEx.Tools
                     col.DataType = ((DbDataReader)reader).GetFieldType(i);
                     // Duplicate column names from a join are dropped; only the first column of
                     // that name is kept.
-                    if (!((DataTable)tb).Columns.Contains(col.ColumnName)) ((DataTable)tb).Columns.Add(col);
+                    if (!tb.Columns.Contains(col.ColumnName)) tb.Columns.Add(col);
                 }
                 while (((DbDataReader)reader).Read())
                 {
-                    DataRow row = ((DataTable)tb).NewRow();
+                    DataRow row = tb.NewRow();
                     // Values are fetched by name, so for a dropped duplicate the reader returns
                     // the first column with that name.
-                    for (int i = 0; i <= ((DataTable)tb).Columns.Count - 1; i++) row[i] = ((DbDataReader)reader)[((DataTable)tb).Columns[i].ColumnName];
-                    ((DataTable)tb).Rows.Add(row);
+                    for (int i = 0; i <= tb.Columns.Count - 1; i++) row[i] = ((DbDataReader)reader)[tb.Columns[i].ColumnName];
+                    tb.Rows.Add(row);
                 }
 
                 // An empty table name falls back to the configured default.
-                if ((string)TableName == "") ((DataTable)tb).TableName = AppConfig.DEFAULTTABLENAME; else ((DataTable)tb).TableName = (string)TableName;
-                ((DataTable)tb).AcceptChanges();
+                if ((string)TableName == "") tb.TableName = AppConfig.DEFAULTTABLENAME; else tb.TableName = (string)TableName;
+                tb.AcceptChanges();
             }
             catch
             {

@@ -181,7 +181,7 @@ namespace Tiger.DataAccessEx.Tools
             {
                 // Only attributes declared directly on each property are read; the first primary
                 // column found wins, and null means none is marked.
-                object[] attrs = (object[])pArray[i].GetCustomAttributes(false);
+                object[] attrs = pArray[i].GetCustomAttributes(false);
                 for (int j = 0; j < attrs.Length; j++)
                 {
                     object attr = attrs[j];
@@ -213,7 +213,7 @@ namespace Tiger.DataAccessEx.Tools
             string ColumnName, tempcol;
             for (i = 0, attrs = null, j = 0, attr = null, ColumnName = null, tempcol = null; i < ppArray.Length; i++)
             {
-                attrs = (object[])ppArray[i].GetCustomAttributes(false);
+                attrs = ppArray[i].GetCustomAttributes(false);
                 for (j = 0; j < attrs.Length; j++)
                 {
                     attr = attrs[j];
@@ -250,7 +250,7 @@ namespace Tiger.DataAccessEx.Tools
         /// </summary>
         public static string GetTableName(Type type)
         {
-            object[] attrs = (object[])type.GetCustomAttributes(false);
+            object[] attrs = type.GetCustomAttributes(false);
             int i;
             object attr;
             for (i = 0, attr = null; i < attrs.Length; i++)
@@ -269,7 +269,7 @@ namespace Tiger.DataAccessEx.Tools
         public static string GetUpdateTableName(Type type)
         {
             string TableName = null;
-            object[] attrs = (object[])type.GetCustomAttributes(false);
+            object[] attrs = type.GetCustomAttributes(false);
             int i;
             object attr;
             for (i = 0, attr = null; i < attrs.Length; i++)

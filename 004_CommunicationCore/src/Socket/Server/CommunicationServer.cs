@@ -307,7 +307,7 @@ namespace Communication.Core.Socket.Server
                     // message every _KEEPALIVE_BEATTIM milliseconds while the socket reports
                     // Connected.
                     System.Timers.Timer killTime = new System.Timers.Timer();
-                    killTime.Interval = (double)this._KEEPALIVE_BEATTIM;
+                    killTime.Interval = _KEEPALIVE_BEATTIM;
                     killTime.Enabled = true;
                     killTime.Elapsed += delegate (object o, ElapsedEventArgs a)
                     {

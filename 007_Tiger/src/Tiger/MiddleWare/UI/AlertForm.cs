@@ -168,7 +168,7 @@ namespace Tiger.MiddleWare.UI
                                     // Opacity rises linearly with the step. For example, with 4
                                     // steps it goes 0, 0.25, 0.5, 0.75, 1. With zero steps it
                                     // jumps straight to fully visible.
-                                    changeOpcation = sleepOpenNumber > 0 ? (float)i / (float)sleepOpenNumber : 1d;
+                                    changeOpcation = sleepOpenNumber > 0 ? i / (float)sleepOpenNumber : 1d;
                                     if (changeOpcation >= 1)
                                     {
                                         changeOpcation = 1;
@@ -251,7 +251,7 @@ namespace Tiger.MiddleWare.UI
                                         // Mirror of the fade-in. i counts down, so opacity falls
                                         // from 1 to 0, and the form is disposed on the step that
                                         // reaches 0.
-                                        changeOpcation = sleepCloseNumber > 0 ? (float)i / (float)sleepCloseNumber : 0d;
+                                        changeOpcation = sleepCloseNumber > 0 ? i / (float)sleepCloseNumber : 0d;
                                         if (changeOpcation <= 0)
                                         {
                                             changeOpcation = 0;

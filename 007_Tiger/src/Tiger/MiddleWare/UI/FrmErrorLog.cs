@@ -20,7 +20,7 @@ namespace Tiger.MiddleWare.UI
         {
             try
             {
-                DataSet ds = (DataSet)GlobalHelper._Global.GetDBHelper().ExecuteDataSet("SELECT * FROM SystemError WHERE DELFLAG='0'", new IDbDataParameter[0]);
+                DataSet ds = GlobalHelper._Global.GetDBHelper().ExecuteDataSet("SELECT * FROM SystemError WHERE DELFLAG='0'", new IDbDataParameter[0]);
                 dg_errors.DataSource = ds.Tables[0];
             }
             catch (Exception ex)

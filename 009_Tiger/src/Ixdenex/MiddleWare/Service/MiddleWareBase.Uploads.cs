@@ -394,7 +394,7 @@ return CreateCertImageHelper.CreateCertImage(parameters, content);
                 return result;
             }
 
-            msg = (string)GlobalHelper._Global.GetParameterValue("pagesetup", "jxcmoney");
+            msg = GlobalHelper._Global.GetParameterValue("pagesetup", "jxcmoney");
             if (msg == "jxcmoney")
             {
                 return TigerPayHelper.DefaultChannelPay(sheetNo, subject, amount, userBarcode, cashierNo, branchNo, terminalID, itemString);
@@ -414,7 +414,7 @@ return CreateCertImageHelper.CreateCertImage(parameters, content);
 
             result = new W82OrderResult();
             result.State = -1;
-            result.Desc = (string)("请求乐刷支付出错1");
+            result.Desc = "请求乐刷支付出错1";
             return result;
         }
         /// <summary>

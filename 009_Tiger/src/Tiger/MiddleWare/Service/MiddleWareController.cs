@@ -384,12 +384,12 @@ namespace Tiger.MiddleWare.Service
                 // The console's arguments are built as "debugLogPath=...;errorLogPath=...". When
                 // both options are empty, the console is not started at all.
                 string scanCodeBuyArgs = "";
-                string debugLogPath = (string)GlobalHelper._Global.GetSysOptionValue("sub_log_path_debug", "");
+                string debugLogPath = GlobalHelper._Global.GetSysOptionValue("sub_log_path_debug", "");
                 if (!string.IsNullOrEmpty(debugLogPath))
                 {
                     scanCodeBuyArgs = "debugLogPath=" + debugLogPath + ";";
                 }
-                string errorLogPath = (string)GlobalHelper._Global.GetSysOptionValue("sub_log_path_error", "");
+                string errorLogPath = GlobalHelper._Global.GetSysOptionValue("sub_log_path_error", "");
                 if (!string.IsNullOrEmpty(errorLogPath))
                 {
                     scanCodeBuyArgs = scanCodeBuyArgs + ("errorLogPath=" + errorLogPath);
@@ -402,12 +402,12 @@ namespace Tiger.MiddleWare.Service
                 // Host and port are each followed by ';'. For example, host h and port 80 give
                 // "h;80;". If both are empty, no mobile console is started.
                 string mobileArgs = "";
-                string mobileOption = (string)GlobalHelper._Global.GetSysOptionValue("mobileHost", "");
+                string mobileOption = GlobalHelper._Global.GetSysOptionValue("mobileHost", "");
                 if (!string.IsNullOrEmpty(mobileOption))
                 {
                     mobileArgs = mobileArgs + mobileOption + ";";
                 }
-                mobileOption = (string)GlobalHelper._Global.GetSysOptionValue("mobilePort", "");
+                mobileOption = GlobalHelper._Global.GetSysOptionValue("mobilePort", "");
                 if (!string.IsNullOrEmpty(mobileOption))
                 {
                     mobileArgs = mobileArgs + mobileOption + ";";
@@ -433,7 +433,7 @@ namespace Tiger.MiddleWare.Service
                 new Thread(() => this.CheckResetHost())
                     .Start();
                 GlobalConsoleHandler.StartGlobalConsole(ProductUtility.GetProductSerialNo(GlobalHelper._Global.GetDBHelper(), GlobalHelper._Global._MiddleWareArgs.Product.ProductType));
-                if (!string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("upgradeMonitor", "")))
+                if (!string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("upgradeMonitor", "")))
                 {
                     GlobalConsoleHandler.UpgradeMonitoer();
                 }
@@ -542,7 +542,7 @@ namespace Tiger.MiddleWare.Service
                     this.isRunReset = true;
                     while (true)
                     {
-                        string resetTime = (string)GlobalHelper._Global.GetMiddleSysOptionValue("ResetHostTime", "");
+                        string resetTime = GlobalHelper._Global.GetMiddleSysOptionValue("ResetHostTime", "");
                         if (!string.IsNullOrEmpty(resetTime))
                         {
                             // The stored reset time is parsed relative to now. A time already in
@@ -606,9 +606,9 @@ namespace Tiger.MiddleWare.Service
         {
             try
             {
-                string partA = (string)GlobalHelper._Global.GetSysOptionValue("mergeOptionA", "");
-                string partB = (string)GlobalHelper._Global.GetSysOptionValue("mergeOptionB", "");
-                string partC = (string)GlobalHelper._Global.GetSysOptionValue("mergeOptionC", "");
+                string partA = GlobalHelper._Global.GetSysOptionValue("mergeOptionA", "");
+                string partB = GlobalHelper._Global.GetSysOptionValue("mergeOptionB", "");
+                string partC = GlobalHelper._Global.GetSysOptionValue("mergeOptionC", "");
                 // The three parts are merged if any one of them is set. They are stored in the
                 // order B;A;C, and empty parts still leave their separators. For example, only
                 // A="x" gives ";x;".
@@ -621,8 +621,8 @@ namespace Tiger.MiddleWare.Service
                 }
 
                 object legacyMode = GlobalHelper._Global.GetSysOptionValue("legacyMode", "0");
-                string legacyValue = (string)GlobalHelper._Global.GetSysOptionValue("legacyValue", "");
-                string legacyPrefix = (string)GlobalHelper._Global.GetSysOptionValue("legacyPrefix", "");
+                string legacyValue = GlobalHelper._Global.GetSysOptionValue("legacyValue", "");
+                string legacyPrefix = GlobalHelper._Global.GetSysOptionValue("legacyPrefix", "");
                 // The legacy value moves only when the mode is "1". legacyMode itself is never
                 // deleted here.
                 if ((string)legacyMode == "1" && !string.IsNullOrEmpty(legacyValue))
@@ -635,7 +635,7 @@ namespace Tiger.MiddleWare.Service
                 // Each migration removes its source options afterwards, so running this again at
                 // the next start does nothing. Errors are ignored, which can leave a migration
                 // half done.
-                string pendingValue = (string)GlobalHelper._Global.GetSysOptionValue("legacyPending", "");
+                string pendingValue = GlobalHelper._Global.GetSysOptionValue("legacyPending", "");
                 if (!string.IsNullOrEmpty(pendingValue))
                 {
                     GlobalHelper._Global.SetSysOptionValue("currentPending", pendingValue);

@@ -140,14 +140,14 @@ namespace Tiger.MiddleWare.Service {
                 string jsonStr = reader.ReadToEnd();
                 reader.Close();
                 NameValueCollection nvc = (NameValueCollection)jsonStr.FromJson();
-                string com_no = (string)nvc["com_no"];
+                string com_no = nvc["com_no"];
                 if (string.IsNullOrEmpty(com_no)) {
                     MonitoerResult monitoerResult = new MonitoerResult();
                     monitoerResult.setReturnValue(false);
                     monitoerResult.setErrorMsg("com_no不能为空");
                     return monitoerResult.toJson();
                 }
-                string com_desc = (string)nvc["com_desc"];
+                string com_desc = nvc["com_desc"];
                 if (string.IsNullOrEmpty(com_desc)) {
                     MonitoerResult monitoerResult = new MonitoerResult();
                     monitoerResult.setReturnValue(false);
@@ -155,7 +155,7 @@ namespace Tiger.MiddleWare.Service {
                     return monitoerResult.toJson();
                 }
 
-                string com_coordinate = (string)nvc["com_coordinate"];
+                string com_coordinate = nvc["com_coordinate"];
                 if (string.IsNullOrEmpty(com_coordinate)) {
                     MonitoerResult monitoerResult = new MonitoerResult();
                     monitoerResult.setReturnValue(false);
@@ -163,7 +163,7 @@ namespace Tiger.MiddleWare.Service {
                     return monitoerResult.toJson();
                 }
 
-                string com_sql = (string)nvc["com_sql"];
+                string com_sql = nvc["com_sql"];
                 if (string.IsNullOrEmpty(com_sql)) {
                     MonitoerResult monitoerResult = new MonitoerResult();
                     monitoerResult.setReturnValue(false);
@@ -171,7 +171,7 @@ namespace Tiger.MiddleWare.Service {
                     return monitoerResult.toJson();
                 }
 
-                string com_sql_param = (string)nvc["com_sql_param"];
+                string com_sql_param = nvc["com_sql_param"];
                 if (string.IsNullOrEmpty(com_sql_param)) {
                     MonitoerResult monitoerResult = new MonitoerResult();
                     monitoerResult.setReturnValue(false);

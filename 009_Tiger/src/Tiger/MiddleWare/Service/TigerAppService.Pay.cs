@@ -40,19 +40,19 @@ namespace Tiger.MiddleWare.Service
                 sr.Dispose();
 
                 var jsonStr = ReadJsonParameters(str);
-                var spType = (string)jsonStr["spType"];
-                var notifyUrl = (string)jsonStr["notifyUrl"];
-                var productId = (string)jsonStr["productID"];
-                var merchantId = (string)jsonStr["storeID"];
-                var terminalId = (string)jsonStr["PosID"];
-                var amount = (string)jsonStr["amount"];
-                var tradeNo = (string)jsonStr["tradeNo"];
+                var spType = jsonStr["spType"];
+                var notifyUrl = jsonStr["notifyUrl"];
+                var productId = jsonStr["productID"];
+                var merchantId = jsonStr["storeID"];
+                var terminalId = jsonStr["PosID"];
+                var amount = jsonStr["amount"];
+                var tradeNo = jsonStr["tradeNo"];
                 if (tradeNo.Length > 60 && !tradeNo.Contains("|"))
                 {
                     tradeNo = tradeNo.Substring(tradeNo.Length - 30, 30);
                 }
                 //自助机所需支付参数
-                var becardNo = (string)jsonStr["becardNo"];
+                var becardNo = jsonStr["becardNo"];
                 var gateWayID = productId;
                 var PosMerID = merchantId;
                 var checkSingle = false;
@@ -80,8 +80,8 @@ namespace Tiger.MiddleWare.Service
                 }
                 if (jsonStr.AllKeys.Contains("gateWayID"))
                 {
-                    gateWayID = (string)jsonStr["gateWayID"];
-                    PosMerID = (string)jsonStr["gateWayID"];
+                    gateWayID = jsonStr["gateWayID"];
+                    PosMerID = jsonStr["gateWayID"];
                 }
                 string extraCode = string.Empty;
                 decimal cash = Math.Round(Convert.ToDecimal(amount), 2);

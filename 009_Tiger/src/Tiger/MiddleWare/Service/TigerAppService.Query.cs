@@ -54,19 +54,19 @@ namespace Tiger.MiddleWare.Service
                 SelfPosType selfpostype = SelfPosType.All;
                 if (formVariables.AllKeys.Contains("applynum"))
                 {
-                    applynum = formVariables["applynum"] as string;
+                    applynum = formVariables["applynum"];
                 }
                 if (formVariables.AllKeys.Contains("paytype"))
                 {
-                    if (formVariables["paytype"] as string == "支付宝")
+                    if (formVariables["paytype"] == "支付宝")
                     {
                         selfpostype = SelfPosType.Alipay;
                     }
-                    else if (formVariables["paytype"] as string == "微信")
+                    else if (formVariables["paytype"] == "微信")
                     {
                         selfpostype = SelfPosType.Wechat;
                     }
-                    else if (formVariables["paytype"] as string == "云闪付")
+                    else if (formVariables["paytype"] == "云闪付")
                     {
                         selfpostype = SelfPosType.UnionQR;
                     }
@@ -81,16 +81,16 @@ namespace Tiger.MiddleWare.Service
                 }
                 #endregion
 
-                userid = formVariables["userid"] as string;
-                username = formVariables["username"] as string;
-                printname = formVariables["printname"] as string;
-                name = formVariables["name"] as string;
-                istest = formVariables["istest"] as string;
-                realname = formVariables["realname"] as string;
+                userid = formVariables["userid"];
+                username = formVariables["username"];
+                printname = formVariables["printname"];
+                name = formVariables["name"];
+                istest = formVariables["istest"];
+                realname = formVariables["realname"];
 
-                orderid = formVariables["orderid"] as string;
-                posid = formVariables["posid"] as string;
-                outtradeorder = formVariables["outtradeorder"] as string;
+                orderid = formVariables["orderid"];
+                posid = formVariables["posid"];
+                outtradeorder = formVariables["outtradeorder"];
 
                 if (SQLHelper.IsTest)
                 {
@@ -108,19 +108,19 @@ namespace Tiger.MiddleWare.Service
                     }
                 }
 
-                money = formVariables["money"] as string;
+                money = formVariables["money"];
                 if (formVariables.AllKeys.Contains("auth_code"))
-                    auth_code = formVariables["auth_code"] as string;
-                wxxz = formVariables["wxxz"] as string;
+                    auth_code = formVariables["auth_code"];
+                wxxz = formVariables["wxxz"];
                 orderno = "";
                 if (formVariables.AllKeys.Contains("orderno"))
-                    orderno = formVariables["orderno"] as string;
+                    orderno = formVariables["orderno"];
 
                 W82QueryResult myresultq = default(W82QueryResult);
                 if (formVariables.AllKeys.Contains("subreceid"))
                 {
                     //乐刷服务商转微信
-                    string subreceid = formVariables["subreceid"] as string;
+                    string subreceid = formVariables["subreceid"];
 
                     myresultq = Tiger.MiddleWare.Service.BLL.LeShua.SubmitOrderAndPayHelper.Query(subreceid, outtradeorder, Convert.ToDecimal(money), 1);
                 }

@@ -29,7 +29,7 @@ namespace Tiger.MiddleWare.Service
             try
             {
                 WebOperationContext.Current.OutgoingResponse.ContentType = "";
-                return new MemoryStream((byte[])(GlobalHelper._Global.GetServerPackageData(packageGuid)));
+                return new MemoryStream(GlobalHelper._Global.GetServerPackageData(packageGuid));
             }
             catch (Exception e)
             {

@@ -108,7 +108,7 @@ namespace Tiger.App.Service.Request
                 {
                     // With no itemobj in the request, records come from every file in this
                     // client's upload folder that matches filename.
-                    string GetPath = (string)Tiger.App.Service.Utility.Utility.getCurrentPath(serial_no, "Upload\\BaItem\\");
+                    string GetPath = Tiger.App.Service.Utility.Utility.getCurrentPath(serial_no, "Upload\\BaItem\\");
 
                     if (string.IsNullOrEmpty(filename))
                     {
@@ -227,7 +227,7 @@ namespace Tiger.App.Service.Request
             {
                 Globals.Result.TigerResult<string> res2 = new Globals.Result.TigerResult<string>(false, "ZILONGAPI缺少GenerateItemNoType 参数");
                 res2.ErrKey = "err_test";
-                return (string)JsonConvert.SerializeObject(res2);
+                return JsonConvert.SerializeObject(res2);
             }
 
             string itemNo = "";
@@ -244,7 +244,7 @@ namespace Tiger.App.Service.Request
 
             // string.Format is positional, so these arguments must stay in this order to line up
             // with {0}, {1} and so on. The order differs from update, which has no weight_flag.
-            return (string)string.Format(itemNo, EscapeSqlValues(obj.item_no, obj.item_name, obj.item_subno, obj.item_subname, obj.class_no, obj.brand_no, obj.sup_no, obj.item_size,
+            return string.Format(itemNo, EscapeSqlValues(obj.item_no, obj.item_name, obj.item_subno, obj.item_subname, obj.class_no, obj.brand_no, obj.sup_no, obj.item_size,
                  obj.unit_no, obj.base_price, obj.in_price, obj.sale_price, obj.vip_price, obj.product_area, oper_id, obj.weight_flag, obj.grade,
                   obj.init_qty, obj.sale_type, obj.counter_no, obj.shelf_day, obj.buy_cycle, obj.arrive_cycle, obj.buy_tax, obj.sale_tax, obj.bind_flag,
                    obj.item_son_no, obj.item_son_qty, obj.flag1, obj.flag2, obj.stock_flag, obj.sub_price_flag, obj.changepx_flag, obj.branch_buy,
@@ -257,7 +257,7 @@ namespace Tiger.App.Service.Request
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string update(ItemCreate obj)
         {
-            return (string)string.Format(" ", EscapeSqlValues(obj.item_no, obj.item_name, obj.item_subno, obj.item_subname, obj.class_no, obj.brand_no, obj.sup_no, obj.item_size,
+            return string.Format(" ", EscapeSqlValues(obj.item_no, obj.item_name, obj.item_subno, obj.item_subname, obj.class_no, obj.brand_no, obj.sup_no, obj.item_size,
                obj.unit_no, obj.base_price, obj.in_price, obj.sale_price, obj.vip_price, obj.product_area, oper_id, obj.grade, obj.init_qty, obj.sale_type,
                 obj.counter_no, obj.shelf_day, obj.buy_cycle, obj.arrive_cycle, obj.buy_tax, obj.sale_tax, obj.bind_flag, obj.item_son_no, obj.item_son_qty, obj.flag1,
                  obj.flag2, obj.stock_flag, obj.sub_price_flag, obj.changepx_flag, obj.branch_buy, obj.other1, obj.other2, obj.num1, obj.num2, obj.num3, obj.num4, obj.num5));
@@ -269,7 +269,7 @@ namespace Tiger.App.Service.Request
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string delete(ItemCreate obj)
         {
-            return (string)string.Format("", EscapeSqlValues(obj.item_no));
+            return string.Format("", EscapeSqlValues(obj.item_no));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

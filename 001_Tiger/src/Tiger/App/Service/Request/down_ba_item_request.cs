@@ -124,7 +124,7 @@ namespace Tiger.App.Service.Request
 
         internal static string GetString(int id)
         {
-            return (string)zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
+            return zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
         }
     }
 }

@@ -154,7 +154,7 @@ namespace Tiger.App.Service.Request
                     data.Add("pos_batch_sale_m", chy_order);
                     // The cast requires details to be an array of PosBatchSaleDetail; another
                     // collection type throws here.
-                    foreach (PosBatchSaleDetail dt in (PosBatchSaleDetail[])chy_order.details)
+                    foreach (PosBatchSaleDetail dt in chy_order.details)
                     {
                         // When a line has an actual price it overwrites sale_price in place, so
                         // the template's sale price column shows the price charged.
@@ -194,7 +194,7 @@ namespace Tiger.App.Service.Request
                 {
                     Dictionary<string, object> data = new Dictionary<string, object>();
                     data.Add("pos_batch_sale_m", bat_order);
-                    foreach (PosBatchSaleDetail dt in (PosBatchSaleDetail[])bat_order.details)
+                    foreach (PosBatchSaleDetail dt in bat_order.details)
                     {
                         if (dt.real_price.HasValue)
                             dt.sale_price = dt.real_price.Value;

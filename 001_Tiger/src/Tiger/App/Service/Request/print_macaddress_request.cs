@@ -16,7 +16,7 @@ namespace Tiger.App.Service.Request
             // when the table is empty.
             string sql = "select mac_address from FarmA_Device";
 
-            return JsonConvert.SerializeObject(DataService.ExecuteScalar(ConnectionSetting.OnlineSourceDB, sql, (SqlParameter[])null));
+            return JsonConvert.SerializeObject(DataService.ExecuteScalar(ConnectionSetting.OnlineSourceDB, sql, null));
         }
 
         /// <summary>

@@ -232,11 +232,11 @@ namespace Tiger.App.Service.Request
 
                 if (FreshSetting.PosPluFreshType.Equals(("price")))
                 {
-                    realAmount = ((decimal)stk * 1.0M) / (decimal)pieces;
+                    realAmount = (stk * 1.0M) / pieces;
                 }
                 else
                 {
-                    realQty = ((decimal)stk * 1.0M) / (decimal)(weightFlag ? pieces : 1);
+                    realQty = (stk * 1.0M) / (weightFlag ? pieces : 1);
                 }
             }
             else if (filter.Length == (18))
@@ -244,7 +244,7 @@ namespace Tiger.App.Service.Request
                 requiredRefreshPrice = false;
                 pieces = (int)Math.Pow(10, FreshSetting.PosPluFreshAMT);
                 decimalNum = pieces;
-                flag = (string)FreshSetting.PosPluFreshType18;
+                flag = FreshSetting.PosPluFreshType18;
 
                 if (flag != ("price"))
                 {
@@ -259,28 +259,28 @@ namespace Tiger.App.Service.Request
 
                 if (flag == ("amount_weight"))
                 {
-                    realAmount = ((decimal)firstPart * 1.0M) / (decimal)pieces;
-                    realQty = ((decimal)secondPart * 1.0M) / (decimal)(weightFlag ? 1000 : 1);
+                    realAmount = (firstPart * 1.0M) / pieces;
+                    realQty = (secondPart * 1.0M) / (weightFlag ? 1000 : 1);
                 }
                 else if (flag == ("price_weight"))
                 {
-                    realQty = ((decimal)secondPart * 1.0M) / (decimal)(weightFlag ? 1000 : 1);
-                    realAmount = ((decimal)firstPart * 1.0M) / (decimal)pieces * realQty;
+                    realQty = (secondPart * 1.0M) / (weightFlag ? 1000 : 1);
+                    realAmount = (firstPart * 1.0M) / pieces * realQty;
                 }
                 else if (flag == ("weight_amount"))
                 {
-                    realQty = ((decimal)firstPart * 1.0M) / (decimal)(weightFlag ? 1000 : 1);
-                    realAmount = ((decimal)secondPart * 1.0M) / (decimal)decimalNum;
+                    realQty = (firstPart * 1.0M) / (weightFlag ? 1000 : 1);
+                    realAmount = (secondPart * 1.0M) / decimalNum;
                 }
                 else if (flag == ("weight_price"))
                 {
-                    realQty = ((decimal)firstPart * 1.0M) / (decimal)(weightFlag ? 1000 : 1);
-                    realAmount = ((decimal)secondPart * 1.0M) / (decimal)decimalNum * realQty;
+                    realQty = (firstPart * 1.0M) / (weightFlag ? 1000 : 1);
+                    realAmount = (secondPart * 1.0M) / decimalNum * realQty;
                 }
                 else if (flag == ("price"))
                 {
-                    realAmount = ((decimal)firstPart * 1.0M) / (decimal)pieces;
-                    realQty = ((decimal)secondPart * 1.0M) / (decimal)(weightFlag ? 1000 : 1);
+                    realAmount = (firstPart * 1.0M) / pieces;
+                    realQty = (secondPart * 1.0M) / (weightFlag ? 1000 : 1);
                 }
 
                 realPrice = realAmount / realQty;

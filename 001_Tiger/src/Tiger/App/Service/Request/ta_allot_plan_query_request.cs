@@ -125,7 +125,7 @@ namespace Tiger.App.Service.Request
                                 detail.picks = pIn_Picks.Where(d => d.item_no == detail.item_no).ToArray();
                                 if (detail.picks != null && detail.picks.Count() > 0)
                                 {
-                                    detail.speed_prog = detail.picks.Sum(d => d.speed_prog) / (decimal)detail.picks.Count();
+                                    detail.speed_prog = detail.picks.Sum(d => d.speed_prog) / detail.picks.Count();
                                 }
                             }
                             System.Data.DataRow _d = dataBranch.Rows.Find(detail.item_no);

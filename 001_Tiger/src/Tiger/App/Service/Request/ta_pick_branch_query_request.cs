@@ -35,7 +35,7 @@ namespace Tiger.App.Service.Request
                 request.serial_no = this.serial_no;
                 request.SetDbHelper();
                 request.routes = routes;
-                var result = request.Realize() as TigerResult<List<BaBranch>>;
+                var result = request.Realize();
                 if (result.Result)
                 {
                     branch_no_list = "";

@@ -215,7 +215,7 @@ namespace Tiger.App.Service.Tool
                     }
                     if (_ele.ele_type == 5)
                     {
-                        Image img = (Image)Globals.TigerConver.Base64StringToImage(_ele.text);
+                        Image img = Globals.TigerConver.Base64StringToImage(_ele.text);
                         g.DrawImage(img, AnalysisPoint(_ele.position));
                     }
                     if (_ele.ele_type == 6)

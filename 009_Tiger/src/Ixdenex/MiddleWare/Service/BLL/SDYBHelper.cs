@@ -86,7 +86,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 {
                     // resp_code arrives as a generic object. Serialising it and parsing it back
                     // gives a string-keyed map that can be read by key.
-                    var resp_code = JsonTools.JavaJsonToObject<Dictionary<string, string>>(JsonTools.JavaObjectToJson((hashtable as Dictionary<string, object>)["resp_code"]));
+                    var resp_code = JsonTools.JavaJsonToObject<Dictionary<string, string>>(JsonTools.JavaObjectToJson(hashtable["resp_code"]));
                     if (resp_code != null && resp_code.ContainsKey("status_value"))
                     {
                         // Only status_value is returned. Any other fields inside resp_code are
@@ -137,7 +137,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 var hashtable = JsonTools.JavaJsonToObject<Dictionary<string, object>>(json);
                 if (hashtable != null && hashtable.ContainsKey("resp_code"))
                 {
-                    var resp_code = JsonTools.JavaJsonToObject<Dictionary<string, string>>(JsonTools.JavaObjectToJson((hashtable as Dictionary<string, object>)["resp_code"]));
+                    var resp_code = JsonTools.JavaJsonToObject<Dictionary<string, string>>(JsonTools.JavaObjectToJson(hashtable["resp_code"]));
                     if (resp_code != null && resp_code.ContainsKey("sign_no"))
                     {
                         // The caller needs to keep this sign_no, because SignOut takes it back as
@@ -186,7 +186,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 var hashtable = JsonTools.JavaJsonToObject<Dictionary<string, object>>(json);
                 if (hashtable != null && hashtable.ContainsKey("resp_code"))
                 {
-                    var resp_code = JsonTools.JavaJsonToObject<Dictionary<string, string>>(JsonTools.JavaObjectToJson((hashtable as Dictionary<string, object>)["resp_code"]));
+                    var resp_code = JsonTools.JavaJsonToObject<Dictionary<string, string>>(JsonTools.JavaObjectToJson(hashtable["resp_code"]));
                     // The sign-out reply is read under seqno, not sign_no. A reply without seqno
                     // raises an exception.
                     if (resp_code != null && resp_code.ContainsKey("seqno"))

@@ -58,7 +58,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 if (isCompress)
                     data = (byte[])EncodingHelper.To_Zip(Encoding.GetEncoding("UTF-8").GetBytes(listSpec.ToJsonString()), CompressionMode.Compress);
                 else
-                    data = (byte[])Encoding.GetEncoding("UTF-8").GetBytes(listSpec.ToJsonString());
+                    data = Encoding.GetEncoding("UTF-8").GetBytes(listSpec.ToJsonString());
                 json.State = true;
             }
             catch (Exception)
@@ -99,7 +99,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 if (isCompress)
                     data = (byte[])EncodingHelper.To_Zip(Encoding.GetEncoding("UTF-8").GetBytes(listStockInfo.ToJsonString()), CompressionMode.Compress);
                 else
-                    data = (byte[])Encoding.GetEncoding("UTF-8").GetBytes(listStockInfo.ToJsonString());
+                    data = Encoding.GetEncoding("UTF-8").GetBytes(listStockInfo.ToJsonString());
                 json.State = true;
             }
             catch (Exception)
@@ -247,7 +247,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 if (isCompress)
                     data = (byte[])EncodingHelper.To_Zip(Encoding.GetEncoding("UTF-8").GetBytes(list.ToJsonString()), CompressionMode.Compress);
                 else
-                    data = (byte[])Encoding.GetEncoding("UTF-8").GetBytes(list.ToJsonString());
+                    data = Encoding.GetEncoding("UTF-8").GetBytes(list.ToJsonString());
                 json.State = true;
             }
             catch (Exception ex)

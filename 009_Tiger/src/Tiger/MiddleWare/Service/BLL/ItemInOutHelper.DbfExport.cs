@@ -111,9 +111,9 @@ namespace Tiger.MiddleWare.Service.BLL
 
                     // With no rows, an empty list is still serialized and State is true.
                     if (isCompress)
-                        data = (byte[])(ByteArraySearilize(items).Compress(System.IO.Compression.CompressionMode.Compress));
+                        data = ByteArraySearilize(items).Compress(System.IO.Compression.CompressionMode.Compress);
                     else
-                        data = (byte[])ByteArraySearilize(items);
+                        data = ByteArraySearilize(items);
                     ret.State = true;
                     return ret;
                 }

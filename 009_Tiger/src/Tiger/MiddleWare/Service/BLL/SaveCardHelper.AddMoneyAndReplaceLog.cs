@@ -107,10 +107,10 @@ namespace Tiger.MiddleWare.Service.BLL
             }
             catch (Exception e)
             {
-                GlobalHelper._Global.OperateFileIOHeler().WriteLineLog(Res.ErrLogPath, (string)(Res.SaveCardDay_GetSaveCardAddMoneyFlow + HOperateXmlHelper.TransformToString(e.ToString())));
+                GlobalHelper._Global.OperateFileIOHeler().WriteLineLog(Res.ErrLogPath, Res.SaveCardDay_GetSaveCardAddMoneyFlow + HOperateXmlHelper.TransformToString(e.ToString()));
 
                 _RetMsgModel.State = false;
-                _RetMsgModel.Message = (string)Res.Err_Message;
+                _RetMsgModel.Message = Res.Err_Message;
 
 
                 return (string)(linqDataBaseHelper._TransformString(_RetMsgModel));
@@ -208,10 +208,10 @@ namespace Tiger.MiddleWare.Service.BLL
             }
             catch (Exception e)
             {
-                GlobalHelper._Global.OperateFileIOHeler().WriteLineLog(Res.ErrLogPath, (string)(Res.SaveCardDay_GetVipAccountAddMoneyFlow + HOperateXmlHelper.TransformToString(e.ToString())));
+                GlobalHelper._Global.OperateFileIOHeler().WriteLineLog(Res.ErrLogPath, Res.SaveCardDay_GetVipAccountAddMoneyFlow + HOperateXmlHelper.TransformToString(e.ToString()));
 
                 _RetMsgModel.State = false;
-                _RetMsgModel.Message = (string)Res.Err_Message;
+                _RetMsgModel.Message = Res.Err_Message;
 
 
                 return (string)(linqDataBaseHelper._TransformString(_RetMsgModel));
@@ -240,7 +240,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 case ProductType.fc_product100:
                     return GetSaveCardReplaceLog(startDate, endDate);
                 default:
-                    return (string)(Res.Err_HardwareState);
+                    return Res.Err_HardwareState;
             }
         }
         private static string GetSaveCardReplaceLog(object startDate, object endDate)
@@ -262,7 +262,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 {
                     _WebConnection.Open();
 
-                    string _SQLString = (string)(Res.SaveCard_GetSaveCardReplaceLog);
+                    string _SQLString = Res.SaveCard_GetSaveCardReplaceLog;
 
                     _ReplaceCardLogList = new List<W82ReplaceCardLog>();
 
@@ -311,10 +311,10 @@ namespace Tiger.MiddleWare.Service.BLL
             }
             catch (Exception e)
             {
-                GlobalHelper._Global.OperateFileIOHeler().WriteLineLog(Res.ErrLogPath, (string)(Res.SaveCardDay_GetSaveCardReplaceLog + HOperateXmlHelper.TransformToString(e.ToString())));
+                GlobalHelper._Global.OperateFileIOHeler().WriteLineLog(Res.ErrLogPath, Res.SaveCardDay_GetSaveCardReplaceLog + HOperateXmlHelper.TransformToString(e.ToString()));
 
                 _RetMsgModel.State = false;
-                _RetMsgModel.Message = (string)Res.SaveCardDay_Err_Message;
+                _RetMsgModel.Message = Res.SaveCardDay_Err_Message;
 
                 _RetValue = (string)(linqDataBaseHelper._TransformString(_RetMsgModel));
             }

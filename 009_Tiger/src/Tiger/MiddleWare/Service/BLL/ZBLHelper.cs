@@ -36,7 +36,7 @@ namespace Tiger.MiddleWare.Service.BLL
        {
            try
            {
-                key = (string)HttpHelper.ZBLGetHttp("715348", Guid.NewGuid().ToString("28948"), GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                key = HttpHelper.ZBLGetHttp("715348", Guid.NewGuid().ToString("28948"), GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                // Logs only a mask, or an empty string when no key was returned, so the key itself
                // never reaches the log.
                GlobalHelper._Global.WriterPayLogToDataBase("715442", string.IsNullOrEmpty(key) ? "" : "******");
@@ -64,11 +64,11 @@ namespace Tiger.MiddleWare.Service.BLL
                 if (!isSendKey) return new W82ZBLVipInfo() { state = false, message = "715510" };
                 // shopId must parse as a long; a non-numeric value throws FormatException and
                 // comes back through the catch as a failed result.
-                string resp = (string)HttpHelper.ZBLPostWebRequest("715550", key, JsonTools.JavaObjectToJson(new
+                string resp = HttpHelper.ZBLPostWebRequest("715550", key, JsonTools.JavaObjectToJson(new
                 {
                     mobile_no = mobile_no,
                     shop_id = long.Parse(shopId)
-                        }), System.Text.Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
+                }), System.Text.Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 // code is a status number carried in the reply body; replies with 200, 201, 401,
                 // 403 and 404 get fixed messages, and any other code returns the raw reply text as
@@ -144,7 +144,7 @@ namespace Tiger.MiddleWare.Service.BLL
            
                 if (!isSendKey) return new W82RetMsg() { State = false, Msg = "715510" };
              
-                string resp = (string)HttpHelper.ZBLPostWebRequest("715776", key, JsonTools.JavaObjectToJson(vipInfo),
+                string resp = HttpHelper.ZBLPostWebRequest("715776", key, JsonTools.JavaObjectToJson(vipInfo),
                     System.Text.Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
                 // The raw reply is logged before it is parsed, so it is kept even when parsing
@@ -201,7 +201,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 if (!isSendKey) return new W82ZBLSavOrderInfo() { state = false, message = "715510" };
                 // Reads the shop number from a system option once per call; it is used for every
                 // payment and item row.
-                string counter_no = (string)GlobalHelper._Global.GetSysOptionValue("715934", "10260");
+                string counter_no = GlobalHelper._Global.GetSysOptionValue("715934", "10260");
 
                 string SQL = "715974";
                 DataSet ds = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(SQL, new System.Data.SqlClient.SqlParameter[] { 
@@ -369,7 +369,7 @@ namespace Tiger.MiddleWare.Service.BLL
                     });
                 }
 
-                string resp = (string)HttpHelper.ZBLPostWebRequest("722382", key, JsonTools.JavaObjectToJson(pay),
+                string resp = HttpHelper.ZBLPostWebRequest("722382", key, JsonTools.JavaObjectToJson(pay),
                     System.Text.Encoding.UTF8, GlobalHelper._Global._MiddleWareArgs.HttpsTls);
 
 
@@ -466,7 +466,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 if (!isSendKey) SendKey();
                 if (!isSendKey) return new W82RetMsg() { State = false, Msg = "715510" };
                 // shop_id must parse as an int here, unlike GetVipInfo, which parses it as a long.
-                string resp = (string)HttpHelper.ZBLPostWebRequest("722576", key, JsonTools.JavaObjectToJson(new
+                string resp = HttpHelper.ZBLPostWebRequest("722576", key, JsonTools.JavaObjectToJson(new
                 {
                     order_no = flow_no,
                     shop_id = int.Parse(shop_id),
@@ -541,7 +541,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 if (!isSendKey) return new Tiger.Alipay.Trade.W82QueryResult { State = -1, Desc = "715510" };
                 // The query sends only order_no and shop_id; branch_no and the other parameters
                 // are not used.
-                string resp = (string)HttpHelper.ZBLPostWebRequest("722776", key, JsonTools.JavaObjectToJson(new
+                string resp = HttpHelper.ZBLPostWebRequest("722776", key, JsonTools.JavaObjectToJson(new
                 {
                     order_no = flow_no,
                     shop_id = int.Parse(shop_id)

@@ -173,9 +173,9 @@ namespace Tiger.MiddleWare.UI.Action.BestPay
             {
                 // SysOptions values are defaults. Rows returned by the procedure below replace
                 // them when the matching key exists.
-                bestPay.MiddleWareUrl = (string)GlobalHelper._Global.GetSysOptionValue("翼支付服务URL", "");
+                bestPay.MiddleWareUrl = GlobalHelper._Global.GetSysOptionValue("翼支付服务URL", "");
                 bestPay.BranchMiddleWareUrl =
-                    ((string)GlobalHelper._Global.GetSysOptionValue("远程调用门店翼支付中间件服务URL", "")).Replace(
+                    GlobalHelper._Global.GetSysOptionValue("远程调用门店翼支付中间件服务URL", "").Replace(
                         "http://localhost", "");
                 string sqlyes = "";
 

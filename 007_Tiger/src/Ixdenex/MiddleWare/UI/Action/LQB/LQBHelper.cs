@@ -50,10 +50,10 @@ public bool BranchOpenLQB(List<string> sqls, string url, ref string message) {
                 sqls.Add(string.Format("update t_lqb_setting set middlewareUrl='{0}'", SqlText(url)));
                 // Takes the first branch row only; with no branches the scalar is null and
                 // BranchNo is written as an empty string.
-                object branchNo = (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteScalar("select branchno from t_branch limit 1", new IDbDataParameter[0]);
+                object branchNo = GlobalHelper._Global.GetDBHelper().ExecuteScalar("select branchno from t_branch limit 1", new IDbDataParameter[0]);
                 var defaultBranchNo = branchNo == null ? "" : branchNo.ToString();
                 sqls.Add(string.Format("update t_lqb_setting set BranchNo='{0}'", SqlText(defaultBranchNo)));
-                var transaction = (GlobalHelper._Global.GetDBHelper() as DbExecutor).GetTransaction();
+                var transaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
                 using (transaction.Connection)
                 using (transaction) {
                     // Each statement is prefixed with "set @currid:=3;", and every literal
@@ -61,7 +61,7 @@ public bool BranchOpenLQB(List<string> sqls, string url, ref string message) {
                     // against a session variable rather than the literal text; a placeholder spelled
                     // differently is left alone.
                     foreach (var sql in sqls) {
-                        (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteNonQuery(transaction, string.Format("set @currid:=" + 3 + ";{0}", sql.Replace("middlewareurl", "@middlewareurl")), null);
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(transaction, string.Format("set @currid:=" + 3 + ";{0}", sql.Replace("middlewareurl", "@middlewareurl")), null);
                     }
                     // Nothing commits unless every statement succeeded; on an exception the method
                     // returns false with the message prefixed for the branch-terminal step.
@@ -90,7 +90,7 @@ public  bool CloseLQB(ref string message) {
                         sb.Append("delete from t_syoption where optioncode='LQBSetting'");
                         break;
                 }
-                (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteNonQuery(sb.ToString(), null);
+                GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(sb.ToString(), null);
                 message = "零钱宝已关闭！";
                 return true;
             } catch (Exception ex) {
@@ -110,7 +110,7 @@ public  bool GetDatabaseLQBInfo(out LQBSettingInfo lqb, ref string message) {
                 string sql = "";
                 var productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 sql = "select * from t_lqb_setting";
-                var reader = (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteDataSet(sql, null).Tables[0];
+                var reader = GlobalHelper._Global.GetDBHelper().ExecuteDataSet(sql, null).Tables[0];
                 // Rows are key/value pairs keyed by the entity column; unknown keys are ignored,
                 // and a later duplicate key overwrites an earlier one.
                 foreach (DataRow dr in reader.Rows) {
@@ -228,12 +228,12 @@ public  bool SaveLQBSetting(LQBSettingInfo lqb, ref string message) {
                         sqls.Add("insert into t_lqb_settingquery select max(settingId)+1,'上级对账','<gatherParentReconciliation><beginTime></beginTime><endTime></endTime><branchNo>branchno</branchNo><passWord>PASSWORD</passWord><timeStamp>时间戳</timeStamp><gatherMoney></gatherMoney></gatherParentReconciliation>','middlewareurl',1,8 from t_lqb_settingquery");
                         break;
                 }
-                var transaction = (GlobalHelper._Global.GetDBHelper() as DbExecutor).GetTransaction();
+                var transaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
                 using (transaction.Connection)
                 using (transaction) {
-                    (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteNonQuery(transaction, sb.ToString(), null);
+                    GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(transaction, sb.ToString(), null);
                     foreach (var sql in sqls) {
-                        (GlobalHelper._Global.GetDBHelper() as DbExecutor).ExecuteNonQuery(transaction, sql, null);
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(transaction, sql, null);
                     }
                     // The success message is set before commit; if the branch step then fails, it is
                     // replaced by the branch error text.

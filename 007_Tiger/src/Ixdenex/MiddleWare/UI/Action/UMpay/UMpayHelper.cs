@@ -51,7 +51,7 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
                 insertSqlBuilder.Append(string.Format("/*&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&copy2pad_business_error_occur_" + 9 + "*/", url));
                 // The statement runs on this transaction, so it only takes effect once Commit
                 // succeeds.
-                IDbTransaction dbTransaction = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction();
+                IDbTransaction dbTransaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
                 using (dbTransaction.Connection)
                 using (dbTransaction)
                 {
@@ -63,7 +63,7 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
             }
             catch (Exception ex)
             {
-                message = (string)GlobalHelper._Global.WriterErrorLogToDataBase("UMPay", string.Concat("", ex.ToString()));
+                message = GlobalHelper._Global.WriterErrorLogToDataBase("UMPay", string.Concat("", ex.ToString()));
                 return false;
             }
         }
@@ -246,7 +246,7 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
             }
             catch (Exception ex)
             {
-                message = (string)GlobalHelper._Global.WriterErrorLogToDataBase("UMPay", string.Concat("", ex.ToString()));
+                message = GlobalHelper._Global.WriterErrorLogToDataBase("UMPay", string.Concat("", ex.ToString()));
                 return false;
             }
         }
@@ -344,7 +344,7 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
                 stringBuilder.Append("");
                 // All settings go through one statement on one transaction, so a failure before
                 // Commit leaves no partial save from this statement.
-                IDbTransaction dbTransaction = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction();
+                IDbTransaction dbTransaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
                 using (dbTransaction.Connection)
                 using (dbTransaction)
                 {
@@ -358,7 +358,7 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
             }
             catch (Exception ex)
             {
-                message = (string)GlobalHelper._Global.WriterErrorLogToDataBase("UMPay", string.Concat("", ex.ToString()));
+                message = GlobalHelper._Global.WriterErrorLogToDataBase("UMPay", string.Concat("", ex.ToString()));
                 result = false;
             }
             return result;

@@ -314,7 +314,7 @@ namespace Tiger.MiddleWare.UI.Action.Wechat
         /// </summary>
         private static string GetString(int id)
         {
-            return (string)zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
+            return zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
         }
 
         protected override void Dispose(bool disposing)

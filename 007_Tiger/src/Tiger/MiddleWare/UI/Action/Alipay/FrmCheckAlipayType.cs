@@ -117,18 +117,18 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
       this.BtnHelpVisible = true;
       this.BtnMinVisible = true;
       this.ClientSize = new System.Drawing.Size(607, 304);
-      this.Controls.Add((Control) this.label3);
-      this.Controls.Add((Control) this.btn_enter);
-      this.Controls.Add((Control) this.rbn_alipay);
-      this.Controls.Add((Control) this.rbtn_checkkoubei);
+      this.Controls.Add(label3);
+      this.Controls.Add(btn_enter);
+      this.Controls.Add(rbn_alipay);
+      this.Controls.Add(rbtn_checkkoubei);
       this.Name = "FrmCheckAlipayType";
       this.Text = "FrmCheckAlipayType";
       this.TsbVisible = true;
       this.Load += new EventHandler(this.FrmCheckAlipayType_Load);
-      this.Controls.SetChildIndex((Control) this.rbtn_checkkoubei, 0);
-      this.Controls.SetChildIndex((Control) this.rbn_alipay, 0);
-      this.Controls.SetChildIndex((Control) this.btn_enter, 0);
-      this.Controls.SetChildIndex((Control) this.label3, 0);
+      this.Controls.SetChildIndex(rbtn_checkkoubei, 0);
+      this.Controls.SetChildIndex(rbn_alipay, 0);
+      this.Controls.SetChildIndex(btn_enter, 0);
+      this.Controls.SetChildIndex(label3, 0);
       this.ResumeLayout(false);
       this.PerformLayout();
     }

@@ -184,15 +184,15 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 // The typed text is only used when it is non-empty and the user answers Yes. An
                 // empty box or a No answer falls through to the offer of the clicked coordinates
                 // shown on the page.
-                if (string.IsNullOrEmpty((string)textBox1.Text)
+                if (string.IsNullOrEmpty(textBox1.Text)
                     || MessageBox.Show("是否采纳输入框中的坐标数据？", "是否确认？", MessageBoxButtons.YesNo) != DialogResult.Yes)
                 {
                     // The 'point' div holds either the initial Point or the last clicked
                     // "lng,lat", so the label shows whatever the map last displayed. Answering No
                     // here leaves the dialog open with Point unchanged.
-                    if (MessageBox.Show("没有输入坐标数据，是否采纳标签上的数据 " + (string)webBrowser1.Document.GetElementById("point").InnerHtml + " ？", "是否确认？", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if (MessageBox.Show("没有输入坐标数据，是否采纳标签上的数据 " + webBrowser1.Document.GetElementById("point").InnerHtml + " ？", "是否确认？", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
-                        this.Point = (string)webBrowser1.Document.GetElementById("point").InnerHtml;
+                        this.Point = webBrowser1.Document.GetElementById("point").InnerHtml;
                         DialogResult = DialogResult.OK;
                         Close();
                     }
@@ -220,7 +220,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 // the clicked coordinates. Answering No leaves the dialog open.
                 if (MessageBox.Show("输入坐标数据有异常，" + textBox1.Text + " 是否采纳标签上的数据？", "是否确认？", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    this.Point = (string)webBrowser1.Document.GetElementById("point").InnerHtml;
+                    this.Point = webBrowser1.Document.GetElementById("point").InnerHtml;
                     DialogResult = DialogResult.OK;
                     Close();
                 }

@@ -64,8 +64,8 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 string url = "";
                 // Both addresses are read from system options rather than from the text boxes,
                 // which are disabled and only display the stored values.
-                string middlewareurl = (string) GlobalHelper._Global.GetSysOptionValue(CommonData.Configs.GeneralStorage.MiddlewareUri, "");
-                string branchurl = (string) GlobalHelper._Global.GetSysOptionValue("<branch-middleware-url-option>", "");
+                string middlewareurl = GlobalHelper._Global.GetSysOptionValue(CommonData.Configs.GeneralStorage.MiddlewareUri, "");
+                string branchurl = GlobalHelper._Global.GetSysOptionValue("<branch-middleware-url-option>", "");
 
                 if (string.IsNullOrEmpty(middlewareurl))
                 {

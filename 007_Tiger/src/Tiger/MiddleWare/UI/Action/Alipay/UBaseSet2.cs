@@ -142,8 +142,8 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
                 OpenToolInfo.AlipaySettingInfo _info = new OpenToolInfo.AlipaySettingInfo();
                 string _msgInfo = "";
-                var url = (string)GlobalHelper._Global.GetSysOptionValue("request_url", "");
-                var branchUrl = (string)GlobalHelper._Global.GetSysOptionValue("branch_request_url", "");
+                var url = GlobalHelper._Global.GetSysOptionValue("request_url", "");
+                var branchUrl = GlobalHelper._Global.GetSysOptionValue("branch_request_url", "");
                 if (string.IsNullOrEmpty(url))
                 {
                     MessageBox.Show(ResourcerHelper.GetString("RequestUrlRequire"));
@@ -357,7 +357,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             {
                 // Shows the current system URL. This text box is only compared against on save,
                 // never saved itself.
-                tb_MiddleWareUrl.Text = (string)GlobalHelper._Global.GetSysOptionValue("request_url", "");
+                tb_MiddleWareUrl.Text = GlobalHelper._Global.GetSysOptionValue("request_url", "");
             }
             catch(Exception ex)
             {

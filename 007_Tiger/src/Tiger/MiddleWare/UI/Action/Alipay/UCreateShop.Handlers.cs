@@ -97,7 +97,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         #region ==========图片数据源=========
         private void rtb_audit_images_Click(object sender, EventArgs e)//审核附加图片
         {
-            FrmImageChoose form = new FrmImageChoose((string)rtb_audit_images.Text, true);//支持多张
+            FrmImageChoose form = new FrmImageChoose(rtb_audit_images.Text, true);//支持多张
             if (form.ShowDialog() == DialogResult.OK)
             {
                 rtb_audit_images.Text = form.ImageVal;
@@ -113,7 +113,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             Control[] cons = Controls.Find("" + btn.Name.Substring(3, btn.Name.Length - 3), false);
             if (cons != null && cons.Count() > 0)
             {
-                FrmImageChoose form = new FrmImageChoose((string)cons[0].Text, false);
+                FrmImageChoose form = new FrmImageChoose(cons[0].Text, false);
                 if (form.ShowDialog() == DialogResult.OK)
                 {
                     cons[0].Text = form.ImageVal;

@@ -101,13 +101,13 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         {
             string message = "";
             InitializeComponent();
-            ((AlipayHelper)AlipayHelper.Instance()).GetAlipayFlowID(ref this.branchAlipayFlow, ref message);
+            AlipayHelper.Instance().GetAlipayFlowID(ref this.branchAlipayFlow, ref message);
             this.ShopID = "";
             // The constructor only warns; the screen still opens. The same token and status checks
             // run again on submit and block creation there.
-            if ((((AlipayHelper)AlipayHelper.Instance())._AlipayInfo == null)
-                || GlobalMethods.Misc.isEmptyString(((AlipayHelper)AlipayHelper.Instance())._AlipayInfo.AppAuthToken)
-                || GlobalMethods.Misc.isEmptyString(((AlipayHelper)AlipayHelper.Instance())._AlipayInfo.OperateStatus))
+            if ((AlipayHelper.Instance()._AlipayInfo == null)
+                || GlobalMethods.Misc.isEmptyString(AlipayHelper.Instance()._AlipayInfo.AppAuthToken)
+                || GlobalMethods.Misc.isEmptyString(AlipayHelper.Instance()._AlipayInfo.OperateStatus))
             {
                 GlobalMethods.Warn("当前支付宝代理运营状态不正常,不能进行门店入驻操作!");
             }
@@ -119,18 +119,18 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             {
                 // Unlike the constructor, this dereferences _AlipayInfo without a null test; a
                 // null value ends up in the catch below as an exception warning.
-                if (GlobalMethods.Misc.isEmptyString(((AlipayHelper)AlipayHelper.Instance())._AlipayInfo.AppAuthToken))
+                if (GlobalMethods.Misc.isEmptyString(AlipayHelper.Instance()._AlipayInfo.AppAuthToken))
                 {
                     GlobalMethods.Warn("请检测支付宝代理授权是否失败!");
                 }
-                else if (GlobalMethods.Misc.isEmptyString(((AlipayHelper)AlipayHelper.Instance())._AlipayInfo.OperateStatus))
+                else if (GlobalMethods.Misc.isEmptyString(AlipayHelper.Instance()._AlipayInfo.OperateStatus))
                 {
                     GlobalMethods.Warn("当前支付宝代理运营状态不正常,不能进行门店入驻操作!");
                 }
                 else
                 {
                     string message = "";
-                    ((AlipayHelper)AlipayHelper.Instance()).GetAlipayFlowID(ref this.branchAlipayFlow, ref message);
+                    AlipayHelper.Instance().GetAlipayFlowID(ref this.branchAlipayFlow, ref message);
                     // The flow map is reloaded just before this check so a store with a pending
                     // application is caught even if it was registered after the screen opened. An
                     // application number still on record for the selected store blocks a second
@@ -180,11 +180,11 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                         }
                         // Operating status is checked a second time, together with MerchantPID,
                         // immediately before the request is built.
-                        if (GlobalMethods.Misc.isEmptyString(((AlipayHelper)AlipayHelper.Instance())._AlipayInfo.OperateStatus))
+                        if (GlobalMethods.Misc.isEmptyString(AlipayHelper.Instance()._AlipayInfo.OperateStatus))
                         {
                             GlobalMethods.Warn("当前支付宝代理运营状态不正常,不能进行门店入驻操作!");
                         }
-                        else if (GlobalMethods.Misc.isEmptyString(((AlipayHelper)AlipayHelper.Instance())._AlipayInfo.MerchantPID))
+                        else if (GlobalMethods.Misc.isEmptyString(AlipayHelper.Instance()._AlipayInfo.MerchantPID))
                         {
                             GlobalMethods.Warn("请检测支付宝代理授权是否失败!");
                         }
@@ -237,7 +237,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                             info.Sort = Guid.NewGuid().ToString();
                             string shopName = "";
                             string branchFlowNo = "";
-                            if (!((AlipayHelper)AlipayHelper.Instance()).CreateAlipayShop(info, ref shopName, ref branchFlowNo, ref message))
+                            if (!AlipayHelper.Instance().CreateAlipayShop(info, ref shopName, ref branchFlowNo, ref message))
                             {
                                 GlobalMethods.Warn(message);
                             }
@@ -245,11 +245,11 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                             {
                                 // Remove then Add acts as an upsert keyed by StoreID; Add alone
                                 // would throw on a duplicate key when a store is submitted again.
-                                if (((AlipayHelper)AlipayHelper.Instance()).AlipayBranchs.ContainsKey(info.StoreID))
+                                if (AlipayHelper.Instance().AlipayBranchs.ContainsKey(info.StoreID))
                                 {
-                                    ((AlipayHelper)AlipayHelper.Instance()).AlipayBranchs.Remove(info.StoreID);
+                                    AlipayHelper.Instance().AlipayBranchs.Remove(info.StoreID);
                                 }
-                                ((AlipayHelper)AlipayHelper.Instance()).AlipayBranchs.Add(info.StoreID, info);
+                                AlipayHelper.Instance().AlipayBranchs.Add(info.StoreID, info);
                                 // Same upsert rule for the local flow map, so the newest
                                 // application number replaces any older one for this store.
                                 if (this.branchAlipayFlow.ContainsKey(info.StoreID))
@@ -257,7 +257,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                                     this.branchAlipayFlow.Remove(info.StoreID);
                                 }
                                 this.branchAlipayFlow.Add(info.StoreID, branchFlowNo);
-                                ((AlipayHelper)AlipayHelper.Instance()).SaveAlipayBranchs();
+                                AlipayHelper.Instance().SaveAlipayBranchs();
                                 this.ShopID = "";
                                 GlobalMethods.Warn("创建门店成功,界面将自动跳转到资讯页面!请选择资讯列表界面的支付宝创建商户情况进一步操作!");
                                 // The switch to the information view runs on a new thread, after
@@ -281,12 +281,12 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             // The categories form a cascade: level 1 selection loads level 2 children, level 2
             // loads level 3. Changing an upper level repopulates the lower box and so re-fires its
             // handler.
-            GlobalMethods.UI.GetComBoBoxExtended(this.cmb_category2, ((AlipayHelper)AlipayHelper.Instance()).query_child_types(2, this.cmb_category1.SelectedValue.ToString()));
+            GlobalMethods.UI.GetComBoBoxExtended(this.cmb_category2, AlipayHelper.Instance().query_child_types(2, this.cmb_category1.SelectedValue.ToString()));
         }
 
         private void cmb_category2_SelectedIndexChanged(object sender, EventArgs e)
         {
-            GlobalMethods.UI.GetComBoBoxExtended(this.cmb_category3, ((AlipayHelper)AlipayHelper.Instance()).query_child_types(3, this.cmb_category2.SelectedValue.ToString()));
+            GlobalMethods.UI.GetComBoBoxExtended(this.cmb_category3, AlipayHelper.Instance().query_child_types(3, this.cmb_category2.SelectedValue.ToString()));
             // Category 3 items are bound by Name and ID; the ID is what is submitted as
             // CategoryId.
             this.cmb_category3.DisplayMember = "Name";
@@ -307,7 +307,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
 
         private void cmb_city_code_SelectedIndexChanged(object sender, EventArgs e)
         {
-            GlobalMethods.UI.GetComBoBoxExtended(this.cmb_district_code, ((AlipayHelper)AlipayHelper.Instance()).GetAreas((this.cmb_city_code.SelectedItem as AreaInfo).Code));
+            GlobalMethods.UI.GetComBoBoxExtended(this.cmb_district_code, AlipayHelper.Instance().GetAreas((this.cmb_city_code.SelectedItem as AreaInfo).Code));
             this.cmb_district_code.DisplayMember = "Name";
             this.cmb_district_code.ValueMember = "Code";
         }
@@ -316,7 +316,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         {
             // Province drives city and city drives district through GetAreas on the selected Code,
             // mirroring the category cascade.
-            GlobalMethods.UI.GetComBoBoxExtended(this.cmb_city_code, ((AlipayHelper)AlipayHelper.Instance()).GetAreas((this.cmb_province_code.SelectedItem as AreaInfo).Code));
+            GlobalMethods.UI.GetComBoBoxExtended(this.cmb_city_code, AlipayHelper.Instance().GetAreas((this.cmb_province_code.SelectedItem as AreaInfo).Code));
             this.cmb_city_code.DisplayMember = "Name";
             this.cmb_city_code.ValueMember = "Code";
         }

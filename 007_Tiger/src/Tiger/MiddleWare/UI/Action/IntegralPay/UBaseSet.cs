@@ -99,8 +99,8 @@ namespace Tiger.MiddleWare.UI.Action.IntegralPay
             try
             {
                 string msg = "";
-                string tb_MidderWareUrl = (string)GlobalHelper._Global.GetSysOptionValue("InterfaceAddress", "");
-                string tb_BranchMidderWareUrl2 = (string)GlobalHelper._Global.GetSysOptionValue("InterfaceAddressBranch", "");
+                string tb_MidderWareUrl = GlobalHelper._Global.GetSysOptionValue("InterfaceAddress", "");
+                string tb_BranchMidderWareUrl2 = GlobalHelper._Global.GetSysOptionValue("InterfaceAddressBranch", "");
 
                 if (string.IsNullOrEmpty(tb_MidderWareUrl))
                 {

@@ -84,8 +84,8 @@ namespace Tiger.MiddleWare.UI.Action.IntegralPay
             string depositId;
             try
             {
-                var isopen = (string)GlobalHelper._Global.GetSysOptionValue("E0012", "0");
-                depositId = (string)GlobalHelper._Global.GetSysOptionValue("E0015", "");
+                var isopen = GlobalHelper._Global.GetSysOptionValue("E0012", "0");
+                depositId = GlobalHelper._Global.GetSysOptionValue("E0015", "");
                 // Points payment counts as enabled when E0015 is "1" or E0012 is anything but "0";
                 // only when both checks fail is the settings view refused.
                 if (string.IsNullOrEmpty(depositId) || depositId != "1")
@@ -161,11 +161,11 @@ namespace Tiger.MiddleWare.UI.Action.IntegralPay
             {
                 // The window closes only when provider, key and id are all empty; any one of them
                 // being set lets loading continue.
-                if (string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("BA_COMPANY_PROVIDER", "")))
+                if (string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("BA_COMPANY_PROVIDER", "")))
                 {
-                    if (string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("BA_COMPANY_KEY", "")))
+                    if (string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("BA_COMPANY_KEY", "")))
                     {
-                        if (string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("BA_COMPANY_ID", "")))
+                        if (string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("BA_COMPANY_ID", "")))
                         {
                             MessageBox.Show("机构产商信息无效,重新登陆");
                             this.FindForm().Close();

@@ -21,7 +21,7 @@ namespace Tiger.MiddleWare.UI.Action.LQB
         {
             try
             {
-                string appid = (string)GlobalHelper._Global.GetSysOptionValue("钉钉AsKey", "");
+                string appid = GlobalHelper._Global.GetSysOptionValue("钉钉AsKey", "");
 
                 #region 注册验证
                 // A blank key or the value "1" counts as failed validation, so the settings page
@@ -95,10 +95,10 @@ namespace Tiger.MiddleWare.UI.Action.LQB
             {
                 // The window closes only when the unique code, the secret and the appid are all
                 // empty.
-                if (string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("ASKey唯一码", "")))
+                if (string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("ASKey唯一码", "")))
                 {
-                    if (string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("ASKey密钥", ""))
-                        && string.IsNullOrEmpty((string)GlobalHelper._Global.GetSysOptionValue("ASKeyasAppid", "")))
+                    if (string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("ASKey密钥", ""))
+                        && string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("ASKeyasAppid", "")))
                     {
                         MessageBox.Show("您未获得授权，是否拥有正版的使用！");
                         this.FindForm().Close();

@@ -26,7 +26,7 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
         {
             // Short-circuit: nothing is changed unless the user picks Yes. On No, msg is left
             // untouched.
-            return (MessageBox.Show("请确认是否要关闭手机助手？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes) && ((MobileAssistantHelper)MobileAssistantHelper._MobileAssistantHelper).CloseMobileAssistant(ref msg);
+            return (MessageBox.Show("请确认是否要关闭手机助手？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes) && MobileAssistantHelper._MobileAssistantHelper.CloseMobileAssistant(ref msg);
         }
     }
 }

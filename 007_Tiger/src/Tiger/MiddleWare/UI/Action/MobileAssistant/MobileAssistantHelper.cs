@@ -99,10 +99,10 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
                 // method returns true with an empty info object.
                 foreach (DataRow dr in GlobalHelper._Global.GetDBHelper().ExecuteDataSet(strSql, null).Tables[0].Rows)
                 {
-                    string key = ((string)(dr["code"].ToString().Trim()));
+                    string key = dr["code"].ToString().Trim();
                     if (key == "MobileAssistantUrl")
                     {
-                        string value = ((string)(dr["value"].ToString().Trim()));
+                        string value = dr["value"].ToString().Trim();
                         if (value.Contains("^"))
                         {
                             supplier.MobileAssistantUrl = (value.Split('^')[0]);
@@ -162,7 +162,7 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
                 }
                 // Commit comes after the message is set. If Commit throws, the catch block
                 // overwrites the message and returns false.
-                dbTransaction = (IDbTransaction)(GlobalHelper._Global.GetDBHelper().GetTransaction());
+                dbTransaction = GlobalHelper._Global.GetDBHelper().GetTransaction();
                 connection = dbTransaction.Connection;
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(dbTransaction, strSql.ToString(), null);
                 message = "保存手机助手信息成功！";

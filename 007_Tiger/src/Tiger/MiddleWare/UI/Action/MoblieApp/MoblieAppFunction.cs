@@ -18,7 +18,7 @@ namespace Tiger.MiddleWare.UI.Action.MoblieApp
         public override bool CheckFunctionState()
         {
             // An empty or absent "url_host" option makes the feature unavailable.
-            string url = (string)GlobalHelper._Global.GetSysOptionValue("url_host", "");
+            string url = GlobalHelper._Global.GetSysOptionValue("url_host", "");
             return !String.IsNullOrEmpty(url);
         }
 

@@ -64,8 +64,8 @@ namespace Tiger.MiddleWare.UI.Action.NHS
             { 
                 // Both addresses come from the system options, not from the text boxes. The boxes
                 // are disabled and only display the stored values for comparison.
-                string openBranchMarchineUrl = (string)GlobalHelper._Global.GetSysOptionValue("OpenOnBranch", "");
-                string branchMiddleWareUrl = (string)GlobalHelper._Global.GetSysOptionValue("BranchMiddleWareUrl", "");
+                string openBranchMarchineUrl = GlobalHelper._Global.GetSysOptionValue("OpenOnBranch", "");
+                string branchMiddleWareUrl = GlobalHelper._Global.GetSysOptionValue("BranchMiddleWareUrl", "");
                 if (string.IsNullOrEmpty(openBranchMarchineUrl))
                 {
                     MessageBox.Show("请选择分点");

@@ -45,7 +45,7 @@ namespace Tiger.MiddleWare.UI.Action.PayService
             Microsoft.Win32.Registry.SetValue(
                 featureControlRegKey + "FEATURE_IVIEW_OBJECT_DOWNLOAD",
                 appName,
-                (UInt32)mode,
+                mode,
                 Microsoft.Win32.RegistryValueKind.DWord);
 
             Microsoft.Win32.Registry.SetValue(

@@ -366,7 +366,7 @@ namespace Tiger.MiddleWare.UI.Action.TigerPay
                 return;
             }
 
-            DataGridViewRow row = (DataGridViewRow)this.dg_mchs.Rows[this.dg_mchs.SelectedCells[0].RowIndex];
+            DataGridViewRow row = this.dg_mchs.Rows[this.dg_mchs.SelectedCells[0].RowIndex];
             // Loads the clicked row back into the editors, so pressing add afterwards updates that
             // row instead of creating a new one.
             this.cmb_branch_type.SelectedValue = row.Cells[0].Value.ToString();

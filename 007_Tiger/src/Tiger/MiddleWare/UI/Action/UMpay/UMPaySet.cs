@@ -204,8 +204,8 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
         {
             try
             {
-                string middleWareUrl = (string)GlobalHelper._Global.GetSysOptionValue("wcfUrl", "");
-                string branchMiddleWareUrl = (string)GlobalHelper._Global.GetSysOptionValue("BranchCenterUrl", "");
+                string middleWareUrl = GlobalHelper._Global.GetSysOptionValue("wcfUrl", "");
+                string branchMiddleWareUrl = GlobalHelper._Global.GetSysOptionValue("BranchCenterUrl", "");
                 string errInfo = "";
 
                 if (string.IsNullOrEmpty(middleWareUrl))

@@ -110,7 +110,7 @@ namespace Tiger.MiddleWare.UI.Action.Wechat
 
                 // The statements are sent as one batch inside the transaction. If the call throws,
                 // Commit is skipped and control goes to the catch.
-                using (IDbTransaction tran = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction())
+                using (IDbTransaction tran = GlobalHelper._Global.GetDBHelper().GetTransaction())
                 using (tran.Connection)
                 {
                     try
@@ -599,7 +599,7 @@ namespace Tiger.MiddleWare.UI.Action.Wechat
                 }
                 
                 // Every statement from the chosen branch goes in one batch inside one transaction.
-                using (IDbTransaction tran = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction())
+                using (IDbTransaction tran = GlobalHelper._Global.GetDBHelper().GetTransaction())
                 using (tran.Connection)
                 {
                     try

@@ -79,7 +79,7 @@ namespace Tiger.MiddleWare.UI.Action.YunPay
                         {
                             this.tb_yunPayUrl.Text = yunPayInfo.YunPayUrl;
                         }
-                        string accessType = yunPayInfo.AccessType as string;
+                        string accessType = yunPayInfo.AccessType;
                         // The "1810" and "1840" pairing must match the value written on save, or
                         // the wrong tab is selected on reload.
                         if (accessType == "1810")
@@ -117,8 +117,8 @@ namespace Tiger.MiddleWare.UI.Action.YunPay
         private void btn_enter_Click(object sender, EventArgs e)
         {
             string error = "";
-            string str2 = GlobalHelper._Global.GetSysOptionValue("YunPayUrl", "") as string;
-            string s = GlobalHelper._Global.GetSysOptionValue("BranchMiddleWareUrl", "") as string;
+            string str2 = GlobalHelper._Global.GetSysOptionValue("YunPayUrl", "");
+            string s = GlobalHelper._Global.GetSysOptionValue("BranchMiddleWareUrl", "");
             if (string.IsNullOrEmpty(str2))
             {
                 MessageBox.Show("未获取到云闪付通知地址");

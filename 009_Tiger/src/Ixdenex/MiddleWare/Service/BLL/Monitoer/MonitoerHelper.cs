@@ -131,7 +131,7 @@ namespace Tiger.MiddleWare.Service.BLL.Monitoer
         /// <returns></returns>
         public static MonitoerResult AddTmeplateItem(int template_no, string item_nos)
         {
-            MSSqlDbExecutor executor = (MSSqlDbExecutor)GlobalHelper._Global.GetDBHelper();
+            MSSqlDbExecutor executor = GlobalHelper._Global.GetDBHelper();
             try
             {
                 executor.ExecuteNonQuery("Monitoer_DelTemplateItem", new SqlParameter("@template_no", template_no));

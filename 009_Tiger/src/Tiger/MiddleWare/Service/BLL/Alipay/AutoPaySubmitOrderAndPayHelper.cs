@@ -65,7 +65,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 // The sheet number sits between the configured opening and closing texts and is
                 // not trimmed.
                 biz_content.Append(JsonTools.GetEnum("alipay_aop_ali-pay-config_biz-content-format") + sheetNo + JsonTools.GetEnum("alipay_aop_ali-pay-config_biz-content-format-end"));
-                AlipayTradeCancelResponse response = Cancel(biz_content.ToString()) as AlipayTradeCancelResponse;
+                AlipayTradeCancelResponse response = Cancel(biz_content.ToString());
                 // A null response is reported as state -1 with the configured null code and
                 // message, and nothing is logged.
                 if (response == null)
@@ -528,7 +528,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 biz_content.Append(JsonTools.GetEnum("alipay_aop_ali-pay-config_refund-order-format1") + orderSn + JsonTools.GetEnum("alipay_aop_ali-pay-config_biz-content-field-end"));
                 biz_content.Append(JsonTools.GetEnum("alipay_aop_ali-pay-config_refund-order-by-trade-no") + trade_no + JsonTools.GetEnum("alipay_aop_ali-pay-config_biz-content-field-end"));
                 biz_content.Append(JsonTools.GetEnum("alipay_aop_ali-pay-config_refund-order-by-amount") + amount.ToString() + JsonTools.GetEnum("alipay_aop_ali-pay-config_biz-content-format-end"));
-                response = Refund(biz_content.ToString()) as AlipayTradeRefundResponse;
+                response = Refund(biz_content.ToString());
 
                 if (response == null)
                 {
@@ -1043,7 +1043,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 // a call at 10:05 sends an expiry of 10:20, formatted with the configured pattern.
                 biz_content.Append(JsonTools.GetEnum("alipay_aop_ali-pay-config_time-expire") + start.AddMinutes(15).ToString(JsonTools.GetEnum("alipay_aop_ali-pay-config_real-time-sign")) + JsonTools.GetEnum("alipay_aop_ali-pay-config_biz-content-format-end"));
 
-                AlipayTradePayResponse response = Pay(biz_content.ToString()) as AlipayTradePayResponse;
+                AlipayTradePayResponse response = Pay(biz_content.ToString());
 
                 if (response == null)
                 {

@@ -146,7 +146,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 request.SetBizContent(biz_content.ToString());
 
                 // The branch number chooses the API name used for this call.
-                AlipayTradePrecreateResponse response = ((IAopClient)client).Execute(request, null, Config.APIName(branchNo.ToString()));
+                AlipayTradePrecreateResponse response = client.Execute(request, null, Config.APIName(branchNo.ToString()));
                 return response;
             }
             catch (Exception x)
@@ -163,7 +163,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
 
                 request.SetBizContent(biz_content.ToString());
 
-                AlipayTradePayResponse response = ((IAopClient)client).Execute(request, null, Config.APIName(branchNo.ToString()));
+                AlipayTradePayResponse response = client.Execute(request, null, Config.APIName(branchNo.ToString()));
                 return response;
             }
             catch (Exception x)
@@ -180,7 +180,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
 
                 request.SetBizContent(biz_content.ToString());
 
-                AlipayTradeCancelResponse response = ((IAopClient)client).Execute(request, null, Config.APIName(branchNo.ToString()));
+                AlipayTradeCancelResponse response = client.Execute(request, null, Config.APIName(branchNo.ToString()));
                 return response;
             }
             catch (Exception x)
@@ -204,7 +204,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                     Thread.Sleep(5000);
                     request = new AlipayTradeCancelRequest();
                     request.SetBizContent(o.ToString());
-                    response = ((IAopClient)client).Execute(request, null, Config.APIName(branchNo.ToString()));
+                    response = client.Execute(request, null, Config.APIName(branchNo.ToString()));
                     if (response != null)
                     {
                         // A 40004 reply with retry flag "N" means another attempt cannot succeed,
@@ -245,7 +245,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                     Thread.Sleep(5000);
                     // This query uses the client's default Execute call and does not pass the
                     // branch API name, unlike the precreate, pay and cancel calls.
-                    response = ((IAopClient)client).Execute(request);
+                    response = client.Execute(request);
                     // The loop stops early only on a successful call whose trade is paid, finished
                     // or closed; otherwise the last response received is kept.
                     if (string.Compare(response.Code, "10000", false) == 0

@@ -32,7 +32,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 builder.Append("\"out_trade_no\":\"" + sheetNo + "\"");
                 builder.Append("}");
                
-                AlipayTradeQueryResponse response = (AlipayTradeQueryResponse)Query(builder.ToString(), branchNo);
+                AlipayTradeQueryResponse response = Query(builder.ToString(), branchNo);
                 GlobalHelper._Global.WriteLog("QueryOrder:" + sheetNo + " response:", JsonConvert.SerializeObject(response));
                 if (response != null)
                 {
@@ -210,7 +210,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
             }
             // The app auth token is read per store, for example the key "appAuthToken01". When the
             // key is missing, the value passed is null.
-            return client.Execute((IAopRequest<AlipayTradeQueryResponse>)request, null, appAuthToken: ConfigurationManager.AppSettings["appAuthToken" + branchNo]);
+            return client.Execute(request, null, appAuthToken: ConfigurationManager.AppSettings["appAuthToken" + branchNo]);
         }
     }
 }

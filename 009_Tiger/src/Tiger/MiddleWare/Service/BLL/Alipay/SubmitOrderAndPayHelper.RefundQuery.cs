@@ -245,7 +245,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 request.BizContent = (string)biz_content;
                 // The app token is looked up by branch, so each branch calls Alipay with its own
                 // authorisation; the cast requires branchNo to be a string or null.
-                AlipayTradeRefundResponse response = ((IAopClient)client).Execute(request, null, Config.GetAlipayToken((string)branchNo).Token);
+                AlipayTradeRefundResponse response = client.Execute(request, null, Config.GetAlipayToken((string)branchNo).Token);
                 return response;
             }
             catch (Exception ex1)
@@ -270,7 +270,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 request.BizContent = (string)biz_content;
                 // The token is chosen by branch; with an empty branch the lookup receives an empty
                 // string.
-                AlipayTradeFastpayRefundQueryResponse response = ((IAopClient)client).Execute(request, null, Config.GetAlipayToken((string)branchNo).Token);
+                AlipayTradeFastpayRefundQueryResponse response = client.Execute(request, null, Config.GetAlipayToken((string)branchNo).Token);
                 return response;
             }
             catch (Exception ex1)

@@ -113,10 +113,10 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 // sent is overwritten too, so it matches the account that collects the payment.
                 if (Config._UserMainBranch) //收款为主店
                 {
-                    if (PayShops.ContainsKey((string)"100000"))
+                    if (PayShops.ContainsKey("100000"))
                     {
                         branchNo = "100000";
-                        alipayBranchNo = PayShops[(string)"100000"];
+                        alipayBranchNo = PayShops["100000"];
                     }
                     else
                     {
@@ -273,31 +273,31 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
 
                     result.State = 1;
 
-                    result.Code = (string)response.Code;
-                    result.Desc = (string)response.Msg;
-                    result.TradeNO = (string)response.TradeNo;
-                    result.Qrcode = (string)response.QrCode;
+                    result.Code = response.Code;
+                    result.Desc = response.Msg;
+                    result.TradeNO = response.TradeNo;
+                    result.Qrcode = response.QrCode;
                 }
                 else if (String.Equals(response.Code, "10003"))
                 {
                     // For "10003", the trade number and QR code are passed through while State
                     // stays unset. Because a QR code may be present, an image can still be
                     // generated below.
-                    result.Code = (string)response.Code;
-                    result.Desc = (string)response.Msg;
-                    result.TradeNO = (string)response.TradeNo;
-                    result.Qrcode = (string)response.QrCode;
+                    result.Code = response.Code;
+                    result.Desc = response.Msg;
+                    result.TradeNO = response.TradeNo;
+                    result.Qrcode = response.QrCode;
 
                 }
                 else if (String.Equals(response.Code, "40004"))
                 {
-                    result.Code = (string)response.Code;
-                    result.Desc = (string)response.Msg;
+                    result.Code = response.Code;
+                    result.Desc = response.Msg;
                 }
                 else
                 {
-                    result.Code = (string)response.Code;
-                    result.Desc = (string)response.Msg;
+                    result.Code = response.Code;
+                    result.Desc = response.Msg;
                 }
 
 
@@ -356,7 +356,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                 // The branch's app auth token is passed so the call is made on that merchant's
                 // behalf. The content string is forwarded as the biz content without being
                 // checked.
-                ZolozAuthenticationCustomerSmilepayInitializeResponse response = ((IAopClient)client).Execute(request, null, GetAppAuthToken(branch_no));
+                ZolozAuthenticationCustomerSmilepayInitializeResponse response = client.Execute(request, null, GetAppAuthToken(branch_no));
 
                 // On success, the full serialized reply is returned in detail. On failure, only
                 // the code and message are returned, joined without a separator.

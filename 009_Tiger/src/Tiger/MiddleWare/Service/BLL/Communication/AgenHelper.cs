@@ -79,7 +79,7 @@ namespace Tiger.MiddleWare.Service.BLL.Communication
             {
                 File.Create(_sync_verify_sign_path).Close();
             }
-            string lastupdate = (string)GlobalHelper._Global.GetSysOptionValue("sync_lastupdate_datetime", "");
+            string lastupdate = GlobalHelper._Global.GetSysOptionValue("sync_lastupdate_datetime", "");
             if (!string.IsNullOrEmpty(lastupdate) && DateTime.TryParse(lastupdate, out _sync_lastupdate_datetime))
             {
                 string json = File.ReadAllText(_sync_verify_sign_path);
@@ -423,7 +423,7 @@ namespace Tiger.MiddleWare.Service.BLL.Communication
                 {
                     var reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(transaction, name.Request.Command, sParameters);
                     returnValue = Tiger.Global.JsonTools.ObjectToByte(reader).ToList();
-                    (reader as System.Data.IDataReader).Close();
+                    reader.Close();
                 }
                 else if (name.Request.ExecutionType != null && name.Request.ExecutionType == MobileReport.ClientModels.ExecutionType.DataTable)
                 {
@@ -470,7 +470,7 @@ namespace Tiger.MiddleWare.Service.BLL.Communication
                 ret.ResultSqlParameters = sql_parameters;
 
                 name.Response = ret;
-                name.Response.ResultTotalLength = ((List<byte>)name.Response.Result).Count;
+                name.Response.ResultTotalLength = name.Response.Result.Count;
             }
             catch (Exception e)
             {
@@ -499,11 +499,11 @@ namespace Tiger.MiddleWare.Service.BLL.Communication
             try
             {
                 var info = obj as Tiger.MobileReport.ClientModels.ActionBase;
-                var result = (byte[])JsonTools.ObjectToByte(info);
+                var result = JsonTools.ObjectToByte(info);
 
                 if (info.Request == null || info.Request.IsCompression)
                 {
-                    result = (byte[])JsonTools.Compression(result, System.IO.Compression.CompressionMode.Compress);
+                    result = JsonTools.Compression(result, System.IO.Compression.CompressionMode.Compress);
                 }
 
                 Dictionary<string, string> headers = new Dictionary<string, string>();
@@ -532,11 +532,11 @@ namespace Tiger.MiddleWare.Service.BLL.Communication
             try
             {
                 Tiger.MobileReport.ClientModels.ActionBase info = state as Tiger.MobileReport.ClientModels.ActionBase;
-                var result = (byte[])JsonTools.ObjectToByte(info);
+                var result = JsonTools.ObjectToByte(info);
 
                 if (info.Request == null || info.Request.IsCompression)
                 {
-                    result = (byte[])JsonTools.Compression(result, System.IO.Compression.CompressionMode.Compress);
+                    result = JsonTools.Compression(result, System.IO.Compression.CompressionMode.Compress);
                 }
 
                 request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(_reply_task_request_url);

@@ -42,7 +42,7 @@ namespace Tiger.MiddleWare.Service.BLL.FuYou
         {
             try
             {
-                MchID = (string)GlobalHelper._Global.GetSysOptionValue("Tiger.FS.SY.AuthCode", "");
+                MchID = GlobalHelper._Global.GetSysOptionValue("Tiger.FS.SY.AuthCode", "");
                
                 // ConfigState only ever becomes true here; nothing in this class resets it to
                 // false.

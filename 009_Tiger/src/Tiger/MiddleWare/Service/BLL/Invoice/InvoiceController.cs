@@ -27,7 +27,7 @@ namespace Tiger.MiddleWare.Service.BLL.Invoice
         {
             try
             {
-                string api_config = (string)GlobalHelper._Global.GetMiddleSysOptionValue("invoice_config_datas", "");
+                string api_config = GlobalHelper._Global.GetMiddleSysOptionValue("invoice_config_datas", "");
                 if (string.IsNullOrEmpty(api_config))
                 {
                     Message = "未配置发票类型和税号的对应关系！";
@@ -39,7 +39,7 @@ namespace Tiger.MiddleWare.Service.BLL.Invoice
                 foreach (string head_no in all_configs.Select(P => P.invoice_head_no).Distinct().ToList())
                 {
                     //查询税号的发票登记情况
-                    List<Dictionary<string, object>> gets = Tiger.Global.JsonTools.JavaJsonToObject<List<Dictionary<string, object>>>((string)Tiger.Global.JsonTools.JavaObjectToJson(Tiger.NewHandler.Tools.TigerDataHelper.GetInvoiceRegister(head_no, 1).Value));
+                    List<Dictionary<string, object>> gets = Tiger.Global.JsonTools.JavaJsonToObject<List<Dictionary<string, object>>>(NewHandler.Tools.TigerDataHelper.GetInvoiceRegister(head_no, 1).Value.JavaObjectToJson());
                     foreach (Dictionary<string, object> row in gets)
                     {
                         string invoice_type = row["invoice_type"].ToString();
@@ -172,7 +172,7 @@ namespace Tiger.MiddleWare.Service.BLL.Invoice
                 // The tool takes three arguments: the invoice type, the Base64 of the header JSON
                 // and the Base64 of the item JSON. Base64 keeps spaces and quotes in the JSON from
                 // splitting the command line.
-                process.StartInfo.Arguments = string.Concat(config.invoice_type, " ", Convert.ToBase64String(Encoding.UTF8.GetBytes((string)JsonTools.JavaObjectToJson(dic))), " ", Convert.ToBase64String(Encoding.UTF8.GetBytes((string)JsonTools.JavaObjectToJson(items))));
+                process.StartInfo.Arguments = string.Concat(config.invoice_type, " ", Convert.ToBase64String(Encoding.UTF8.GetBytes(dic.JavaObjectToJson())), " ", Convert.ToBase64String(Encoding.UTF8.GetBytes(items.JavaObjectToJson())));
                 process.StartInfo.UseShellExecute = false;
                 process.StartInfo.RedirectStandardInput = true;
                 process.StartInfo.RedirectStandardOutput = true;
@@ -185,7 +185,7 @@ namespace Tiger.MiddleWare.Service.BLL.Invoice
                 // Only the first line of standard output is used, and it must start with "OK"
                 // followed by the result JSON. WaitForExit comes after the read. Reading first
                 // keeps the tool from blocking on a full output pipe.
-                string json = (string)process.StandardOutput.ReadLine();
+                string json = process.StandardOutput.ReadLine();
                 process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 process.Close();
@@ -193,12 +193,12 @@ namespace Tiger.MiddleWare.Service.BLL.Invoice
                 // parse after the "OK" prefix.
                 if (!string.IsNullOrEmpty(json) && json.Length > 2)
                 {
-                    if ((string)json.Substring(0, 2) == "OK")
+                    if (json.Substring(0, 2) == "OK")
                     {
-                        result_data read = JsonTools.JavaJsonToObject<result_data>((string)json.Substring(2));
-                        if (read == null || string.IsNullOrEmpty((string)read.qrcode))
+                        result_data read = JsonTools.JavaJsonToObject<result_data>(json.Substring(2));
+                        if (read == null || string.IsNullOrEmpty(read.qrcode))
                         {
-                            GlobalHelper._Global.WriterErrorLogToDataBase("InvoiceController", (string)("开票失败，未生成二维码内容" + json));
+                            GlobalHelper._Global.WriterErrorLogToDataBase("InvoiceController", "开票失败，未生成二维码内容" + json);
                             return new W82RetInvoic { State = false, Message = "开票失败", QrImage = new byte[0], QrImageUrl = "" };
                         }
                         string barCodeSrc = "";
@@ -206,16 +206,16 @@ namespace Tiger.MiddleWare.Service.BLL.Invoice
                         System.Drawing.Bitmap bm = null;
                         // barCodeSrc carries the error text on failure. The QR content is still
                         // returned in QrImageUrl so the caller can show it another way.
-                        if (!BarCodeHelper.Create2BarCode((string)read.qrcode, ref barCodeSrc, ref btyes, ref bm))
+                        if (!BarCodeHelper.Create2BarCode(read.qrcode, ref barCodeSrc, ref btyes, ref bm))
                         {
                             GlobalHelper._Global.WriterErrorLogToDataBase("InvoiceController",
-                               (string)("开票失败" + json + " error:" + barCodeSrc));
-                            return new W82RetInvoic { State = false, Message = (string)("开票失败" + barCodeSrc), QrImage = new byte[0], QrPrintData = new byte[0], QrImageUrl = (string)read.qrcode };
+                               "开票失败" + json + " error:" + barCodeSrc);
+                            return new W82RetInvoic { State = false, Message = "开票失败" + barCodeSrc, QrImage = new byte[0], QrPrintData = new byte[0], QrImageUrl = read.qrcode };
                         }
 
                         // par1 selects the printer command format. Any other value returns only
                         // the image, with empty print data. par2 and par3 are not read.
-                        if (par1 == (string)"TSPL")
+                        if (par1 == "TSPL")
                         {
                             int width = 0;
                             int height = 0;
@@ -227,28 +227,28 @@ namespace Tiger.MiddleWare.Service.BLL.Invoice
                             cmd1.AddRange(Encoding.GetEncoding("GB2312").GetBytes(width.ToString().PadLeft(4, '0')));
                             cmd1.AddRange(Encoding.GetEncoding("GB2312").GetBytes(height.ToString().PadLeft(4, '0')));
                             cmd1.AddRange(esc);
-                            return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = (byte[])(cmd1.ToArray()), QrImageUrl = (string)read.qrcode };
+                            return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = cmd1.ToArray(), QrImageUrl = read.qrcode };
                         }
-                        if (par1 == (string)"24_2") {
-                            return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = (byte[])Esc24Double(BarCodeHelper.Create2BarCode((string)read.qrcode)), QrImageUrl = (string)read.qrcode };
+                        if (par1 == "24_2") {
+                            return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = Esc24Double(BarCodeHelper.Create2BarCode(read.qrcode)), QrImageUrl = read.qrcode };
                         }
-                        if (par1 == (string)"24_b")
+                        if (par1 == "24_b")
                         {
-                            return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = (byte[])Esc24Simple(BarCodeHelper.Create2BarCode((string)read.qrcode)), QrImageUrl = (string)read.qrcode };
+                            return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = Esc24Simple(BarCodeHelper.Create2BarCode(read.qrcode)), QrImageUrl = read.qrcode };
                         }
-                        if (par1 == (string)"8_2")
+                        if (par1 == "8_2")
                         {
-                            return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = (byte[])Esc8Double(BarCodeHelper.Create2BarCode((string)read.qrcode)), QrImageUrl = (string)read.qrcode };
+                            return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = Esc8Double(BarCodeHelper.Create2BarCode(read.qrcode)), QrImageUrl = read.qrcode };
                         }
-                        if (par1 == (string)"8_b")
+                        if (par1 == "8_b")
                         {
-                            return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = (byte[])Esc8Simple(BarCodeHelper.Create2BarCode((string)read.qrcode)), QrImageUrl = (string)read.qrcode };
+                            return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = Esc8Simple(BarCodeHelper.Create2BarCode(read.qrcode)), QrImageUrl = read.qrcode };
                         }
-                        return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = new byte[0], QrImageUrl = (string)read.qrcode };
+                        return new W82RetInvoic { State = true, Message = "开票成功", QrImage = btyes, QrPrintData = new byte[0], QrImageUrl = read.qrcode };
                     }
                     else
                     {
-                        return new W82RetInvoic { State = false, Message = (string)("开票失败" + json), QrImage = new byte[0], QrPrintData = new byte[0], QrImageUrl = "" };
+                        return new W82RetInvoic { State = false, Message = "开票失败" + json, QrImage = new byte[0], QrPrintData = new byte[0], QrImageUrl = "" };
                     }
                 }
                 // This is reached when the tool wrote nothing, or two characters or fewer, on its
@@ -501,9 +501,9 @@ namespace Tiger.MiddleWare.Service.BLL.Invoice
                 {
                     strHex = "";
                     for (var a = 0; a < 8; a++)
-                        strHex = (string)(strHex + px2Byte((x * 8) + a, y, (object)bmp));
+                        strHex = strHex + px2Byte((x * 8) + a, y, bmp);
                     //convert binary to hex
-                    buf.Add((byte)Convert.ToByte(strHex, 2));
+                    buf.Add(Convert.ToByte(strHex, 2));
                 }
             }
             return (buf.ToArray());

@@ -44,11 +44,11 @@ namespace Tiger.MiddleWare.Service.BLL.JSBank
                 }
                 Cert cert = new Cert()
                 {
-                    key = (Org.BouncyCastle.Crypto.AsymmetricKeyParameter)((AsymmetricKeyEntry)(pkcs12Store).GetKey((string)alias)).Key
+                    key = (pkcs12Store).GetKey(alias).Key
                 };
-                X509CertificateEntry[] chain = (X509CertificateEntry[])((Pkcs12Store)pkcs12Store).GetCertificateChain((string)alias);
-                cert.cert = (Org.BouncyCastle.X509.X509Certificate)((X509CertificateEntry)chain[0]).Certificate;
-                cert.certId=((Org.BouncyCastle.X509.X509Certificate)cert.cert).SerialNumber.ToString();
+                X509CertificateEntry[] chain = pkcs12Store.GetCertificateChain(alias);
+                cert.cert = chain[0].Certificate;
+                cert.certId= cert.cert.SerialNumber.ToString();
                 SignCert = cert;
 
             }
@@ -60,7 +60,7 @@ namespace Tiger.MiddleWare.Service.BLL.JSBank
             {
                 if (fileStream != null)
                 {
-                    ((Stream)fileStream).Close();
+                    fileStream.Close();
                 }
             }
         }
@@ -82,8 +82,8 @@ namespace Tiger.MiddleWare.Service.BLL.JSBank
 
                 //signature
 
-                object signObj = (object)SignerUtilities.GetSigner((string)"SHA1withRSA");
-                ((ISigner)signObj).Init(true, (Org.BouncyCastle.Crypto.ICipherParameters)SignCert.key);
+                object signObj = SignerUtilities.GetSigner("SHA1withRSA");
+                ((ISigner)signObj).Init(true, SignCert.key);
                 byte[] data = encode.GetBytes(content);
                 ((ISigner)signObj).BlockUpdate(data, 0, data.Length);
                  signature = ((ISigner)signObj).GenerateSignature();

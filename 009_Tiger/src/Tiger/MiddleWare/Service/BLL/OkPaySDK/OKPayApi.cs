@@ -93,7 +93,7 @@ namespace Tiger.MiddleWare.Service.BLL.OkPaySDK
 
         private static string GetString(int id)
         {
-            return (string)zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
+            return zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(id);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Tiger.MiddleWare.Service.BLL.UMPay
             buff = new StringBuilder(input.Length * 2);
             while (i < input.Length)
             {
-                var di = (int)input[i] & 0xff;
+                var di = input[i] & 0xff;
                 if (di < 16)
                 {
                     buff.Append("0");
@@ -45,8 +45,8 @@ namespace Tiger.MiddleWare.Service.BLL.UMPay
             byte[] value;
             int i;
 
-            keyb = (byte[])Encoding.UTF8.GetBytes(aKey);
-            value = (byte[])Encoding.UTF8.GetBytes(aValue);
+            keyb = Encoding.UTF8.GetBytes(aKey);
+            value = Encoding.UTF8.GetBytes(aValue);
 
             for (i = 0; i < 64; i++)
             {

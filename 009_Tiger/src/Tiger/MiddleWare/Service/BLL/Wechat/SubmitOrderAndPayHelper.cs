@@ -94,7 +94,7 @@ namespace Tiger.MiddleWare.Service.BLL.Wechat
             // separator channelNo stays empty and the whole value is used as the trade number.
             if ((trandNo.ToString().Contains("^")))
             {
-                channelNo = (string)trandNo.ToString().Split('^')[0];
+                channelNo = trandNo.ToString().Split('^')[0];
 
                 trandNo = trandNo.ToString().Split('^')[1];
 
@@ -132,7 +132,7 @@ namespace Tiger.MiddleWare.Service.BLL.Wechat
 
             if (trandNo.ToString().Contains("^"))
             {
-                channelNo = (string)trandNo.ToString().Split('^')[0];
+                channelNo = trandNo.ToString().Split('^')[0];
                 trandNo = trandNo.ToString().Split('^')[1];
 
                 if (trandNo.ToString().Contains('_'))
@@ -159,7 +159,7 @@ namespace Tiger.MiddleWare.Service.BLL.Wechat
 
             if (trandNo.ToString().Contains("^"))
             {
-                channelNo = (string)trandNo.ToString().Split('^')[0];
+                channelNo = trandNo.ToString().Split('^')[0];
                 trandNo = trandNo.ToString().Split('^')[1];
 
                 if (trandNo.ToString().Contains('_'))
@@ -187,7 +187,7 @@ namespace Tiger.MiddleWare.Service.BLL.Wechat
 
             if (wechatTrandNo.ToString().Contains("^"))
             {
-                channelNo = (string)wechatTrandNo.ToString().Split('^')[0];
+                channelNo = wechatTrandNo.ToString().Split('^')[0];
                 wechatTrandNo = wechatTrandNo.ToString().Split('^')[1];
 
                 if (wechatTrandNo.ToString().Contains('_'))
@@ -222,7 +222,7 @@ namespace Tiger.MiddleWare.Service.BLL.Wechat
             // present.
             if (wechatRefundTrandNo.ToString().Contains("^"))
             {
-                channelNo = (string)wechatRefundTrandNo.ToString().Split('^')[0];
+                channelNo = wechatRefundTrandNo.ToString().Split('^')[0];
                 wechatRefundTrandNo = wechatRefundTrandNo.ToString().Split('^')[1];
             }
 

@@ -56,16 +56,16 @@ namespace Tiger.MiddleWare.Service.BLL.YunPay
             try
             {
                 //调接口查询门店名单
-                TigerData.ClientModels.ResultInfo result = (TigerData.ClientModels.ResultInfo)Tiger.NewHandler.Tools.TigerDataHelper.CheckAlipayOtherISVShopPay(Tiger.Global.JsonTools.JavaObjectToJson(new List<string> { Config._YunPaySettingInfo.MerId }), 1);
+                TigerData.ClientModels.ResultInfo result = Tiger.NewHandler.Tools.TigerDataHelper.CheckAlipayOtherISVShopPay(Tiger.Global.JsonTools.JavaObjectToJson(new List<string> { Config._YunPaySettingInfo.MerId }), 1);
 
                 if (result.State)
                 {
                     // A reply that does not mention the merchant number, or a failed call, leaves
                     // the shop paused.
-                    if (((string)result.Result).Contains(Config._YunPaySettingInfo.MerId))
+                    if (result.Result.Contains(Config._YunPaySettingInfo.MerId))
                     {
                         //获取名单中的所有门店
-                        string[] stores = ((string)result.Result).Split(';');
+                        string[] stores = result.Result.Split(';');
                         // If several entries contain the merchant number, the last one decides the
                         // state.
                         foreach (string item in stores)

@@ -54,8 +54,8 @@ namespace Tiger.MiddleWare.Service.BLL.business
                 // total_fee is raised to refund_fee when it is smaller, so the request never
                 // states a refund above the order total. For example, total 500 with refund 800 is
                 // sent as total 800.
-                inputData.SetValue("total_fee", (object)((total_fee < refund_fee) ? refund_fee : total_fee));
-                inputData.SetValue("refund_fee", (object)refund_fee);
+                inputData.SetValue("total_fee", (total_fee < refund_fee) ? refund_fee : total_fee);
+                inputData.SetValue("refund_fee", refund_fee);
                 start = DateTime.Now;
                 result = WxPayApi.Refund(branchNo, inputData, 30, isFacePay);
                 // The log is written before the reply is examined. It records both identifiers as
@@ -173,9 +173,9 @@ namespace Tiger.MiddleWare.Service.BLL.business
                 }
                 inputData.SetValue("mch_id", WxPayConfig.MCHID);
                 // As in the other overload, total_fee is never sent below refund_fee.
-                inputData.SetValue("total_fee", (object)((total_fee < refund_fee) ? refund_fee : total_fee));
+                inputData.SetValue("total_fee", (total_fee < refund_fee) ? refund_fee : total_fee);
                 inputData.SetValue("out_refund_no", out_refund_no);
-                inputData.SetValue("refund_fee", (object)refund_fee);
+                inputData.SetValue("refund_fee", refund_fee);
                 start = DateTime.Now;
                 result = WxPayApi.Refund(branchNo, inputData, 30, isFacePay);
                 // The refund number is logged under the same label as the order number, so the log

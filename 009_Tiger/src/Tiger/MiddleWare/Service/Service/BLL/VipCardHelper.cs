@@ -67,7 +67,7 @@ namespace Tiger.MiddleWare.Service.Service.BLL
         {
             try
             {
-                using (IDbConnection conn = (IDbConnection)GlobalHelper._Global.GetDBHelper().GetConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
                     IDataReader readerID = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, VipCardSql.GetVipCardInfo, new IDbDataParameter[] { new SqlParameter(DALSql.CardID, cardId.ToString().Trim()) });
@@ -134,7 +134,7 @@ namespace Tiger.MiddleWare.Service.Service.BLL
         {
             try
             {
-                using (IDbConnection conn = (IDbConnection)GlobalHelper._Global.GetDBHelper().GetConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
                     // The id is spliced into the SQL text, so it must pass through EscapeSqlValue
@@ -296,7 +296,7 @@ namespace Tiger.MiddleWare.Service.Service.BLL
                 strEditColumns += " where VipCardCode =@CardID";
                 listPar.Add(new SqlParameter("@CardID", NewCardInfo.card_id));
 
-                using (IDbConnection conn = (IDbConnection)GlobalHelper._Global.GetDBHelper().GetConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
                     GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(conn, strEditColumns, listPar.ToArray());
@@ -344,7 +344,7 @@ namespace Tiger.MiddleWare.Service.Service.BLL
                 strEditColumns += " where VipCardCode =@CardID ";
                 listPar.Add(new SqlParameter("@CardID", NewCardInfo.card_id));
 
-                using (IDbConnection conn = (IDbConnection)GlobalHelper._Global.GetDBHelper().GetConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
 
@@ -413,7 +413,7 @@ namespace Tiger.MiddleWare.Service.Service.BLL
             W82RetMsg Ret = new W82RetMsg();
             try
             {
-                using (IDbConnection conn = (IDbConnection)GlobalHelper._Global.GetDBHelper().GetConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
 
@@ -475,7 +475,7 @@ namespace Tiger.MiddleWare.Service.Service.BLL
             W82RetMsg Ret = new W82RetMsg();
             try
             {
-                using (IDbConnection conn = (IDbConnection)GlobalHelper._Global.GetDBHelper().GetConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
 
@@ -609,7 +609,7 @@ namespace Tiger.MiddleWare.Service.Service.BLL
 
             try
             {
-                using (IDbConnection conn = (IDbConnection)GlobalHelper._Global.GetDBHelper().GetConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
 
@@ -707,7 +707,7 @@ namespace Tiger.MiddleWare.Service.Service.BLL
 
                 // The scalar runs and commits inside this transaction before its result is
                 // checked. A null result is still reported as a failure after the commit.
-                tran = (IDbTransaction)GlobalHelper._Global.GetDBHelper().GetTransaction();
+                tran = GlobalHelper._Global.GetDBHelper().GetTransaction();
 
                 using (tran.Connection)
                 using (tran)
@@ -753,14 +753,14 @@ namespace Tiger.MiddleWare.Service.Service.BLL
 
             try
             {
-                using (IDbConnection conn = (IDbConnection)GlobalHelper._Global.GetDBHelper().GetConnection())
+                using (IDbConnection conn = GlobalHelper._Global.GetDBHelper().GetConnection())
                 {
                     conn.Open();
 
                     // The card id is passed as a parameter. A null id is sent as given and simply
                     // finds no row.
                     IDataReader reader = GlobalHelper._Global.GetDBHelper().ExecuteReader(conn, VipCardSql.GetVipCardImage, 
-                                                                                          new SqlParameter(DALSql.CardID, (object)cardID));
+                                                                                          new SqlParameter(DALSql.CardID, cardID));
                     if (reader.Read())
                     {
                         imageInfo = new W82RetItemImageMsg();
