@@ -9,17 +9,17 @@ namespace Tiger.MiddleWare.Service
             return null;
         }
 
-        private static object JWwYGUXVWKHuB6lRWBx(string type, string par1, string par2, string par3, string par4, string par5, string par6, string par7, byte[] par8, byte[] par9)
+        private static object TigerActionBackJson2(string type, string par1, string par2, string par3, string par4, string par5, string par6, string par7, byte[] par8, byte[] par9)
         {
             return null;
         }
 
-        private static object uJr685XOTFQOloI0DsV(string type, string par1, string par2, string par3, string par4, string par5, string par6, string par7, byte[] par8, byte[] par9)
+        private static object TigerActionBackStr2(string type, string par1, string par2, string par3, string par4, string par5, string par6, string par7, byte[] par8, byte[] par9)
         {
             return null;
         }
 
-        private static void sOsOlmXy5Ra23cgQVhn()
+        private static void InitializeStatic()
         {
         }
     }

@@ -90,7 +90,7 @@ namespace Tiger.MiddleWare.Service
             {
                 // Any exception, including a failed cast of the result, gives the caller an empty
                 // string, never null.
-                bytes = (string)JWwYGUXVWKHuB6lRWBx(type, par1, par2, par3, par4, par5, par6, par7, par8, par9);
+                bytes = (string)TigerActionBackJson2(type, par1, par2, par3, par4, par5, par6, par7, par8, par9);
 
             }
             catch (Exception ex)
@@ -110,7 +110,7 @@ namespace Tiger.MiddleWare.Service
             {
                 // Same rule as the JSON call: any exception is logged and the caller gets an empty
                 // string.
-                re = (string)uJr685XOTFQOloI0DsV(type, par1, par2, par3, par4, par5, par6, par7, par8, par9);
+                re = (string)TigerActionBackStr2(type, par1, par2, par3, par4, par5, par6, par7, par8, par9);
             }
             catch (Exception ex)
             {
@@ -127,7 +127,7 @@ namespace Tiger.MiddleWare.Service
         [MethodImpl(MethodImplOptions.NoInlining)]
         static MiddleWareBase()
         {
-            sOsOlmXy5Ra23cgQVhn();
+            InitializeStatic();
         }
 
         /// <summary>
