@@ -115,13 +115,13 @@ namespace Tiger.MiddleWare.Business
                 _TigerDataHelper = new TigerDataHelper();
                 _TigerYunDogHelper = new TigerYunDogHelper();
 
-                string str1 = GetSysOptionValue((string)GetStringResource(74), "");
-                string str2 = GetSysOptionValue((string)GetStringResource(112), "");
+                string localAddress = GetSysOptionValue((string)GetStringResource(74), "");
+                string internetAddress = GetSysOptionValue((string)GetStringResource(112), "");
                 // Addresses stored as system options override the defaults only when non-empty.
-                if (!string.IsNullOrEmpty(str1))
-                    SetArgsLocalAddress(_MiddleWareArgs, str1);
-                if (!string.IsNullOrEmpty(str2))
-                    SetArgsInternetAddress(_MiddleWareArgs, str2);
+                if (!string.IsNullOrEmpty(localAddress))
+                    SetArgsLocalAddress(_MiddleWareArgs, localAddress);
+                if (!string.IsNullOrEmpty(internetAddress))
+                    SetArgsInternetAddress(_MiddleWareArgs, internetAddress);
 
                 // The export thread starts last, once settings and the connection are in place.
                 new Thread(new ThreadStart(ExportPayLogs)).Start();

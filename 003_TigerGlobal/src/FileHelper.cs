@@ -100,10 +100,8 @@ namespace Tiger.Global
                 // encoding changes, not the dimensions.
                 System.Drawing.Size thisSize = new System.Drawing.Size(image.Width, image.Height);
                 towidth = thisSize.Width;
-                int num = towidth;
                 toheight = thisSize.Height;
-                int num2 = toheight;
-                System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(num, num2);
+                System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(towidth, toheight);
                 System.Drawing.Graphics thisGraphics = FileHelper.CreateGraphics(bitmap);
                 // Transparent areas of the source come out WhiteSmoke, because JPEG has no alpha
                 // channel.
@@ -113,7 +111,7 @@ namespace Tiger.Global
                 FileHelper.SetInterpolationMode(thisGraphics, System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic);
                 // With equal sizes both centring offsets are 0, so the destination rectangle
                 // covers the whole bitmap.
-                FileHelper.DrawScaledImage(thisGraphics, image, new System.Drawing.Rectangle((num - towidth) / 2, (num2 - toheight) / 2, towidth, toheight), 0, 0, image.Width, image.Height, System.Drawing.GraphicsUnit.Pixel);
+                FileHelper.DrawScaledImage(thisGraphics, image, new System.Drawing.Rectangle((towidth - towidth) / 2, (toheight - toheight) / 2, towidth, toheight), 0, 0, image.Width, image.Height, System.Drawing.GraphicsUnit.Pixel);
                 // The Graphics must be released before the bitmap is saved or disposed.
                 FileHelper.DisposeGraphics(thisGraphics);
                 System.Drawing.Imaging.EncoderParameters encoderParams = new System.Drawing.Imaging.EncoderParameters();

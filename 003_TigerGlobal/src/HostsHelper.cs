@@ -23,8 +23,8 @@ namespace Tiger.Global
             {
                 // Returns an empty list when the file is absent, so callers cannot tell a missing
                 // file from an empty one.
-                string text = zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(290);
-                if (!File.Exists(text))
+                string path = zNiI4E5BCtDIeX2ZOu.JvcPLNnlO0s99rHu6y.HoWxXgoKb(290);
+                if (!File.Exists(path))
                 {
                     result = new List<string>();
                 }
@@ -32,9 +32,9 @@ namespace Tiger.Global
                 {
                     // Reading clears the ReadOnly attribute as a side effect and leaves it
                     // cleared. Other attributes are kept by the mask.
-                    File.SetAttributes(text, File.GetAttributes(text) & ~FileAttributes.ReadOnly);
+                    File.SetAttributes(path, File.GetAttributes(path) & ~FileAttributes.ReadOnly);
                     // Every line is returned as-is, including comments and blank lines.
-                    result = File.ReadAllLines(text).ToList<string>();
+                    result = File.ReadAllLines(path).ToList<string>();
                 }
             }
             catch (Exception ex)

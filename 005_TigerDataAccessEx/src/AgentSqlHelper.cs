@@ -504,17 +504,17 @@ namespace Tiger.DataAccessEx
 
                     if (result.Response.ResultSqlParameters != null)
                     {
-                        var array = result.Response.ResultSqlParameters;
+                        var agentParams = result.Response.ResultSqlParameters;
 
                         // On success the out array is always replaced: a new SqlParameter array
                         // converted from the agent's copy, or null when the agent returns no
                         // parameters.
-                        sqlParams = new SqlParameter[array.Length];//进行类型转换
+                        sqlParams = new SqlParameter[agentParams.Length];//进行类型转换
 
-                        for (int i = 0; i < array.Length; i++)
+                        for (int i = 0; i < agentParams.Length; i++)
                         {
                             //进行类型转换
-                            sqlParams[i] = SqlParameterBase.ToSqlParameter(array[i]);
+                            sqlParams[i] = SqlParameterBase.ToSqlParameter(agentParams[i]);
                         }
 
                     }

@@ -159,8 +159,8 @@ namespace Communication.Core.Net
                 {
                     // Receive returning 0 means the peer closed, but this loop only leaves on an
                     // exception.
-                    int num = skt.Receive(PacketBytes);
-                    string ss = Encoding.UTF8.GetString(PacketBytes, 0, num);
+                    int bytesReceived = skt.Receive(PacketBytes);
+                    string ss = Encoding.UTF8.GetString(PacketBytes, 0, bytesReceived);
                     Console.WriteLine("客户端IP:" + skt.RemoteEndPoint.ToString() + "发来了消息:" + "\r\n" + DateTime.Now.ToString() + "\r\n" + ss +
                                         "\r\n");
                     skt.Send(Encoding.UTF8.GetBytes("服务器返回的信息"));

@@ -19,22 +19,22 @@ namespace Tiger.App.Service.Request
         public string Execute()
         {
             string commandText;
-            supplicert_info obj = null;
+            supplicert_info supplier = null;
             commandText = string.Empty;
-            obj = JsonTools.DeserializeJsonToObject<supplicert_info>(content);
-            if (obj == null)
+            supplier = JsonTools.DeserializeJsonToObject<supplicert_info>(content);
+            if (supplier == null)
             {
                 var fail = new Globals.Result.TigerResult<string>(false, ConstVariable.WRONG_MSG);
                 fail.ErrKey = "未获得供应商数据";
                 return JsonConvert.SerializeObject(fail);
             }
-            var pym = PymUtility.GetPYString(obj.sup_name);
+            var pym = PymUtility.GetPYString(supplier.sup_name);
             var type = requset_type;
             if (type == "0")
             {
                 commandText = @" select spcode, msg from v_ba_info where spcode like '{5}%'   ";
                 commandText = string.Format(commandText,
-                    Sql(obj.sup_no), Sql(obj.sup_name), Sql(obj.region_no), Sql(System.Convert.ToString(oper_id)), Sql(obj.sup_type), Sql(pym), Sql(obj.sup_linkman_b), Sql(obj.sup_address_b), Sql(obj.mobile_no), Sql(obj.other1)
+                    Sql(supplier.sup_no), Sql(supplier.sup_name), Sql(supplier.region_no), Sql(System.Convert.ToString(oper_id)), Sql(supplier.sup_type), Sql(pym), Sql(supplier.sup_linkman_b), Sql(supplier.sup_address_b), Sql(supplier.mobile_no), Sql(supplier.other1)
                     );
 
                 var result = DataService.GetDataForSql<System.Data.DataTable>(dbHelper, commandText);
@@ -56,7 +56,7 @@ namespace Tiger.App.Service.Request
             {
                 commandText = @"if not exists(select * from ba_suppliert (nolock) where sup_no='{0}' ) insert into ba_suppliert (sup_no,sup_name,region_no,sup_type,oper_id,pym,sup_linkman_b,sup_address_b,mobile_no,other1 )values (  '{0}', '{1}', '{2}', '{3}', '{4}', '{5}', '{6}' , '{7}', '{8}', '{9}')";
                 commandText = string.Format(commandText,
-                    Sql(obj.sup_no), Sql(obj.sup_name), Sql(obj.region_no), Sql(obj.sup_type), Sql(System.Convert.ToString(oper_id)), Sql(pym), Sql(obj.sup_linkman_b), Sql(obj.sup_address_b), Sql(obj.mobile_no), Sql(obj.other1)
+                    Sql(supplier.sup_no), Sql(supplier.sup_name), Sql(supplier.region_no), Sql(supplier.sup_type), Sql(System.Convert.ToString(oper_id)), Sql(pym), Sql(supplier.sup_linkman_b), Sql(supplier.sup_address_b), Sql(supplier.mobile_no), Sql(supplier.other1)
                     );
                 var result1 = DataService.ExecuteNonQuery(dbHelper, commandText);
                 if (result1.Result)

@@ -31,7 +31,7 @@ namespace Tiger.App.Service.Request
             int page = 1;
             int pageSize = 10000;
             int TotalPage = 1;
-            string text = "" + DateTime.Now.ToString("yyyyMMdd");
+            string fileName = "" + DateTime.Now.ToString("yyyyMMdd");
             // When the check fails, the reply still reports success but carries an empty DownFile
             // with allow_updates false.
             if (!checkFile(""))
@@ -45,7 +45,7 @@ namespace Tiger.App.Service.Request
                 result.Data = empty;
                 return JsonConvert.SerializeObject(result);
             }
-            delFiles(text, "");
+            delFiles(fileName, "");
             // The offset is pageSize*(page-1); with 10000 rows per page, page 3 starts at row
             // 20000. Ordering by id keeps the pages from overlapping or skipping rows.
             string sql = "select * from " + tb_name + " order by id  limit @pagesize offset @pagesize*(@page-1) ";
@@ -67,7 +67,7 @@ namespace Tiger.App.Service.Request
                     // Backslashes are turned into forward slashes before the page is written.
                     memo = memo.Replace("\\\\", "/");
                     #region 编辑数据
-                    string filelist = Utility.Utility.WriteData(serial_no, writekey, "", memo, page, ref text);
+                    string filelist = Utility.Utility.WriteData(serial_no, writekey, "", memo, page, ref fileName);
                     #endregion
                     path = filelist.Substring(0, filelist.LastIndexOf(""));
                     // TotalPage starts at 1 so the first page always runs; after that the loop
@@ -87,7 +87,7 @@ namespace Tiger.App.Service.Request
                 page++;
             }
 
-            result.Data = zipjson(path, text, "");
+            result.Data = zipjson(path, fileName, "");
             // A packing failure comes back as the memo text, not as JSON.
             if (!result.Data.allow_updates)
             {

@@ -129,7 +129,7 @@ namespace Tiger.App.Service.Request
         {
             string guid = "";
             StringBuilder sb;
-            int num;
+            int lineNo;
             string paydate = "";
             string supcust = "";
             DateTime dt;
@@ -164,14 +164,14 @@ namespace Tiger.App.Service.Request
             _uuid = Guid.NewGuid();
             guid = _uuid.ToString();
             sb = new StringBuilder();
-            num = sheet.Details.Count();
+            lineNo = sheet.Details.Count();
             details = sheet.Details;
 
             for (int n = 0; n < details.Length; n++)
             {
                 SheetDetail di = details[n];
                 Correcting(di);
-                di.line_no = num.ToString();
+                di.line_no = lineNo.ToString();
 
                 paydate = sheet.valid_date;
                 if (!string.IsNullOrEmpty(di.valid_date)) paydate = di.valid_date;
@@ -205,7 +205,7 @@ namespace Tiger.App.Service.Request
                     sb.Append(delete(guid, sheet.work_date, sheet.branch_no, string.IsNullOrEmpty(di.sup_no) ? sheet.supcust_no : di.sup_no, sheet.oper_date, paydate, di));
                 }
 
-                num--;
+                lineNo--;
             }
 
             try

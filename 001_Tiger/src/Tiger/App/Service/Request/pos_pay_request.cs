@@ -233,7 +233,7 @@ namespace Tiger.App.Service.Request
         #region 查询支付结果
         void PayTradeQuery(TigerPay.Models.Service.PayTradeParameterInfo Parameter, string TradeNo, string payType)
         {
-            int num = 0;
+            int queryNumber = 0;
             TigerPay.Models.Service.PayTradeQueryPrarmeterInfo QueryPrarmeter = new TigerPay.Models.Service.PayTradeQueryPrarmeterInfo();
             QueryPrarmeter.AlipayPID = Parameter.AlipayPID;
             QueryPrarmeter.BranchNo = Parameter.BranchNo;
@@ -249,12 +249,12 @@ namespace Tiger.App.Service.Request
             while (ContinueQueryPayState)
             {
                 System.Threading.Thread.Sleep(4000);
-                num++;
-                if (num == 5)
+                queryNumber++;
+                if (queryNumber == 5)
                 {
                     return;
                 }
-                QueryPrarmeter.QueryNumber = num;
+                QueryPrarmeter.QueryNumber = queryNumber;
                 tigerpayurl = "http://" + Tiger.App.Service.Utility.PayServiceAddressUrility.TigerPayServices + "/TigerPayService.svc";
                 factory = new System.ServiceModel.ChannelFactory<Tiger.App.Service.TigerPayService.ITigerPayServiceChannel>(GetBinding(), new System.ServiceModel.EndpointAddress(tigerpayurl));
                 using (factory)

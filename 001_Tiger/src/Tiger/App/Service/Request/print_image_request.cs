@@ -417,8 +417,8 @@ namespace Tiger.App.Service.Request
             command.AddRange(a2);
             byte[] head = ConverByteByString(tspl_head);
             command.AddRange(head);
-            byte[] text = ConverByteByString(tspl_clear);
-            command.AddRange(text);
+            byte[] clear = ConverByteByString(tspl_clear);
+            command.AddRange(clear);
             byte[] a1 = ConverByteByString("GAP " + width.ToString() + "," + height.ToString() + "\r\n");
             command.AddRange(a1);
             command.AddRange(a3);

@@ -215,7 +215,7 @@ namespace Tiger.App.Service.Request
 
         public void GetFreshItemPrice(PosPluFreshInfo FreshSetting, string filter, bool weightFlag, ref decimal realQty, ref decimal realPrice, ref decimal realAmount, ref bool requiredRefreshPrice)
         {
-            string flag = null;
+            string freshType18 = null;
 
             int pieces = 1;
             int stk = 1;
@@ -244,9 +244,9 @@ namespace Tiger.App.Service.Request
                 requiredRefreshPrice = false;
                 pieces = (int)Math.Pow(10, FreshSetting.PosPluFreshAMT);
                 decimalNum = pieces;
-                flag = FreshSetting.PosPluFreshType18;
+                freshType18 = FreshSetting.PosPluFreshType18;
 
-                if (flag != ("price"))
+                if (freshType18 != ("price"))
                 {
                     firstPart = int.Parse(filter.Substring(7, 6));
                     secondPart = int.Parse(filter.Substring(13, 4));
@@ -257,27 +257,27 @@ namespace Tiger.App.Service.Request
                     secondPart = int.Parse(filter.Substring(12, 5));
                 }
 
-                if (flag == ("amount_weight"))
+                if (freshType18 == ("amount_weight"))
                 {
                     realAmount = (firstPart * 1.0M) / pieces;
                     realQty = (secondPart * 1.0M) / (weightFlag ? 1000 : 1);
                 }
-                else if (flag == ("price_weight"))
+                else if (freshType18 == ("price_weight"))
                 {
                     realQty = (secondPart * 1.0M) / (weightFlag ? 1000 : 1);
                     realAmount = (firstPart * 1.0M) / pieces * realQty;
                 }
-                else if (flag == ("weight_amount"))
+                else if (freshType18 == ("weight_amount"))
                 {
                     realQty = (firstPart * 1.0M) / (weightFlag ? 1000 : 1);
                     realAmount = (secondPart * 1.0M) / decimalNum;
                 }
-                else if (flag == ("weight_price"))
+                else if (freshType18 == ("weight_price"))
                 {
                     realQty = (firstPart * 1.0M) / (weightFlag ? 1000 : 1);
                     realAmount = (secondPart * 1.0M) / decimalNum * realQty;
                 }
-                else if (flag == ("price"))
+                else if (freshType18 == ("price"))
                 {
                     realAmount = (firstPart * 1.0M) / pieces;
                     realQty = (secondPart * 1.0M) / (weightFlag ? 1000 : 1);
