@@ -85,17 +85,16 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
                 {
                     // Only the first row's alipaystatus is read. A null result, meaning no rows,
                     // becomes an empty string rather than failing.
-                    object obj = GlobalHelper._Global.GetDBHelper().ExecuteScalar("select alipaystatus from `alipay_settings`  limit 1;");
-                    string s = "";
-                    if (obj != null)
+                    object alipayStatus = GlobalHelper._Global.GetDBHelper().ExecuteScalar("select alipaystatus from `alipay_settings`  limit 1;");
+                    string statusText = "";
+                    if (alipayStatus != null)
                     {
-                        s = obj.ToString();
+                        statusText = alipayStatus.ToString();
                     }
                     else
                     {
-                        s = "";
+                        statusText = "";
                     }
-                    string info = s;
                     stringBuilder.Append("");
                     stringBuilder.Append(string.Format("/*&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&copy2pad_business_error_occur_" + 9 + "*/", new object[0]));
                     stringBuilder.Append("");
@@ -107,7 +106,7 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
                     stringBuilder.Append(string.Concat(new object[]
                     {
                         "",
-                        info,
+                        statusText,
                         "/*&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&copy2pad_business_error_occur_",
                         9,
                         "*/"
@@ -120,17 +119,16 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
                 else
                 {
                     // Same read as the _8PosSystem path, against the table name without backticks.
-                    object obj2 = GlobalHelper._Global.GetDBHelper().ExecuteScalar("select alipaystatus from alipay_settings  limit 1;");
-                    string s2;
-                    if (obj2 != null)
+                    object alipayStatus = GlobalHelper._Global.GetDBHelper().ExecuteScalar("select alipaystatus from alipay_settings  limit 1;");
+                    string statusText;
+                    if (alipayStatus != null)
                     {
-                        s2 = obj2.ToString();
+                        statusText = alipayStatus.ToString();
                     }
                     else
                     {
-                        s2 = "";
+                        statusText = "";
                     }
-                    string value = s2;
                     stringBuilder.Append("");
                     stringBuilder.Append(string.Format("/*&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&copy2pad_business_error_occur_" + 9 + "*/", new object[0]));
                     stringBuilder.Append("");
@@ -139,7 +137,7 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
                     stringBuilder.Append("");
                     stringBuilder.Append(string.Format("/*&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&copy2pad_business_error_occur_" + 9 + "*/", new object[0]));
                     stringBuilder.Append("");
-                    stringBuilder.Append(string.Format("/*&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&copy2pad_business_error_occur_" + 9 + "*/", value));
+                    stringBuilder.Append(string.Format("/*&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&&copy2pad_business_error_occur_" + 9 + "*/", statusText));
                 }
                 // Runs without a transaction, unlike BranchOpen and SaveSetting.
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(stringBuilder.ToString(), null);
@@ -177,11 +175,11 @@ namespace Tiger.MiddleWare.UI.Action.UMpay
                 // overwrites the property.
                 foreach (DataRow dataRow in GlobalHelper._Global.GetDBHelper().ExecuteDataSet(selectSql, null).Tables[0].Rows)
                 {
-                    string text = dataRow["INNERID"].ToString().Trim();
+                    string innerId = dataRow["INNERID"].ToString().Trim();
                     // The keys map to properties exactly as listed here, for example REFUNDWAIT to
                     // PrivateKeyPath. Renaming a case breaks loading of values already stored
                     // under that key.
-                    switch (text)
+                    switch (innerId)
                     {
                         case "IS_OPEN_BRANCH":
                             umpay.IsOpenBranch = (dataRow["BUILDID"].ToString().Trim() == "1");

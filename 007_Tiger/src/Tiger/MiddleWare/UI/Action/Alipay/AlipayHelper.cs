@@ -122,10 +122,10 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 // REPLACE keeps one row per key, so each save overwrites the previous cache; type
                 // 1 holds the image list and type 2 the shop dictionary, matching the two cases
                 // read back in GetAlipayCacheData.
-                GlobalHelper._Global._SqlDBHepler.ExecuteNonQuery(_sql, new IDbDataParameter[] { GlobalHelper._Global._SqlDBHepler.MakeInParam("AlipayPID", _AlipayInfo.GetPropertyValue<string>("MAppID")), GlobalHelper._Global._SqlDBHepler.MakeInParam("data", Images.ToJSON()), GlobalHelper._Global._SqlDBHepler.MakeInParam("DataType", 1) });
+                GlobalHelper._Global._SqlDBHepler.ExecuteNonQuery(_sql, new IDbDataParameter[] { GlobalHelper._Global._SqlDBHepler.MakeInParam("AlipayPID", _AlipayInfo.GetPropertyValue<string>("MAppID")), GlobalHelper._Global._SqlDBHepler.MakeInParam("data", Images.ToJSON()), GlobalHelper._Global._SqlDBHepler.MakeInParam("DataType", (int)AlipayDataType.图片) });
                 // The two writes run outside a transaction; if this one fails after the first has
                 // succeeded, the stored images and shop details can come from different saves.
-                GlobalHelper._Global._SqlDBHepler.ExecuteNonQuery(_sql, new IDbDataParameter[] { GlobalHelper._Global._SqlDBHepler.MakeInParam("AlipayPID", _AlipayInfo.GetPropertyValue<string>("MAppID")), GlobalHelper._Global._SqlDBHepler.MakeInParam("data", AlipayBranchs.ToJSON()), GlobalHelper._Global._SqlDBHepler.MakeInParam("DataType", 2) });
+                GlobalHelper._Global._SqlDBHepler.ExecuteNonQuery(_sql, new IDbDataParameter[] { GlobalHelper._Global._SqlDBHepler.MakeInParam("AlipayPID", _AlipayInfo.GetPropertyValue<string>("MAppID")), GlobalHelper._Global._SqlDBHepler.MakeInParam("data", AlipayBranchs.ToJSON()), GlobalHelper._Global._SqlDBHepler.MakeInParam("DataType", (int)AlipayDataType.店铺信息) });
             }
             catch (Exception e)
             {

@@ -91,32 +91,32 @@ namespace Tiger.MiddleWare.UI.Action.SupplierQuery
             supplier = new TigerSupplierQueryInfo();
             try
             {
-                string text = "";
+                string sql = "";
                 ProductType productType = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 if (productType == ProductType.Pos)
                 {
-                    text = "select * from Sys_Options where Option_Name ='SupplierQueryUrl'";
+                    sql = "select * from Sys_Options where Option_Name ='SupplierQueryUrl'";
                 }
                 else
                 {
-                    text = "select * from Sys_Options where Option_Name ='FXSupplierQueryUrl'";
+                    sql = "select * from Sys_Options where Option_Name ='FXSupplierQueryUrl'";
                 }
                 // Rows are filtered again by name; either option name selected above fills
                 // supplier.
-                foreach (object obj in GlobalHelper._Global.GetDBHelper().ExecuteDataSet(text, null).Tables[0].Rows)
+                foreach (object obj in GlobalHelper._Global.GetDBHelper().ExecuteDataSet(sql, null).Tables[0].Rows)
                 {
                     DataRow dataRow = (DataRow)obj;
-                    string text2 = dataRow["Option_Name"].ToString().Trim();
-                    if (text2 == "SupplierQueryUrl" || text2 == "FXSupplierQueryUrl")
+                    string optionName = dataRow["Option_Name"].ToString().Trim();
+                    if (optionName == "SupplierQueryUrl" || optionName == "FXSupplierQueryUrl")
                     {
-                        string text3 = dataRow["Option_Value"].ToString().Trim();
-                        supplier.SupplierQueryUrl = (text3.Contains("^") ? text3.Split(new char[]
+                        string optionValue = dataRow["Option_Value"].ToString().Trim();
+                        supplier.SupplierQueryUrl = (optionValue.Contains("^") ? optionValue.Split(new char[]
                         {
                             '^'
-                        })[0] : text3);
+                        })[0] : optionValue);
                         // bool.Parse throws on anything other than true/false after the '^', which
                         // ends in the catch and a false return.
-                        supplier.webservice = (text3.Contains("^") && bool.Parse(text3.Split(new char[]
+                        supplier.webservice = (optionValue.Contains("^") && bool.Parse(optionValue.Split(new char[]
                         {
                             '^'
                         })[1]));
@@ -216,14 +216,14 @@ namespace Tiger.MiddleWare.UI.Action.SupplierQuery
             bool result;
             try
             {
-                int num = int.Parse(GlobalHelper._Global.GetSysOptionValue("SQLSERVER_MAJORVERSION", "-1"));
-                int num2 = int.Parse(GlobalHelper._Global.GetSysOptionValue("SQLSERVER_MINORVERSION", "-1"));
-                if (num == -1)
+                int majorVersion = int.Parse(GlobalHelper._Global.GetSysOptionValue("SQLSERVER_MAJORVERSION", "-1"));
+                int minorVersion = int.Parse(GlobalHelper._Global.GetSysOptionValue("SQLSERVER_MINORVERSION", "-1"));
+                if (majorVersion == -1)
                 {
                     message = "您还未升级数据库到T3 8.41.105；请先升级数据库后，再使用此功能";
                     result = false;
                 }
-                else if (num2 == -1)
+                else if (minorVersion == -1)
                 {
                     message = "您还未升级数据库到T3 8.41.105；请先升级数据库后，再使用此功能";
                     result = false;

@@ -112,14 +112,14 @@ namespace Tiger.MiddleWare.UI.Action.WechatScanCodeBuy
                         ScbUrl = this.tb_scbUrl.Text,
                         OpenBranchs = new List<ScanCodeBuyBranchInfo>()
                     };
-                    int num = 0;
+                    int rowNumber = 0;
                     foreach (DataGridViewRow row in this.dataGridView1.Rows)
                     {
-                        double num2;
+                        double parsedValue;
                         // This is a 1-based row number for the message, counted before the skip
                         // check, so it matches the grid row. For example, the third grid row
                         // reports 3 even if row two was skipped.
-                        num++;
+                        rowNumber++;
                         // A cell holding null reads as blank here. Rows with any blank coordinate or
                         // area are skipped rather than saved, though they still count toward the
                         // row number.
@@ -130,9 +130,9 @@ namespace Tiger.MiddleWare.UI.Action.WechatScanCodeBuy
                         // The one message covers a parse failure in longitude, latitude or area.
                         // The save is aborted at the first bad row, so nothing is stored. The
                         // parsed values are discarded and the original text is what gets saved.
-                        if (!double.TryParse(row.Cells["lon"].Value.ToString(), out num2) || !double.TryParse(row.Cells["lat"].Value.ToString(), out num2) || !double.TryParse(row.Cells["area"].Value.ToString(), out num2))
+                        if (!double.TryParse(row.Cells["lon"].Value.ToString(), out parsedValue) || !double.TryParse(row.Cells["lat"].Value.ToString(), out parsedValue) || !double.TryParse(row.Cells["area"].Value.ToString(), out parsedValue))
                         {
-                            MessageBox.Show("第" + num + "行经度格式错误");
+                            MessageBox.Show("第" + rowNumber + "行经度格式错误");
                             return;
                         }
                         info.OpenBranchs.Add(new ScanCodeBuyBranchInfo {

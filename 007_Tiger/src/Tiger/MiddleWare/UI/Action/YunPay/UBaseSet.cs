@@ -117,16 +117,16 @@ namespace Tiger.MiddleWare.UI.Action.YunPay
         private void btn_enter_Click(object sender, EventArgs e)
         {
             string error = "";
-            string str2 = GlobalHelper._Global.GetSysOptionValue("YunPayUrl", "");
-            string s = GlobalHelper._Global.GetSysOptionValue("BranchMiddleWareUrl", "");
-            if (string.IsNullOrEmpty(str2))
+            string notifyUrl = GlobalHelper._Global.GetSysOptionValue("YunPayUrl", "");
+            string branchNotifyUrl = GlobalHelper._Global.GetSysOptionValue("BranchMiddleWareUrl", "");
+            if (string.IsNullOrEmpty(notifyUrl))
             {
                 MessageBox.Show("未获取到云闪付通知地址");
                 return;
             }
             // A prompt appears only when the option value does not contain the box text. Because
             // Contains("") is true, an empty box never prompts.
-            if (!str2.Contains(this.tb_MiddleWareUrl.Text) && (MessageBox.Show("当前云闪付通知地址为:" + str2 + "修改地址将影响线上交易执行,是否确认?", "提示", MessageBoxButtons.YesNo) == DialogResult.No))
+            if (!notifyUrl.Contains(this.tb_MiddleWareUrl.Text) && (MessageBox.Show("当前云闪付通知地址为:" + notifyUrl + "修改地址将影响线上交易执行,是否确认?", "提示", MessageBoxButtons.YesNo) == DialogResult.No))
             {
                 return;
             }
@@ -134,17 +134,17 @@ namespace Tiger.MiddleWare.UI.Action.YunPay
             // still written on save either way.
             if (this.cb_OpenBranch.Checked)
             {
-                if (string.IsNullOrEmpty(s))
+                if (string.IsNullOrEmpty(branchNotifyUrl))
                 {
                     MessageBox.Show("未获取到云闪付分公司通知地址");
                     return;
                 }
-                if (!s.Contains(this.tb_BranchMidderWareUrl.Text) && (MessageBox.Show("当前云闪付分公司通知地址为:" + s + "修改地址将影响线上交易执行,是否确认?", "提示", MessageBoxButtons.YesNo) == DialogResult.No))
+                if (!branchNotifyUrl.Contains(this.tb_BranchMidderWareUrl.Text) && (MessageBox.Show("当前云闪付分公司通知地址为:" + branchNotifyUrl + "修改地址将影响线上交易执行,是否确认?", "提示", MessageBoxButtons.YesNo) == DialogResult.No))
                 {
                     return;
                 }
             }
-            s = s.Replace("CallBackBranchNotifyNews.aspx", "");
+            branchNotifyUrl = branchNotifyUrl.Replace("CallBackBranchNotifyNews.aspx", "");
             // Only the fields of the visible tab are required. The other tab's boxes are still
             // saved as they are.
             if (this.tabControl1.SelectedTab == this.tab_normal)
@@ -177,8 +177,8 @@ namespace Tiger.MiddleWare.UI.Action.YunPay
                 }
             }
             YunPaySettingInfo target = new YunPaySettingInfo {
-                BranchMiddleWareUrl = s + "CallBackNotifyNews.aspx",
-                MiddleWareUrl = str2 + "CallBackNotifyNews.aspx",
+                BranchMiddleWareUrl = branchNotifyUrl + "CallBackNotifyNews.aspx",
+                MiddleWareUrl = notifyUrl + "CallBackNotifyNews.aspx",
                 IsOpenBranch = this.cb_OpenBranch.Checked,
                 AccessType = (this.tabControl1.SelectedTab == this.tab_normal) ? "1810" : "1840",
                 AccInsCode = this.tb_AccInsCode.Text,
