@@ -16,8 +16,8 @@ namespace Tiger.MiddleWare.Service
             // outcome.
             new Thread(() =>
             {
-                bool flag = true;
-                while (flag)
+                bool keepPolling = true;
+                while (keepPolling)
                 {
                     // The ?? applies to the whole concatenation, which is never null.
                     var qr = Wechat1QueryOrder(branchNo + "_" + posID ?? "", payInfo.FlowNo);
@@ -26,7 +26,7 @@ namespace Tiger.MiddleWare.Service
                     // State holds.
                     if (qr.Desc.Contains("交易支付失败,未知错误"))
                     {
-                        flag = true;
+                        keepPolling = true;
                         continue;
                     }
 
@@ -35,20 +35,20 @@ namespace Tiger.MiddleWare.Service
                         // Only states 1 and 5 record the sale, and then the loop ends.
                         case 1:
                         case 5:
-                            flag = false;
+                            keepPolling = false;
                             NoCashierStoreHelper.WritePaySaleFlow(payInfo);
                             break;
                         case -1:
                         case 0:
                         case 3:
                         case 99:
-                            flag = false;
+                            keepPolling = false;
                             break;
                         case 2:
                         case 4:
-                            flag = true;
+                            keepPolling = true;
                             break;
-                        // Unlisted states leave flag true, so polling continues.
+                        // Unlisted states leave keepPolling true, so polling continues.
                         default:
                             break;
                     }

@@ -233,10 +233,10 @@ namespace Tiger.MiddleWare.Service
                 }
 
                 //查詢單據狀態
-                object obj = GlobalHelper._Global.GetValue("W82_sql_OrderApprove", new IDbDataParameter[] { });
+                object orderState = GlobalHelper._Global.GetValue("W82_sql_OrderApprove", new IDbDataParameter[] { });
 
                 //單據狀態檢查
-                if (obj == null || obj.ToString() == "")
+                if (orderState == null || orderState.ToString() == "")
                 {
                     msg = new W82RetMsg();
                     msg.State = false;
@@ -245,7 +245,7 @@ namespace Tiger.MiddleWare.Service
                 }
 
                 //更新雲審核狀態
-                string rtnString = GlobalHelper._Global.Update(obj.ToString().Trim() + string.Format("PTM_UpdateOrderReceived", orderNo, branchNo), GlobalHelper._Global._MiddleWareArgs.ToString());
+                string rtnString = GlobalHelper._Global.Update(orderState.ToString().Trim() + string.Format("PTM_UpdateOrderReceived", orderNo, branchNo), GlobalHelper._Global._MiddleWareArgs.ToString());
 
                 msg = new W82RetMsg();
                 if (rtnString.Contains("W82_PTM_OrderExist"))

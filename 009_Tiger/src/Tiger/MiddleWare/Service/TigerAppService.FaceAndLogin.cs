@@ -279,13 +279,13 @@ namespace Tiger.MiddleWare.Service
                 {
                     htmlValue = queryString["phase"];
                 }
-                List<string> list = new List<string>();
+                List<string> images = new List<string>();
                 DataSet dataSet = GlobalHelper._Global.DbHelper.ExecuteDataSet($"select * from [{(htmlValue ?? string.Empty).Replace("]", "]]")}]", new IDbDataParameter[0]);
                 foreach (DataRow row in dataSet.Tables[0].Rows)
                 {
-                    list.Add("data:image/jpeg;base64," + Convert.ToBase64String(row["图片内容"] as byte[]));
+                    images.Add("data:image/jpeg;base64," + Convert.ToBase64String(row["图片内容"] as byte[]));
                 }
-                resultValue = JsonConvert.SerializeObject(new { Interval = Convert.ToInt32(GlobalHelper._Global.GetConfigValue("轮播图间隔时间", "15")) * 1000, Images = list });
+                resultValue = JsonConvert.SerializeObject(new { Interval = Convert.ToInt32(GlobalHelper._Global.GetConfigValue("轮播图间隔时间", "15")) * 1000, Images = images });
                 return Convert.ToBase64String(Encoding.UTF8.GetBytes(resultValue));
             }
             catch (Exception ex)

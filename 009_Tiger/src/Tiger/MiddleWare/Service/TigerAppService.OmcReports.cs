@@ -30,8 +30,8 @@ namespace Tiger.MiddleWare.Service
             LogUtil.DebugDebugInfo(Environment.StackTrace, "monitoer");
             try
             {
-                int num = (UserCache.GetUserCache(identity) == null) ? 0 : 1;//0运维账号不存在,1存在
-                if (num == 0)
+                int userExists = (UserCache.GetUserCache(identity) == null) ? 0 : 1;//0运维账号不存在,1存在
+                if (userExists == 0)
                 {
                     MonitoerInfo.MonitoerResult result = new MonitoerInfo.MonitoerResult();
                     result.success = (false);
@@ -72,8 +72,8 @@ namespace Tiger.MiddleWare.Service
             LogUtil.DebugDebugInfo(Environment.StackTrace, "monitoer");
             try
             {
-                int num = (UserCache.GetUserCache(identity) == null) ? 0 : 1;//0运维账号不存在,1存在
-                if (num == 0)
+                int userExists = (UserCache.GetUserCache(identity) == null) ? 0 : 1;//0运维账号不存在,1存在
+                if (userExists == 0)
                 {
                     MonitoerInfo.MonitoerResult result = new MonitoerInfo.MonitoerResult();
                     result.success = (false);
@@ -114,8 +114,8 @@ namespace Tiger.MiddleWare.Service
             LogUtil.DebugDebugInfo(Environment.StackTrace, "monitoer");
             try
             {
-                int num = (UserCache.GetUserCache(identity) == null) ? 0 : 1;//0运维账号不存在,1存在
-                if (num == 0)
+                int userExists = (UserCache.GetUserCache(identity) == null) ? 0 : 1;//0运维账号不存在,1存在
+                if (userExists == 0)
                 {
                     MonitoerInfo.MonitoerResult result = new MonitoerInfo.MonitoerResult();
                     result.success = (false);
@@ -156,8 +156,8 @@ namespace Tiger.MiddleWare.Service
             LogUtil.DebugDebugInfo(System.Environment.StackTrace, "monitoer");
             try
             {
-                int num = UserCache.GetUserCache(identity) == null ? 0 : 1; ;//0运维账号不存在,1存在
-                if (num == 0)
+                int userExists = UserCache.GetUserCache(identity) == null ? 0 : 1; ;//0运维账号不存在,1存在
+                if (userExists == 0)
                 {
                     MonitoerInfo.MonitoerResult result = new MonitoerInfo.MonitoerResult();
                     result.success = false;
@@ -199,8 +199,8 @@ namespace Tiger.MiddleWare.Service
             LogUtil.DebugDebugInfo(System.Environment.StackTrace, "monitoer");
             try
             {
-                int num = UserCache.GetUserCache(identity) == null ? 0 : 1; ;//0运维账号不存在,1存在
-                if (num == 0)
+                int userExists = UserCache.GetUserCache(identity) == null ? 0 : 1; ;//0运维账号不存在,1存在
+                if (userExists == 0)
                 {
                     MonitoerInfo.MonitoerResult result = new MonitoerInfo.MonitoerResult();
                     result.success = false;
@@ -241,8 +241,8 @@ namespace Tiger.MiddleWare.Service
             LogUtil.DebugDebugInfo(System.Environment.StackTrace, "monitoer");
             try
             {
-                int num = UserCache.GetUserCache(identity) == null ? 0 : 1; ;//0运维账号不存在,1存在
-                if (num == 0)
+                int userExists = UserCache.GetUserCache(identity) == null ? 0 : 1; ;//0运维账号不存在,1存在
+                if (userExists == 0)
                 {
                     MonitoerInfo.MonitoerResult result = new MonitoerInfo.MonitoerResult();
                     result.success = false;
@@ -317,8 +317,8 @@ namespace Tiger.MiddleWare.Service
             LogUtil.DebugDebugInfo(System.Environment.StackTrace, "monitoer");
             try
             {
-                int num = UserCache.GetUserCache(identity) == null ? 0 : 1; ;//0运维账号不存在,1存在
-                if (num == 0)
+                int userExists = UserCache.GetUserCache(identity) == null ? 0 : 1; ;//0运维账号不存在,1存在
+                if (userExists == 0)
                 {
                     MonitoerInfo.MonitoerResult result = new MonitoerInfo.MonitoerResult();
                     result.success = false;
@@ -359,8 +359,8 @@ namespace Tiger.MiddleWare.Service
             LogUtil.DebugDebugInfo(System.Environment.StackTrace, "monitoer");
             try
             {
-                int num = UserCache.GetUserCache(identity) == null ? 0 : 1; ;//0运维账号不存在,1存在
-                if (num == 0)
+                int userExists = UserCache.GetUserCache(identity) == null ? 0 : 1; ;//0运维账号不存在,1存在
+                if (userExists == 0)
                 {
                     MonitoerInfo.MonitoerResult result = new MonitoerInfo.MonitoerResult();
                     result.success = false;

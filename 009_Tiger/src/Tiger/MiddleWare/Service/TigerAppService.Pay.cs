@@ -63,8 +63,8 @@ namespace Tiger.MiddleWare.Service
                 var buyerID = "";
                 var partyID = "";
                 decimal amountPayable = 0;
-                object obj = Tiger.DataAccessEx.DbHelper.GetHelper(GlobalHelper._Global.GolableConStr).ExecuteScalar("UP_CheckOrderExistsSelfPos", new SqlParameter("@TradeNo", productId));
-                if (obj == null || (obj.ToString() == "1"))
+                object orderExists = Tiger.DataAccessEx.DbHelper.GetHelper(GlobalHelper._Global.GolableConStr).ExecuteScalar("UP_CheckOrderExistsSelfPos", new SqlParameter("@TradeNo", productId));
+                if (orderExists == null || (orderExists.ToString() == "1"))
                 {
                     return Convert.ToBase64String(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new
                     {

@@ -442,12 +442,12 @@ namespace Tiger.MiddleWare.Service.Service.BLL
                     // The password column name (Pass1–Pass3) is appended to the statement text.
                     // Only the fixed names from the switch above reach it, and any other pwdType
                     // returns before the query.
-                    object obj1 = GlobalHelper._Global.GetDBHelper().ExecuteScalar(VipCardSql.LoginVipCard + pp, new SqlParameter(DALSql.CardID, cardId.ToString().Trim())
+                    object loginResult = GlobalHelper._Global.GetDBHelper().ExecuteScalar(VipCardSql.LoginVipCard + pp, new SqlParameter(DALSql.CardID, cardId.ToString().Trim())
                                                                                         , new SqlParameter("@Pass", passWord.ToString().Trim()));
 
                     // Any non-blank scalar counts as a match. Here a whitespace-only result is
                     // treated as no match because it is trimmed first.
-                    if (obj1 != null && !string.IsNullOrEmpty(obj1.ToString().Trim()))
+                    if (loginResult != null && !string.IsNullOrEmpty(loginResult.ToString().Trim()))
                     {
                         Ret.State = true;
                         Ret.Msg = "登录成功。";
@@ -503,12 +503,12 @@ namespace Tiger.MiddleWare.Service.Service.BLL
                     }
 
 
-                    object obj1 = GlobalHelper._Global.GetDBHelper().ExecuteScalar(VipCardSql.LoginVipAccount + pp, new SqlParameter(DALSql.CardID, cardId.ToString().Trim())
+                    object loginResult = GlobalHelper._Global.GetDBHelper().ExecuteScalar(VipCardSql.LoginVipAccount + pp, new SqlParameter(DALSql.CardID, cardId.ToString().Trim())
                                                                                         , new SqlParameter("@Pass", passWord.ToString().Trim()));
 
                     // Unlike the card path, the result is not trimmed, so a whitespace-only value
                     // counts as a match.
-                    if (obj1 != null && !string.IsNullOrEmpty(obj1.ToString()))
+                    if (loginResult != null && !string.IsNullOrEmpty(loginResult.ToString()))
                     {
                         Ret.State = true;
                         Ret.Msg = "登录成功。";
@@ -666,7 +666,7 @@ namespace Tiger.MiddleWare.Service.Service.BLL
             string sql;
             IDbTransaction tran = null;
             object obj;
-            bool flag = false;
+            bool byAccountNo = false;
             try
             {
                 // An 11-character id that starts with "9" (for example 91234567890) is first
@@ -687,13 +687,13 @@ namespace Tiger.MiddleWare.Service.Service.BLL
 
                     if (a1 == 1)
                     {
-                        flag = true;
+                        byAccountNo = true;
                     }
                 }
 
                 // This check runs only when the account-number lookup did not match. It stops the
                 // update when no points record exists for the card code.
-                if (!flag)
+                if (!byAccountNo)
                 {
                     if (Convert.ToInt32(GlobalHelper._Global.GetDBHelper().ExecuteScalar(String.Format(VipCardSql.CheckIntegral, EscapeSqlValue(cardID.Trim())), null)) == 0)
                     {
@@ -703,7 +703,7 @@ namespace Tiger.MiddleWare.Service.Service.BLL
 
                 // The key column name is formatted into the SQL text. Only the two fixed names can
                 // reach it, never caller input.
-                sql = String.Format(VipCardSql.GetVipCardFlow12, flag ? "AccountNo" : "VipCardCode");
+                sql = String.Format(VipCardSql.GetVipCardFlow12, byAccountNo ? "AccountNo" : "VipCardCode");
 
                 // The scalar runs and commits inside this transaction before its result is
                 // checked. A null result is still reported as a failure after the commit.
