@@ -136,10 +136,10 @@ namespace Tiger.MiddleWare.Service.BLL
             // The cast needs a string array; any other sequence passes the check above and then
             // throws here, outside the try, so the caller gets an exception rather than a failure
             // message.
-            var array = (string[])editColumns;
-            for (int i = 0; i < array.Length; i++)
+            var columnNames = (string[])editColumns;
+            for (int i = 0; i < columnNames.Length; i++)
             {
-                var propertyName = array[i];
+                var propertyName = columnNames[i];
                 // Each name must match a public property of the model exactly. Otherwise
                 // GetProperty returns null, the next line throws, and no failure message is
                 // returned.
@@ -149,7 +149,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 // example, {"A","B"} builds "update V_W82_TYClassInfo set A=@A,B=@B where
                 // Class_No=@Class_No ".
                 sql = sql + propertyName + "=@" + propertyName;
-                if (i < (array.Length - 1))
+                if (i < (columnNames.Length - 1))
                 {
                     //如果不是最后一条记录，那么久添加一个,
                     sql += ",";
@@ -302,16 +302,16 @@ namespace Tiger.MiddleWare.Service.BLL
             // Same rules as the grade-level update: the cast needs a string array, and each name
             // must be a public property of W82TYUnitInfo, or the call throws instead of returning
             // a message.
-            var array = (string[])editColumns;
-            for (int i = 0; i < array.Length; i++)
+            var columnNames = (string[])editColumns;
+            for (int i = 0; i < columnNames.Length; i++)
             {
-                var propertyName = array[i];
+                var propertyName = columnNames[i];
                 var property = originUnitType.GetProperty(propertyName);
                 object value = property.GetValue(newUnitInfo, null);
                 // For example, {"A","B"} builds "update V_W82_TYCBUNIT set A=@A,B=@B where
                 // F_316=@F_316 ".
                 sql = sql + propertyName + "=@" + propertyName;
-                if (i < (array.Length - 1))
+                if (i < (columnNames.Length - 1))
                 {
                     //如果不是最后一条记录，那么久添加一个,
                     sql += ",";

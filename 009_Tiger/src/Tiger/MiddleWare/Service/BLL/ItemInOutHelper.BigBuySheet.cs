@@ -162,8 +162,8 @@ namespace Tiger.MiddleWare.Service.BLL
                 {
                     conn.Open();
                     int index = -1;
-                    object obj = null;
-                    object obj2 = null;
+                    object parameterValue = null;
+                    object sheetValue = null;
                     string sheetCode = null;
                     string sheetNo = null;
                     string sql = null;
@@ -173,8 +173,8 @@ namespace Tiger.MiddleWare.Service.BLL
                     // leaves no reserved number and no partial sheet.
                     trans = conn.BeginTransaction();
 
-                    obj = SqlDbHelper.Global.ExecuteScalar(conn, trans, "SP_Get_Parameter_Value", null);
-                    if (obj == null)
+                    parameterValue = SqlDbHelper.Global.ExecuteScalar(conn, trans, "SP_Get_Parameter_Value", null);
+                    if (parameterValue == null)
                     {
                         result.State = false;
                         result.Msg = "参数值为空!";
@@ -184,25 +184,25 @@ namespace Tiger.MiddleWare.Service.BLL
 
                     // A parameter value of "1" selects one running counter. Any other value keeps
                     // a separate counter per day, keyed by the date as yyyyMMdd.
-                    if (obj.ToString() == "1")
+                    if (parameterValue.ToString() == "1")
                     {
-                        obj2 = SqlDbHelper.Global.ExecuteScalar(conn, trans, "SP_Get_Sheet_No", null);
+                        sheetValue = SqlDbHelper.Global.ExecuteScalar(conn, trans, "SP_Get_Sheet_No", null);
                     }
                     else
                     {
-                        obj2 = SqlDbHelper.Global.ExecuteScalar(conn, trans, "SP_Get_Sheet_No_ByDate '" + DateTime.Now.ToString("yyyyMMdd") + "'", null);
+                        sheetValue = SqlDbHelper.Global.ExecuteScalar(conn, trans, "SP_Get_Sheet_No_ByDate '" + DateTime.Now.ToString("yyyyMMdd") + "'", null);
                     }
 
-                    if (obj2 != null)
+                    if (sheetValue != null)
                     {
-                        index = Convert.ToInt32(obj2.ToString());
+                        index = Convert.ToInt32(sheetValue.ToString());
                     }
 
                     // A missing counter is an error only in running mode. In dated mode, the first
                     // sheet of a new day creates that day's counter row instead.
                     if (index == -1)
                     {
-                        if (obj.ToString() == "1")
+                        if (parameterValue.ToString() == "1")
                         {
                             result.State = false;
                             result.Msg = "单号不存在!";
@@ -216,7 +216,7 @@ namespace Tiger.MiddleWare.Service.BLL
                     // with no counter row starts at -1, so its first sheet gets index 0, written
                     // as "0000".
                     index++;
-                    if (obj.ToString() == "1")
+                    if (parameterValue.ToString() == "1")
                     {
                         SqlDbHelper.Global.ExecuteNonQuery(conn, trans, "sp_Update_Sheet_No", new IDbDataParameter[] { new SqlParameter("@sheetno", index) });
                     }
@@ -225,15 +225,15 @@ namespace Tiger.MiddleWare.Service.BLL
                         SqlDbHelper.Global.ExecuteNonQuery(conn, trans, "sp_Update_Sheet_No_ByDate", new IDbDataParameter[] { new SqlParameter("@sheetno", index), new SqlParameter("@date", DateTime.Now.ToString("yyyyMMdd")) });
                     }
 
-                    obj2 = SqlDbHelper.Global.ExecuteScalar(conn, trans, "SP_Get_Sheet_Code", null);
-                    if (obj2 == null || string.IsNullOrEmpty(obj2.ToString()))
+                    sheetValue = SqlDbHelper.Global.ExecuteScalar(conn, trans, "SP_Get_Sheet_Code", null);
+                    if (sheetValue == null || string.IsNullOrEmpty(sheetValue.ToString()))
                     {
                         result.State = false;
                         result.Msg = "单号前缀为空!";
                         trans.Rollback();
                         return result;
                     }
-                    sheetCode = Convert.ToString(obj2.ToString());
+                    sheetCode = Convert.ToString(sheetValue.ToString());
                     // The sheet number is "21", the sheet code, the current yyMM, then the counter
                     // padded to four digits. For example, code "A" and counter 7 give "21A" + yyMM
                     // + "0007".

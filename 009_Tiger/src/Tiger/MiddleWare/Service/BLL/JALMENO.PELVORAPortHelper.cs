@@ -845,7 +845,7 @@ namespace Tiger.MiddleWare.Service.BLL
                 try
                 {
                     conn.Open();
-                    int num = -1;
+                    int counter = -1;
                     // The seed read, the seed update, the header insert, the detail inserts and
                     // the copy into N_HLSYSTEMGR_W_RETURN_H all run on this one transaction, so a
                     // failure at any step rolls back the sheet number together with the rows that
@@ -871,7 +871,7 @@ namespace Tiger.MiddleWare.Service.BLL
                         }
                         if (seedNo != null)
                         {
-                            num = Int32.Parse(seedNo.ToString());
+                            counter = Int32.Parse(seedNo.ToString());
                         }
                     }
                     else
@@ -882,10 +882,10 @@ namespace Tiger.MiddleWare.Service.BLL
                         return ret;
                     }
 
-                    // num stays -1 when the seed row for the current period is missing. Yearly
+                    // counter stays -1 when the seed row for the current period is missing. Yearly
                     // style treats that as a configuration error; daily style creates the day's
                     // row at 0 so the first sheet of the day gets 1.
-                    if (num == -1)
+                    if (counter == -1)
                     {
                         if (seedStyle.ToString().Trim() == "0")
                         {
@@ -902,14 +902,14 @@ namespace Tiger.MiddleWare.Service.BLL
 
                     // The counter is stored already incremented, so the stored seed_no is always
                     // the number of the sheet just issued.
-                    num++;
+                    counter++;
                     if (seedStyle.ToString().Trim() == "0")
                     {
-                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, "update d_h_seed_no set seed_no=" + num + " where tran_type='03' and year=datename(yyyy,getdate())");
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, "update d_h_seed_no set seed_no=" + counter + " where tran_type='03' and year=datename(yyyy,getdate())");
                     }
                     else
                     {
-                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, "update d_h_seed_no set seed_no=" + num + " where tran_type='03' and year='" + DateTime.Now.ToString("yyyy-MM-dd") + "'");
+                        GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(trans, "update d_h_seed_no set seed_no=" + counter + " where tran_type='03' and year='" + DateTime.Now.ToString("yyyy-MM-dd") + "'");
                     }
 
                     string sheetHead;
@@ -931,7 +931,7 @@ namespace Tiger.MiddleWare.Service.BLL
                     // digits, for example branch 001 on a day in March with counter 7 gives
                     // RO00120240315 0007 without the space. Counters above 9999 come out longer
                     // than four digits.
-                    string sheet_no = "RO" + sheetHead + DateTime.Now.ToString("yyyyMMdd") + num.ToString().PadLeft(4, '0');
+                    string sheet_no = "RO" + sheetHead + DateTime.Now.ToString("yyyyMMdd") + counter.ToString().PadLeft(4, '0');
                     W82ReturnOrderMaster master = inStockOrderInfo.OrderMaster;
 
                     // Validation runs after the seed has been advanced, but returning here leaves

@@ -55,11 +55,11 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
 		{
 			try
 			{
-				object obj = lockobj;
+				object sessionLock = lockobj;
 
 					// Any failure, including a null identity, is swallowed, so removal never
 					// throws.
-					Monitor.Enter(obj);
+					Monitor.Enter(sessionLock);
 					try
 					{
 						sessionDic.Remove(identity);
@@ -67,7 +67,7 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
 					}
 					finally
 					{
-						Monitor.Exit(obj);
+						Monitor.Exit(sessionLock);
 					}
 				
 	        }
@@ -80,9 +80,9 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
 		{
 			try
 			{
-				object obj = lockobj;
+				object sessionLock = lockobj;
 
-					Monitor.Enter(obj);
+					Monitor.Enter(sessionLock);
 					try
 					{
 						if (sessionDic.ContainsKey(identity))
@@ -93,7 +93,7 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
 					}
 					finally
 					{
-						Monitor.Exit(obj);
+						Monitor.Exit(sessionLock);
 					}
 				}
 	        catch
@@ -111,8 +111,8 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
 			{
 				try
 				{
-					object obj = lockobj;
-					Monitor.Enter(obj);
+					object sessionLock = lockobj;
+					Monitor.Enter(sessionLock);
 					try
 					{
 						// The indexer throws on an unknown identity; the catch turns that into
@@ -122,7 +122,7 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
 					}
 					finally
 					{
-						Monitor.Exit(obj);
+						Monitor.Exit(sessionLock);
 					}
 				}
 				catch
@@ -176,10 +176,9 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
 			OMCSession oMCSession = new OMCSession();
 			oMCSession.Identity = sessionId;
 			oMCSession.LastActiveTime = DateTime.Now;
-			OMCSession result = oMCSession;
 			lock (lockobj)
 			{
-				sessionDic[sessionId] = result;
+				sessionDic[sessionId] = oMCSession;
 			}
 			// Updating an existing response cookie avoids sending two cookies with the same name.
 			if (context.Response.Cookies[COOKIES_NAME_USERID] == null)
@@ -190,7 +189,7 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
 			{
 				context.Response.Cookies[COOKIES_NAME_USERID].Value = sessionId;
 			}
-			return result;
+			return oMCSession;
 		}
 	}
 }

@@ -97,8 +97,8 @@ namespace Tiger.MiddleWare.Service.Sms.JXT
                 // named in the gateway reply.
                 doc.XmlResolver = null;
                 doc.LoadXml(msg);
-                string text = doc.InnerText;
-                switch (text)
+                string replyCode = doc.InnerText;
+                switch (replyCode)
                 {
                     case "-1":
                         msg = "序列号错误";

@@ -196,10 +196,10 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
             try
             {
                 int times = 10;
-                int num = 0;
+                int attempt = 0;
                 // Ten attempts, each preceded by a five-second wait, so the thread blocks for up
                 // to about fifty seconds.
-                while (num < times)
+                while (attempt < times)
                 {
                     Thread.Sleep(5000);
                     request = new AlipayTradeCancelRequest();
@@ -221,7 +221,7 @@ namespace Tiger.MiddleWare.Service.BLL.Alipay
                         }
                     }
                     // A null response, or any other code, uses up one attempt.
-                    num++;
+                    attempt++;
                 }
             }
             catch (Exception x)

@@ -24,10 +24,10 @@ namespace Tiger.MiddleWare.Service.BLL.UMPay
         private static AsymmetricKeyParameter LoadKey(string path)
         {
             byte[] bytes = File.ReadAllBytes(path);
-            string text = Encoding.ASCII.GetString(bytes);
-            if (text.Contains("-----BEGIN"))
+            string keyText = Encoding.ASCII.GetString(bytes);
+            if (keyText.Contains("-----BEGIN"))
             {
-                object pem = new PemReader(new StringReader(text)).ReadObject();
+                object pem = new PemReader(new StringReader(keyText)).ReadObject();
                 return pem is AsymmetricCipherKeyPair ? ((AsymmetricCipherKeyPair)pem).Private : (AsymmetricKeyParameter)pem;
             }
             return PrivateKeyFactory.CreateKey(bytes);

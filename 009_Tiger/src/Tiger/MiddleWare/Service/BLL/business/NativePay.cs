@@ -86,8 +86,7 @@ namespace Tiger.MiddleWare.Service.BLL.business
 
                     // Create2BarCode fills PictureStream and may overwrite Desc through the ref
                     // argument. If it fails, State drops to 0, but Qrcode still holds the link.
-                    bool flag = Tiger.Global.BarCodeHelper.Create2BarCode(w82partialOrderResult.Qrcode, ref w82partialOrderResult.Desc, ref w82partialOrderResult.PictureStream);
-                    if (!flag)
+                    if (!Tiger.Global.BarCodeHelper.Create2BarCode(w82partialOrderResult.Qrcode, ref w82partialOrderResult.Desc, ref w82partialOrderResult.PictureStream))
                     {
                         w82partialOrderResult.State = 0;
                     }

@@ -4,7 +4,7 @@ namespace Tiger.MiddleWare.Service.BLL.lib
 {
     /// <summary>
     /// Stands in for the WeChat pay library's WxPayApi (the library is not in the tree). It sits here,
-    /// not under stubs/, because it works on WxPayData (added beside it) and the first commit's WxPayConfig.
+    /// not under stubs/, because it works on WxPayData and WxPayConfig, which sit beside it.
     /// Each call does the local work (service-provider ids of the branch, nonce, MD5 sign, XML) and
     /// posts through HttpService (stubs/WxPayAPI), which reaches no gateway and answers the call as
     /// refused; the answer XML is read back into a WxPayData.
