@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Server
 {
-    public class MiddleWareBase2Tests
+    public class MiddleWareBaseUploadsTests
     {
         [Fact]
         public void PosGetsTheHmacMd5OfItsContentUnderItsKey()
