@@ -75,6 +75,25 @@ namespace Tests.AppService
         }
 
         [Fact]
+        public void Stocktake_lines_are_added_changed_and_deleted_under_the_sheet_number()
+        {
+            string sheet = "[{\\\"sheet_no\\\":\\\"PD1\\\",\\\"terminal\\\":\\\"T2\\\",\\\"Details\\\":[" +
+                "{\\\"item_no\\\":\\\"I1\\\",\\\"real_qty\\\":\\\"3\\\"},{\\\"item_no\\\":\\\"I2\\\",\\\"real_qty\\\":\\\"4\\\",\\\"state\\\":\\\"U\\\"},{\\\"item_no\\\":\\\"I3\\\",\\\"state\\\":\\\"D\\\"}]}]";
+            Call("Import_pdj_data", "\"branch_no\":\"B1\",\"content\":\"" + sheet + "\"", out var db);
+            string sql = Assert.Single(db.Commands, c => c.Contains("t_pd_jgd_flow"));
+            Assert.Contains("('I1','B1','T2','PD1','3'", sql);
+            Assert.Contains("where flow_no='PD1' and item_no='I2' and branch_no='B1' and machine_no ='T2'", sql);
+            Assert.Contains("flow_no='PD1' and item_no='I3' and branch_no='B1' and machine_no ='T2'", sql);
+        }
+
+        [Fact]
+        public void Realtime_stock_of_several_items_sends_the_item_list()
+        {
+            Call("q_item_realtime_stock", "\"branch_no\":\"B1\",\"query_type\":\"item_no\",\"search\":\"I1,I2,I1\"", out var db);
+            Assert.Contains("exec s_get_pos_stock_data 'rt', 'item_no', 'B1', '', ' ''I1'',''I2'' '", db.Commands);
+        }
+
+        [Fact]
         public void Allocation_detail_sends_its_quantity_and_in_price()
         {
             string data = "{\\\"branch_no\\\":\\\"B1\\\",\\\"branch_no_in\\\":\\\"B2\\\",\\\"details\\\":[{\\\"item_no\\\":\\\"I1\\\",\\\"qty\\\":3,\\\"wa_out_price\\\":2,\\\"wa_in_price\\\":1.5,\\\"wa_price\\\":2.5}]}";

@@ -100,7 +100,7 @@ namespace Tiger.App.Service.Request
             StringBuilder sb = new StringBuilder();
             foreach (SheetInfo sh in sh_list)
             {
-                string doc_no = flowno;
+                string doc_no = string.IsNullOrEmpty(sh.sheet_no) ? flowno : sh.sheet_no;
                 sh.oper_date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
                 if (string.IsNullOrEmpty(sh.branch_no))
                 {

@@ -34,7 +34,7 @@ namespace Tiger.App.Service.Request
                 branch_no = "";
             }
 
-            string strSQL = "exec s_get_pos_stock_data 'rt', '{0}', '{1}', '{2}'";
+            string strSQL = "exec s_get_pos_stock_data 'rt', '{0}', '{1}', '{2}', '{3}'";
             string type = "",
                 item_nos = "",
                 item = "";
@@ -56,7 +56,7 @@ namespace Tiger.App.Service.Request
                 item_nos = sb.ToString().TrimEnd(new char[] { ',' }) + " ";
             }
 
-            strSQL = string.Format(strSQL, SqlText(query_type), SqlText(branch_no), SqlText(item), item_nos);
+            strSQL = string.Format(strSQL, SqlText(query_type), SqlText(branch_no), SqlText(item), SqlText(item_nos));
 
             try
             {
