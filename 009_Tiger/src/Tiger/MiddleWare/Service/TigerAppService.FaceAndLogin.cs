@@ -210,14 +210,14 @@ namespace Tiger.MiddleWare.Service
                 string sqlText = "select 店号, 店名 from dbo.基本配置表 where 店名 = @loginNumber and 密码 = @password";
                 if (string.IsNullOrEmpty(password))
                 {
-                    sqlText = "select 店号, 店名 from dbo.基本配置表 where 店名 = @loginNumber";
+                    sqlText = "select 店号, 店名 from dbo.基本配置表 where 店名 = @loginNumber and isnull(密码, '') = ''";
                 }
                 if (GlobalHelper._Global._MiddleWareArgs.Product.Type == Tiger.Utility.Product.ProductType.Java)
                 {
                     sqlText = "select a.店号, a.店名 from dbo.基本配置表 a inner join tiger_java.dbo.java_用户 j on j.登录号码 = a.店名 where j.登录号码 = @loginNumber and j.密码 = @password";
                     if (string.IsNullOrEmpty(password))
                     {
-                        sqlText = "select a.店号, a.店名 from dbo.基本配置表 a inner join tiger_java.dbo.java_用户 j on j.登录号码 = a.店名 where j.登录号码 = @loginNumber";
+                        sqlText = "select a.店号, a.店名 from dbo.基本配置表 a inner join tiger_java.dbo.java_用户 j on j.登录号码 = a.店名 where j.登录号码 = @loginNumber and isnull(j.密码, '') = ''";
                     }
                 }
 
