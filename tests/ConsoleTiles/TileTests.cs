@@ -248,6 +248,50 @@ namespace Tests.ConsoleTiles
         }
 
         [Fact]
+        public void AlipayShopsToServer_StopsAfterTheLastPage()
+        {
+            Type type;
+            object helper = AlipayHelper(out type);
+            FieldInfo shared = type.GetField("_alipayHelper", BindingFlags.NonPublic | BindingFlags.Static);
+            object before = shared.GetValue(null);
+            shared.SetValue(null, helper);
+            var pages = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            Aop.Api.DefaultAopClient.Answer = (p, r) =>
+            {
+                var list = r as Aop.Api.Response.AlipayOfflineMarketShopBatchqueryResponse;
+                if (list == null) { Aop.Api.DefaultAopClient.NotPaid(p, r); return; } // the shop's details fail: next page
+                pages.Enqueue((string)Newtonsoft.Json.Linq.JObject.Parse(p["biz_content"])["page_no"]);
+                list.Code = "10000"; list.ShopIds = new System.Collections.Generic.List<string> { "1" }; list.SumPage = "2";
+            };
+            try
+            {
+                var run = new System.Threading.Thread(() => type.GetMethod("LoadAlipayShopToServer", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(helper, null)) { IsBackground = true };
+                run.Start();
+                Assert.True(run.Join(10000));
+                Assert.Equal("1,2", string.Join(",", pages));
+            }
+            finally
+            {
+                Aop.Api.DefaultAopClient.Answer = Aop.Api.DefaultAopClient.NotPaid;
+                shared.SetValue(null, before);
+            }
+        }
+
+        [Fact]
+        public void SoftPackageGrid_PutsAnUploadedPackageInItsColumns_AndTheDeleteButtonInTheDeleteColumn()
+        {
+            // A package as the upload button builds it: no version or dates yet.
+            var page = new Tiger.MiddleWare.UI.USoftPackageController();
+            var package = new Tiger.MiddleWare.Models.PackageInfo { Guid = "g1", Type = Tiger.MiddleWare.Models.PackageType.Tiger, Description = "TigerInstall105.exe", Author = ".exe" };
+            typeof(Tiger.MiddleWare.UI.USoftPackageController).GetMethod("BindDataGrid", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { package });
+            var row = ((DataGridView)page.Controls.Find("dg_object", true)[0]).Rows[0];
+            Assert.Equal("Tiger,TigerInstall105.exe,.exe,,,", string.Join(",", new[] { "Category", "Feature", "FileName", "VersionNo", "PublishTime", "CreateTime" }.Select(c => row.Cells[c].Value)));
+            Assert.IsType<DataGridViewCheckBoxCell>(row.Cells["checkbox"]);
+            Assert.IsType<DataGridViewButtonCell>(row.Cells["Option_delete"]);
+            page.Dispose();
+        }
+
+        [Fact]
         public void ScanCodeBuyPage_ShowsTheLoadedBranchesInItsNamedColumns()
         {
             using (var dialogs = new Dialogs())

@@ -210,6 +210,8 @@ namespace Tiger.MiddleWare.UI
                 // The delete handler reads the GUID back from here.
                 dr.Tag = package.Guid;
 
+                // The first column is the selection check box.
+                dr.Cells.Add(new DataGridViewCheckBoxCell());
                 var c = new DataGridViewTextBoxCell();
                 c.Value = package.Type.ToString();
                 dr.Cells.Add(c);
@@ -221,17 +223,17 @@ namespace Tiger.MiddleWare.UI
                 dr.Cells.Add(c);
 
                 c = new DataGridViewTextBoxCell();
-                c.Value = package.VersionCode.ToString();
+                c.Value = package.VersionCode;
                 dr.Cells.Add(c);
 
                 c = new DataGridViewTextBoxCell();
                 // A midnight time is trimmed so the cell shows just the date. This depends on the
                 // current culture's DateTime format producing " 00:00:00".
-                c.Value = package.ZsDate.ToString().Replace(" 00:00:00", "");
+                c.Value = (package.ZsDate ?? "").Replace(" 00:00:00", "");
                 dr.Cells.Add(c);
 
                 c = new DataGridViewTextBoxCell();
-                c.Value = package.DownDate.ToString().Replace(" 00:00:00", "");
+                c.Value = (package.DownDate ?? "").Replace(" 00:00:00", "");
                 dr.Cells.Add(c);
 
                 var b = new DataGridViewButtonCell();

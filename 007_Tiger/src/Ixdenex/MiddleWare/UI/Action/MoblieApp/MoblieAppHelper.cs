@@ -63,10 +63,10 @@ namespace Tiger.MiddleWare.UI.Action.MoblieApp
             try
             {
 
-                // Writes an empty string to the napp_address option, which the settings panel
-                // fills with a server address.
-                GlobalHelper._Global.SetSysOptionValue("napp_address", "");
-                GlobalHelper._Global.SetSysOptionValue("napp_address", "");
+                // Writes an empty string to the agent and notice address options, which the
+                // settings panel fills with the server addresses.
+                GlobalHelper._Global.SetSysOptionValue("agent_srv_addr", "");
+                GlobalHelper._Global.SetSysOptionValue("notice_srv_addr", "");
 
            
                 message = "取消订阅成功";

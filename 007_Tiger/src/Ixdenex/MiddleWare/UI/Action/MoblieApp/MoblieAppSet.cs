@@ -65,11 +65,10 @@ namespace Tiger.MiddleWare.UI.Action.MoblieApp
                    LinkAddrss addrss1 = new LinkAddrss(ip_address.notice_host, ip_address.notice_port);
                     //保存代理机器IP和端口
 
-                    GlobalHelper._Global.SetSysOptionValue("napp_address", addrss.ToString());
+                    GlobalHelper._Global.SetSysOptionValue("agent_srv_addr", addrss.ToString());
 
-                    // Both addresses are written to the same option key, so after this line it
-                    // holds the notice address.
-                    GlobalHelper._Global.SetSysOptionValue("napp_address", addrss1.ToString());
+                    // Each address has its own option key, the ones the server's agent reads.
+                    GlobalHelper._Global.SetSysOptionValue("notice_srv_addr", addrss1.ToString());
 
                     HttpHelper.GetHttp(new LinkAddrss(ip_address.agent_host, ip_address.agent_port).ToString(), GlobalHelper._Global._MiddleWareArgs.HttpsTls);
                

@@ -356,14 +356,14 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                                     continue;
                                 }
                             }
-                            // After a page is done, control goes to the loop test. A single page
-                            // (pageCount "1") ends the run there.
+                            // After a page is done, control goes to the loop test, which ends
+                            // the run after the last page (pageCount).
                             continue;
                         }
                         return;
                     }
 
-                } while (pageCount != "1");
+                } while (startIndex < Convert.ToInt32(pageCount));
             }
             catch (Exception ex)
             {
