@@ -168,6 +168,32 @@ namespace Tests.ServerPay
         }
 
         /// <summary>
+        /// 联动优势被扫查询：errCode 0 时 tradeStatus 为 SUCCESS 的单已付款(1)，其它交易状态待确认(0)
+        /// </summary>
+        [Theory]
+        [InlineData("SUCCESS", 1)]
+        [InlineData("USERPAYING", 0)]
+        public void UMPay_scan_query_reports_a_successful_trade_as_paid(string tradeStatus, int expected)
+        {
+            PayFixture.Global();
+            var settings = Tiger.MiddleWare.Service.BLL.UMPay.Config._UMPaySettingInfo;
+            settings.PrivateKeyPath = Path.Combine(Path.GetTempPath(), "umpay_test_key.pem");
+            var gen = new Org.BouncyCastle.Crypto.Generators.RsaKeyPairGenerator();
+            gen.Init(new Org.BouncyCastle.Crypto.KeyGenerationParameters(new Org.BouncyCastle.Security.SecureRandom(), 1024));
+            using (StreamWriter w = new StreamWriter(settings.PrivateKeyPath))
+                new Org.BouncyCastle.OpenSsl.PemWriter(w).WriteObject(gen.GenerateKeyPair().Private);
+            string url;
+            Task<string> asked = PayFixture.AnswerOnce("<WXPScanResultResponse><errCode>0</errCode><errMsg>ok</errMsg><tradeStatus>" + tradeStatus + "</tradeStatus></WXPScanResultResponse>", out url);
+            settings.MainUrl = url;
+
+            W82QueryResult result = Tiger.MiddleWare.Service.BLL.UMPay.OtherUMPayHelper.QueryOrder("S6");
+
+            Assert.True(asked.Wait(20000));
+            Assert.Equal(expected, result.State);
+            Assert.Equal("0|ok", result.Desc);
+        }
+
+        /// <summary>
         /// 建行(TELTEVAN)付款：签名是把付款字段串用商户密钥倒数第 30 位起的 8 位做 DES 加密，
         /// 非字母数字字符按 1252 编码转义，随地址提交；网关的其它应答是未付款
         /// </summary>

@@ -32,15 +32,15 @@ namespace Tiger.MiddleWare.Service.BLL.BastPay
                 try
                 {
                     string sDataJson = GlobalHelper._Global.TigerDataHelper.GetTigerNormalAction(CheckRegister._MainSerialNo.Substring(3, CheckRegister._MainSerialNo.Length - 3), "/GetBastPayInfo", GlobalHelper._Global._MiddleWareArgs.HttpsTls, 1);
-                    // Any non-empty reply switches to "MenLu", copies each returned key into the
-                    // system options and saves "MenLu" as the channel for later reads.
+                    // A non-empty reply copies each returned key into the system options, saves
+                    // "MenLu" as the channel for later reads and only then switches to "MenLu".
                     if (!string.IsNullOrEmpty(sDataJson))
                     {
-                        BestPayType = "MenLu";
                         Dictionary<string, string> dict = Tiger.Global.JsonTools.JavaJsonToObject<Dictionary<string, string>>(sDataJson);
                         foreach (string key in dict.Keys)
                             GlobalHelper._Global.SetSysOptionValue(key, dict[key]);
                         GlobalHelper._Global.SetSysOptionValue("WXCustType", "MenLu");
+                        BestPayType = "MenLu";
                     }
                 }
                 catch (Exception ex)

@@ -185,12 +185,12 @@ namespace Tiger.MiddleWare.Service.BLL.UMPay
                     errCode = GetXmlNodeValue("errCode", node);
                     if (errCode == "0")
                     {
-                        state = W82OrderResultState.PAY_SUCCESS;
-                        // With errCode "0", the state starts at PAY_SUCCESS and is replaced only
-                        // when tradeStatus reads exactly "SUCCESS".
+                        state = W82OrderResultState.PAY_SC_CONFIRM;
+                        // With errCode "0", the state starts at PAY_SC_CONFIRM (not yet paid) and
+                        // becomes PAY_SUCCESS only when tradeStatus reads exactly "SUCCESS".
                         if (GetXmlNodeValue("tradeStatus", node) == "SUCCESS")
                         {
-                            state = W82OrderResultState.PAY_SC_CONFIRM;
+                            state = W82OrderResultState.PAY_SUCCESS;
                         }
                     }
                     else
