@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.IO;
+using System.Linq;
 using Tiger.DataAccessEx;
 using Tiger.DataAccessEx.Common;
 using Xunit;
@@ -38,10 +39,43 @@ namespace Tests.DataAccessEx
         [Fact]
         public void SqliteHelperRunsSelectBuiltFromConditions()
         {
-            // Under Mono a WCF call (tests/Server) can leave a completed ambient transaction on a pool
-            // thread, which SQLite's Open then refuses to run under: run on a thread of its own.
+            OnOwnThread(SqliteRoundTrip);
+        }
+
+        [Fact]
+        public void SqliteFieldDeleteKeepsKeysNotNullAndDefaults()
+        {
+            OnOwnThread(() =>
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".db");
+                using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + file))
+                {
+                    var build = new Tiger.DataAccessEx.Build.SQLiteBuildAccess(connection);
+                    connection.Open();
+                    new System.Data.SQLite.SQLiteCommand("create table item (id integer primary key autoincrement, name text not null default 'x', gone text); insert into item (name, gone) values ('a', 'g')", connection).ExecuteNonQuery();
+
+                    build.DeleteField("item", "gone");
+
+                    Assert.Equal(new[] { "id", "name" }, build.GetFieldNames("item"));
+                    connection.Open();
+                    new System.Data.SQLite.SQLiteCommand("insert into item default values", connection).ExecuteNonQuery();
+                    Assert.Throws<System.Data.SQLite.SQLiteException>(() => new System.Data.SQLite.SQLiteCommand("insert into item (name) values (null)", connection).ExecuteNonQuery());
+                    DataTable rows = new DataTable();
+                    rows.Load(new System.Data.SQLite.SQLiteCommand("select id, name from item order by id", connection).ExecuteReader());
+                    Assert.Equal("1 a,2 x", string.Join(",", rows.Select().Select(r => r[0] + " " + r[1])));
+                }
+                File.Delete(file);
+            });
+        }
+
+        /// <summary>
+        /// Under Mono a WCF call (tests/Server) can leave a completed ambient transaction on a pool
+        /// thread, which SQLite's Open then refuses to run under: run on a thread of its own.
+        /// </summary>
+        static void OnOwnThread(Action run)
+        {
             Exception error = null;
-            Thread thread = new Thread(() => { try { SqliteRoundTrip(); } catch (Exception ex) { error = ex; } });
+            Thread thread = new Thread(() => { try { run(); } catch (Exception ex) { error = ex; } });
             thread.Start();
             thread.Join();
             if (error != null) throw error;
@@ -61,6 +95,7 @@ namespace Tests.DataAccessEx
                 CondCollection conds = new CondCollection() { DatabaseType = DatabaseType.SQLITE };
                 conds.AddCond("qty", CondOpr.GreaterThan, 1, CondRel.And, "q");
                 conds.AddCond("name", CondOpr.NotEquals, "b", CondRel.And, "n");
+                conds.AddCond("qty", CondOpr.NotIN, new[] { 1, 5 }, CondRel.And);
                 CondCollection child = new CondCollection() { DatabaseType = DatabaseType.SQLITE };
                 child.AddCond("qty = 9", CondRel.Or);
                 conds.SetChildCondCollection(child, CondRel.And);

@@ -183,9 +183,9 @@ namespace Tiger.DataAccessEx.Build
 					var info = new UFieldInfo(
 						reader["name"].ToString(),
 						reader["type"].ToString(),
-						Convert.ToBoolean(reader["pk"]),
-						reader["dflt_value"].ToString(),
-						Convert.ToBoolean(reader["notnull"]));
+						!Convert.ToBoolean(reader["notnull"]),
+						reader["dflt_value"] is DBNull ? null : reader["dflt_value"].ToString(),
+						Convert.ToBoolean(reader["pk"]));
 					list.Add(info);
 				}
 			}
@@ -233,18 +233,35 @@ namespace Tiger.DataAccessEx.Build
 		/// </summary>
 		public void DeleteFields(string tableName, IList<string> fieldNames)
 		{
-			// The copy is built with CREATE TABLE ... AS SELECT, so it keeps the column names and
-			// the data but not the primary key, autoincrement, not null or default clauses of the
-			// source table. If a table with this name already exists, IF NOT EXISTS skips the copy
-			// and that old table replaces the source below.
+			// The copy is created from the source's own column list (type, primary key, not null
+			// and default, and autoincrement as its CREATE text declares it) less the deleted
+			// fields, so keys are still generated afterwards; a copy left behind by an earlier
+			// failed call is dropped first. The data then goes in with INSERT ... SELECT, column
+			// for column in the same order.
 			string tempTableName = "_tangTemporaryTable";
 			IList<string> tmpFieldNames = GetFieldNames(tableName);
+			string createSql;
+			if (Connection.State != System.Data.ConnectionState.Open) Connection.Open();
+			using (var command = new SQLiteCommand("select sql from sqlite_master where type='table' and [name]=@name", Connection))
+			{
+				command.Parameters.Add(new SQLiteParameter("name", tableName));
+				createSql = Convert.ToString(command.ExecuteScalar());
+			}
+			var schema = new TableSchema(tempTableName);
+			foreach (var info in GetFieldInfos(tableName))
+			{
+				info.IsAutoIncrement = info.IsPrimaryKey && createSql.IndexOf("autoincrement", StringComparison.OrdinalIgnoreCase) >= 0;
+				if (!fieldNames.Contains(info.FieldName))
+					schema.FieldInfos.Add(info);
+			}
+			DeleteTable(tempTableName);
+			CreateTable(schema);
 
 			var sql = new StringBuilder();
 
-			sql.Append(@"CREATE TABLE IF NOT EXISTS ");
+			sql.Append(@"INSERT INTO ");
 			sql.Append(tempTableName);
-			sql.Append(@" as select ");
+			sql.Append(@" select ");
 
 			var first = true;
 			foreach (var field in tmpFieldNames)

@@ -108,9 +108,9 @@ namespace Tiger.DataAccessEx.Common
                 return sbCond.ToString();
             }
 
-            // Values are inlined rather than parameterized, each single quote doubled; QueryValue
-            // must be a List<string> or the cast yields null and Join throws.
-            sbCond.Append(this.CondOpr + " '" + string.Join("','", (QueryValue as List<string>).Select(v => v == null ? v : v.Replace("'", "''")).ToArray()) + "' ");
+            // Values are inlined rather than parameterized, each single quote doubled, inside the
+            // parentheses of the list; QueryValue may be any array or list, whatever its item type.
+            sbCond.Append(this.CondOpr + " ('" + string.Join("','", ((System.Collections.IEnumerable)QueryValue).Cast<object>().Select(v => v == null ? null : v.ToString().Replace("'", "''")).ToArray()) + "') ");
             return sbCond.ToString();
         }
         internal string ColName { get => m_colName; set => m_colName = value; }
