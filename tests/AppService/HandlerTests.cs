@@ -155,6 +155,19 @@ namespace Tests.AppService
             var answer = Call("sys_clear_cache", "", out var db);
             Assert.True((bool)answer["Result"]);
             Assert.False(File.Exists(file));
+
+            // A data folder that cannot be opened (a file stands in its place) is reported as a failure.
+            string day = Tiger.App.Service.Utility.Utility.getCurrentPath("S1", "") + "\\tmscdayonline";
+            Directory.Delete(day, true);
+            File.WriteAllText(day, "");
+            try
+            {
+                Assert.False((bool)Call("sys_clear_cache", "", out db)["Result"]);
+            }
+            finally
+            {
+                File.Delete(day);
+            }
         }
 
         [Fact]

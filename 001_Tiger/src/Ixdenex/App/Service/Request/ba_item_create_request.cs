@@ -91,9 +91,9 @@ namespace Tiger.App.Service.Request
 
             SetDbHelper();
 
-            // Only an exactly empty GenerateItemNoType turns on generated item numbers; null or
-            // any other value leaves them off.
-            if (GenerateItemNoType == "")
+            // A given GenerateItemNoType turns on generated item numbers; add() refuses a
+            // create without one.
+            if (!string.IsNullOrEmpty(GenerateItemNoType))
             {
                 DynamicGenerateItemNo = true;
             }

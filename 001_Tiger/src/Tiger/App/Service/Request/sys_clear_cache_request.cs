@@ -31,9 +31,8 @@ namespace Tiger.App.Service.Request
             }
             catch (Exception ex)
             {
-                // On failure, the exception message is passed through the same single-string
-                // constructor used for the success value.
-                result = new Globals.Result.TigerResult<string>(ex.Message);
+                // On failure the result reports the failure with the exception message.
+                result = new Globals.Result.TigerResult<string>(false, ex.Message);
             }
             return JsonConvert.SerializeObject(result);
 
