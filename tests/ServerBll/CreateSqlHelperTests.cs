@@ -24,14 +24,17 @@ namespace Tests.ServerBll
         public class Flag
         {
             public bool Used { get; set; }
+
+            public System.DateTime Closed { get; set; }
         }
 
         [Fact]
-        public void SetValReadsAStoredFalseFlagAsFalse()
+        public void SetValReadsAStoredFalseFlagAsFalse_AndKeepsARowWithoutADate()
         {
             var table = new System.Data.DataTable();
             table.Columns.Add("Used", typeof(bool));
-            table.Rows.Add(false);
+            table.Columns.Add("Closed", typeof(System.DateTime));
+            table.Rows.Add(false, System.DBNull.Value);
 
             Assert.False(((Flag)CreateSqlHelper.SetVal(new Flag { Used = true }, table.Rows[0])).Used);
         }

@@ -30,11 +30,14 @@ namespace Tests.ServerBll
 
         /// <summary>
         /// 金讯通短信：账号、密码、号码与 GB18030 编码的内容放进平台地址(设置 serverUrl)的查询串，
-        /// 平台答 -3 时报"余额不足"。平台收的是没有正文的 POST(无 Content-Length，HttpListener 会拒)，
+        /// 平台答 -3 时报"余额不足"，答正数(短信标识)时发送成功，答其它未列出的代码时失败。平台收的是没有正文的 POST(无 Content-Length，HttpListener 会拒)，
         /// 所以这里用 TcpListener 答一次
         /// </summary>
-        [Fact]
-        public void Jxt_request_carries_the_account_and_maps_the_gateway_code()
+        [Theory]
+        [InlineData("-3", false, "余额不足")]
+        [InlineData("123", true, "123")]
+        [InlineData("-5", false, "-5")]
+        public void Jxt_request_carries_the_account_and_maps_the_gateway_code(string reply, bool expected, string expectedMsg)
         {
             PayFixture.Global();
             TcpListener gateway = new TcpListener(IPAddress.Loopback, 0);
@@ -48,7 +51,7 @@ namespace Tests.ServerBll
                     StreamReader r = new StreamReader(s, Encoding.ASCII);
                     string requestLine = r.ReadLine();
                     while (!string.IsNullOrEmpty(r.ReadLine())) { }
-                    byte[] body = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><string xmlns=\"http://tempuri.org/\">-3</string>");
+                    byte[] body = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><string xmlns=\"http://tempuri.org/\">" + reply + "</string>");
                     byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: text/xml\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
                     s.Write(head, 0, head.Length);
                     s.Write(body, 0, body.Length);
@@ -65,8 +68,8 @@ namespace Tests.ServerBll
                 Assert.True(asked.Wait(5000));
                 Assert.Equal("POST /sms?Sn=SDK-001&Pwd=pw&Mobile=13800000000&Content="
                     + HttpUtility.UrlEncode("余额 100 元", Encoding.GetEncoding("GB18030")) + "&data= HTTP/1.1", asked.Result, ignoreCase: true);
-                Assert.False(sent);
-                Assert.Equal("余额不足", msg);
+                Assert.Equal(expected, sent);
+                Assert.Contains(expectedMsg, msg);
             }
             finally
             {

@@ -17,8 +17,13 @@ namespace Tiger.MiddleWare.Service
             new Thread(() =>
             {
                 bool keepPolling = true;
-                while (keepPolling)
+                // At most six queries, each after a five-second wait, as the trade query loop of
+                // the Alipay pay helper does; an outcome still open after that is left unresolved.
+                const int Max_Query_Number = 6;
+                int queries = 0;
+                while (keepPolling && queries++ < Max_Query_Number)
                 {
+                    Thread.Sleep(5000);
                     // The ?? applies to the whole concatenation, which is never null.
                     var qr = Wechat1QueryOrder(branchNo + "_" + posID ?? "", payInfo.FlowNo);
 

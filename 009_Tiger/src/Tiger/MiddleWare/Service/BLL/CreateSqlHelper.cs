@@ -31,10 +31,13 @@ namespace Tiger.MiddleWare.Service.BLL
                 // returns null.
                 foreach (PropertyInfo property in obj.GetType().GetProperties())//遍历所有属性
                 {
-                    // A DBNull DateTime column becomes an empty string here, so DateTime.Parse
-                    // throws and the method returns null.
+                    // A DBNull DateTime column is skipped, as adw does, so the property keeps its
+                    // value instead of failing the whole row.
                     if (property.PropertyType == typeof(System.DateTime))//属性是否为Datetime类型
+                    {
+                        if (((DataRow)dr)[property.Name] is System.DBNull) continue;
                         property.SetValue(obj, DateTime.Parse(((DataRow)dr)[property.Name].ToString()), null);//赋值
+                    }
                     else if (property.PropertyType == typeof(System.Decimal))//属性是否为decimal类型
                         property.SetValue(obj, Decimal.Parse(string.IsNullOrEmpty(((DataRow)dr)[property.Name].ToString()) ? "0" : ((DataRow)dr)[property.Name].ToString()), null);//赋值
                     else if (property.PropertyType == typeof(System.Boolean))//属性是否为boolean类型

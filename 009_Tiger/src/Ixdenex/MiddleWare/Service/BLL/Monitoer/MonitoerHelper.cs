@@ -134,18 +134,26 @@ namespace Tiger.MiddleWare.Service.BLL.Monitoer
             MSSqlDbExecutor executor = GlobalHelper._Global.GetDBHelper();
             try
             {
-                executor.ExecuteNonQuery("Monitoer_DelTemplateItem", new SqlParameter("@template_no", template_no));
-                IEnumerable<string> itemNoArray = item_nos.Split(',').Distinct();
-                var sb = new StringBuilder();
-                var itemParams = new List<SqlParameter>();
-                int index = 0;
-                foreach (var item_no in itemNoArray)
+                // The delete and the inserts run in one transaction, so a failed insert keeps the
+                // template's old items.
+                var transaction = executor.GetTransaction();
+                using (transaction.Connection)
+                using (transaction)
                 {
-                    sb.AppendLine(string.Format(@"insert into omc_template_item(template_no,item_no) values({0},@item_no{1})", template_no, index));
-                    itemParams.Add(new SqlParameter("@item_no" + index, item_no));
-                    index++;
+                    executor.ExecuteNonQuery(transaction, "Monitoer_DelTemplateItem", new SqlParameter("@template_no", template_no));
+                    IEnumerable<string> itemNoArray = item_nos.Split(',').Distinct();
+                    var sb = new StringBuilder();
+                    var itemParams = new List<SqlParameter>();
+                    int index = 0;
+                    foreach (var item_no in itemNoArray)
+                    {
+                        sb.AppendLine(string.Format(@"insert into omc_template_item(template_no,item_no) values({0},@item_no{1})", template_no, index));
+                        itemParams.Add(new SqlParameter("@item_no" + index, item_no));
+                        index++;
+                    }
+                    executor.ExecuteNonQuery(transaction, sb.ToString(), itemParams.ToArray());
+                    transaction.Commit();
                 }
-                executor.ExecuteNonQuery(sb.ToString(), itemParams.ToArray());
                 var result = new MonitoerResult { Result = true, Message = "添加成功" };
                 return result;
             }

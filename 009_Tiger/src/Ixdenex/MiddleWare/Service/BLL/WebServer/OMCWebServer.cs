@@ -93,10 +93,11 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
         /// <param name="ar"></param>
         private static void OnWebResponse(object ar)
         {
+            HttpListenerContext ctx = null;
             try
             {
                 var v_httpListener = ((IAsyncResult)ar).AsyncState as HttpListener;
-                var ctx = v_httpListener.EndGetContext((IAsyncResult)ar);
+                ctx = v_httpListener.EndGetContext((IAsyncResult)ar);
                 System.Threading.Thread.Sleep(1);
                 v_httpListener.BeginGetContext(OnWebResponse, v_httpListener);
 
@@ -238,9 +239,15 @@ namespace Tiger.MiddleWare.Service.BLL.WebServer
                     output.Dispose();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                
+                // A failure before the reply is written is logged, and the connection is closed
+                // so the client does not wait; Abort does nothing on a reply already closed.
+                LogUtility.WriteErrorLog($"客户端访问异常{ex.ToString()}");
+                if (ctx != null)
+                {
+                    ctx.Response.Abort();
+                }
             }
         }
 

@@ -151,10 +151,11 @@ namespace Tiger.MiddleWare.Service.Sms.JXT
                         success = false;
                         break;
                     default:
-                        // Any unlisted reply counts as success if the raw reply contains the
-                        // character "0" anywhere, so a gateway message identifier such as "1023"
-                        // would report success while "123" would not.
-                        success = msg.IndexOf("0") != -1;
+                        // An unlisted reply counts as success only when it is a positive number,
+                        // the identifier the gateway gives an accepted message; msg keeps the raw
+                        // reply.
+                        long messageId;
+                        success = long.TryParse(replyCode, out messageId) && messageId > 0;
                         break;
                 }
             }
