@@ -231,6 +231,29 @@ namespace Tests.ConsoleTiles
         }
 
         [Fact]
+        public void AlipayShopCreation_KeepsQuotesAndBackslashesInsideTheirJsonStrings()
+        {
+            Type type;
+            object helper = AlipayHelper(out type);
+            string body = null;
+            Aop.Api.DefaultAopClient.Answer = (p, r) => { body = p["biz_content"]; Aop.Api.DefaultAopClient.NotPaid(p, r); };
+            try
+            {
+                var shop = new Tiger.MiddleWare.UI.Action.Alipay.AlipayShopInfo { BranchNo = "01", BranchShopName = "A\\B", Address = "No.5 \"East\" Rd", Wifi = true };
+                object[] args = { shop, "", "", "" };
+                Assert.False((bool)type.GetMethod("CreateAlipayShop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(helper, args));
+                var json = Newtonsoft.Json.Linq.JObject.Parse(body);
+                Assert.Equal("No.5 \"East\" Rd", (string)json["address"]);
+                Assert.Equal("A\\B", (string)json["branch_shop_name"]);
+                Assert.Equal("T", (string)json["wifi"]);
+            }
+            finally
+            {
+                Aop.Api.DefaultAopClient.Answer = Aop.Api.DefaultAopClient.NotPaid;
+            }
+        }
+
+        [Fact]
         public void AlipayShopBinding_ReportsSuccess_WhenTheGatewayAccepts()
         {
             Type type;
@@ -248,7 +271,7 @@ namespace Tests.ConsoleTiles
         }
 
         [Fact]
-        public void AlipayShopsToServer_StopsAfterTheLastPage()
+        public void AlipayShopsToServer_StopsAfterTheLastPage_AndGoesOnPastAShopNotYetApproved()
         {
             Type type;
             object helper = AlipayHelper(out type);
@@ -256,12 +279,13 @@ namespace Tests.ConsoleTiles
             object before = shared.GetValue(null);
             shared.SetValue(null, helper);
             var pages = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            var shops = new System.Collections.Concurrent.ConcurrentQueue<string>();
             Aop.Api.DefaultAopClient.Answer = (p, r) =>
             {
                 var list = r as Aop.Api.Response.AlipayOfflineMarketShopBatchqueryResponse;
-                if (list == null) { Aop.Api.DefaultAopClient.NotPaid(p, r); return; } // the shop's details fail: next page
+                if (list == null) { shops.Enqueue((string)Newtonsoft.Json.Linq.JObject.Parse(p["biz_content"])["shop_id"]); r.Code = "10000"; return; } // details without an approved audit
                 pages.Enqueue((string)Newtonsoft.Json.Linq.JObject.Parse(p["biz_content"])["page_no"]);
-                list.Code = "10000"; list.ShopIds = new System.Collections.Generic.List<string> { "1" }; list.SumPage = "2";
+                list.Code = "10000"; list.ShopIds = new System.Collections.Generic.List<string> { "1", "2" }; list.SumPage = "2";
             };
             try
             {
@@ -269,6 +293,7 @@ namespace Tests.ConsoleTiles
                 run.Start();
                 Assert.True(run.Join(10000));
                 Assert.Equal("1,2", string.Join(",", pages));
+                Assert.Equal("1,2,1,2", string.Join(",", shops));
             }
             finally
             {
@@ -289,6 +314,31 @@ namespace Tests.ConsoleTiles
             Assert.IsType<DataGridViewCheckBoxCell>(row.Cells["checkbox"]);
             Assert.IsType<DataGridViewButtonCell>(row.Cells["Option_delete"]);
             page.Dispose();
+        }
+
+        [Fact]
+        public void SoftPackageButtons_CheckEveryRow_AndDeleteTheCheckedPackagesThroughTheServer()
+        {
+            using (var dialogs = new Dialogs())
+            {
+                var form = new Form();
+                var page = new Tiger.MiddleWare.UI.USoftPackageController();
+                form.Controls.Add(page);
+                form.Show();
+                MethodInfo bind = typeof(Tiger.MiddleWare.UI.USoftPackageController).GetMethod("BindDataGrid", BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach (string guid in new[] { "g1", "g2" })
+                    bind.Invoke(page, new object[] { new Tiger.MiddleWare.Models.PackageInfo { Guid = guid, Type = Tiger.MiddleWare.Models.PackageType.Tiger, Description = "TigerInstall105.exe", Author = ".exe" } });
+                var grid = (DataGridView)page.Controls["dg_object"];
+                dialogs.Seen.Clear();
+
+                ((Button)page.Controls["btn_all"]).PerformClick();
+                Assert.All(grid.Rows.Cast<DataGridViewRow>(), row => Assert.Equal(true, row.Cells["checkbox"].Value));
+                ((Button)page.Controls["btn_delete"]).PerformClick(); // the database is not here: both fail and stay
+                Assert.Equal(2, dialogs.Seen.Count(s => s.Contains("删除失败")));
+                Assert.DoesNotContain(dialogs.Seen, s => s.Contains("路径为空"));
+                Assert.Equal(2, grid.Rows.Count);
+                form.Dispose();
+            }
         }
 
         [Fact]

@@ -270,6 +270,33 @@ namespace Tiger.MiddleWare.UI
         }
 
         /// <summary>
+        /// Checks the selection box of every row.
+        /// </summary>
+        private void btn_all_Click(object sender, EventArgs e)
+        {
+            foreach (DataGridViewRow row in dg_object.Rows)
+                row.Cells["checkbox"].Value = true;
+        }
+
+        /// <summary>
+        /// Deletes each checked package as its row's delete button does: the row goes only after
+        /// the server deletes the package, and the server message is shown for each.
+        /// </summary>
+        private void btn_delete_Click(object sender, EventArgs e)
+        {
+            dg_object.EndEdit();
+            for (int i = dg_object.Rows.Count - 1; i >= 0; i--)
+            {
+                if (!Convert.ToBoolean(dg_object.Rows[i].Cells["checkbox"].Value))
+                    continue;
+                var result = GlobalHelper._Global.DelPackageInfo(dg_object.Rows[i].Tag.ToString());
+                if (result.State)
+                    dg_object.Rows.RemoveAt(i);
+                MessageBox.Show(result.Msg);
+            }
+        }
+
+        /// <summary>
         /// A changed type invalidates the earlier file check, so the path is cleared and must be
         /// picked again.
         /// </summary>
@@ -456,7 +483,7 @@ namespace Tiger.MiddleWare.UI
             this.btn_all.TabIndex = 6;
             this.btn_all.Text = "全部";
             this.btn_all.UseVisualStyleBackColor = true;
-            this.btn_all.Click += new System.EventHandler(this.btn_enter_Click);
+            this.btn_all.Click += new System.EventHandler(this.btn_all_Click);
             // 
             // btn_save
             // 
@@ -476,7 +503,7 @@ namespace Tiger.MiddleWare.UI
             this.btn_delete.TabIndex = 6;
             this.btn_delete.Text = "批量删除";
             this.btn_delete.UseVisualStyleBackColor = true;
-            this.btn_delete.Click += new System.EventHandler(this.btn_enter_Click);
+            this.btn_delete.Click += new System.EventHandler(this.btn_delete_Click);
             // 
             // USoftPackageController
             // 

@@ -320,9 +320,10 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         }
         private void btn_longitudeAndlatitude_Click(object sender, EventArgs e)
         {
-            // When the box is empty, the map opens on this fixed point instead of an empty string.
-            // Whatever the map returns replaces the box text as a single comma-joined pair.
-            FrmMap frm = new FrmMap  (string.IsNullOrEmpty(this.tb_longitudeAndlatitude.Text)?"31.230416,121.473701":this.tb_longitudeAndlatitude.Text);
+            // When the box is empty, the map opens on this fixed point instead of an empty string,
+            // longitude first as the box and the map hold it. Whatever the map returns replaces
+            // the box text as a single comma-joined pair.
+            FrmMap frm = new FrmMap  (string.IsNullOrEmpty(this.tb_longitudeAndlatitude.Text)?"121.473701,31.230416":this.tb_longitudeAndlatitude.Text);
 
             if ( frm.ShowDialog()== DialogResult.OK)
             {

@@ -242,7 +242,9 @@ public  bool SaveLQBSetting(LQBSettingInfo lqb, ref string message) {
                 }
                 if (lqb.IsOpenBranch) {
                     // This reuses the same list, so the t_lqb_setting updates and template inserts
-                    // run a second time, now with the url substitution applied.
+                    // run a second time, now with the url substitution applied; the templates
+                    // written above are deleted first in that batch, so each is stored once.
+                    sqls.Insert(0, "delete from t_lqb_settingquery");
                     if (!BranchOpenLQB(sqls, lqb.BranchMiddleWareUrl, ref message)) {
                         return false;
                     }

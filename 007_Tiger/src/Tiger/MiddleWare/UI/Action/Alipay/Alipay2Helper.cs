@@ -212,8 +212,10 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
         /// <returns></returns>
         public bool GetDatabaseAlipayInfo(out AlipaySettingInfo alipay, ref string message)
         {
-            // Starts from an empty object so every field has a value even when no rows match.
-            alipay = new AlipaySettingInfo();
+            // Starts from an empty object so every field has a value even when no rows match;
+            // BranchTokens starts as an empty dictionary, so a save can walk it when no token
+            // rows exist.
+            alipay = new AlipaySettingInfo { BranchTokens = new Dictionary<string, string>() };
             try
             {
                 // These sys-option values are only defaults. Matching rows in the loop below
@@ -241,8 +243,6 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                     // "BRANCHTOKEN_ABC" is stored under "ABC".
                     if (key.Contains("BRANCHTOKEN_"))
                     {
-                        // BranchTokens stays null when no token rows exist. Callers that iterate
-                        // it must handle that.
                         if (alipay.BranchTokens == null)
                         {
                             alipay.BranchTokens = new Dictionary<string, string>();
@@ -306,7 +306,7 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             {
                 message = "获取分支数据库网约车配置发生错误：" + e.ToString();
                 // Resets the result so a failed read never returns partially filled values.
-                alipay = new AlipaySettingInfo();
+                alipay = new AlipaySettingInfo { BranchTokens = new Dictionary<string, string>() };
                 return false;
             }
         }
@@ -383,8 +383,8 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                         sb.Append("UPDATE TG_SysOption SET VALUE='" + EscapeSql(alipay.BranchMiddleWareUrl) + "',modifytime=GETDATE() WHERE [Key]='DEF_PREINTRODUCTION_CONTENT';\n");
                     }
                     sb.Append("UPDATE TG_SysOption SET VALUE='" + (alipay.IsUserMainBranch ? "1" : "0") + "',modifytime=GETDATE() WHERE [Key]='USER_MAIN_BRANCH';\n");
-                    // BranchTokens must be non-null here. A null dictionary throws, and the catch
-                    // reports failure with nothing written.
+                    // BranchTokens is never null when it comes from GetDatabaseAlipayInfo or the
+                    // settings page.
                     foreach (string key in alipay.BranchTokens.Keys)
                     {
                         // Each token is written back under its BRANCHTOKEN_ key. Only rows that

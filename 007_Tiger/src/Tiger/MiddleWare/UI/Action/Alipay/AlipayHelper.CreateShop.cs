@@ -228,46 +228,46 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
             {
                 request = new AlipayOfflineMarketShopCreateRequest();
 
-                // Flags are sent as "T" or "F" strings. Every other field is written into the JSON
-                // text just as it stands.
-                request.BizContent = "{" + "\"store_id\":\"" + shop.BranchNo
-                            + "\",\"category_id\":\"" + shop.CategoryID
-                            + "\",\"brand_name\":\"" + shop.BrandName
-                            + "\",\"brand_logo\":\"" + shop.BrandLogo
-                            + "\",\"main_shop_name\":\"" + shop.MainShopName
-                            + "\",\"branch_shop_name\":\"" + shop.BranchShopName
-                            + "\",\"province_code\":\"" + shop.ProvinceCode
-                            + "\",\"city_code\":\"" + shop.CityCode
-                            + "\",\"district_code\":\"" + shop.DistrictCode
-                            + "\",\"address\":\"" + shop.Address
-                            + "\",\"longitude\":\"" + shop.Longitude
-                            + "\",\"latitude\":\"" + shop.Latitude
-                            + "\",\"contact_number\":\"" + shop.ContactNumber
-                            + "\",\"notify_mobile\":\"" + shop.NotifyMobile
-                            + "\",\"main_image\":\"" + shop.MainImage
-                            + "\",\"audit_images\":\"" + shop.AuditImages
-                            + "\",\"business_time\":\"" + shop.BusinessTime
+                // Flags are sent as "T" or "F" strings. Every other field goes through JsonText, so
+                // a quote or backslash in it stays inside its JSON string.
+                request.BizContent = "{" + "\"store_id\":\"" + JsonText(shop.BranchNo)
+                            + "\",\"category_id\":\"" + JsonText(shop.CategoryID)
+                            + "\",\"brand_name\":\"" + JsonText(shop.BrandName)
+                            + "\",\"brand_logo\":\"" + JsonText(shop.BrandLogo)
+                            + "\",\"main_shop_name\":\"" + JsonText(shop.MainShopName)
+                            + "\",\"branch_shop_name\":\"" + JsonText(shop.BranchShopName)
+                            + "\",\"province_code\":\"" + JsonText(shop.ProvinceCode)
+                            + "\",\"city_code\":\"" + JsonText(shop.CityCode)
+                            + "\",\"district_code\":\"" + JsonText(shop.DistrictCode)
+                            + "\",\"address\":\"" + JsonText(shop.Address)
+                            + "\",\"longitude\":\"" + JsonText(shop.Longitude)
+                            + "\",\"latitude\":\"" + JsonText(shop.Latitude)
+                            + "\",\"contact_number\":\"" + JsonText(shop.ContactNumber)
+                            + "\",\"notify_mobile\":\"" + JsonText(shop.NotifyMobile)
+                            + "\",\"main_image\":\"" + JsonText(shop.MainImage)
+                            + "\",\"audit_images\":\"" + JsonText(shop.AuditImages)
+                            + "\",\"business_time\":\"" + JsonText(shop.BusinessTime)
                             + "\",\"wifi\":\"" + (shop.Wifi ? "T" : "F")
                             + "\",\"parking\":\"" + (shop.Parking ? "T" : "F")
-                            + "\",\"value_added\":\"" + shop.ValueAdded
-                            + "\",\"avg_price\":\"" + shop.AvgPrice
-                            + "\",\"isv_uid\":\"" + shop.IsvUid
-                            + "\",\"licence\":\"" + shop.Licence
-                            + "\",\"licence_code\":\"" + shop.LicenceCode
-                            + "\",\"licence_name\":\"" + shop.LicenceName
-                            + "\",\"business_certificate\":\"" + shop.BusinessCertificate
-                            + "\",\"auth_letter\":\"" + shop.AuthLetter
+                            + "\",\"value_added\":\"" + JsonText(shop.ValueAdded)
+                            + "\",\"avg_price\":\"" + JsonText(shop.AvgPrice)
+                            + "\",\"isv_uid\":\"" + JsonText(shop.IsvUid)
+                            + "\",\"licence\":\"" + JsonText(shop.Licence)
+                            + "\",\"licence_code\":\"" + JsonText(shop.LicenceCode)
+                            + "\",\"licence_name\":\"" + JsonText(shop.LicenceName)
+                            + "\",\"business_certificate\":\"" + JsonText(shop.BusinessCertificate)
+                            + "\",\"auth_letter\":\"" + JsonText(shop.AuthLetter)
                             + "\",\"is_operating_online\":\"" + (shop.IsOperatingOnline ? "T" : "F")
-                            + "\",\"online_url\":\"" + shop.OnlineUrl
-                            + "\",\"operate_notify_url\":\"" + shop.OperateNotifyUrl
-                            + "\",\"implement_id\":\"" + shop.ImplementID
+                            + "\",\"online_url\":\"" + JsonText(shop.OnlineUrl)
+                            + "\",\"operate_notify_url\":\"" + JsonText(shop.OperateNotifyUrl)
+                            + "\",\"implement_id\":\"" + JsonText(shop.ImplementID)
                             + "\",\"no_smoking\":\"" + (shop.NoSmoking ? "T" : "F")
                             + "\",\"box\":\"" + (shop.Box ? "T" : "F")
-                            + "\",\"request_id\":\"" + shop.RequestID
-                            + "\",\"other_authorization\":\"" + shop.OtherAuthorization
-                            + "\",\"licence_expires\":\"" + shop.LicenceExpires
-                            + "\",\"op_role\":\"" + shop.OpRole
-                            + "\",\"biz_version\":\"" + shop.BizVersion
+                            + "\",\"request_id\":\"" + JsonText(shop.RequestID)
+                            + "\",\"other_authorization\":\"" + JsonText(shop.OtherAuthorization)
+                            + "\",\"licence_expires\":\"" + JsonText(shop.LicenceExpires)
+                            + "\",\"op_role\":\"" + JsonText(shop.OpRole)
+                            + "\",\"biz_version\":\"" + JsonText(shop.BizVersion)
                             + "\"}";
 
                 // CR/LF pairs are removed from the whole body, and that includes any inside field
@@ -297,6 +297,16 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                 message = "【开通支付宝门店】" + ex.ToString();
                 return false;
             }
+        }
+
+        /// <summary>
+        /// A value as the text inside a JSON string: quotes, backslashes and control characters
+        /// are escaped. CR/LF pairs are dropped first, as the body drops them.
+        /// </summary>
+        private static string JsonText(object value)
+        {
+            string text = Newtonsoft.Json.JsonConvert.ToString(Convert.ToString(value).Replace("\r\n", ""));
+            return text.Substring(1, text.Length - 2);
         }
 
         /// <summary>
@@ -345,7 +355,9 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                                 if (string.IsNullOrWhiteSpace(alipayInfo.AuditStatus) || alipayInfo.AuditStatus != "AUDIT_SUCCESS")
                                 {
                                     _Global.WriteMessage("支付宝线上", "【API】" + _AlipayInfo.AgentID + "门店" + id + "【门店状态不符】");
-                                    break;
+                                    // A shop not yet approved is skipped; the later shops on the
+                                    // page are still checked.
+                                    continue;
                                 }
 
                                 if (!InsertShopID(id, alipayInfo.BranchNo.Trim(), ref message))

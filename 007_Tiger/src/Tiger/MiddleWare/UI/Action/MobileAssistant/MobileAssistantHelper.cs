@@ -51,11 +51,13 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
                 StringBuilder strSql = new StringBuilder();
                 ProductType currentProduct = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 // T5 clears both the on/off flag and the who-calls flag. MT50 runs no SQL and
-                // still reports success. Other editions only clear the flag.
+                // still reports success. Other editions only clear the flag. Both also empty the
+                // MobileAssistantUrl option, which the function state reads.
                 if (currentProduct == ProductType.T5)
                 {
                     strSql.Append("UPDATE SysOption SET ChgTime=NOW(),SysValue='N' where OptionCode='useMobileAssistant';" +
                                   "UPDATE SysOption SET ChgTime=NOW(),SysValue='0' where OptionCode='useMobileAssistantWhoCalls';");
+                    strSql.Append("UPDATE SysOption SET ChgTime=NOW(),SysValue='' where OptionCode='MobileAssistantUrl';");
                 }
                 else if (currentProduct == ProductType.MT50)
                 {
@@ -65,6 +67,7 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
                 else
                 {
                     strSql.Append("update DD_SysOption set SysValue='N' where OptionCode = 'useMobileAssistant';");
+                    strSql.Append("update DD_SysOption set SysValue='' where OptionCode = 'MobileAssistantUrl';");
                 }
                 GlobalHelper._Global.GetDBHelper().ExecuteNonQuery(strSql.ToString(), null);
                 message = "手机助手已关闭！";
@@ -139,23 +142,26 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
                 // literal. The flag is written as "True" or "False", which matches what the reader
                 // parses.
                 string settingValue = EscapeSqlValue(supplier.MobileAssistantUrl) + "^" + supplier.webservice.ToString();
-                // These statements are plain INSERTs without column names. They add rows rather
-                // than update existing ones, so the row layout must match each target table
-                // exactly.
+                // These statements are plain INSERTs without column names, so the row layout must
+                // match each target table exactly. The option codes they write are deleted first,
+                // so a second save replaces the rows instead of adding them again.
                 if (currentProduct == ProductType.T5)
                 {
+                    strSql.Append("DELETE FROM SysOption where OptionCode in ('useMobileAssistant','useMobileAssistantWhoCalls','MobileAssistantUrl');");
                     strSql.Append("INSERT INTO SysOption VALUES('useMobileAssistant','BasicParam','YesNo',NOW(),NOW(),'Y')");
                     strSql.Append(",('useMobileAssistantWhoCalls','Auth','YesNo',NOW(),NOW(),'0')");
                     strSql.Append(string.Format(",('MobileAssistantUrl','Auth','YesNo',NOW(),NOW(),'{0}');", settingValue));
                 }
                 else if (currentProduct == ProductType.MT50)
                 {
+                    strSql.Append("DELETE FROM DD_SysOption where OptionCode in ('MT-useMobileAssistant','MT-useMobileAssistantUrl','MT-MobileAssistantUrl');");
                     strSql.Append("INSERT INTO DD_SysOption VALUES");
                     strSql.Append("('MT-useMobileAssistant','BasicParam','YesNo',NOW(),NOW(),''),('MT-useMobileAssistantUrl','Auth','YesNo',NOW(),NOW(),'')");
                     strSql.Append(string.Format(",('MT-MobileAssistantUrl','Auth','YesNo',NOW(),NOW(),'{0}');", settingValue));
                 }
                 else
                 {
+                    strSql.Append("DELETE FROM DD_SysOption where OptionCode in ('useMobileAssistant','useMobileAssistantUrl','useMobileAssistantWhoCalls','MobileAssistantUrl');");
                     strSql.Append("INSERT INTO DD_SysOption VALUES");
                     strSql.Append("('useMobileAssistant','BasicParam','YesNo',NOW(),NOW(),''),('useMobileAssistantUrl','Auth','YesNo',NOW(),NOW(),'')");
                     strSql.Append(string.Format(",('useMobileAssistantWhoCalls','Auth','YesNo',NOW(),NOW(),'0'),('MobileAssistantUrl','Auth','YesNo',NOW(),NOW(),'{0}');", settingValue));

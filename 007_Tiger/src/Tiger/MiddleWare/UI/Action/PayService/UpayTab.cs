@@ -126,7 +126,7 @@ namespace Tiger.MiddleWare.UI.Action.PayService
                 // to the matching login URL.
                 if (web.Document.Title.Contains("七彩服务登录") || web.Document.Title.Contains("七彩服务"))
                 {
-                    if (web.Url.Host.Contains("appstore/pay"))
+                    if (web.Url.AbsoluteUri.Contains("appstore/pay"))
                         web.Url = new Uri(this.web.Url.ToString().Replace("appstore/pay", "appstore/login"));
                 }
                 else

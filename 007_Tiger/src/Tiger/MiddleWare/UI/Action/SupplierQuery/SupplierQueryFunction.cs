@@ -12,12 +12,12 @@ namespace Tiger.MiddleWare.UI.Action.SupplierQuery
         public SupplierQueryFunction(string title) : base(new USupplierQueryTab(), "", title) { }
 
         /// <summary>
-        /// The feature counts as on whenever a non-empty 'SupplierQueryUrl' option exists, whatever
-        /// the edition.
+        /// The feature counts as on whenever the option that SupplierQueryHelper saves for this
+        /// edition is non-empty: 'SupplierQueryUrl' for Pos, 'FXSupplierQueryUrl' for the others.
         /// </summary>
         public override bool CheckFunctionState()
         {
-            return !string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue("SupplierQueryUrl", ""));
+            return !string.IsNullOrEmpty(GlobalHelper._Global.GetSysOptionValue(ProductManagement.GetCurrentProductType() == ProductType.Pos ? "SupplierQueryUrl" : "FXSupplierQueryUrl", ""));
         }
 
         public override bool CloseFunction(ref string msg)
