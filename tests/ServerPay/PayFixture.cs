@@ -59,6 +59,9 @@ namespace Tests.ServerPay
                         body = r.ReadToEnd();
                     }
                     byte[] bytes = Encoding.UTF8.GetBytes(answer);
+                    // The connection closes with the answer: the listener's Close below would
+                    // otherwise write an empty reply onto a kept-alive connection.
+                    ctx.Response.KeepAlive = false;
                     ctx.Response.ContentLength64 = bytes.Length;
                     ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     ctx.Response.Close();
