@@ -51,8 +51,8 @@ namespace Tiger.MiddleWare.UI.Action.MobileAssistant
                 StringBuilder strSql = new StringBuilder();
                 ProductType currentProduct = GlobalHelper._Global._MiddleWareArgs.Product.ProductType;
                 // T5 clears both the on/off flag and the who-calls flag. MT50 runs no SQL and
-                // still reports success. Other editions only clear the flag. Both also empty the
-                // MobileAssistantUrl option, which the function state reads.
+                // still reports success. Other editions only clear the flag. T5 and the other
+                // editions also empty the MobileAssistantUrl option, which the function state reads.
                 if (currentProduct == ProductType.T5)
                 {
                     strSql.Append("UPDATE SysOption SET ChgTime=NOW(),SysValue='N' where OptionCode='useMobileAssistant';" +
