@@ -243,10 +243,6 @@ namespace Tiger.MiddleWare.UI.Action.Alipay
                     // "BRANCHTOKEN_ABC" is stored under "ABC".
                     if (key.Contains("BRANCHTOKEN_"))
                     {
-                        if (alipay.BranchTokens == null)
-                        {
-                            alipay.BranchTokens = new Dictionary<string, string>();
-                        }
                         // Dictionary.Add throws on a repeated token name. The catch then resets
                         // the whole result and returns false.
                         alipay.BranchTokens.Add(key.Replace("BRANCHTOKEN_", ""), dr["VALUE"].ToString().Trim());
