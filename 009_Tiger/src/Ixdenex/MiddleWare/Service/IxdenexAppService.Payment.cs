@@ -71,13 +71,13 @@ namespace Tiger.MiddleWare.Service
                 //判断终端是否正常
                 if (CheckSelfPosRegister.ApplyUsersMiddleWare(SelfType, SelfPosCode, Path, ref sn)==false)
                 {
-                    rs = "{\"Success\":false,\"Message\":" + sn + "}";
+                    rs = "{\"Success\":false,\"Message\":\"" + sn + "\"}";
                     return rs;
                 }
 
                 if (!string.IsNullOrEmpty(CheckSelfPosRegister.Serial))
                 {
-                    rs = "{\"Success\":false,\"Message\":" + sn + "}";
+                    rs = "{\"Success\":false,\"Message\":\"" + sn + "\"}";
                     return rs;
                 }
 

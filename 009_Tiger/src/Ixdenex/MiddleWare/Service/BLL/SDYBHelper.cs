@@ -462,7 +462,7 @@ namespace Tiger.MiddleWare.Service.BLL
                                 recipe_no = hash2.ContainsKey("flow_no") ? hash2["flow_no"].ToString() : "",
                                 psn_cash_pay = hash2.ContainsKey("psn_cash_pay") ? hash2["psn_cash_pay"].ToString() : "",
                                 acct_mulaid_pay = hash2.ContainsKey("acct_mulaid_pay") ? hash2["acct_mulaid_pay"].ToString() : "",
-                                fund_pay_sumamt = hash2.ContainsKey("acct_mulaid_pay") ? hash2["acct_mulaid_pay"].ToString() : "",
+                                fund_pay_sumamt = hash2.ContainsKey("fund_pay_sumamt") ? hash2["fund_pay_sumamt"].ToString() : "",
                                 spec_pt_item_code = hash2.ContainsKey("spec_pt_item_code") ? hash2["spec_pt_item_code"].ToString() : "",
                             });
                         }
