@@ -120,6 +120,33 @@ namespace Tests.Console
         }
 
         [Fact]
+        public void Wsdl_export_while_the_service_is_not_reachable_shows_the_failure_and_keeps_the_console_running()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            Tiger.MiddleWare.Models.MiddleWareArgs before = GlobalHelper._Global._MiddleWareArgs;
+            GlobalHelper._Global._MiddleWareArgs = new Tiger.MiddleWare.Models.MiddleWareArgs { Port = port };
+            string file = System.IO.Path.GetTempFileName();
+            System.IO.File.Delete(file);
+            FrmMain form = new FrmMain();
+            try
+            {
+                // 导出按钮在新线程上运行 GenerateSingleWSDL，其中未处理的异常会结束整个控制台
+                MethodInfo export = typeof(FrmMain).GetMethod("GenerateSingleWSDL", BindingFlags.Instance | BindingFlags.NonPublic);
+                List<string> boxes = WithBoxes(() => export.Invoke(form, new object[] { file }));
+                Assert.Contains(boxes, b => b.Contains("导出WSDL过程中出错"));
+                Assert.False(System.IO.File.Exists(file));
+            }
+            finally
+            {
+                GlobalHelper._Global._MiddleWareArgs = before;
+                form.Dispose();
+            }
+        }
+
+        [Fact]
         public void Announcement_fades_in_and_disposes_itself_after_its_keep_time()
         {
             AlertForm alert = new AlertForm();

@@ -667,8 +667,8 @@ namespace Tiger.MiddleWare.UI
 
         /// <summary>
         /// This polls the database every 30 s until it answers, then counts SystemError rows with
-        /// DELFLAG '0'. The finally block always waits one hour and runs the whole check again,
-        /// including after an exception.
+        /// DELFLAG '0'. The finally block always waits one hour and runs the whole check again on a
+        /// new thread, including after an exception.
         /// </summary>
         private void CheckSystemError()
         {
@@ -711,7 +711,7 @@ namespace Tiger.MiddleWare.UI
             {
                // 线程睡眠1小时
                 Thread.Sleep(3600000);
-                CheckSystemError();
+                new Thread(CheckSystemError).Start();
             }
         }
 
@@ -723,7 +723,14 @@ namespace Tiger.MiddleWare.UI
         {
             // state is the file path chosen in the save dialog.
             string file = state.ToString();
-            WcfUtility.GenerateSingleWSDL(string.Format("{0}/TigerService/GenerateSingleWSDL?wName=DelegateCoreService", GlobalHelper._Global._MiddleWareArgs.Port)).Save(file);
+            try
+            {
+                WcfUtility.GenerateSingleWSDL(string.Format("{0}/TigerService/GenerateSingleWSDL?wName=DelegateCoreService", GlobalHelper._Global._MiddleWareArgs.Port)).Save(file);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("导出WSDL过程中出错：" + ex.Message);
+            }
         }
 
         private void tsb_exportWsdl_Click(object sender, EventArgs e)
