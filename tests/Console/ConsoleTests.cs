@@ -122,12 +122,8 @@ namespace Tests.Console
         [Fact]
         public void Wsdl_export_while_the_service_is_not_reachable_shows_the_failure_and_keeps_the_console_running()
         {
-            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
             Tiger.MiddleWare.Models.MiddleWareArgs before = GlobalHelper._Global._MiddleWareArgs;
-            GlobalHelper._Global._MiddleWareArgs = new Tiger.MiddleWare.Models.MiddleWareArgs { Port = port };
+            GlobalHelper._Global._MiddleWareArgs = new Tiger.MiddleWare.Models.MiddleWareArgs { Port = Tests.Server.UpgradeServiceTests.FreePort() };
             string file = System.IO.Path.GetTempFileName();
             System.IO.File.Delete(file);
             FrmMain form = new FrmMain();
